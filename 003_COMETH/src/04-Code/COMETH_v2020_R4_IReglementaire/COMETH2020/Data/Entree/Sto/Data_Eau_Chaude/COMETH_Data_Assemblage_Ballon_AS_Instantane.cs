@@ -1,0 +1,18 @@
+using COMETH.Data.Entree.Gen.Data_Production_Stockage.Data_Assemblage_Ballon;
+
+namespace COMETH.Data.Entree.Sto.Data_Eau_Chaude
+{
+    public class COMETH_Data_Assemblage_Ballon_AS_Instantane : COMETH_Data_Assemblage_Ballon_Generateur
+    {
+
+        public COMETH_Data_Assemblage_Ballon IAssemblage_Ballon => m_Assemblage_Ballon;
+
+
+        public COMETH_Data_Assemblage_Ballon_AS_Instantane()
+        {
+            this.m_Name = "Assemblage_Ballon_AS_Instantane";
+        }
+
+
+    }
+}

@@ -1,0 +1,32 @@
+using COMETH.BATIMENT;
+using COMETH.COMMUN;
+using COMETH.Moteur.Bat.RC;
+using COMETH.Moteur.Ein.NbOccupants;
+using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
+using COMETH.Moteur.Gen.Gestion_Tef30;
+using COMETH.TYPES.INTERNE_ECS;
+using COMETH.TYPES.INTERNE_TEF30;
+using RE2020.Entree.Emi.Table;
+using RE2020.Extensions;
+using RE2020.Extensions.Interfaces_Extension;
+using RE2020.Extensions.Interfaces_Extension.Enums;
+using System.CodeDom;
+using System.ComponentModel.Composition;
+using static COMETH.COMMUN.COMETH_Refs;
+
+namespace COMETH.Moteur.Emi.Emetteur
+{
+    public interface ICOMETH_Emetteur : IObjetBase
+    {
+        double Pem_conv { get; set; }
+        double Psd { get; set; }
+        double Delta_Temp_vt { get; set; }
+        double Delta_presence_ch { get; set; }
+        double Cem { get; set; }
+        double Delta_Temp_vs { get; set; }
+        double Per_dos { get; set; }
+        double Rat_em { get; set; }
+        bool IsConnectedToBoucheConduit { get; set; }
+        int IdBoucheConduit { get; set; }
+    }
+}

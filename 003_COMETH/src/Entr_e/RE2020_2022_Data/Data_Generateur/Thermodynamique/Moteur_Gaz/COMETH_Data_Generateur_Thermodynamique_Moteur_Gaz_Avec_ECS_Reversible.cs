@@ -1,0 +1,56 @@
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Chauffage;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Refroidissement;
+using RE2020.Extensions;
+
+namespace COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz
+{
+    public class COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Reversible : COMETH_Data_Generateur_Thermodynamique_Reversible
+    {
+        #region Variables Internes
+        COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Chauffage m_Generateur_Thermo_MG_Chauffage;
+        COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Refroidissement m_Generateur_Thermo_MG_Refroidissement;
+        COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_MonoPoste m_Production_Indirecte_ECS;
+        #endregion
+
+        #region Properties
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Chauffage IGenerateur_Thermo_MG_Chauffage { get { return m_Generateur_Thermo_MG_Chauffage; } }
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Refroidissement IGenerateur_Thermo_MG_Refroidissement { get { return m_Generateur_Thermo_MG_Refroidissement; } }
+
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Refroidissement Generateur_Thermo_MG_Refroidissement
+        {
+            get { return m_Generateur_Thermo_MG_Refroidissement; }
+            set { m_Generateur_Thermo_MG_Refroidissement = value; }
+        }
+
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Chauffage Generateur_Thermo_MG_Chauffage
+        {
+            get { return m_Generateur_Thermo_MG_Chauffage; }
+            set { m_Generateur_Thermo_MG_Chauffage = value; }
+        }
+
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_MonoPoste IProduction_Indirecte_ECS { get { return m_Production_Indirecte_ECS; } }
+
+        /// <summary> 
+        /// Accès à la borne maxi autorisée par le générateur
+        /// </summary> 
+        public override double Theta_max_av_IGen { get { return m_Generateur_Thermo_MG_Chauffage.Theta_max_av_IGen; } }
+
+        /// <summary> 
+        /// Accès à la borne mini autorisée par le générateur
+        /// </summary> 
+        public override double Theta_min_av_IGen { get { return m_Generateur_Thermo_MG_Refroidissement.Theta_min_av_IGen; } }
+        #endregion
+
+        /// <summary> 
+        /// Constructeur par défaut
+        /// </summary> 
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Reversible()
+        {
+            m_Generateur_Thermo_MG_Chauffage = new COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Chauffage();
+            m_Generateur_Thermo_MG_Refroidissement = new COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_Refroidissement();
+            m_Production_Indirecte_ECS = new COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Avec_ECS_MonoPoste();
+            Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Moteur_Gaz_Avec_ECS;
+            Id_En_Gen = E_Id_En_Gen.gaz_naturel;
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using RE2020.Extensions;
+
+namespace COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Chauffage
+{
+    public class COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Chauffage : COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_MonoPoste
+    {
+        #region Variables Paramétrables
+        /// <summary> 
+        /// Borne supp de la température -> CA ? : CA sert pour limiter la température q'un generateur pourra produire
+        /// </summary> 
+        public double Theta_Max_Av { get; set; }
+
+        /// <summary> 
+        /// Borne inf de la température
+        /// </summary> 
+        public double Theta_Min_Am { get; set; }
+
+        /// <summary>  
+        /// true=> Theta_max_av_IGen est défini en fonction des max des battv
+        /// false=> Theta_max_av_IGen est déterminé par la borne imposée par l'exploitant Theta_Max_Av
+        /// </summary>
+        public override double Theta_max_av_IGen
+        {
+            get
+            {
+                if (Type_Lim_T != default(E_Type_Lim_T))
+                    return Theta_Max_Av;
+                else return 99;
+            }
+        }
+        #endregion
+
+        /// <summary> 
+        /// Constructeur par défaut
+        /// </summary> 
+        public COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Chauffage()
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using COMETH.BATIMENT.Bouclage;
+using COMETH.COMMUN;
+using COMETH.Data.Entree.Ven;
+using COMETH.Moteur.Bat.RC;
+using COMETH.TYPES.INTERNE_PREAMBULE;
+using COMETH.Util;
+using RE2020.Extensions.Interfaces_Extension;
+using RE2020.Extensions.Interfaces_Extension.Donnees_Rt;
+using RE2020.Extensions.Interfaces_Extension.Enums;
+using RE2020.Extensions.Interfaces_Extension.Structures;
+using static COMETH.COMMUN.COMETH_Refs;
+using static RE2020.Extensions.Constantes;
+
+namespace COMETH.Moteur.Ven.Entree_Air
+{
+    internal interface ICOMETH_Entree_Air_AutoReglable : ICOMETH_Entree_Air, RE2020.Extensions.IObjetBase
+    {
+        double Delta_P1 { get; set; }
+
+        double Delta_P2 { get; set; }
+
+        double Module_Def { get; set; }
+
+        double R { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using COMETH.COMMUN;
+using COMETH.Data.Entree.Ven;
+using COMETH.Moteur.Bat.RC;
+using COMETH.TYPES.INTERNE_PREAMBULE;
+using COMETH.Util;
+using RE2020.Extensions.Interfaces_Extension;
+using static RE2020.Extensions.Constantes;
+using static COMETH.COMMUN.COMETH_Refs;
+
+namespace COMETH.Moteur.Ven.Entree_Air
+{
+    internal interface ICOMETH_Entree_Air_Fixe : ICOMETH_Entree_Air, RE2020.Extensions.IObjetBase
+    {
+        double R { get; set; }
+    }
+}

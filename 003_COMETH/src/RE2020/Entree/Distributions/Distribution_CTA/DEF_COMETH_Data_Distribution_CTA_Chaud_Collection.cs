@@ -1,0 +1,10 @@
+using RE2020.Extensions;
+
+namespace COMETH.Data.Entree.Dis.Data_Distribution_CTA
+{
+    public class COMETH_Data_Distribution_CTA_Chaud_Collection : COMETH_Data_Base_Collection<COMETH_Data_Distribution_CTA_Chaud>
+    {
+        public COMETH_Data_Distribution_CTA_Chaud_Collection() : base() { }
+
+    }
+}

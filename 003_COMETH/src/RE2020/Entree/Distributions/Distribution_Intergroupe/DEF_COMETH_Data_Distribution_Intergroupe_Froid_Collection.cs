@@ -1,0 +1,11 @@
+using RE2020.Extensions;
+using RE2020.Extensions.Distribution_Intergroupe_Froid;
+
+namespace COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe
+{
+    public class COMETH_Data_Distribution_Intergroupe_Froid_Collection : COMETH_Data_Base_Collection<COMETH_Data_Distribution_Intergroupe_Froid>
+    {
+        public COMETH_Data_Distribution_Intergroupe_Froid_Collection() : base() { }
+
+    }
+}
