@@ -1,7 +1,4 @@
 using System;
-using GARTARA.RE2020.Moteur.RT.Generateur.Generateur_Algo_RT;
-using GARTARA.RE2020.Moteur.RT.Valeurs_par_defaut.Model;
-using GARTARA.RE2020.Moteur.Variable;
 
 
 using RE2020.Extensions;
@@ -9,7 +6,6 @@ using RE2020.Extensions;
 
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.AbsoGaz;
-using COMETH.Data.Entree.Gen.Data_Interne_Moteur;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 
 namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Ecs

@@ -1,15 +1,10 @@
 using System;
-using GARTARA.RE2020.Moteur.RT.Generateur.Generateur_Algo_RT;
-using GARTARA.RE2020.Moteur.RT.Valeurs_par_defaut.Model;
-using GARTARA.RE2020.Moteur.Variable;
-using GARTARA.RE2020.Plugin.GenerationEnergie.Modeles_RT;
 
 using RE2020.Extensions;
 
 
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Refroidissement;
-using COMETH.Data.Entree.Gen.Data_Interne_Moteur;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 
 namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Refroidissement

@@ -1,8 +1,6 @@
 using COMETH.Data;
 using COMETH.Moteur.Gen.Generateur;
-using COMETH.Moteur.Gen.Ges.Regulation;
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution_Generateur;
 using System;
 
 namespace COMETH.Moteur.Gen.Generateur

@@ -9,14 +9,12 @@ using COMETH.Moteur.Dis.Distribution_Groupe;
 using COMETH.Moteur.Dis.Distribution_Intergroupe;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe;
-using COMETH.Moteur.Gen.Ges.Regulation;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using COMETH.Moteur.Projet;
 using COMETH.Moteur.Sto.Eau_Chaude;
 using COMETH.Moteur.Sto.PCAD;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution_Generateur;
 using System;
 using System.Collections.Generic;
 

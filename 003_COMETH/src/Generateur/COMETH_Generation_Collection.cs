@@ -10,7 +10,6 @@ using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using COMETH.Moteur.Sto.Eau_Chaude;
 using COMETH.Moteur.Sto.PCAD;
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution_Generateur;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
 using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;

@@ -1,6 +1,5 @@
 namespace COMETH.Moteur.Sto.PCAD
 {
-    using COMETH.Data.MF_Projet;
     internal class COMETH_PCAD_Collection : COMETH_Collection_Base<COMETH_PCAD>
     {
         public COMETH_PCAD_Collection()

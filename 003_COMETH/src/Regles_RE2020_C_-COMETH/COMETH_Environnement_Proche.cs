@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RE2020.Extensions.DonneesInternes;
 using RE2020.Extensions;
 using COMETH.Exceptions;
 using System.Threading;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using RE2020.Extensions.PlugOut;
 using COMETH.Moteur.Eex;
-using COMETH.Moteur.Eex.Climat;
 using RE2020.Extensions.Enums;
 
 namespace COMETH.Moteur.Eex.Masque

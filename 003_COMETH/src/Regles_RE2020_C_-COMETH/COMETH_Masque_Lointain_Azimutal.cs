@@ -1,5 +1,4 @@
 using System;
-using COMETH.Moteur.Eex.Climat;
 using COMETH.Moteur.Eex;
 using RE2020.Extensions;
 using RE2020.Extensions.PlugOut;

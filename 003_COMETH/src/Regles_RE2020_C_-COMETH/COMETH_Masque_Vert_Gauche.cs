@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using COMETH.Moteur.Eex.Climat;
 using COMETH.Moteur.Eex;
 using RE2020.Extensions;
 using RE2020.Extensions.PlugOut;

@@ -1,17 +1,9 @@
-using COMETH.BATIMENT.BALLON;
-using COMETH.BATIMENT.Bouclage;
 using COMETH.Data.Entree.Dis;
 using COMETH.Data.Entree.Gen;
 using COMETH.Data.Entree.Sto;
-using COMETH.Data.Entree.Sto.Data_COMETH;
 using COMETH.Data.Entree.Sto.Data_PCAD;
 using COMETH.Moteur.Bat.RC;
-using COMETH.Moteur.Sto.STEF;
-using COMETH.TYPES.INTERNE_STO_E70;
-using COMETH.Util;
 using RE2020.Extensions.Boucle_Solaire;
-using RE2020.Extensions.Consommation;
-using RE2020.Extensions.Interfaces_Extension.Divers;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 using System.Collections.Generic;
 using static COMETH.COMMUN.COMETH_Enumerations;

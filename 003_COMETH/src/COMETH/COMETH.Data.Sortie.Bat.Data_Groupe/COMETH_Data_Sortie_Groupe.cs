@@ -3,17 +3,14 @@ using System;
 using System.Collections.Generic;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Data.Sortie.Vecteur_ConsoElec;
-using COMETH.Moteur.Serveur;
 using RE2020.Extensions;
 using System.Runtime.InteropServices;
 using COMETH.Data.Sortie.Emi.Data_Ventilateur_Local;
 using COMETH.Data.Sortie.Ecl.Data_Eclairage;
 using COMETH.Data.Sortie.Bat.Data_Baie;
 using COMETH.Data.Sortie.Bat.Data_Paroi_Opaque;
-using COMETH.Data.Sortie.Bat.Data_Plancher_Bas;
 using COMETH.Data.Sortie.Ven.Grille;
 using COMETH.Data.Sortie.Bat.Data_Brasseur_Air;
-using COMETH.Data.Sortie.Emi.Data_Emetteur;
 
 namespace COMETH.Data.Sortie.Bat.Data_Groupe
 {

@@ -1,5 +1,3 @@
-using Cadenceur;
-using GARTARA.RE2020.Common.Data.Batiment.ConstructionElements.Walls;
 using RE2020.Extensions;
 using RE2020.Extensions.EspaceTampon;
 using System;

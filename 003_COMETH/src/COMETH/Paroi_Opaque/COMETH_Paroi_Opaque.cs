@@ -1,7 +1,4 @@
 using System;
-using Cadenceur;
-using GARTARA.RE2020.Common.Data.Batiment.ConstructionElements.Walls;
-using GARTARA.RE2020.MoteurCalcul.Common.Data.Batiment.ConstructionElements.Abstract;
 using RE2020.Extensions;
 using RE2020.Extensions.EspaceTampon;
 

@@ -1,5 +1,3 @@
-using COMETH.Data.Sortie.ConsoPoste;
-using COMETH.Moteur.Sys.Data.Sortie;
 using System;
 using System.Collections.Generic;
 using RE2020.Extensions.Groupe;

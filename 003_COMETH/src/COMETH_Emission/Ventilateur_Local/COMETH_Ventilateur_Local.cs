@@ -1,4 +1,3 @@
-using GARTARA.RE2020.Metier.Extensions;
 using RE2020;
 using RE2020.Extensions;
 using RE2020.Extensions.Emetteur_Froid;

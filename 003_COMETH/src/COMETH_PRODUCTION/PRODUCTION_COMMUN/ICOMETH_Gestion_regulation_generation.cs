@@ -3,9 +3,7 @@ using COMETH.Data.Entree.Gen;
 using COMETH.Moteur.Bat.RC;
 using System.Collections.Generic;
 
-using RE2020.Extensions.Consommation;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Extensions.Interfaces_Extension.Divers;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;

@@ -6,12 +6,9 @@ using System.ComponentModel.Composition;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 
 using RE2020.Extensions;
-using RE2020.Extensions.Consommation;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Extensions.Interfaces_Extension.Divers;
-using RE2020.Extensions.Metabolisme;
 
 
 namespace COMETH.Moteur.Gen.Source_Amont

@@ -1,5 +1,4 @@
 using COMETH.Moteur.Bat.RC;
-using COMETH.TYPES.INTERNE_TEF30;
 using RE2020.Extensions;
 
 namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation

@@ -1,8 +1,5 @@
-using GARTARA.Building.Simulation.Engine.Primitives;
-using GARTARA.Building.Simulation.Engine.Primitives.Properties;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using RE2020.Extensions.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;

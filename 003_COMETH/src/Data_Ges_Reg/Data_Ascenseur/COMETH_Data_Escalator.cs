@@ -1,5 +1,4 @@
 using COMETH.Extensions;
-using COMETH.Extensions.Classes;
 using COMETH.Extensions.Enums.Bat;
 using COMETH.Moteur.Bat.Ascenseur;
 using COMETH.Moteur.Bat.Escalator;

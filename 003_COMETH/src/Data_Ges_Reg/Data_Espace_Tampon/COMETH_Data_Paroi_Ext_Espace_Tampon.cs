@@ -2,7 +2,6 @@ using RE2020.Extensions;
 using System;
 using System.Collections.Generic;
 using Xml = System.Xml.Serialization;
-using COMETH.Extensions.Classes;
 using RE2020.Extensions.EspaceTampon;
 
 namespace COMETH.Data.Entree.Bat.Data_Espace_Tampon

@@ -1,13 +1,10 @@
 using COMETH.Extensions;
-using COMETH.Extensions.Classes;
 using COMETH.Extensions.Enums.Bat;
 using COMETH.Moteur.Bat.Baie;
 using COMETH.Moteur.Bat.Baie.Gestion.Auto;
 using COMETH.Moteur.Bat.Baie.Gestion.Manu;
 using COMETH.Moteur.Bat.Protection_Solaire;
-using COMETH.Moteur.Cte;
 using RE2020.Extensions;
-using RE2020.Extensions.Collections_PlugOut;
 using Xml = System.Xml.Serialization;
 
 namespace COMETH.Data.Entree.Bat.Data_Protection_Solaire

@@ -2,7 +2,6 @@
 using System;
 using System.ComponentModel.Composition;
 using RE2020.Extensions;
-using COMETH.Moteur.Occ.Usage;
 using RE2020.Extensions.Enums;
 #endregion
 

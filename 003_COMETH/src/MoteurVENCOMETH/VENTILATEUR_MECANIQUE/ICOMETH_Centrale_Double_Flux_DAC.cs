@@ -1,15 +1,8 @@
 using COMETH.COMMUN;
-using COMETH.TYPES.INTERNE_PREAMBULE;
-using COMETH.Util;
-using COMETH.BATIMENT.Bouclage;
-using COMETH.Data.Entree.Met;
 using RE2020.Extensions;
-using RE2020.Extensions.Interfaces_Extension.Structures;
 using RE2020.Extensions.Interfaces_Extension.Enums;
-using RE2020.Extensions.Interfaces_Extension.Donnees_Rt;
 using RE2020.Entree.Ven;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Extensions.Interfaces_Extension.Tables;
 
 namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 {

@@ -1,13 +1,7 @@
-using COMETH.BATIMENT.Bouclage;
-using COMETH.Data.Entree.Met;
-using COMETH.TYPES.INTERNE_PREAMBULE;
-using COMETH.Util;
 using RE2020.Entree.Ven;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Extensions.Interfaces_Extension.Donnees_Rt;
 using RE2020.Extensions.Interfaces_Extension.Enums;
-using RE2020.Extensions.Interfaces_Extension.Structures;
 
 namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 {

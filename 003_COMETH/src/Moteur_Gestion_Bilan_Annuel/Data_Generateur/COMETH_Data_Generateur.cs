@@ -1,6 +1,5 @@
 using System.Xml.Serialization ;
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution;
 
 namespace COMETH.Data.Entree.Gen.Data_Generateur
 {

@@ -11,8 +11,6 @@ using COMETH.Moteur.Dis.Distribution_CTA;
 using COMETH.Moteur.Dis.Distribution_Intergroupe;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution;
-using RE2020.Extensions.Distribution.Extra;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 

@@ -1,8 +1,4 @@
-using COMETH.BATIMENT.BALLON;
-using COMETH.BATIMENT.BALLON.items;
 using COMETH.COMMUN;
-using COMETH.Data.Entree.PVSuP;
-using COMETH_Data_Lib;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 

@@ -1,11 +1,6 @@
 using COMETH.COMMUN;
-using COMETH.Data.Entree.PVSuP;
-using COMETH.Util;
-using COMETH_Data_Lib;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Extensions.Interfaces_Extension.Donnees_Rt;
-using RE2020.Extensions.Metabolisme;
 using static COMETH.COMMUN.COMETH_Refs;
 using static COMETH.COMMUN.COMETH_Enumerations;
 

@@ -13,7 +13,6 @@ using COMETH.Moteur.Bat.RC.Temperature;
 using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Bat.Pertes_Recuperable;
 using COMETH.Moteur.Ecl.Eclairage;
-using COMETH.Moteur.Sys.Base_Groupe;
 
 namespace COMETH.Moteur.Bat.RC
 {

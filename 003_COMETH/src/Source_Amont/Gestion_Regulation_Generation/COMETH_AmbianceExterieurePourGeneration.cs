@@ -1,19 +1,13 @@
-using GARTARA_Data_Lib;
 using COMETH.Moteur.Gen;
 
 using COMETH;
 
 using COMETH.Moteur.Ven;
-using COMETH.Moteur.Ven.Caisson_Extraction;
 
 using COMETH.Data.Sortie;
-using COMETH.Moteur.Res;
-using COMETH.Moteur.Sou;
 using COMETH.Moteur.Gen.Generateur;
-using COMETH.Data.Sortie.Gen.Source_Amont;
 using COMETH.Data.Sortie.Gen.Data_Source_Amont;
 using RE2020.Extensions;
-using COMETH.Moteur.Enr;
 
 
 namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation

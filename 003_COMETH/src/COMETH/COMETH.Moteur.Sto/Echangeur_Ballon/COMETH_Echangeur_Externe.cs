@@ -1,5 +1,4 @@
 using COMETH.Data.Entree.Sto.Data_Echangeur_Ballon;
-using COMETH.Math_GARTARA;
 using System;
 
 

@@ -1,6 +1,4 @@
-using GARTARA.RE2020.Metier.Extensions;
 using RE2020;
-using RE2020.Extensions.Emetteur;
 using RE2020.Extensions.Emetteur_Froid;
 using RE2020.Extensions.Enums;
 using RE2020.Extensions.Ventilateur_Local;

@@ -1,8 +1,6 @@
 using GARTARA;
-using GARTARA.Data;
 using GARTARA_Data;
 using GARTARA.SimulParam;
-using GARTARA.Xml;
 
 namespace COMETH.Data.Sortie.Ven.Grille
 {

@@ -2,11 +2,9 @@ using System;
 using System.Xml;
 using RE2020.Extensions;
 using GARTARA;
-using GARTARA.Data;
 using GARTARA_Data;
 using GARTARA.SimulParam;
 using COMETH.Data;
-using GARTARA.Xml;
 
 namespace COMETH.Data.Sortie.Ven.Data_Ventilations_Mecaniques
 {

@@ -1,6 +1,5 @@
 using RE2020.Extensions;
 using RE2020.Extensions.EspaceTampon;
-using COMETH.Tools;
 using COMETH.Data.Entree.Dis.Data_Distribution_CTA;
 using COMETH.Data.Entree.Dis.Data_Distribution_Groupe;
 using COMETH.Data.Sortie.Dis.Data_Distribution;
@@ -8,20 +7,15 @@ using COMETH.Moteur.Bat;
 using COMETH.Moteur.Dis.Distribution_CTA;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe;
-using COMETH.Moteur.Dis.OAPV;
 using COMETH.Moteur.Emi.Emetteur;
-using COMETH.Moteur.Ven.Conduit_Ventilation;
-using COMETH.Moteur.Ven.Conduit_Ventilation_Mecanique;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;
 using COMETH.Moteur.Ven.Ventilation_Specifique;
-using COMETH.Moteur.Zon;
 using COMETH.Moteur.Projet;
 using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Enums;
 using System;
 using System.ComponentModel.Composition;
 using System.Linq;
-using COMETH.Moteur.Dis.Moteur_Regulation_PID;
 
 namespace COMETH.Moteur.Dis.Distribution_Groupe
 {

@@ -1,12 +1,10 @@
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution_CTA;
 using RE2020.Extensions.Distribution_Groupe;
 using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Distribution_Intergroupe;
 using COMETH.Moteur;
 using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Dis.Distribution_CTA;
-using COMETH.Moteur.Dis.Distribution_Intergroupe.Gestion_Regulation_Distribution_Intergroupe;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;

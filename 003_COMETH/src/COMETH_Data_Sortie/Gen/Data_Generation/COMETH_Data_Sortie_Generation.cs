@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
 
-using GARTARA.RE2020.Engine.Interface.Classe_Base;
 
 using GARTARA_Data;
-using COMETH_Data;
 using COMETH.Data.Sortie.Gen.Data_Gestion_Regulation_Generation;
 
 namespace COMETH.Data.Sortie.Gen.Data_Generation

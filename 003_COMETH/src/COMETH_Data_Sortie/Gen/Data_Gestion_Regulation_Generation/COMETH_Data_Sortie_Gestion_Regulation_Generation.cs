@@ -3,11 +3,8 @@ using System.Collections.Generic;
 
 using System.ComponentModel.Composition;
 
-using GARTARA.RE2020.Engine.Interface.Classe_Base;
 
 using GARTARA_Data;
-using COMETH_Data;
-using Log;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_AS_Instantane;

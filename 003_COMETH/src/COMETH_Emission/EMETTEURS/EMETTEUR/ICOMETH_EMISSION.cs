@@ -1,12 +1,6 @@
-using COMETH.BATIMENT;
 using COMETH.COMMUN;
 using COMETH.Moteur.Bat.RC;
-using COMETH.Moteur.Ein.NbOccupants;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
-using COMETH.Moteur.Gen.Gestion_Tef30;
-using COMETH.TYPES.INTERNE_ECS;
-using COMETH.TYPES.INTERNE_TEF30;
-using RE2020.Entree.Emi.Table;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
 using RE2020.Extensions.Interfaces_Extension.Enums;

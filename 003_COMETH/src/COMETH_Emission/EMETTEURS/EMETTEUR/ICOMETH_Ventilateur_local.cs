@@ -1,7 +1,6 @@
 using COMETH.Moteur.Bat.RC;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Util;
 using System.ComponentModel.Composition;
 
 namespace COMETH.Moteur.Emi.Emetteur

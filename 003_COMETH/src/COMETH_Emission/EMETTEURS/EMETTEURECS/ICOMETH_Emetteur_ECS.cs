@@ -1,9 +1,6 @@
 using COMETH.COMMUN;
 using COMETH.Data.Entree.Dis;
 using COMETH.Moteur.Bat.RC;
-using COMETH.TYPES.INTERNE_ECS;
-using COMETH.TYPES.INTERNE_ECS_STRUCTURE;
-using RE2020.Entree.Emi.Table;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
 using static COMETH.COMMUN.COMETH_Refs;

@@ -1,4 +1,3 @@
-using COMETH.Data.Entree.Sto.Assemblage_Ballon;
 using COMETH.Data.Entree.Sto.Data_PCAD;
 using COMETH.Data.Sortie;
 using COMETH.Data.Sortie.Sto.Data_PCAD;

@@ -7,18 +7,15 @@ using System.Linq;
 using System.Reflection;
 using COMETH.Data.Entree.Bat;
 using COMETH.Data.Entree.Data_Projet;
-using COMETH.Data.Repair;
 using COMETH.Data.Sortie.Gen.Data_Boucle_Solaire;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Data.Sortie.Ven.Data_Ventilations_Mecaniques;
 using COMETH.Exceptions;
 using COMETH.Moteur.Cadenceur;
-using COMETH.Moteur.Categorisation;
 using COMETH.Moteur.Eex.Masque;
 using COMETH.Moteur.Eex.Meteo;
 using COMETH.Moteur.Eex.Meteo.Climat;
 using COMETH.Moteur.Projet;
-using COMETH.Moteur.Zoning.Locaux.Locaux_Histo;
 using RE2020.Extensions;
 using RE2020.Extensions.Boucle_Solaire;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
@@ -26,7 +23,6 @@ using RE2020.Extensions.Distribution_Intergroupe_Mixte;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
 using RE2020.Extensions.Emetteur_Froid;
 using RE2020.Extensions.EspaceTampon;
-using RE2020.Extensions.Interne;
 using RE2020.Extensions.Production_Stockage;
 
 namespace COMETH.ExtensionsManager

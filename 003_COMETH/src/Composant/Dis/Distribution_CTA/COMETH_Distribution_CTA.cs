@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using COMETH.Data.Sortie.Dis.Data_Ventilation;
-using COMETH.Moteur.Enum;
-using COMETH.Moteur.Services;
-using GARTARA.CoMoTh;
 using RE2020.Extensions;
 using static System.Math;
 using Enums = RE2020.Extensions.Enums;

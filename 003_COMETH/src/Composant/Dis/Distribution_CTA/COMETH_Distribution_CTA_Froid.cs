@@ -1,16 +1,12 @@
 using System;
-using GARTARA.CoMoTh;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
 using static System.Math;
 using RE2020.Extensions.Enums;
 using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Groupe_Froid;
-using COMETH.Moteur.Enum;
-using COMETH.Data.Sortie.Dis.Data_Ventilation;
 using COMETH.Data.Sortie.Bat;
 using RE2020.Extensions.Distribution_Groupe;
 using RE2020.Extensions.EspaceTampon;
-using COMETH.Moteur.Services;
 
 namespace COMETH.Moteur.Dis.Distribution_CTA
 {

@@ -1,6 +1,4 @@
 using COMETH.Data.Sortie.Bat;
-using COMETH.Moteur.Enum;
-using COMETH.Moteur.Services;
 using RE2020.Extensions;
 
 namespace COMETH.Moteur.Dis.Distribution_Evacuation_EG

@@ -1,9 +1,7 @@
 #region "Imports"
 using System.Collections.Generic;
 using COMETH.Moteur;
-using COMETH.Moteur.Eex.Paroi_Verticale;
 using RE2020.Extensions;
-using COMETH.Moteur.Bat.Mcp;
 using System.Xml.Serialization;
 using COMETH.Moteur.Bat.Ascenseur;
 #endregion

@@ -1,4 +1,3 @@
-using COMETH.Data.Entree.Met;
 using System.Text;
 
 namespace COMETH.Moteur.Eex.Meteo

@@ -1,5 +1,4 @@
 using RE2020.Extensions.Interfaces_Extension.Enums;
-using RE2020.Extensions.Interfaces_Extension.Structures;
 
 namespace COMETH.Moteur.Ein.Relance
 {

@@ -1,6 +1,4 @@
-using COMETH.Moteur.Doc.DATAI;
 using RE2020.Extensions;
-using Syrthes;
 
 namespace COMETH.Moteur.Bat.Baie
 {

@@ -2,7 +2,6 @@
 using System.ComponentModel.Composition;
 using System.Numerics;
 using RE2020.Extensions;
-using RE2020.Extensions.Occ.Terminaux;
 #endregion
 
 namespace COMETH.Moteur.Bat.Espace_Tampon

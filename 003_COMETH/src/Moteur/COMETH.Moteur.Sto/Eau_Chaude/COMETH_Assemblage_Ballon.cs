@@ -1,9 +1,6 @@
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon;
-using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_2_Ballons;
 using COMETH.Exceptions;
-using COMETH.Math_GARTARA;
 using RE2020.Extensions;
 using RE2020.Extensions.Production_Stockage;
 using System;

@@ -1,6 +1,5 @@
 using System;
 
-using COMETH_Variables;
 
 namespace COMETH.Moteur.Pv.Photovoltaique
 {

@@ -1,4 +1,3 @@
-using COMETH_Variables;
 
 namespace COMETH.Moteur.Pv.Photovoltaique_NORT
 {

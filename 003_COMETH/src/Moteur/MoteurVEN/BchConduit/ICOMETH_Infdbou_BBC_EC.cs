@@ -1,6 +1,4 @@
-using COMETH.BATIMENT.Bouclage;
 using COMETH.Moteur.Bat.RC;
-using COMETH.Util;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 
 namespace COMETH.Moteur.Ven.Bouche_Conduit

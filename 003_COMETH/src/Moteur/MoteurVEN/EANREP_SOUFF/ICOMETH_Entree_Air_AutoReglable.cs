@@ -1,13 +1,8 @@
-using COMETH.BATIMENT.Bouclage;
 using COMETH.COMMUN;
 using COMETH.Data.Entree.Ven;
 using COMETH.Moteur.Bat.RC;
-using COMETH.TYPES.INTERNE_PREAMBULE;
-using COMETH.Util;
 using RE2020.Extensions.Interfaces_Extension;
-using RE2020.Extensions.Interfaces_Extension.Donnees_Rt;
 using RE2020.Extensions.Interfaces_Extension.Enums;
-using RE2020.Extensions.Interfaces_Extension.Structures;
 using static COMETH.COMMUN.COMETH_Refs;
 using static RE2020.Extensions.Constantes;
 

@@ -7,7 +7,6 @@ using COMETH.Moteur.Dis.Distribution_Intergroupe;
 using COMETH.Moteur.Dis.Distribution_Intergroupe_ECS;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Moteur.Sto.Eau_Chaude;
-using COMETH.Moteur.Tools;
 using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;

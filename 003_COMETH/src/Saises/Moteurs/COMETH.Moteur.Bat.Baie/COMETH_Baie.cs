@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
 
-using GARTARA.COMETH;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
 using RE2020.Extensions.EspaceTampon;
 using RE2020.Extensions.PlugOut;
 using COMETH.Extensions.Enums.Bat;
-using COMETH.Moteur.Climat;
 using COMETH.Moteur.Bat.Protection_Solaire;
 using COMETH.Moteur.Bat.Gestion_Ouverture;
 using COMETH.Moteur.Bat.Baie.Gestion;

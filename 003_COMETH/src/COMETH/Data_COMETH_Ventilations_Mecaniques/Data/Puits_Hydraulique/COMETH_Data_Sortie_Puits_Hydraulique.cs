@@ -1,9 +1,6 @@
 using GARTARA.SimulParam;
 using GARTARA;
-using GARTARA.Data;
 using GARTARA_Data;
-using GARTARA.Message;
-using GARTARA.Xml;
 
 namespace COMETH.Data.Sortie.Ven.Data_Puits_Hydraulique
 {

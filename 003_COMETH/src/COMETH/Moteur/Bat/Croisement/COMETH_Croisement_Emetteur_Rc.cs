@@ -3,7 +3,6 @@ using System.Linq;
 using RE2020;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using RE2020.Extensions.RC;
 
 using COMETH.Moteur.Bat.RC;
 using COMETH.Moteur.Emi.Emetteur;

@@ -1,8 +1,6 @@
-using COMETH.Algo.MathHelper;
 using COMETH.Data.Entree.Dis.Data_Distribution_Groupe_ECS;
 using COMETH.Data.Sortie.Dis.Data_Distribution;
 using RE2020.Extensions;
-using RE2020.Extensions.Climat;
 using RE2020.Extensions.Distribution_Groupe_ECS;
 using RE2020.Extensions.Emetteur_ECS;
 using RE2020.Extensions.EspaceTampon;

@@ -4,8 +4,6 @@ using System.Linq;
 using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Enums;
-using COMETH.Data.Sortie.Dis.Data_LM;
-using COMETH.Data.Sortie.Dis.Data_CHL;
 using COMETH.Moteur.Projet;
 using COMETH.Moteur.Bat.Batiment;
 using System.ComponentModel.Composition;

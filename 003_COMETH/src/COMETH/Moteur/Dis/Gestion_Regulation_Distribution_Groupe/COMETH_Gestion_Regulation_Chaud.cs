@@ -7,7 +7,6 @@ using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
 using static RE2020.Math.Round;
 using RE2020.Extensions;
 using COMETH.Moteur.Dis.Distribution_Groupe.Gestion_Regulation_Groupe;
-using COMETH.Data.Sortie.Dis.Data_CHL;
 
 namespace COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe
 {

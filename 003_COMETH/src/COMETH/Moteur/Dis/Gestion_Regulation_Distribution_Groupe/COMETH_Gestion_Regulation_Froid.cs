@@ -3,7 +3,6 @@ using RE2020.Extensions.Distribution_Groupe;
 using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Enums;
 using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
-using COMETH.Data.Sortie.Dis.Data_CHL;
 using System.ComponentModel.Composition;
 using RE2020.Extensions;
 using COMETH.Moteur.Dis.Distribution_Groupe.Gestion_Regulation_Groupe;

@@ -1,15 +1,10 @@
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Moteur.Gen.Generateur.Tenv;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT;
 using COMETH.Moteur.Gen.Generation;
-using COMETH.Moteur.Gen.Reseaux;
 using COMETH.Moteur.Sto.Echangeur_Ballon;
 using RE2020.Extensions;
-using RE2020.Extensions.Generateur;
-using RE2020.Extensions.Generation;
 using RE2020.Extensions.Production_Stockage;
-using RE2020.Reglementaire;
 using System;
 
 

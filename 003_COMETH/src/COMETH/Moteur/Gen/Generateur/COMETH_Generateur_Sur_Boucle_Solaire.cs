@@ -2,17 +2,8 @@ using COMETH.Data.Entree.Gen.Data_Generateur;
 using System.Dynamic;
 using COMETH.Data.Entree;
 using COMETH.Data.Sortie;
-using COMETH.Data.Sortie.PAC;
-using COMETH.Moteur.Gen.Generateur.Tenv;
-using COMETH.Moteur.Gen.Reseaux;
-using COMETH.Moteur.Gen.Reseaux.Capteur;
 using COMETH.Moteur.Sto.Echangeur_Ballon;
-using RE2020.Reglementaire;
-using RE2020.Extensions.Data_Hydrauliques;
 using RE2020.Extensions;
-using RE2020.Extensions.Generateur;
-using RE2020.Extensions.Generation;
-using RE2020.Extensions.Data.Gen;
 using RE2020.Extensions.Production_Stockage;
 using System.ComponentModel.Composition;
 

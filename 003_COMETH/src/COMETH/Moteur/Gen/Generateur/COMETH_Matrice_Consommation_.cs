@@ -1,8 +1,6 @@
 using COMETH.Data.Entree;
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Sortie;
-using COMETH.Data.Sortie.PAC;
-using COMETH.Moteur.Sto.PAC;
 using RE2020.Extensions;
 using System;
 

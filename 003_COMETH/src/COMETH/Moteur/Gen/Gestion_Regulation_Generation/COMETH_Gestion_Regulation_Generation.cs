@@ -5,8 +5,6 @@ using RE2020.Extensions.EspaceTampon;
 using System.Linq;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Fonction;
-using RE2020.Log;
 
 namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 {

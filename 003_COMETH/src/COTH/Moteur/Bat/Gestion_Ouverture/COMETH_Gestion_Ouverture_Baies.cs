@@ -6,7 +6,6 @@ namespace COMETH.Moteur.Bat.Gestion_Ouverture
 	using COMETH.Moteur.Cadenceur;
 	using COMETH.Moteur.Ven.Calcul_Ventil;
 	using COMETH.Typologie;
-	using COMETH.Typologie.Systeme_Vt;
 	using RE2020.Extensions;
 	using RE2020.Extensions.Enums;
 	using System;

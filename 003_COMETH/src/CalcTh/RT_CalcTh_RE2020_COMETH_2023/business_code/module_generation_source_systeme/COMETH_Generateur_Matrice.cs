@@ -2,38 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using COMETH.Data.Entree.Gen.Data_Emetteur.Chauffage;
-using COMETH.Data.Entree.Gen.Data_Emetteur.Refroidissement;
-using COMETH.Data.Entree.Gen.Data_Emetteur.ECS;
-using COMETH.Data.Entree.Gen.Data_Emetteur;
 
-using COMETH.Data.Sortie.Gen.Data_Emetteur;
-using COMETH.Data.Sortie.Gen.Data_Emetteur.Chauffage;
-using COMETH.Data.Sortie.Gen.Data_Emetteur.Refroidissement;
-using COMETH.Data.Sortie.Gen.Data_Emetteur.ECS;
 
-using COMETH.Data.Sortie.Generics;
 
 using COMETH.Data.Entree;
 
-using COMETH.Reseaux.Traitement;
 
 using COMETH.Data;
 
-using RT_Message;
 
-using COMETH.Composites.Calculs_Deperditions.Baie;
-using COMETH.Composites.Calculs_Deperditions;
 using COMETH.Data.Entree.Gen.Data_Generateur;
 
-using COMETH.Composites;
-using COMETH.Composites.Calculs_Deperditions.Opaques;
 
 using RE2020.Extensions;
-using COMETH.Data.Entree.Climat;
-using COMETH.SoldeLin.Utils;
-using COMETH.Data.Utils;
-using COMETH.Data.Resultats.Thermiques;
 
 namespace COMETH.Moteur.Gen.Generateur
 {

@@ -2,8 +2,6 @@ using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using RE2020.Extensions.Etendue_Validite;
-using RE2020.Extensions.Exceptions;
 using System;
 using System.Collections.Generic;
 

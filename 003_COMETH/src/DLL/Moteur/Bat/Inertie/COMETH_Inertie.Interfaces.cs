@@ -1,4 +1,3 @@
-using COMETH.Data.Entree.Bat.Data_Comp_Inertie;
 using RE2020.Extensions;
 
 namespace COMETH.Moteur.Bat.Inertie

@@ -1,7 +1,6 @@
 using COMETH.Extensions.Enums.Bat;
 using COMETH.Moteur.Bat.Baie.Gestion.Auto;
 using COMETH.Moteur.Bat.Baie.Gestion.Manu;
-using COMETH.Utils;
 using RE2020.Extensions;
 
 namespace COMETH.Moteur.Bat.Protection_Solaire

@@ -1,4 +1,3 @@
-using COMETH.Utils;
 using RE2020.Extensions;
 
 namespace COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe

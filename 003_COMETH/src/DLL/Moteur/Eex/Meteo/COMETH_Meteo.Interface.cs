@@ -1,5 +1,4 @@
 using RE2020.Extensions;
-using COMETH.Utils;
 
 namespace COMETH.Moteur.Eex.Meteo
 {

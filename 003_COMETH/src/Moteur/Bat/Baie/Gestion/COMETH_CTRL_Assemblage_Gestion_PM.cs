@@ -2,7 +2,6 @@ using COMETH;
 using COMETH.Extensions.Enums.Bat;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using Syrthes.Compilation.ResultsExtremum;
 using static RE2020.Extensions.GuidList;
 using static RE2020.Extensions.I_Gestion_Auto_PM;
 

@@ -1,10 +1,8 @@
 using COMETH.Extensions.Enums.Bat;
 using COMETH.Moteur.Bat.Baie.Gestion.Auto;
-using COMETH.Moteur.BEES.Sortie;
 using Math_GARTARA.Hysteresis;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using Syrthes.Compilation.ResultsExtremum;
 using static RE2020.Extensions.GuidList;
 using static RE2020.Extensions.I_Gestion_Auto_PM;
 

@@ -1,9 +1,7 @@
 using COMETH.Moteur.Bat.Baie.Gestion.Auto;
-using COMETH.Moteur.BEES.Sortie;
 using Math_GARTARA.Hysteresis;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using Syrthes.Compilation.ResultsExtremum;
 using System;
 
 namespace COMETH.Moteur.Bat.Baie.Gestion

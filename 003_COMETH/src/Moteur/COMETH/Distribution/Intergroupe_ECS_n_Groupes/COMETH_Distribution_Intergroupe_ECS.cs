@@ -7,10 +7,8 @@ using COMETH;
 using COMETH.Data.Entree.Dis.Data_Distribution_Groupe_ECS;
 using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe_ECS;
 using COMETH.Data.Sortie.Dis.Data_Distribution;
-using COMETH.Moteur.Dis.Data.Distribution_Groupe_ECS;
 using COMETH.Moteur.Dis.Distribution_Groupe_ECS;
 using COMETH.Moteur.Projet;
-using COMETH.Outils;
 using COMETH.Exceptions;
 
 namespace COMETH.Moteur.Dis.Distribution_Intergroupe_ECS

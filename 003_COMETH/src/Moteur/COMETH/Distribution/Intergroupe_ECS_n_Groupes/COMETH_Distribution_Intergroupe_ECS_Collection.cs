@@ -4,7 +4,6 @@ using System.Linq;
 using COMETH.Moteur.Projet;
 using RE2020.Extensions.Distribution_Groupe_ECS;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
-using COMETH.Outils;
 using COMETH.Exceptions;
 
 namespace COMETH.Moteur.Dis.Distribution_Intergroupe_ECS

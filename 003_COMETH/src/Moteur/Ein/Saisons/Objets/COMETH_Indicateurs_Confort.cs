@@ -2,13 +2,10 @@ using System;
 using System.Linq;
 using RE2020.Extensions;
 using COMETH.Data;
-using COMETH.Data.Enums;
 using COMETH.Data.Entree.Ein;
 using COMETH.Moteur;
 using COMETH.Moteur.Ein;
 using COMETH.Moteur.Ein.Saisons;
-using GARTARA.Data;
-using COMETH.Data.Entree.Reg;
 
 namespace COMETH.Moteur.Ein.Saisons
 {

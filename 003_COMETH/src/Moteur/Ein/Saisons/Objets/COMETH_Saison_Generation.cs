@@ -8,8 +8,6 @@ using COMETH.Data.Entree.Ein;
 using COMETH.Data.Entree.Gen.Data_Gestion_Regulation_Generation;
 using COMETH.Moteur;
 using COMETH.Moteur.Ein.Saisons;
-using GARTARA.Data;
-using COMETH.Data.Entree.Reg;
 using static COMETH.Moteur.Ein.Saisons.COMETH_Saison_Generation;
 
 namespace COMETH.Moteur.Ein.Saisons

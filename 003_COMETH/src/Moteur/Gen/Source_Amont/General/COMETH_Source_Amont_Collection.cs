@@ -1,7 +1,6 @@
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Reversible;
 using RE2020.Extensions;
 using COMETH.Data.Sortie;
-using GARTARA_Data_Lib;
 
 
 namespace COMETH.Moteur.Gen.Source_Amont

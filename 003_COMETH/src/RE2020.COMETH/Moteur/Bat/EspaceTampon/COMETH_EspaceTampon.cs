@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using COMETH.Moteur.Bat.Baie;
-using COMETH.Moteur.Bat.Equipements;
 using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Bat.Lineaire;
-using COMETH.Moteur.Bat.ZoneInfiltrationMultizone;
 using COMETH.Data.Sortie.Bat.Data_Espace_Tampon;
 using RE2020.Extensions.EspaceTampon;
 using RE2020.Extensions;
 using RE2020.Extensions.Groupe;
-using RE2020.Extensions.Equipements;
 
 namespace COMETH.Moteur.Bat.Espace_Tampon
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using COMETH.Data.Entree.Bat.Systemes_Thermo;
 using COMETH.Data.Sortie.Bat.Data_Espace_Tampon;
 using COMETH.Exceptions;
-using COMETH.Moteur.Composant;
 using RE2020.Extensions;
 using RE2020.Extensions.EspaceTampon;
 

@@ -1,5 +1,4 @@
 using COMETH.Moteur.Bat;
-using COMETH.Moteur.Data.Simulation.Data.Ach;
 
 namespace COMETH.Moteur.Ecl.Eclairage
 {

@@ -7,7 +7,6 @@ using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Refroidi
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_Autre;
-using COMETH.Moteur.Autres;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Chauffage;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.DoubleService;
@@ -18,13 +17,10 @@ using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Refroidissement;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Reversible;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.TripleService;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Chauffage;
-using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Production_Directe_ECS;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Production_Indirecte_ECS;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Refroidissement;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Reversible;
-using COMETH.Moteur.Gen.Generateur.Thermodynamique.Reversible;
 using COMETH.Moteur.Sto.Eau_Chaude;
-using COMETH.Moteur.Sto.Eau_Chaude.Assemblage_Ballon.RT;
 using RE2020.Extensions;
 using System;
 

@@ -1,5 +1,4 @@
 using RE2020.Extensions;
-using RE2020.Extensions.Distribution_Intergroupe_Froid;
 
 namespace COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe
 {

@@ -1,6 +1,4 @@
 using System;
-using COMETH.Moteur.Bat.Iterateur;
-using RE2020.Utils;
 
 namespace COMETH.Moteur.Bat.Enveloppe
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using COMETH.Data.Sortie.Ein.Saisons;
 using COMETH.Exceptions;
 using COMETH.Extensions.Enums;
 using COMETH.Moteur.Bat.Baie;
@@ -23,7 +22,6 @@ using RE2020.Extensions;
 using COMETH.Data.Entree.Bat.Data_Paroi_Opaque;
 using COMETH.Data.Entree.Ein.Data_Saison;
 using RE2020.Extensions.Groupe;
-using RE2020.Extensions.Mobilier;
 using RE2020.Extensions.Ventilateur_Local;
 using RE2020.Extensions.Enums;
 using RE2020.Extensions.Interfaces_Extension.Enums;
@@ -48,7 +46,6 @@ using COMETH.Moteur.Bat.Baie.Gestion;
 using COMETH.Moteur.Bat.Baie.Gestion.Auto;
 using COMETH.Moteur.Bat.Baie.Gestion.Manu;
 using COMETH.Moteur.Bat.Gestion_Ouverture;
-using COMETH.Moteur.Emi.Emetteur.Ouverture_Prot_Hiver;
 using COMETH.Typologie;
 
 namespace COMETH.Moteur.Bat.Groupe

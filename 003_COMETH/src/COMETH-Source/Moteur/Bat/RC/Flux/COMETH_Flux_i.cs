@@ -1,6 +1,5 @@
 using COMETH.Moteur.Bat.Baie;
 using COMETH.Moteur.Bat.Enveloppe;
-using COMETH.Moteur.Bat.Ext_Libs;
 using COMETH.Moteur.Bat.Inertie;
 using COMETH.Moteur.Bat.Lineaire;
 using COMETH.Moteur.Bat.Paroi_Opaque;

@@ -1,6 +1,5 @@
 using COMETH.Moteur.Bat.Baie;
 using COMETH.Moteur.Bat.Enveloppe;
-using COMETH.Moteur.Bat.Ext_Libs;
 using COMETH.Moteur.Bat.Inertie;
 using COMETH.Moteur.Bat.RC.Resistance;
 using COMETH.Moteur.Ein.Apport_Interne;

@@ -1,6 +1,5 @@
 using COMETH.Moteur.Bat.Baie;
 using COMETH.Moteur.Bat.Enveloppe;
-using COMETH.Moteur.Bat.Ext_Libs;
 using System;
 
 namespace COMETH.Moteur.Bat.RC.Resistance

@@ -1,6 +1,5 @@
 using COMETH.Data.Sortie.Dis.Data_Distribution;
 using GARTARA_Data;
-using Cadenceur;
 using System.Collections.Generic;
 
 namespace COMETH.Data.Sortie.Dis.Data_Gestion_Regulation_Distribution_Intergroupe

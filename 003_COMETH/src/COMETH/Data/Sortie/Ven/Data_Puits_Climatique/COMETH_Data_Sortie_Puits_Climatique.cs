@@ -1,5 +1,4 @@
 using GARTARA_Data;
-using Cadenceur;
 
 namespace COMETH.Data.Sortie.Ven.Data_Puits_Climatique
 {

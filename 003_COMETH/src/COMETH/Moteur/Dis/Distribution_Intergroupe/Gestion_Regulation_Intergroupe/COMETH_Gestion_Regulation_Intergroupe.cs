@@ -4,7 +4,6 @@ using System.Linq;
 using RE2020.Extensions.Enums;
 using RE2020.Extensions.Distribution_Intergroupe;
 using COMETH.Data.Sortie.Dis.Data_Gestion_Regulation_Distribution_Intergroupe;
-using COMETH.Data.Sortie.Dis.Data_CHL;
 using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Groupe;
 using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe.Data_Gestion_Regulation_Intergroupe;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GARTARA.REGLES.RE2020_Metre.TraceAppel;
 using RE2020.Extensions;
 using RE2020.Extensions.EspaceTampon;
 using RE2020.Extensions.Production_Stockage;
@@ -9,7 +8,6 @@ using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Sortie.Gen.Data_Boucle_Solaire;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Data.Sortie.Gen.Data_Gestion_Regulation_Generation;
-using COMETH.Data.Sortie.Gen.Data_Indicateurs_Generaux;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_AS_Instantane;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_Autre;
 using COMETH.Moteur.Gen.Generateur;
@@ -20,7 +18,6 @@ using System.Linq;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 #if RE2020_V1
 using ICOMETH_Data_Sortie_Indicateurs_Generaux_2022 = COMETH.Data.Entree.Gen.Data_Indicateurs_Generaux.IData_ICOMETH_Sortie_Generale_2023;
-using GARTARA.RE2020.Extensions.Boucle_Solaire;
 #endif
 #if !RE2020_V1
 using ICOMETH_Data_Sortie_Indicateurs_Generaux_2022 = COMETH.Data.Entree.Gen.Data_Indicateurs_Generaux.ICOMETH_Data_Sortie_Indicateurs_Generaux_2022;

@@ -1,6 +1,5 @@
 using COMETH.Data.Sortie.Ven.Data_Ventilations_Mecaniques;
 using COMETH.Exceptions;
-using COMETH.Interface.Impl.System.ProxyDLL;
 using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Ven.Puits_Climatique;
 using COMETH.Moteur.Ven.Puits_Hydraulique;

@@ -5,9 +5,6 @@ using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Enums;
-using RE2020.Reglementaire;
-using RE2020.Reglementaire.Data.Objet;
-using StandardMathNet;
 using System;
 using System.Linq;
 

@@ -4,7 +4,6 @@ using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Intergroupe;
 using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
-using StandardMathNet;
 using System;
 using System.Linq;
 

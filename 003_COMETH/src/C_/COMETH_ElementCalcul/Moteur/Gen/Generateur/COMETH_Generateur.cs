@@ -1,24 +1,9 @@
 using System;
 using System.ComponentModel.Composition;
 using COMETH.Data.Entree.Gen.Data_Generateur;
-using COMETH.Data.Entree.Sortie.Gen.Data_Commun;
-using COMETH.Data.Entree.Stockage.Electrique;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Data.Sortie.Gen.Data_Generateur_PV;
-using COMETH.Donnees_communes;
-using COMETH.Donnees_communes.FactDim;
-using COMETH.Data.Dimensionnement.Enveloppe.Vitrages;
-using COMETH.Moteur.Dim.Emission;
-using COMETH.Moteur.Dim.Generateur;
-using COMETH.Moteur.Dim.Emission.Emission_Pac;
-using COMETH.Moteur.Dim.Gen;
-using COMETH.Moteur.Phy.Generateur;
 using COMETH.Moteur.Sto.Eau_Chaude;
-using COMETH.Moteur.Sto.Electrique;
-using COMETH.Moteur.Sto.Electrique.Batterie;
-using COMETH.Moteur.Gen.Generateur.PV;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Reversible;
-using COMETH.Moteur.Gen.Generateur.Thermodynamique.Temperature_stabilise_HP_BC;
 using RE2020.Extensions;
 using RE2020.Extensions.Boucle_Solaire;
 

@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
-using COMETH.Donnees_communes.FactDim;
 
 
 
-using COMETH.COMETH_ElementCalcul.Moteur.geographie;
 using RE2020.Extensions;
 
 

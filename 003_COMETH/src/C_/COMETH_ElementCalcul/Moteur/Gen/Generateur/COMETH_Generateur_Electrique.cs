@@ -1,7 +1,5 @@
 using COMETH.Data.Entree.Gen.Data_Generateur;
-using COMETH.Data.Entree.Gen.Data_Generateur_PV;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Moteur.Dim.Gen;
 using System;
 using RE2020.Extensions;
 

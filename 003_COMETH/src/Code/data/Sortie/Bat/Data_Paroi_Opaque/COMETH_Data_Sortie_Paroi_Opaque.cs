@@ -1,7 +1,5 @@
 using System.Xml.Serialization;
 using GARTARA_Data;
-using COMETH.Data.Sortie.Vecteur_Flux_Part;
-using COMETH.Data.Sortie.Vecteur_Flux_Composant;
 
 namespace COMETH.Data.Sortie.Bat.Data_Paroi_Opaque
 {

@@ -1,6 +1,4 @@
-using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_AS_Instantane;
-using COMETH.Data.Sortie.Sto.Eau_Chaude;
 using COMETH.Exceptions;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;

@@ -1,6 +1,4 @@
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
-using COMETH.Data.Sortie.Common.Data_Sortie_Generateur;
-using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_Autre;
 using COMETH.Exceptions;
 using RE2020.Extensions;

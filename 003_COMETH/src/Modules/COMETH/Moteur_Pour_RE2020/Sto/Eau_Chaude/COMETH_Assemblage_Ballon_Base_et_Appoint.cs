@@ -1,6 +1,5 @@
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_Autre;
-using COMETH.Data.Sortie.Sto.Eau_Chaude;
 using COMETH.Exceptions;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;

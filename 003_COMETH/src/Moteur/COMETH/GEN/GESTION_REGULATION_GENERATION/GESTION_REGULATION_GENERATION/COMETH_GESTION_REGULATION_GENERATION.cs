@@ -8,10 +8,6 @@ using COMETH.Moteur.Gen.Generateur;
 using COMETH.Moteur.Dis.Distribution_Intergroupe;
 using COMETH.Moteur.Bat.Batiment;
 using COMETH.Moteur.Dis.Distribution_Intergroupe_ECS;
-using COMETH.Moteur.Dis.Hydraulique_Intergroupe_Bouclee;
-using COMETH.Moteur.Dis.Hydraulique_Intergroupe_Fictif;
-using COMETH.Moteur.Dis.Hydraulique_Intergroupe_Collecteur;
-using COMETH.Moteur.Dis.Hydraulique_Intergroupe_Repartiteur;
 
 namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 {

@@ -8,15 +8,10 @@ using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Ven.Entree_Air;
 using COMETH.Moteur.Ven.Ventilation_Specifique;
 using COMETH.Moteur.Event_Raiser;
-using COMETH.Moteur.Ven.Enum;
-using COMETH.Data.Sortie.Ven.Data_Ventil.Spec;
 using Math_GARTARA;
 using COMETH.Exceptions;
-using COMETH.Moteur.Bat.Enveloppe.Enum;
-using COMETH.Moteur.Bat.Plancher.Enum;
 using COMETH.Moteur.Bat.RC;
 using COMETH.Moteur.Emi.Bilan_Hydrique;
-using COMETH.Moteur.Bat.Plafond.Enum;
 
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;

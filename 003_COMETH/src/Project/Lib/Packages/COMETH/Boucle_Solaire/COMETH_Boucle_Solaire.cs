@@ -4,7 +4,6 @@ using COMETH.Data.Sortie.Gen.Data_Boucle_Solaire;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Exceptions;
-using GARTARA.RE2020.WS_Core.Tools;
 using Math_GARTARA;
 using RE2020.Extensions;
 using RE2020.Extensions.Boucle_Solaire;

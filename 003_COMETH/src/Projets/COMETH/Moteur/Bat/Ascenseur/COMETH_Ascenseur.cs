@@ -1,7 +1,6 @@
 using COMETH.Data.Sortie.Bat.Data_Ascenseur;
 using COMETH.Data.Sortie.Bat.Data_Zone;
 using COMETH.Exceptions;
-using COMETH.METEOCONTROLLER;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
 using System;

@@ -7,8 +7,6 @@ using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
 using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
-using RE2020.Extensions.Distribution_Terminale_Chaud;
-using RE2020.Extensions.Distribution_Terminale_Froid;
 using RE2020.Extensions.EspaceTampon;
 
 using COMETH.Data.Sortie.Dis.Data_Distribution;
@@ -19,13 +17,9 @@ using COMETH.Exceptions;
 using COMETH.Moteur.Dis.Distribution_CTA;
 using COMETH.Moteur.Dis.Distribution_CTA.Gestion_Regulation_CTA;
 using COMETH.Moteur.Dis.Distribution_Intergroupe;
-using COMETH.Moteur.Dis.Distribution_Terminale;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Intergroupe;
 using COMETH.Moteur.Gen.Generateur;
-using COMETH.Moteur.Gen.Generateur.Bouclage;
-using COMETH.Moteur.Gen.Generateur.Pac.Modeles_RT.Chauffage;
-using COMETH.Moteur.Gen.Generateur.Pac.Modeles_RT.Ecs;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Chauffage;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Ecs;
@@ -35,16 +29,9 @@ using COMETH.Moteur.Generation.Machines_Thermodynamiques.Reversible;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Froid;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Reversible;
 using COMETH.Moteur.Projet;
-using COMETH.Moteur.Sto.Bouclage_Electrique;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;
-using COMETH.Moteur.Gen.Generateur.Collection_Solaire;
 using COMETH.Moteur.Sto.Eau_Chaude;
-using RE2020.Extensions.Bouclage;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
-using RE2020.Extensions.Distribution_Source_Amont_Groupe_Chaud;
-using RE2020.Extensions.Distribution_Ventilation_Groupe;
-using RE2020.Extensions.Generation_Intergroupe;
-using RE2020.Extensions.Source_Amont;
 
 namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 {

@@ -14,7 +14,6 @@ namespace COMETH.Moteur.Sto.Eau_Chaude
     using COMETH.Moteur.Gen.Generateur;
     using COMETH.Exceptions;
     using COMETH.Data.Sortie.Sto.Data_Assemblage_Ballon_Generique;
-    using RE2020.Extensions.Services;
     using COMETH.Data.Entree.Gen.Data_Generateur;
     using COMETH.Data.Sortie.Gen.Data_Generateur;
 

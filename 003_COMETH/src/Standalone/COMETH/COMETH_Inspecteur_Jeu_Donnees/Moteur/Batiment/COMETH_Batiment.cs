@@ -20,28 +20,20 @@ using COMETH.Moteur.Bat.Espace_Tampon.Solarise;
 using COMETH.Moteur.Bat.Espace_Tampon.Non_Solarise;
 using COMETH.Data.Entree.Bat.Data_Espace_Tampon;
 using COMETH.Moteur.Pv.Photovoltaique;
-using COMETH.Data.Entree.Pv.Data_Onduleur;
-using COMETH.Data.Entree.Pv.Data_Capteur_PV;
 using COMETH.Moteur.Bat.Lineaire;
 using COMETH.Moteur.Bat.Ascenseur;
 using COMETH.Data.Sortie.Bat.Data_Ascenseur;
 using COMETH.Data.Sortie.Bat.Data_Escalator;
 using COMETH.Moteur.Bat.Escalator;
-using COMETH.Data.Entree.Bat.Data_Ascenseur_Escalator;
 using COMETH.Data.Sortie.Pv.Data_Onduleur;
 using COMETH.Moteur.Gen.Parking;
 using COMETH.Moteur.Event_Raiser;
 using RE2020.Extensions.Enums;
 using RE2020.Extensions.PlugOut;
-using GARTARA.LibraryRS.Utilitaires;
-using COMETH.Outils;
-using COMETH.Base;
-using GARTARA.LibraryRS.Units.Base;
 using COMETH.Exceptions;
 using RE2020.Extensions;
 using RE2020.Extensions.Base;
 using RE2020.Extensions.EspaceTampon;
-using RE2020.Extensions.PlugOut.Installation;
 
 
 namespace COMETH.Moteur.Bat.Batiment

@@ -1,4 +1,3 @@
-using COMETH.Data.Sortie.Pv.Data_Panneau_PV;
 using GARTARA_Data;
 using RE2020.Extensions;
 

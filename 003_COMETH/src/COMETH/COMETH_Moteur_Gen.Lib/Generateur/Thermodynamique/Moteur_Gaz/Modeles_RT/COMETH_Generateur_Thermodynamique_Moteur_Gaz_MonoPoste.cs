@@ -1,14 +1,6 @@
 using System;
 using System.Linq;
-using GARTARA.Xml;
 using COMETH.Moteur;
-using COMETH.Moteur.Gen.Generateur.Utils.Global;
-using COMETH.Constant;
-using COMETH.Data.Entree.ICommandes;
-using COMETH.Data.Sortie.ICommandes;
-using COMETH.Moteur.Gen.Generateur.Auxiliaire_RT;
-using COMETH.Moteur.Gen.Generateur.Reseaux;
-using COMETH.Moteur.Gen.Solveurs.Reglages;
 using RE2020.Extensions;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Data.Entree.Gen.Data_Generateur;

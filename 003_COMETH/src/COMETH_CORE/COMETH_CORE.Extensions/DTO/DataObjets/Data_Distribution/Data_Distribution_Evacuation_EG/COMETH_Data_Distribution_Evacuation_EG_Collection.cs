@@ -1,6 +1,5 @@
 namespace COMETH.Data.Entree.Dis
 {
-    using RE2020.Extensions.Distribution_Evacuation_EG;
     using System.Collections.Generic;
 
     internal class COMETH_Data_Recuperateur_EG_Collection : List<COMETH_Data_Recuperateur_EG>

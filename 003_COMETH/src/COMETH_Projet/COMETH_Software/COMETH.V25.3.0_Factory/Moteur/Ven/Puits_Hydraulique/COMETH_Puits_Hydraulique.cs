@@ -1,7 +1,5 @@
 using COMETH.Data.Entree.Ven.Data_Puits_Hydraulique;
 using COMETH.Data.Sortie.Ven.Data_Puits_Hydraulique;
-using COMETH.Extensions.Outils;
-using gartara.calcul.remodenerg;
 using RE2020.Entree.Ven;
 using System;
 using System.Collections.Generic;

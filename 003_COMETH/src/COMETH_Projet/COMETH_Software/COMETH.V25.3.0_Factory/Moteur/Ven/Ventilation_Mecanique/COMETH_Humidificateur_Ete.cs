@@ -1,5 +1,4 @@
 using COMETH.Extensions;
-using COMETH.Extensions.Outils;
 using RE2020.Extensions;
 using System;
 using System.Collections.Generic;

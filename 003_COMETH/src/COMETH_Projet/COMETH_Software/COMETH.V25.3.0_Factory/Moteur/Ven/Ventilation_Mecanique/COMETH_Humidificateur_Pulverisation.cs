@@ -1,5 +1,4 @@
 using COMETH.Extensions;
-using COMETH.Extensions.Outils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -1,4 +1,3 @@
-using RE2020.Extensions.Emetteurs.Ventilo;
 
 namespace COMETH.Data.Sortie.Emi.Data_Ventilateur_Local
 {

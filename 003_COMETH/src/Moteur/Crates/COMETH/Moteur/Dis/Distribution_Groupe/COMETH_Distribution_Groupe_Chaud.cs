@@ -1,5 +1,4 @@
 using RE2020.Extensions.Distribution_Groupe_Chaud;
-using GARTARA_Data_Lib;
 using RE2020.Extensions.Enums;
 using COMETH.Data.Entree.Dis.Data_Distribution_Groupe;
 using COMETH.Data.Sortie.Dis.Data_Distribution;
@@ -14,11 +13,8 @@ using System.Collections.Generic;
 using RE2020.Extensions.Distribution_Groupe;
 using COMETH.Moteur.Bat.Groupe;
 using static RE2020.Extensions.Solution_Zone;
-using COMETH.Moteur.Res.Residence;
 using COMETH.Moteur.Dis.Distribution_CTA;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA;
-using RE2020.Extensions.Ventilation;
-using RE2020.Extensions.Ventilation.Mecanique;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;
 using COMETH.Moteur.Ven.Ventilation_Specifique;
 

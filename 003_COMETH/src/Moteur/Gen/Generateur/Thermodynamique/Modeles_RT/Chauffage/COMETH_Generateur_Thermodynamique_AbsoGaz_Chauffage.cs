@@ -1,10 +1,7 @@
 using System;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.AbsoGaz;
 using COMETH.Exceptions;
-using COMETH.DataIn.Gen.Generateur.ECS.ECS_instent_sans_ballon;
-using COMETH.Moteur.Gen.Generateur.Thermodynamique.EP;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT;
-using COMETH.Moteur.Gen.Generateur.ECS.ECS_instent_sans_ballon;
 using RE2020.Extensions;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 

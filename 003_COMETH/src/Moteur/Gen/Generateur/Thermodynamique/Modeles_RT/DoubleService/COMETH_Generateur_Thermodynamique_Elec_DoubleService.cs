@@ -1,11 +1,7 @@
-using COMETH.Base;
-using COMETH.DataIn.Gen.Generateur.Thermodynamique.Modeles_RT;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Chauffage;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.ECS;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique;
 using COMETH.Exceptions;
-using COMETH.DataIn.Gen.Generateur.Thermodynamique;
-using COMETH.Moteur.Generique.Ascendante;
 using RE2020.Extensions;
 using COMETH.Moteur.Generique;
 using COMETH.Data.Sortie.Gen.Data_Generateur;

@@ -1,12 +1,8 @@
-using COMETH.Base;
-using COMETH.DataIn.Gen.Generateur.Thermodynamique.Modeles_RT;
 using COMETH.Exceptions;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique;
-using COMETH.DataIn.Gen.Generateur.Thermodynamique;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Refroidissement;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Chauffage;
 using RE2020.Extensions;
-using COMETH.Data.Sortie.Gen.Data_Gest_Energie;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Moteur.Generique;
 

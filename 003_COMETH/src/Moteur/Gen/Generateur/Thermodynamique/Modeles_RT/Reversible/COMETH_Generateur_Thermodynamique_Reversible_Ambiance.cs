@@ -1,9 +1,6 @@
 using System;
-using COMETH.Base;
 using COMETH.Exceptions;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique;
-using COMETH.IBase.Moteur_ThermoAuto;
-using COMETH.Data.Sortie.Gen.Data_Gest_Energie;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Moteur.Generique;
 using RE2020.Extensions;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Refroidissement;
-using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Production_Indirecte_ECS;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Data.Entree.Sol.Data_Sys_Device_Solaire;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Refroidissement;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Production_Indirecte_ECS;
 

@@ -4,7 +4,6 @@ using System.Linq;
 
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Refroidissement;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Data.Entree.Sol.Data_Sys_Device_Solaire;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Refroidissement;
 
 using RE2020.Extensions;

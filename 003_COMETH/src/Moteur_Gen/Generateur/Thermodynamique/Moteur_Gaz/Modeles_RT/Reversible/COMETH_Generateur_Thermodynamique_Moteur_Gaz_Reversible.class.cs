@@ -7,7 +7,6 @@ using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Refroidissement;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Chauffage;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Refroidissement;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
-using COMETH.Data.Entree.Sol.Data_Sys_Device_Solaire;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Chauffage;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Refroidissement;

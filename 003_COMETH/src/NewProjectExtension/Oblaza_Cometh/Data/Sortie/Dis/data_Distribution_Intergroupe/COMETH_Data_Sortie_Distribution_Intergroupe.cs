@@ -1,5 +1,4 @@
 using COMETH.Data.Sortie.Dis.Data_Gestion_Regulation_Distribution_Intergroupe;
-using Cadenceur;
 using GARTARA_Data;
 
 namespace COMETH.Data.Sortie.Dis.Data_Distribution

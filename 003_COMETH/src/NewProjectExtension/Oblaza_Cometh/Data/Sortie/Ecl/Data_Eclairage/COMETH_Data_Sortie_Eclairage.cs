@@ -1,5 +1,4 @@
 using GARTARA_Data;
-using Cadenceur;
 
 namespace COMETH.Data.Sortie.Ecl.Data_Eclairage
 {

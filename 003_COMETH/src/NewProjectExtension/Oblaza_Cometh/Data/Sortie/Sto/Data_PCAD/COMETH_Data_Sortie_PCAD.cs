@@ -2,7 +2,6 @@ using COMETH.Data.Sortie.Gen.Data_Boucle_Solaire;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Moteur.Gen.Generateur;
 using GARTARA_Data;
-using Cadenceur;
 using System.Collections.Generic;
 
 namespace COMETH.Data.Sortie.Sto.Data_PCAD

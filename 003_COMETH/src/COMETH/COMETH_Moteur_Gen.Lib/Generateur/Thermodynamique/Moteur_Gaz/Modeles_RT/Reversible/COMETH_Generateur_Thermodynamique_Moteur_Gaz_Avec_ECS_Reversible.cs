@@ -1,17 +1,10 @@
 using System.Collections.Generic;
-using GARTARA.Xml;
 using COMETH.Moteur;
-using COMETH.Moteur.Gen.Generateur.Utils.Global;
-using COMETH.Constant;
-using COMETH.Data.Entree.ICommandes;
-using COMETH.Data.Sortie.ICommandes;
-using COMETH.Moteur.Gen.Solveurs.Reglages;
 using COMETH.Data.Sortie.Gen.Data_Generateur;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Reversible;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Chauffage;
 using RE2020.Extensions;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Refroidissement;
-using COMETH.Moteur.Gen.Solveurs;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Production_Indirecte_ECS;
 
 namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Reversible

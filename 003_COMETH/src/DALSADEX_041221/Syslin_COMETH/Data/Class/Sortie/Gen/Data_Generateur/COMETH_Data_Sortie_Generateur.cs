@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using COMETH.Extensions.Enums;
 using COMETH.Moteur.Gen.Generateur;
-using RE2020.Extensions.Contexte;
 
 namespace COMETH.Data.Sortie.Gen.Data_Generateur 
 {    

@@ -1,7 +1,6 @@
 namespace COMETH.Data.Entree.Dis
 {
     using RE2020.Extensions.Emetteur_ECS;
-    using RE2020.Extensions.Distribution_Evacuation_EG;
     using RE2020.Extensions.Enums;
 
     public class COMETH_Data_Recuperateur_EG : COMETH_Data_Distribution_Evacuation_EG
