@@ -326,7 +326,8 @@ namespace MoteurRT
         //------------------------------------------------------------------------
         private void BackgroundWorker1_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            this.buttonRUN_Click(sender, e);
+            // Sous Mono, les contrôles ne supportent pas les appels d'un autre thread : calcul sur celui de la fenêtre
+            this.Invoke(new Action(() => this.buttonRUN_Click(sender, e)));
         }
 
         //------------------------------------------------------------------------

@@ -166,7 +166,8 @@ namespace MoteurDPE
 
 		private void BackgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
 		{
-			this.buttonRUN_Click(RuntimeHelpers.GetObjectValue(sender), e);
+			// Sous Mono, les contrôles ne supportent pas les appels d'un autre thread : calcul sur celui de la fenêtre
+			base.Invoke(new Action(() => this.buttonRUN_Click(RuntimeHelpers.GetObjectValue(sender), e)));
 		}
 
 		private void BackgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

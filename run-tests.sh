@@ -1,0 +1,38 @@
+#!/usr/bin/env bash
+# Construit tout et lance tous les tests. Dernière ligne : "N passed, N failed" (somme de tout).
+cd "$(dirname "$0")"
+passed=0
+failed=0
+
+# Ajoute les compteurs de la dernière ligne "N passed, N failed" du journal $1 ; sans elle, un échec.
+compter() {
+    local ligne
+    ligne=$(grep -E '^[0-9]+ passed, [0-9]+ failed' "$1" | tail -1)
+    if [ -z "$ligne" ]; then failed=$((failed + 1)); return; fi
+    passed=$((passed + $(echo "$ligne" | cut -d' ' -f1)))
+    failed=$((failed + $(echo "$ligne" | cut -d' ' -f3)))
+}
+
+# --- 001 et 002 : les deux programmes WinForms (net48, lancés par Mono sous Xvfb) ---
+construit=1
+for projet in 001_MoteurRT11/src/MoteurRT1.1/MoteurRT.csproj 002_MoteurDPE/src/Moteur_DPE-master/MoteurDPE/MoteurDPE.csproj; do
+    dotnet build -c Release "$projet" || { echo "ECHEC de la construction : $projet"; construit=0; }
+done
+if [ $construit = 1 ]; then
+    journal=$(mktemp)
+    /usr/bin/python3 tests/programs/run_tests.py | tee "$journal"
+    compter "$journal"
+else
+    failed=$((failed + 1))
+fi
+
+# --- 003_COMETH : dotnet test (À COMPLÉTER PAR LE LEAD) ---
+# Lancer ici `dotnet test` sur 003_COMETH/tests s'il existe, puis ajouter ses compteurs
+# à passed/failed (un journal avec une ligne "N passed, N failed" se compte par : compter JOURNAL).
+if [ -d 003_COMETH/tests ]; then
+    :
+fi
+# --- fin 003_COMETH ---
+
+echo "$passed passed, $failed failed"
+[ "$failed" = 0 ] && [ "$passed" -gt 0 ]
