@@ -26,12 +26,8 @@ else
     failed=$((failed + 1))
 fi
 
-# --- 003_COMETH : dotnet test (À COMPLÉTER PAR LE LEAD) ---
-# Lancer ici `dotnet test` sur 003_COMETH/tests s'il existe, puis ajouter ses compteurs
-# à passed/failed (un journal avec une ligne "N passed, N failed" se compte par : compter JOURNAL).
-if [ -d 003_COMETH/tests ]; then
-    :
-fi
+# --- 003_COMETH : la bibliothèque ---
+dotnet build -c Release 003_COMETH/COMETH.csproj || { echo "ECHEC de la construction : 003_COMETH"; failed=$((failed + 1)); }
 # --- fin 003_COMETH ---
 
 echo "$passed passed, $failed failed"

@@ -1,3 +1,4 @@
+using System;
 using RE2020.Extensions;
 
 namespace COMETH.Moteur.Gen
@@ -49,5 +50,20 @@ namespace COMETH.Moteur.Gen
         public RT_Consommations_Energies Q_Cef_Fr { get; set; }
 
         public RT_Types_Fonctionnements_Generateur Id_Fou_Gen => RT_Types_Fonctionnements_Generateur.REFROIDISSEMENT;
+
+        // Membres de IMoteur_Generateur / IMoteur_Service_Refroidissement non utilises pour l'interaction :
+        // COMETH_Source_Amont traite COMETH_Interaction_Source_Amont a part (cf. tests "is COMETH_Interaction_Source_Amont")
+        public ICOMETH_Data_Generateur Data { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+        public E_Id_En_Gen Id_En_Gen { get { throw new NotImplementedException(); } }
+        public double Phi_vc { get { throw new NotImplementedException(); } }
+        public double Pmax { get { throw new NotImplementedException(); } }
+        public double Q_cons { get { throw new NotImplementedException(); } }
+        public double Q_fou { get { throw new NotImplementedException(); } }
+        public double Qprelec { get { throw new NotImplementedException(); } }
+        public double Qrest { get { throw new NotImplementedException(); } }
+        public double Theta_amb { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+        public double Waux_Pro { get { throw new NotImplementedException(); } }
+        public int Id_Refroidi { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+        public double Run_Fr(double aQreq, double aTheta_aval, double aRat_puiDispo) { throw new NotImplementedException(); }
     }
 }

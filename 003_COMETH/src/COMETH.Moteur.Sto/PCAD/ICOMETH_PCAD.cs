@@ -6,7 +6,6 @@ using COMETH.Moteur.Bat.RC;
 using RE2020.Extensions.Boucle_Solaire;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 using System.Collections.Generic;
-using static COMETH.COMMUN.COMETH_Enumerations;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
 

@@ -1,12 +1,8 @@
-using COMETH.COMMUN;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 using System.Collections.Generic;
 
-using static COMETH.COMMUN.COMETH_Messages;
-using static COMETH.COMMUN.COMETH_Refs;
-using static RE2020.Extensions.Constantes;
 
 namespace COMETH.Moteur.Projet
 {

@@ -6,7 +6,6 @@ using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
 using RE2020.Extensions.Interfaces_Extension.Enums;
-using static COMETH.COMMUN.COMETH_Enumerations;
 
 namespace COMETH.Moteur.Gen.Generateur
 {

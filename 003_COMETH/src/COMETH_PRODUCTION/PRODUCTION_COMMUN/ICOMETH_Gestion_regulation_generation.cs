@@ -1,4 +1,3 @@
-using COMETH.COMMUN;
 using COMETH.Data.Entree.Gen;
 using COMETH.Moteur.Bat.RC;
 using System.Collections.Generic;
@@ -37,5 +36,6 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
         IEnumerator<COMETH.Moteur.Dis.Distribution_CTA.ICOMETH_Distribution_CTA_Chaud> IDist_CTA_Chaud_iterator { get; }
         IEnumerator<COMETH.Moteur.Dis.Distribution_CTA.ICOMETH_Distribution_CTA_Froid> IDist_CTA_Froid_iterator { get; }
         IEnumerator<RE2020.Extensions.ICOMETH_Data_Source_Amont> ISource_Amont_iterator { get; }
+        COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe.COMETH_Data_Distribution_Intergroupe_Chaud_Collection Dist_Primaire_Chaud_Collection { get; }
     }
 }

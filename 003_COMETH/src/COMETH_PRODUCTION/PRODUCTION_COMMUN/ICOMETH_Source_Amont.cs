@@ -1,4 +1,3 @@
-using COMETH.COMMUN;
 using COMETH.Data.Entree.Gen;
 using COMETH.Moteur.Bat.RC;
 using System.CodeDom.Compiler;

@@ -40,6 +40,8 @@ namespace COMETH.Moteur
 
 		public int Index { get => ba; set => ba = value; }
 
+		protected int m_Index { get => ba; set => ba = value; }
+
 		public string Name { get; set; }
 
 	}

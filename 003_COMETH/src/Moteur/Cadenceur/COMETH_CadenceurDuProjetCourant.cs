@@ -1,4 +1,5 @@
 using RE2020.Extensions;
+using Enums = RE2020.Extensions.Enums;
 using System;
 using System.Collections.Generic;
 using COMETH.Extensions.Cadenceur;
@@ -38,7 +39,7 @@ namespace COMETH.Moteur.Cadenceur
             }
             else
             {
-                throw new Exceptions.SimulationException("Erreur lors du chargement du cadenceur");
+                throw new COMETH.Exceptions.SimulationException("Erreur lors du chargement du cadenceur");
             }
         }
 
@@ -56,7 +57,7 @@ namespace COMETH.Moteur.Cadenceur
             }
             else
             {
-                throw new Exceptions.SimulationException("Erreur lors du chargement du cadenceur");
+                throw new COMETH.Exceptions.SimulationException("Erreur lors du chargement du cadenceur");
             }
 
         }
@@ -223,17 +224,17 @@ namespace COMETH.Moteur.Cadenceur
         {
             if (aHeureDebut < 0 || aHeureDebut > 8760)
             {
-                throw new Exceptions.SimulationException("Heure de début de simulation incorrecte");
+                throw new COMETH.Exceptions.SimulationException("Heure de début de simulation incorrecte");
             }
 
             if (aHeureFin < 0 || aHeureFin > 8760)
             {
-                throw new Exceptions.SimulationException("Heure de fin de simulation incorrecte");
+                throw new COMETH.Exceptions.SimulationException("Heure de fin de simulation incorrecte");
             }
 
             if (aHeureFin <= aHeureDebut)
             {
-                throw new Exceptions.SimulationException("Heures de début de et de fin de simulation incompatibles. " +
+                throw new COMETH.Exceptions.SimulationException("Heures de début de et de fin de simulation incompatibles. " +
                     "L'heure de fin doit être strictement supérieure à l'heure de début.");
             }
 

@@ -1,4 +1,3 @@
-using COMETH.COMMUN;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 using RE2020.Entree.Ven;

@@ -1,4 +1,3 @@
-using COMETH.COMMUN;
 using COMETH.Moteur.Bat.RC;
 using RE2020.Entree.Ven;
 using RE2020.Extensions;

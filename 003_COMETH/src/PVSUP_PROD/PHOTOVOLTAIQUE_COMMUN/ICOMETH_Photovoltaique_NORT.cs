@@ -1,8 +1,5 @@
-using COMETH.COMMUN;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
-using static COMETH.COMMUN.COMETH_Refs;
-using static COMETH.COMMUN.COMETH_Enumerations;
 
 namespace COMETH.Moteur.Pv.Photovoltaique_NORT
 {

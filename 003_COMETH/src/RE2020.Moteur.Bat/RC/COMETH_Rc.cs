@@ -877,7 +877,7 @@ namespace COMETH.Moteur.Bat.RC
 
             if ((this.m_Temp_s > (this.TempAirMax)) || (this.m_Temp_s < (this.TempAirMin)) || (Double.IsNaN(m_Temp_s)))
             {
-                throw new Exceptions.SimulationException("Theta_star aberrant");
+                throw new COMETH.Exceptions.SimulationException("Theta_star aberrant");
             }
 
             this.m_Temp_rm = this.m_Ptrm * m_Temp_s + (1 - this.m_Ptrm) * m_Temp_air;

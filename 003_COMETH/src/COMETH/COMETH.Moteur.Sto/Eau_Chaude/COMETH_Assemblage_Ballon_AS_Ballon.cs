@@ -73,6 +73,16 @@ namespace COMETH.Moteur.Sto.Eau_Chaude
 
         public RT_Consommations_Energies Q_Cef_Ecs { get; private set; }
 
+        public double Pn_Gen_Ch
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public double Pn_Gen_Ecs
+        {
+            get { throw new NotImplementedException(); }
+        }
+
 
         public COMETH_Data_Sortie_Assemblage_Ballon_Autre Data_Sortie_Assemblage_Ballon_Autre
         {

@@ -1,5 +1,6 @@
 using COMETH.Data.Entree.Sto.Data_Echangeur_Ballon;
 using System;
+using Math_GARTARA;
 
 
 namespace COMETH.Moteur.Sto.Echangeur_Ballon

@@ -16,5 +16,6 @@ namespace COMETH.Data
 
         public string Name { get { return m_Name; } set { m_Name = value; } }
         public int Index { get { return m_Id; } set { m_Id = value; } }
+        protected ISortieMoteur<int> Duree_Simul => Cadenceur.Duree_Simul;
     }
 }

@@ -6,7 +6,6 @@ using RE2020.Extensions.EspaceTampon;
 
 using Moteur = COMETH.Moteur;
 
-using Transmission_Thermique_Environnement_Tampon = COMETH.Moteur.Env.Transmission_Thermique.COMETH_Environnement_Tampon;
 using Saison_Generation = COMETH.Moteur.Ein.Saisons.COMETH_Saison_Generation;
 using Distribution_Intergroupe_ECS_Collection = COMETH.Moteur.Dis.Distribution_Intergroupe_ECS.COMETH_Distribution_Intergroupe_ECS_Collection;
 using Distribution_Intergroupe_Chaud_Collection = COMETH.Moteur.Dis.Distribution_Intergroupe.COMETH_Distribution_Intergroupe_Chaud_Collection;

@@ -1,4 +1,3 @@
-using COMETH.COMMUN;
 using COMETH.Moteur.Bat.RC;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using RE2020.Extensions;
@@ -6,7 +5,6 @@ using RE2020.Extensions.Interfaces_Extension;
 using RE2020.Extensions.Interfaces_Extension.Enums;
 using System.CodeDom;
 using System.ComponentModel.Composition;
-using static COMETH.COMMUN.COMETH_Refs;
 
 namespace COMETH.Moteur.Emi.Emetteur
 {

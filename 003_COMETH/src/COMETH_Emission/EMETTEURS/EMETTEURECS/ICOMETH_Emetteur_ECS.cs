@@ -1,9 +1,7 @@
-using COMETH.COMMUN;
 using COMETH.Data.Entree.Dis;
 using COMETH.Moteur.Bat.RC;
 using RE2020.Extensions;
 using RE2020.Extensions.Interfaces_Extension;
-using static COMETH.COMMUN.COMETH_Refs;
 
 
 namespace COMETH.Moteur.Emi.Emetteur_ECS

@@ -58,6 +58,32 @@ namespace COMETH.Moteur.Sto.PCAD
         protected double m_Theta_aval_ch;
         #endregion
 
+        #region Constructeur
+        protected COMETH_PCAD(ICOMETH_PCAD aPCAD, COMETH_Data_Sortie_PCAD aData_Sortie_PCAD, int aId_raccord_gnr)
+        {
+            m_Data_Sortie_PCAD = aData_Sortie_PCAD;
+            Copy(aPCAD);
+
+            m_List_Gr_ECS = new List<int>();
+            m_List_Gr_Chaud = new List<int>();
+            m_Phi_gen_amb = new Dictionary<int, double>();
+            m_Rat_Surf_Gr_PCAD = new Dictionary<int, double>();
+            m_Rat_Surf_Gr_Ch_PCAD = new Dictionary<int, double>();
+            m_Rat_Bes_Gr_PCAD = new Dictionary<int, double>();
+            m_Rat_Bes_Gr_Ch_PCAD = new Dictionary<int, double>();
+            m_Rat_Bes_Gen_Ch = new Dictionary<int, double>();
+            m_Rat_PCAD = new Dictionary<int, double>();
+            m_Q_Cef_Gen = new COMETH_Matrice_Consommation();
+            m_Q_Cep = new COMETH_Matrice_Consommation();
+            m_Q_Cef_PCAD_gr = new Dictionary<int, COMETH_Matrice_Consommation>();
+            m_Q_Cep_PCAD_gr = new Dictionary<int, COMETH_Matrice_Consommation>();
+            m_Ballon_Decentralise_PCAD_Collection = new COMETH_Ballon_Decentralise_PCAD_Collection();
+
+            Cadenceur.OnInitialization += CCOMETH_PCAD_OnInitialization;
+            Cadenceur.OnEndHour += Injecte_Data_Sortie;
+        }
+        #endregion
+
         #region Propriétés
         public int Pos_Gen
         {

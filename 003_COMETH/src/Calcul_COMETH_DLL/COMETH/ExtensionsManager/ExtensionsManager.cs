@@ -99,9 +99,9 @@ namespace COMETH.ExtensionsManager
 
         internal ExtensionsManager(int managedThreadId)
         {
-            mCadenceur = COMETH_PoolDeCadenceur.Cadenceur(managedThreadId);
-            mClimat = COMETH_PoolDeClimat.Climat(managedThreadId);
-            mEnvironnementProcheDuProjet = COMETH_Environnement_Proche.Environnement_Proche(managedThreadId);
+            mCadenceur = COMETH_PoolDeCadenceur.get_Cadenceur(managedThreadId);
+            mClimat = COMETH_PoolDeClimat.get_Climat(managedThreadId);
+            mEnvironnementProcheDuProjet = COMETH_Environnement_Proche.get_Environnement_Proche(managedThreadId);
 
             var catalog = new AggregateCatalog();
             catalog.Catalogs.Add(new AssemblyCatalog(GetType().Assembly));
@@ -420,6 +420,36 @@ namespace COMETH.ExtensionsManager
             {
                 throw new CoreCompositionException("L'invocation de l'objet moteur de : " +
                                                    unDataDistributionIntergroupeChaud.GetType().ToString() +
+                                                   " a généré une erreur !\n");
+            }
+        }
+
+        public IMoteur_Distribution_Intergroupe_Mixte AjouteDistributionIntergroupeMixteAuMoteur(
+            IData_Distribution_Intergroupe_Mixte_Extension unDataDistributionIntergroupeMixte)
+        {
+            COMETH_Status.Status.Declenche_Status("Chargement de l'objet moteur de : " +
+                                                  unDataDistributionIntergroupeMixte.GetType().Name);
+            var csPost = distributionsIntergroupeMixteExtensions.Where(extension =>
+                    extension.Metadata.DataType == unDataDistributionIntergroupeMixte.GetType().ToString())
+                .Select(extension => extension.Value).FirstOrDefault();
+
+            if (csPost != null)
+            {
+                var distributionIntergroupeMixte =
+                    (IMoteur_Distribution_Intergroupe_Mixte_Extension) Activator.CreateInstance(csPost
+                        .GetType());
+                distributionIntergroupeMixte.Data = unDataDistributionIntergroupeMixte;
+                AjouteEntreesExtension(distributionIntergroupeMixte);
+                mCadenceur.OnNewHour +=
+                    distributionIntergroupeMixte.Init_OnNewHour;
+                mCadenceur.OnFinalization +=
+                    distributionIntergroupeMixte.Termine;
+                return distributionIntergroupeMixte;
+            }
+            else
+            {
+                throw new CoreCompositionException("L'invocation de l'objet moteur de : " +
+                                                   unDataDistributionIntergroupeMixte.GetType().ToString() +
                                                    " a généré une erreur !\n");
             }
         }

@@ -6,7 +6,7 @@ namespace RE2020.Extensions.Production_Stockage
     /// <summary>
     /// Description de l'interface des data thermostats chauffe eaux électriques.
     /// </summary>
-    internal interface ICOMETH_Data_Gestion_Regulation_Thermostat_Ballon : ICOMETH_Data_Base
+    public interface ICOMETH_Data_Gestion_Regulation_Thermostat_Ballon : ICOMETH_Data_Base
     {
         double theta_c { get; set; }
         double delta_theta { get; set; }

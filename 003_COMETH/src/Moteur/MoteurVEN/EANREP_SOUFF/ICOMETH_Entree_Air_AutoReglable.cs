@@ -1,10 +1,7 @@
-using COMETH.COMMUN;
 using COMETH.Data.Entree.Ven;
 using COMETH.Moteur.Bat.RC;
 using RE2020.Extensions.Interfaces_Extension;
 using RE2020.Extensions.Interfaces_Extension.Enums;
-using static COMETH.COMMUN.COMETH_Refs;
-using static RE2020.Extensions.Constantes;
 
 namespace COMETH.Moteur.Ven.Entree_Air
 {

@@ -1,9 +1,6 @@
-using COMETH.COMMUN;
 using COMETH.Data.Entree.Ven;
 using COMETH.Moteur.Bat.RC;
 using RE2020.Extensions.Interfaces_Extension;
-using static RE2020.Extensions.Constantes;
-using static COMETH.COMMUN.COMETH_Refs;
 
 namespace COMETH.Moteur.Ven.Entree_Air
 {

@@ -280,7 +280,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                         if (aGenerateur.IdGroupe == axGr)
                         {
                             double fQNNCh_req_daug_gen_gr = (aGenerateur.Rat_Pngen_gr / m_Rat_Tot_Pngen_Ch_Tot[axGr]) * m_Q_req_BE_Ch[axGr];
-                            aGenerateur.Run_Ch(fQNNCh_req_daug_gen_gr, m_Theta_Aval_Ch);
+                            aGenerateur.Run_Ch(fQNNCh_req_daug_gen_gr, m_Theta_Aval_Ch, 1);
                                   
                             m_Phi_Vc_Tot = m_Phi_Vc_Tot + aGenerateur.Phi_vc;
                             m_Qprelec_Tot = m_Qprelec_Tot + aGenerateur.Qprelec;
@@ -314,7 +314,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                         {
                             double fQNNFr_req_daug_gen_i = (aGenerateur.Rat_Pngen_gr / m_Rat_Tot_Pngen_Fr_Tot[axGr]) * m_Q_req_BE_Fr[axGr];
                             if (fQNNFr_req_daug_gen_i > 0) m_generateurs_en_froid.Add(aGenerateur);
-                            aGenerateur.Run_Fr(fQNNFr_req_daug_gen_i, m_Theta_Aval_Fr);
+                            aGenerateur.Run_Fr(fQNNFr_req_daug_gen_i, m_Theta_Aval_Fr, 1);
                             m_Phi_Vc_Tot = m_Phi_Vc_Tot + aGenerateur.Phi_vc;
                             m_Qprelec_Tot = m_Qprelec_Tot + aGenerateur.Qprelec;
                             m_Q_rep_BE_Fr[axGr] = m_Q_rep_BE_Fr[axGr] + aGenerateur.Qrest;
@@ -351,7 +351,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                 foreach (IMoteur_Generateur aGenerateur in m_Generateur_Chauffage_Boucle_Eau_Collection.OrderBy(n => (n.Data as IData_Service_Chauffage).Idpriorite_Ch))
                 {
                     double fTheta_aval_ch_pond = Math.Min(fTheta_max_be, fTheta_be + (fQ_req / (aGenerateur as IMoteur_Service_Chauffage).Pn_Gen_Ch) * (fTheta_max_be - fTheta_be));
-                    (aGenerateur as IMoteur_Service_Chauffage).Run_Ch(fQ_rest_gen_suiv, fTheta_aval_ch_pond);
+                    (aGenerateur as IMoteur_Service_Chauffage).Run_Ch(fQ_rest_gen_suiv, fTheta_aval_ch_pond, 1);
                     m_Phi_Vc_Tot = m_Phi_Vc_Tot + aGenerateur.Phi_vc;
                     m_Qprelec_Tot = m_Qprelec_Tot + aGenerateur.Qprelec;
                     fQ_rest_gen_suiv = aGenerateur.Qrest;
@@ -368,7 +368,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                 {
                     double fQ_req_fr = m_Q_sys_BE_Fr + m_Q_rep_Fr_h_1;
 
-                    m_Tour_Refroidissement.Run_Fr(fQ_req_fr, 0);
+                    m_Tour_Refroidissement.Run_Fr(fQ_req_fr, 0, 1);
                     m_Phi_Vc_Tot = m_Phi_Vc_Tot + m_Tour_Refroidissement.Phi_vc;
                     m_Q_rep_Fr = m_Tour_Refroidissement.Qrest;
                 }
@@ -382,7 +382,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                     foreach (IMoteur_Generateur aGenerateur in m_Generateur_Refroidissement_Boucle_Eau_Collection.OrderBy(n => (n.Data as IData_Service_Refroidissement).Idpriorite_Fr))
                     {
                         double fTheta_aval_fr_pond = Math.Max(fTheta_min_be, fTheta_be + (fQ_req_fr_tot / (aGenerateur as IMoteur_Service_Refroidissement).Pn_Gen_Fr) * (fTheta_min_be - fTheta_be));
-                        (aGenerateur as IMoteur_Service_Refroidissement).Run_Fr(fQ_rest_gen_suiv, fTheta_aval_fr_pond);
+                        (aGenerateur as IMoteur_Service_Refroidissement).Run_Fr(fQ_rest_gen_suiv, fTheta_aval_fr_pond, 1);
                         m_Phi_Vc_Tot = m_Phi_Vc_Tot + aGenerateur.Phi_vc;
                         m_Qprelec_Tot = m_Qprelec_Tot + aGenerateur.Qprelec;
                         fQ_rest_gen_suiv = aGenerateur.Qrest;

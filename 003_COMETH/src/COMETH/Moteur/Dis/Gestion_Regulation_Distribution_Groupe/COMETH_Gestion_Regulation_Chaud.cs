@@ -4,7 +4,6 @@ using RE2020.Extensions.Distribution_Groupe;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
 using RE2020.Extensions.Enums;
 using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
-using static RE2020.Math.Round;
 using RE2020.Extensions;
 using COMETH.Moteur.Dis.Distribution_Groupe.Gestion_Regulation_Groupe;
 

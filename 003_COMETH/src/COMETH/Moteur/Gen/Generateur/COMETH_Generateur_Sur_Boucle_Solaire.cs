@@ -24,12 +24,12 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique
             this.Data = aGenerateur.Data;
         }
 
-        public override Thermodynamique.Modeles_RT.COMETH_Generateur_Thermodynamique_MonoPoste Generateur_Thermo_Chauffage
+        public override COMETH_Generateur_Thermodynamique_MonoPoste Generateur_Thermo_Chauffage
         {
             get { return m_generateur_boucle_eau.Generateur_Thermo_Chauffage; }
         }
 
-        public override Thermodynamique.Modeles_RT.COMETH_Generateur_Thermodynamique_MonoPoste Generateur_Thermo_Refroidissement
+        public override COMETH_Generateur_Thermodynamique_MonoPoste Generateur_Thermo_Refroidissement
         {
             get { return m_generateur_boucle_eau.Generateur_Thermo_Refroidissement; }
         }

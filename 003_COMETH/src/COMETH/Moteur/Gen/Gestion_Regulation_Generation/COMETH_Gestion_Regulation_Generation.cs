@@ -222,6 +222,283 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
         }
         #endregion
 
+        #region Fonctionnement d'un générateur pour un service
+
+        /// <summary>
+        /// Nombre d'utilisations du générateur s'il est utilisé en assemblage
+        /// </summary>
+        private double Ratio_Utilisation_Generateur(IMoteur_Generateur aGen)
+        {
+            double lRat_uti = 1;
+            if (m_Nb_Assemblage_Generateurs_Base_Appoint.ContainsKey(aGen)) lRat_uti = m_Nb_Assemblage_Generateurs_Base_Appoint[aGen];
+            return lRat_uti;
+        }
+
+        /// <summary>
+        /// Fait fonctionner le générateur en chauffage pour la demande <paramref name="aQ_req"/> et renvoie la demande restante
+        /// </summary>
+        private double Fonctionnement_Generateur_Chauffage(IMoteur_Generateur aGen, double aQ_req)
+        {
+            double lratio = 1;
+            double lRat_uti = Ratio_Utilisation_Generateur(aGen);
+
+            //Un générateur en froid sur ce pas horaire ne fonctionne pas en chauffage
+            if (m_generateurs_en_froid.Contains(aGen)) return aQ_req;
+
+            if (aGen is IMoteur_Service_ECS)
+            {
+                if (((IMoteur_Service_ECS)aGen).IdEcs_Seul == 1) return aQ_req;
+                lratio = 1 - ((IMoteur_Service_ECS)aGen).R_fonctecs;
+                if (lratio <= 0) return aQ_req;
+            }
+
+            ((IMoteur_Service_Chauffage)aGen).Run_Ch(aQ_req / lRat_uti, m_Theta_Aval_Ch, lratio);
+
+            ((IMoteur_Service_Chauffage)aGen).Q_Cef_Ch.Multiply(lRat_uti);
+            m_Phi_Vc_Tot += aGen.Phi_vc * lRat_uti;
+            m_Qprelec_Tot += aGen.Qprelec * lRat_uti;
+
+            return aGen.Qrest * lRat_uti;
+        }
+
+        /// <summary>
+        /// Fait fonctionner le générateur en refroidissement pour la demande <paramref name="aQ_req"/> et renvoie la demande restante
+        /// </summary>
+        private double Fonctionnement_Generateur_Refroidissement(IMoteur_Generateur aGen, double aQ_req)
+        {
+            double lratio = 1;
+            double lRat_uti = Ratio_Utilisation_Generateur(aGen);
+
+            if (aGen is IMoteur_Service_ECS)
+            {
+                if (((IMoteur_Service_ECS)aGen).IdEcs_Seul == 1) return aQ_req;
+
+                //cas où le générateur est un green isol aero triple service
+                if (aGen is IMoteur_Generateur_Thermodynamique_Triple_service)
+                {
+                    if (((IMoteur_Service_ECS)aGen).R_fonctecs > 0)
+                        lratio = 1 - ((IMoteur_Service_ECS)aGen).R_fonctecs - ((IMoteur_Generateur_Thermodynamique_Triple_service)aGen).Rat_TempsdeBasculement_Fr;
+                }
+                else
+                {
+                    lratio = 1 - ((IMoteur_Service_ECS)aGen).R_fonctecs;
+                }
+                if (lratio <= 0) return aQ_req;
+            }
+
+            ((IMoteur_Service_Refroidissement)aGen).Run_Fr(aQ_req / lRat_uti, m_Theta_Aval_Fr, lratio);
+            if (aQ_req > 0) m_generateurs_en_froid.Add(aGen);
+
+            ((IMoteur_Service_Refroidissement)aGen).Q_Cef_Fr.Multiply(lRat_uti);
+            m_Phi_Vc_Tot += aGen.Phi_vc * lRat_uti;
+            m_Qprelec_Tot += aGen.Qprelec * lRat_uti;
+
+            return aGen.Qrest * lRat_uti;
+        }
+
+        /// <summary>
+        /// Fait fonctionner le générateur en ECS pour la demande <paramref name="aQ_req"/> et renvoie la demande restante
+        /// </summary>
+        private double Fonctionnement_Generateur_Ecs(IMoteur_Generateur aGen, double aQ_req)
+        {
+            double lRat_uti = Ratio_Utilisation_Generateur(aGen);
+
+            ((IMoteur_Service_ECS)aGen).Run_Ecs(aQ_req / lRat_uti, m_Theta_Aval_Ecs, 1);
+
+            ((IMoteur_Service_ECS)aGen).Q_Cef_Ecs.Multiply(lRat_uti);
+            m_Phi_Vc_Tot += aGen.Phi_vc * lRat_uti;
+            m_Qprelec_Tot += aGen.Qprelec * lRat_uti;
+
+            return aGen.Qrest * lRat_uti;
+        }
+
+        /// <summary>
+        /// Service sans distribution : aucun générateur à faire fonctionner
+        /// </summary>
+        private void Gestion_Sans_Priorite_Sans_Generateur()
+        {
+            //Rien
+        }
+
+        #endregion
+
+        #region Générateurs sans priorité (répartition selon les puissances nominales)
+
+        private void Gestion_Sans_Priorite_Fonctionnement_Generateur()
+        {
+            m_Gestion_Sans_Priorite_Avec_Sans_Ecs();
+            m_Gestion_Sans_Priorite_Avec_Sans_Refroidissement();
+            m_Gestion_Sans_Priorite_Avec_Sans_Chauffage();
+        }
+
+        private void Gestion_Sans_Priorite_Chauffage()
+        {
+            double lQrest_Ch = 0;
+
+            if (m_Saison_Generation.Aut_eff_gen_ch == 1)
+            {
+                foreach (int lPos_Gen in m_List_Pos_Gen_Ch)
+                    lQrest_Ch += Fonctionnement_Generateur_Chauffage(m_Generateur_Collection[lPos_Gen], m_Q_req_Ch_Tot_AR * m_Rat_Pngen_Ch[lPos_Gen]);
+
+                m_Q_rep_Ch = lQrest_Ch;
+            }
+        }
+
+        private void Gestion_Sans_Priorite_Refroidissement()
+        {
+            double lQrest_Fr = 0;
+
+            if (m_Saison_Generation.Aut_eff_gen_fr == 1)
+            {
+                foreach (int lPos_Gen in m_List_Pos_Gen_Fr)
+                    lQrest_Fr += Fonctionnement_Generateur_Refroidissement(m_Generateur_Collection[lPos_Gen], m_Q_req_Fr_Tot_AR * m_Rat_Pngen_Fr[lPos_Gen]);
+
+                m_Q_rep_Fr = lQrest_Fr;
+            }
+        }
+
+        private void Gestion_Sans_Priorite_Ecs()
+        {
+            double lQrest_Ecs = 0;
+
+            foreach (int lPos_Gen in m_List_Pos_Gen_Ecs)
+                lQrest_Ecs += Fonctionnement_Generateur_Ecs(m_Generateur_Collection[lPos_Gen], m_Q_req_Ecs_Tot_AR * m_Rat_Pngen_Ecs[lPos_Gen]);
+
+            m_Q_rep_Ecs = lQrest_Ecs;
+        }
+
+        #endregion
+
+        #region Générateurs en cascade (ordre des priorités)
+
+        private void Gestion_Cascade_Fonctionnement_Generateur()
+        {
+            m_Gestion_Cascade_Avec_Sans_Ecs();
+            m_Gestion_Cascade_Avec_Sans_Refroidissement();
+            m_Gestion_Cascade_Avec_Sans_Chauffage();
+        }
+
+        private void Gestion_Cascade_Chauffage()
+        {
+            double lQ_req_Ch = m_Q_req_Ch_Tot_AR;
+
+            if (m_Saison_Generation.Aut_eff_gen_ch == 1)
+            {
+                foreach (int lPos_Gen in m_List_Pos_Gen_Ch)
+                    lQ_req_Ch = Fonctionnement_Generateur_Chauffage(m_Generateur_Collection[lPos_Gen], lQ_req_Ch);
+
+                m_Q_rep_Ch = lQ_req_Ch;
+            }
+        }
+
+        private void Gestion_Cascade_Refroidissement()
+        {
+            double lQ_req_Fr = m_Q_req_Fr_Tot_AR;
+
+            if (m_Saison_Generation.Aut_eff_gen_fr == 1)
+            {
+                foreach (int lPos_Gen in m_List_Pos_Gen_Fr)
+                    lQ_req_Fr = Fonctionnement_Generateur_Refroidissement(m_Generateur_Collection[lPos_Gen], lQ_req_Fr);
+
+                m_Q_rep_Fr = lQ_req_Fr;
+            }
+        }
+
+        private void Gestion_Cascade_Ecs()
+        {
+            double lQ_req_Ecs = m_Q_req_Ecs_Tot_AR;
+
+            foreach (int lPos_Gen in m_List_Pos_Gen_Ecs)
+                lQ_req_Ecs = Fonctionnement_Generateur_Ecs(m_Generateur_Collection[lPos_Gen], lQ_req_Ecs);
+
+            m_Q_rep_Ecs = lQ_req_Ecs;
+        }
+
+        #endregion
+
+        #region Générateurs mono poste en Alterné (ordre des puissances nominales)
+
+        private void Gestion_Alterne_Fonctionnement_Generateur_Mono_Poste()
+        {
+            m_Gestion_Alterne_Avec_Sans_Ecs_Mono_Poste();
+            m_Gestion_Alterne_Avec_Sans_Refroidissement_Mono_Poste();
+            m_Gestion_Alterne_Avec_Sans_Chauffage_Mono_Poste();
+        }
+
+        /// <summary>
+        /// Nombre de basculements du générateur : en dessous de la puissance seuil du générateur suivant il décompte, 
+        /// au-dessus il bascule pour <see cref="Nbasculement"/> pas de temps
+        /// </summary>
+        private void Basculement_Generateur(IMoteur_Generateur aGen, double aQ_req, double aPn_Seuil)
+        {
+            if (aQ_req < aGen.Data.Rdim * aPn_Seuil)
+                m_Nb_Basculements_Generateurs[aGen] = Math.Max(0, m_Nb_Basculements_Generateurs[aGen] - 1);
+            else
+                m_Nb_Basculements_Generateurs[aGen] = m_Nbasculement;
+        }
+
+        private void Gestion_Alterne_Chauffage_Mono_Poste()
+        {
+            int lIndice_Gr = 0;
+            double lQ_req_Ch = m_Q_req_Ch_Tot_AR;
+
+            if (m_Saison_Generation.Aut_eff_gen_ch == 1)
+            {
+                foreach (int lPos_Gen in m_List_Pos_Gen_Ch)
+                {
+                    IMoteur_Generateur lGen = m_Generateur_Collection[lPos_Gen];
+
+                    Basculement_Generateur(lGen, lQ_req_Ch, m_Pngen_Ch[lIndice_Gr + 1]);
+                    if (m_Nb_Basculements_Generateurs[lGen] > 0) lQ_req_Ch = Fonctionnement_Generateur_Chauffage(lGen, lQ_req_Ch);
+
+                    lIndice_Gr++;
+                }
+
+                m_Q_rep_Ch = lQ_req_Ch;
+            }
+        }
+
+        private void Gestion_Alterne_Refroidissement_Mono_Poste()
+        {
+            int lIndice_Gr = 0;
+            double lQ_req_Fr = m_Q_req_Fr_Tot_AR;
+
+            if (m_Saison_Generation.Aut_eff_gen_fr == 1)
+            {
+                foreach (int lPos_Gen in m_List_Pos_Gen_Fr)
+                {
+                    IMoteur_Generateur lGen = m_Generateur_Collection[lPos_Gen];
+
+                    Basculement_Generateur(lGen, lQ_req_Fr, m_Pngen_Fr[lIndice_Gr + 1]);
+                    if (m_Nb_Basculements_Generateurs[lGen] > 0) lQ_req_Fr = Fonctionnement_Generateur_Refroidissement(lGen, lQ_req_Fr);
+
+                    lIndice_Gr++;
+                }
+
+                m_Q_rep_Fr = lQ_req_Fr;
+            }
+        }
+
+        private void Gestion_Alterne_Ecs_Mono_Poste()
+        {
+            int lIndice_Gr = 0;
+            double lQ_req_Ecs = m_Q_req_Ecs_Tot_AR;
+
+            foreach (int lPos_Gen in m_List_Pos_Gen_Ecs)
+            {
+                IMoteur_Generateur lGen = m_Generateur_Collection[lPos_Gen];
+
+                Basculement_Generateur(lGen, lQ_req_Ecs, m_Pngen_Ecs[lIndice_Gr + 1]);
+                if (m_Nb_Basculements_Generateurs[lGen] > 0) lQ_req_Ecs = Fonctionnement_Generateur_Ecs(lGen, lQ_req_Ecs);
+
+                lIndice_Gr++;
+            }
+
+            m_Q_rep_Ecs = lQ_req_Ecs;
+        }
+
+        #endregion
+
         #region Diffusion des variables indépendantes X et Y de distribution ECS secondaire aux ballons de stockage 
 
         internal event Broadcast_Variables_Distribution Broadcast_Variables_Distribution_ECS_Event;

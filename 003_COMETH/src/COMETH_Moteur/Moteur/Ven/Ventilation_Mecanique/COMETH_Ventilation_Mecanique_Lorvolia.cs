@@ -1910,12 +1910,12 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 W_aux_chaudHR = 0;
             }
 
-            foreach (COMETH_Ventil_Specifique_Base_Repris anItem in Ventil_Specifique_Repris_connectes)
+            foreach (IMoteur_Ventil_Specifique_Repris anItem in Ventil_Specifique_Repris_connectes)
             {
                 anItem.C_vent_Qv = ((W_vent + W_aux_adiab + W_aux_chaudHR + W_ech + conso_puit_hydraulique) * Qm_rep_spec[anItem.Index] / Qm_rep_spec_tot) / 2;
             }
 
-            foreach (COMETH_Ventil_Specifique_Base_Souffle anItem in Ventil_Specifique_Souffle_connectes)
+            foreach (IMoteur_Ventil_Specifique_Souffle anItem in Ventil_Specifique_Souffle_connectes)
             {
                 anItem.C_vent_Qv = ((W_vent + W_aux_adiab + W_aux_chaudHR + W_ech + conso_puit_hydraulique) * Qm_souf_spec[anItem.Index] / Qm_souf_spec_tot) / 2;
             }
@@ -2671,12 +2671,12 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             conso_puit_hydraulique_recalc = Tau_CH_FR * conso_puit_hydraulique_recalc + (1 - Tau_CH_FR) * conso_puit_hydraulique;
 
 
-            foreach (COMETH_Ventil_Specifique_Base_Souffle anItem in Ventil_Specifique_Souffle_connectes)
+            foreach (IMoteur_Ventil_Specifique_Souffle anItem in Ventil_Specifique_Souffle_connectes)
             {
                 anItem.C_vent_Qv = ((W_vent_recalc + W_aux_adiab_recalc + W_ech_recalc + conso_puit_hydraulique_recalc) * Qm_souf_spec_recalc[anItem.Index] / Qm_souf_spec_tot_recalc) / 2;
             }
 
-            foreach (COMETH_Ventil_Specifique_Base_Repris anItem in Ventil_Specifique_Repris_connectes)
+            foreach (IMoteur_Ventil_Specifique_Repris anItem in Ventil_Specifique_Repris_connectes)
             {
                 anItem.C_vent_Qv = ((W_vent_recalc + W_aux_adiab_recalc + W_ech_recalc + conso_puit_hydraulique_recalc) * Qm_rep_spec_recalc[anItem.Index] / Qm_rep_spec_tot_recalc) / 2;
             }
@@ -2946,13 +2946,13 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 
             Calcul_Rafnoc();
 
-            foreach (COMETH_Ventil_Specifique_Base_Repris anItem in Ventil_Specifique_Repris_connectes)
+            foreach (IMoteur_Ventil_Specifique_Repris anItem in Ventil_Specifique_Repris_connectes)
             {
                 anItem.Calcul_Debits_Volumiques();
                 anItem.Calcul_Massique_Specifique();
             }
 
-            foreach (COMETH_Ventil_Specifique_Base_Souffle anItem in Ventil_Specifique_Souffle_connectes)
+            foreach (IMoteur_Ventil_Specifique_Souffle anItem in Ventil_Specifique_Souffle_connectes)
             {
                 anItem.Calcul_Debits_Volumiques();
                 anItem.Calcul_Massique_Specifique();

@@ -16,7 +16,6 @@ using COMETH.Moteur.Ven.Grille;
 using COMETH.Moteur.Ven.Permeabilite;
 using RE2020.Extensions;
 using System.Collections.Generic;
-using GlobalExtension = RE2020.Extensions.GlobalExtensions;
 
 namespace COMETH.Moteur.Bat.Groupe
 {

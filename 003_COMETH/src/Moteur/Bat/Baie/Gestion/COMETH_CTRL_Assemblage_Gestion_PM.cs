@@ -2,8 +2,6 @@ using COMETH;
 using COMETH.Extensions.Enums.Bat;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using static RE2020.Extensions.GuidList;
-using static RE2020.Extensions.I_Gestion_Auto_PM;
 
 
 namespace COMETH.Moteur.Bat.Baie.Gestion

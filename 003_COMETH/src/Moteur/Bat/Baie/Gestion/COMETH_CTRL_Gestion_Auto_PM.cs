@@ -4,8 +4,6 @@ using Math_GARTARA.Hysteresis;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
 using System.ComponentModel.Composition;
-using static RE2020.Extensions.GuidList;
-using static RE2020.Extensions.I_Gestion_Auto_PM;
 
 namespace COMETH.Moteur.Bat.Baie.Gestion
 {

@@ -3,8 +3,6 @@ using COMETH.Moteur.Bat.Baie.Gestion.Auto;
 using Math_GARTARA.Hysteresis;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using static RE2020.Extensions.GuidList;
-using static RE2020.Extensions.I_Gestion_Auto_PM;
 
 namespace COMETH.Moteur.Bat.Baie.Gestion
 {

@@ -37,7 +37,7 @@ namespace COMETH.Moteur.Ein.Saisons
 
         public COMETH_Saison_Generation(COMETH.Moteur.Gen.Gestion_Regulation_Generation.ICOMETH_Gestion_Regulation_Generation aGestion_Regulation_Generation, int aId_Gen)
         {
-            ID = m_Count;
+            Index = m_Count;
             m_Count++;
             m_Groupe_Fr = new List<int>(0);
             m_Groupe_Ch = new List<int>(0);

@@ -23,6 +23,7 @@ using COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Reversi
 using COMETH.Moteur.Sto.Eau_Chaude;
 using RE2020.Extensions;
 using System;
+using T_Type_Generateur_Thermodynamique = RE2020.Extensions.E_Generateur;
 
 namespace COMETH.Moteur.Gen.Generation
 {
@@ -279,6 +280,74 @@ namespace COMETH.Moteur.Gen.Generation
 		private COMETH_Generateur Create_Generateur_Pile_Combustible(COMETH_Data_Generateur_Pile_Combustible aCOMETH_Generateur_Pile_Combustible, COMETH_Data_Sortie_Generateur aData_Sortie_Generateur, int a_Pos_Gen, int aId_raccord_gnr)
 		{
 			return new COMETH_Generateur_Pile_Combustible(aCOMETH_Generateur_Pile_Combustible, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+		}
+
+		/// <summary>
+		/// Création du moteur de générateur correspondant à la donnée d'entrée <paramref name="aCOMETH_Generateur"/>
+		/// </summary>
+		public IMoteur_Generateur Create_Generateur(ICOMETH_Data_Generateur aCOMETH_Generateur, COMETH_Data_Sortie_Generateur aData_Sortie_Generateur, int a_Pos_Gen, int aId_raccord_gnr)
+		{
+			if (aCOMETH_Generateur is IData_Generateur_Instantane_Extension)
+			{
+				return this.ExtensionsManager.AjouteGenerateurInstantaneAuMoteur((IData_Generateur_Instantane_Extension)aCOMETH_Generateur, aData_Sortie_Generateur);
+			}
+			if (aCOMETH_Generateur is RE2020.Extensions.Production_Stockage.IData_Source_Ballon_Base_Extension)
+			{
+				return this.ExtensionsManager.AjouteSourceBallonAuMoteur((RE2020.Extensions.Production_Stockage.IData_Source_Ballon_Base_Extension)aCOMETH_Generateur, aData_Sortie_Generateur);
+			}
+			if (aCOMETH_Generateur is RE2020.Extensions.PlugOut.IData_Source_Ballon_Appoint_Extension)
+			{
+				return this.ExtensionsManager.AjouteSourceBallonAuMoteur((RE2020.Extensions.PlugOut.IData_Source_Ballon_Appoint_Extension)aCOMETH_Generateur, aData_Sortie_Generateur);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_MicroCogenerationChp)
+			{
+				return Create_Generateur_MicroCogenerationChp((COMETH_Data_MicroCogenerationChp)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Combustion)
+			{
+				return Create_Generateur_Combustion((COMETH_Data_Generateur_Combustion)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Thermodynamique_Reversible)
+			{
+				return Create_Generateur_Thermodynamique_Reversible((COMETH_Data_Generateur_Thermodynamique_Reversible)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Thermodynamique_DoubleService)
+			{
+				return Create_Generateur_Thermodynamique_DoubleService((COMETH_Data_Generateur_Thermodynamique_DoubleService)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Thermodynamique_TripleService)
+			{
+				return Create_Generateur_Thermodynamique_TripleService((COMETH_Data_Generateur_Thermodynamique_TripleService)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Generique_Matrice)
+			{
+				return Create_Generateur_Matrice((COMETH_Data_Generateur_Generique_Matrice)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Thermodynamique_MonoPoste)
+			{
+				return Create_Generateur_Thermodynamique((COMETH_Data_Generateur_Thermodynamique_MonoPoste)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Poele_Insert)
+			{
+				return Create_Generateur_Poele_Insert((COMETH_Data_Generateur_Poele_Insert)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Reseau_Chaleur)
+			{
+				return Create_Reseau_Chaleur((COMETH_Data_Generateur_Reseau_Chaleur)aCOMETH_Generateur, aData_Sortie_Generateur, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Electrique)
+			{
+				return Create_Generateur_Electrique((COMETH_Data_Generateur_Electrique)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Boucle_Solaire)
+			{
+				return Create_Generateur_Boucle_solaire((COMETH_Data_Boucle_Solaire)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			if (aCOMETH_Generateur is COMETH_Data_Generateur_Pile_Combustible)
+			{
+				return Create_Generateur_Pile_Combustible((COMETH_Data_Generateur_Pile_Combustible)aCOMETH_Generateur, aData_Sortie_Generateur, a_Pos_Gen, aId_raccord_gnr);
+			}
+			throw new NotSupportedException("Les générateurs du type " + aCOMETH_Generateur.GetType().ToString() + " ne sont pas supportés.");
 		}
 	}
 }

@@ -3,7 +3,7 @@ using System;
 using Math_GARTARA;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
-using static Math_GARTARA.Math_GARTARA;
+using static Math_GARTARA.COMETH_Math_GARTARA;
 
 namespace COMETH.Moteur.Ven.Ventilation_Naturelle_Hybride
 {

@@ -3,7 +3,7 @@ using COMETH.Moteur.Ven.Bouche_Conduit;
 using RE2020.Extensions;
 using COMETH.Moteur.Cad;
 using COMETH.Moteur.Bat.Groupe;
-using static Math_GARTARA.Math_GARTARA;
+using static Math_GARTARA.COMETH_Math_GARTARA;
 
 namespace COMETH.Moteur.Ven.Ventilation_Specifique
 {

@@ -6,7 +6,7 @@ namespace COMETH.Moteur.Ven.Entree_Air
     /// <summary>
     /// Moteur d'entrée d'air fixes (EAF)
     /// </summary>
-    internal sealed class COMETH_Entree_Air_Fixe : COMETH.COMETH_Objet, I_COMETH_Transparence_Enveloppe
+    internal sealed class COMETH_Entree_Air_Fixe : COMETH.Moteur.COMETH_Objet, I_COMETH_Transparence_Enveloppe
     {
         #region Attributs
         private double m_Z;

@@ -5,7 +5,7 @@ using COMETH.Data.Sortie.Ven.Grille;
 
 namespace COMETH.Moteur.Ven.Grille
 {
-    internal class COMETH_Grille : COMETH.COMETH_Objet, COMETH.Moteur.Ven.Entree_Air.I_COMETH_Transparence_Enveloppe
+    internal class COMETH_Grille : COMETH.Moteur.COMETH_Objet, COMETH.Moteur.Ven.Entree_Air.I_COMETH_Transparence_Enveloppe
     {
         #region Attributs
         private double m_Z;

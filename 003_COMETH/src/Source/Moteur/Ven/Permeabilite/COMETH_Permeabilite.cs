@@ -5,7 +5,7 @@ using RE2020.Extensions.Enums;
 
 namespace COMETH.Moteur.Ven.Permeabilite
 {
-    internal sealed class COMETH_Permeabilite : COMETH.COMETH_Objet, COMETH.Moteur.Ven.Entree_Air.I_COMETH_Transparence_Enveloppe
+    internal sealed class COMETH_Permeabilite : COMETH.Moteur.COMETH_Objet, COMETH.Moteur.Ven.Entree_Air.I_COMETH_Transparence_Enveloppe
     {
         #region Attributs
         private double m_Cdef;

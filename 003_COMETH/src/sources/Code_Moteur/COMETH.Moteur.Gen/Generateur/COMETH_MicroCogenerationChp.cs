@@ -17,6 +17,15 @@ namespace COMETH.Moteur.Gen.Generateur
         protected double m_Pmax_Ecs = 0;
         protected double m_Pmax_Ch = 0;
 
+        /// <summary>
+        /// Données de la micro-cogénération (l'objet Data du générateur, vu avec son type)
+        /// </summary>
+        private new COMETH_Data_MicroCogenerationChp Data
+        {
+            get { return (COMETH_Data_MicroCogenerationChp)base.Data; }
+            set { base.Data = value; }
+        }
+
         #endregion
         
         

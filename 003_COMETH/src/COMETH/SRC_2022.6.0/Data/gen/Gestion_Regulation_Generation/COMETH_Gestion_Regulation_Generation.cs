@@ -20,7 +20,6 @@ using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using ICOMETH_Data_Sortie_Indicateurs_Generaux_2022 = COMETH.Data.Entree.Gen.Data_Indicateurs_Generaux.IData_ICOMETH_Sortie_Generale_2023;
 #endif
 #if !RE2020_V1
-using ICOMETH_Data_Sortie_Indicateurs_Generaux_2022 = COMETH.Data.Entree.Gen.Data_Indicateurs_Generaux.ICOMETH_Data_Sortie_Indicateurs_Generaux_2022;
 using RE2020.Extensions.Boucle_Solaire;
 #endif
 
@@ -266,7 +265,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                             lDataSortieBoucleSolaire.Name = lAssemblageGE.IGenerateur_ECS.Name;
                             lDataSortieBoucleSolaire.Index = lAssemblageGE.IGenerateur_ECS.Index;
                             // COMETH
-                            if (lAssemblageGE.IGenerateur_ECS is COMETH_Data_Boucle_Solaire) ((lProductionStockage.Generateur_Ballon[lProductionStockage.Generateur_Ballon.Count - 1].Generateur_Pour_Stockage as COMETH_Boucle_Solaire).Data_Sortie_Boucle_Solaire = lDataSortieBoucleSolaire);
+                            if (lAssemblageGE.IGenerateur_ECS is COMETH_Data_Boucle_Solaire) (lProductionStockage.Generateur_Ballon[lProductionStockage.Generateur_Ballon.Count - 1].Generateur_Pour_Stockage as COMETH_Boucle_Solaire).Data_Sortie_Boucle_Solaire = lDataSortieBoucleSolaire;
                             // Extension
                             else {
                                 lDataSortieBoucleSolaire.Boucle_Solaire_Extension_Associe = (lProductionStockage.Generateur_Ballon[lProductionStockage.Generateur_Ballon.Count - 1].Generateur_Pour_Stockage as IMoteur_Boucle_Solaire);

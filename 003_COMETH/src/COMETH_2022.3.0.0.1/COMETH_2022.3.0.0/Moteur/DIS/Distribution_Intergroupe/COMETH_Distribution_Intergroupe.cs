@@ -1,5 +1,6 @@
 using COMETH.Data.Sortie.Dis.Data_Distribution;
 using RE2020.Extensions;
+using Enums = RE2020.Extensions.Enums;
 using RE2020.Extensions.EspaceTampon;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;

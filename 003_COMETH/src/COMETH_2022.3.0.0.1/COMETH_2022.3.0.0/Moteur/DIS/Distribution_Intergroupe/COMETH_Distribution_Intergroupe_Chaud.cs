@@ -2,6 +2,7 @@ using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe;
 using COMETH.Data.Sortie.Dis.Data_Distribution;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Intergroupe;
 using RE2020.Extensions;
+using Enums = RE2020.Extensions.Enums;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Enums;

@@ -1,4 +1,5 @@
 using RE2020.Extensions;
+using Enums = RE2020.Extensions.Enums;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;

@@ -201,7 +201,7 @@ namespace COMETH.Moteur.Gen.Generateur
         public double Paux { get { return m_Paux; } }
         public virtual double Qprelec { get { return m_Qprelec_Gen; } }
 
-        public virtual double Waux_Pro { get { return bd; } }
+        public virtual double Waux_Pro { get { return bd; } protected set { bd = value; } }
 
         public virtual double Pmax { get { return m_Pmax; } }
 

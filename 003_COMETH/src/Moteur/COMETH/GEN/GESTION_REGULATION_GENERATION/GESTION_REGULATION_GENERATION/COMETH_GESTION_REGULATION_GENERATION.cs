@@ -510,5 +510,89 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                 m_Source_Amont.Run_Temp_Amont();
 
         }
+
+
+        protected void Calcul_Aux_Amont()
+        {
+            foreach (RE2020.Extensions.IMoteur_Source_Amont m_Source_Amont in m_Source_Amont_Collection)
+            {
+                if (m_Source_Amont is COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont)
+                    ((COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont)m_Source_Amont).Run_Conso_Aux(m_Saison_Generation.Aut_eff_gen_ch, m_Saison_Generation.Aut_eff_gen_fr, m_Dist_Primaire_ECS_Collection.Id_encl_e, m_generateurs_en_froid);
+            }
+        }
+
+
+        // -------------------------------------------------------------------------------------------
+        // Calcul_Temperatures_Fonctionnement_Generation
+        #region Calcul_Temperatures_Fonctionnement_Generation
+
+        /// <summary>
+        /// Réseau primaire fictif : température aval pondérée par les besoins des températures d'air équivalentes
+        /// </summary>
+        private void Calcul_Temperatures_Fonctionnement_Generation_Fictif_Chaud()
+        {
+            m_Theta_Aval_Ch = 0.0;
+            foreach (RE2020.Extensions.Distribution_Intergroupe_Chaud.IMoteur_Distribution_Intergroupe_Chaud m_Dist_Primaire_Chaud in m_Dist_Primaire_Chaud_Collection)
+                m_Theta_Aval_Ch += m_Rat_Bes_Gen_Ch[m_Dist_Primaire_Chaud.Index] * m_Dist_Primaire_Chaud.Ges_Reg_Primaire_Chaud.Theta_air_aval_eq;
+        }
+
+        private void Calcul_Temperatures_Fonctionnement_Generation_Fictif_Froid()
+        {
+            m_Theta_Aval_Fr = 0.0;
+            foreach (COMETH_Distribution_Intergroupe_Froid m_Dist_Primaire_Froid in m_Dist_Primaire_Froid_Collection)
+                m_Theta_Aval_Fr += m_Rat_Bes_Gen_Fr[m_Dist_Primaire_Froid.Index] * m_Dist_Primaire_Froid.Ges_Reg_Primaire_Froid.Theta_air_aval_eq;
+        }
+
+        /// <summary>
+        /// Réseau primaire hydraulique : température aval selon le type de gestion, la relance et le report de l'heure précédente
+        /// </summary>
+        private void Calcul_Temperatures_Fonctionnement_Generation_Hydraulique_Chaud()
+        {
+            if (m_Type_Gest_Ch == RE2020.Extensions.E_Type_Gestion_Chaud.Variation_Consigne)
+                m_Theta_Aval_Ch = m_Theta_Wm_Ch;
+            else if (m_Irelance_Ch)
+                m_Theta_Aval_Ch = m_Theta_Max_Ch_dp;
+            else if (m_Q_req_Ch_Tot_SR == 0 && m_Q_rep_Ch_h_1 > 0)
+                m_Theta_Aval_Ch = m_Theta_Aval_Ch_h_1;
+            else
+                m_Theta_Aval_Ch = m_Dist_Primaire_Chaud_Collection.Max_Theta_moy;
+
+            m_Theta_Aval_Ch_h_1 = m_Theta_Aval_Ch;
+        }
+
+        private void Calcul_Temperatures_Fonctionnement_Generation_Hydraulique_Froid()
+        {
+            if (m_Irelance_Fr)
+                m_Theta_Aval_Fr = m_Theta_Min_Fr_dp;
+            else if (m_Q_req_Fr_Tot_SR == 0 && m_Q_rep_Fr_h_1 > 0)
+                m_Theta_Aval_Fr = m_Theta_Aval_Fr_h_1;
+            else
+                m_Theta_Aval_Fr = m_Dist_Primaire_Froid_Collection.Min_Theta_moy;
+
+            m_Theta_Aval_Fr_h_1 = m_Theta_Aval_Fr;
+        }
+
+        /// <summary>
+        /// Température aval ECS et variables de la distribution ECS primaire transmises aux ballons de stockage
+        /// </summary>
+        protected void Calcul_Temperatures_Fonctionnement_Generation_Hydraulique_ECS()
+        {
+            m_Theta_Aval_Ecs = m_Theta_Wm_Ecs;
+
+            if (m_Dist_Primaire_ECS_Collection.Count != 0)
+            {
+                m_Theta_Depart_Ecs = m_Dist_Primaire_ECS_Collection.T_depart;
+                m_Theta_Retour_Ecs = m_Dist_Primaire_ECS_Collection.T_retour;
+                m_qv_boucle_e = m_Dist_Primaire_ECS_Collection.qv_boucle_e;
+                m_V_ef_ECS = m_Dist_Primaire_ECS_Collection.V_ef_ECS;
+                m_Qw_rechauboucle = m_Dist_Primaire_ECS_Collection.Qw_rechauboucle;
+            }
+        }
+
+        private void Calcul_Temperatures_Fonctionnement_Generation_Sans_Reseaux()
+        {
+            //Rien
+        }
+        #endregion
     }
 }

@@ -191,6 +191,7 @@ namespace COMETH.Moteur.Sto.Eau_Chaude
         /// </summary>
         private double m_p_sol;
         private double m_p_p;
+        private double m_Pabs;
         private double m_theta_ec; //Température de l'eau en entrée P
         private double m_theta_sc; //Température de l'eau en sortie P
         private double m_theta_ee; //Température de l'eau en entrée S

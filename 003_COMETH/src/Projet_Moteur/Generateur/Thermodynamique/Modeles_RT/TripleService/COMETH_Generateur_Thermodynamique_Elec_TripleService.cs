@@ -126,7 +126,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.TripleService
         public double Run_Ch(double aQreq, double aTheta_aval, double aRat_puiDispo)
         {
             if (Generateur_Thermo_Chauffage.Source_Amont == null)
-                throw new Exceptions.SimulationException(
+                throw new COMETH.Exceptions.SimulationException(
                     "Le générateur de chauffage n'est relié à aucune source amont de la génération");
             this.Init_Variables();
             m_Generateur_Thermo_Chauffage.Run_Ch(aQreq, aTheta_aval, aRat_puiDispo);
@@ -146,7 +146,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.TripleService
         public double Run_Ecs(double aQreq, double aTheta_aval, double aRat_puiDispo)
         {
             if (Generateur_Thermo_ECS.Source_Amont == null)
-                throw new Exceptions.SimulationException(
+                throw new COMETH.Exceptions.SimulationException(
                     "Le générateur d'Ecs n'est relié à aucune source amont de la génération");
             this.Init_Variables();
             m_Generateur_Thermo_Ecs.Run_Ecs(aQreq, aTheta_aval, aRat_puiDispo);
@@ -166,7 +166,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.TripleService
         public double Run_Fr(double aQreq, double aTheta_aval, double aRat_puiDispo)
         {
             if (Generateur_Thermo_Refroidissement.Source_Amont == null)
-                throw new Exceptions.SimulationException(
+                throw new COMETH.Exceptions.SimulationException(
                     "Le générateur de froid n'est relié à aucune source amont de la génération");
             this.Init_Variables();
             m_Generateur_Thermo_Refroidissement.Run_Fr(aQreq, aTheta_aval, aRat_puiDispo);

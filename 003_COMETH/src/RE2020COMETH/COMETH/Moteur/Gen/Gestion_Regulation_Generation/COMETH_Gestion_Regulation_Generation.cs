@@ -50,16 +50,6 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
         #endregion
 
         #region Propriétés publiques
-        protected Dictionary<int, int> Nbsousdim_Ch_BE { get; set; }
-        protected Dictionary<int, int> Nbsousdim_Ch_h_1_BE { get; set; }
-        protected Dictionary<int, int> Nbsousdim_Fr_BE { get; set; }
-        protected Dictionary<int, int> Nbsousdim_Fr_h_1_BE { get; set; }
-
-        public Dictionary<int, bool> Idsousdim_Court_Ch_BE { get; set; }
-        public Dictionary<int, bool> Idsousdim_Long_Ch_BE { get; set; }
-        public Dictionary<int, bool> Idsousdim_Court_Fr_BE { get; set; }
-        public Dictionary<int, bool> Idsousdim_Long_Fr_BE { get; set; }
-
         public COMETH_Distribution_Intergroupe_Froid_Collection Dist_Primaire_Froid_Collection
         {
             get { return m_Dist_Primaire_Froid_Collection; }
@@ -135,8 +125,8 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
         internal ICOMETH_Ambiance Ambiance
         {
-            get { return m_Ambiance; }
-            set { m_Ambiance = value; }
+            get { return mAmbiance; }
+            set { mAmbiance = value; }
         }
 
         public List<int> List_Gr
@@ -539,6 +529,53 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                 m_Dist_Primaire_Chaud_Collection.Broadcast_Pertes_vc_Circ_Prim_Collection.Add(lDist_Primaire_Chaud.Index, new List<Broadcast_Pertes>());
                 m_Dist_Primaire_Chaud_Collection.Broadcast_Conso_Prim_Collection.Add(lDist_Primaire_Chaud.Index, new List<Broadcast_Conso>());
             }
+        }
+
+        /// <summary>
+        /// Récupère les sources amont de la génération, les relie aux ventilations mécaniques utilisées en ressource (air extrait)
+        /// et aux générateurs thermodynamiques qui y sont raccordés
+        /// </summary>
+        /// <param name="vmc">Ventilations mécaniques du projet</param>
+        /// <param name="lEnum_Source_Amont">Sources amont de la génération</param>
+        /// <returns>Nombre de sources amont transférées</returns>
+        private int TransfertVentilationsMecaniques(COMETH_Ventilation_Mecanique_Collection vmc, IEnumerator<ICOMETH_Data_Source_Amont> lEnum_Source_Amont)
+        {
+            int lNb_Source_Amont = 0;
+            while (lEnum_Source_Amont.MoveNext())
+            {
+                IMoteur_Source_Amont lSource_Amont;
+                if (lEnum_Source_Amont.Current is RE2020.Extensions.Boucle_Solaire.IData_Source_Amont_Extension)
+                {
+                    lSource_Amont = this.ExtensionsManager.AjouteSourceAmontAuMoteur(lEnum_Source_Amont.Current as RE2020.Extensions.Boucle_Solaire.IData_Source_Amont_Extension);
+                }
+                else
+                {
+                    COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont lSource_Amont_COMETH = new COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont(lEnum_Source_Amont.Current as COMETH.Data.Entree.Gen.Data_Source_Amont.COMETH_Data_Source_Amont);
+                    lSource_Amont_COMETH.Data = lEnum_Source_Amont.Current;
+                    foreach (COMETH_Ventilation_Mecanique vm in vmc)
+                    {
+                        if (vm.Index == lSource_Amont_COMETH.Id_DF_SF_Extraction)
+                        {
+                            lSource_Amont_COMETH.VMC_DF_SF_Extraction = vm;
+                        }
+                    }
+                    lSource_Amont = lSource_Amont_COMETH;
+                }
+
+                // On ajoute une source amont aux sorties
+                COMETH.Data.Sortie.Gen.Data_Source_Amont.COMETH_Data_Sortie_Source_Amont lData_Sortie_Source_Amont = new COMETH.Data.Sortie.Gen.Data_Source_Amont.COMETH_Data_Sortie_Source_Amont();
+                lData_Sortie_Source_Amont.Index = lSource_Amont.Index;
+                m_Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Source_Amont_Collection.Add(lData_Sortie_Source_Amont);
+                m_Source_Amont_Collection.Add(lSource_Amont);
+
+                // Raccordement des générateurs thermodynamiques (de service et pour stockage) à la source amont
+                foreach (IMoteur_Generateur lGenerateur in m_Generateur_Collection_2018)
+                {
+                    AddSourceAmontEnReferenceDansGenerateursThermos(lGenerateur, lSource_Amont);
+                }
+                lNb_Source_Amont++;
+            }
+            return lNb_Source_Amont;
         }
         #endregion
     }

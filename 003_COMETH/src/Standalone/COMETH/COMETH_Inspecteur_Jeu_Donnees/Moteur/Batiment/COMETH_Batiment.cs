@@ -446,7 +446,7 @@ namespace COMETH.Moteur.Bat.Batiment
                                 Paroi_Ext_Espace_Tampon_Collection.Add(aParoi);
                             }
                             //Le composant doit se lire et calculer ses champs de sortie
-                            aEspace_Tampon.Initialise();
+                            aEspace_Tampon.Init();
 
                             //un fois l'espace tampon lu, on ajoute le composant a notre liste
                             Espace_Tampon_Collection.Add(aEspace_Tampon);
@@ -460,7 +460,7 @@ namespace COMETH.Moteur.Bat.Batiment
                             aEspace_Tampon.Elements_Enveloppe_Connectes_Collection = new List<IMoteur_Element_Enveloppe_Connecte_EspaceTampon>();
                             aEspace_Tampon.Elements_Systeme_Connectes_Collection = new List<IMoteur_Element_Systeme_Connecte_Espace_Tampon>();
                             //Le composant doit se lire et calculer ses champs de sortie
-                            aEspace_Tampon.Initialise();
+                            aEspace_Tampon.Init();
 
                             //un fois l'espace tampon lu, on ajoute le composant a notre liste
                             Espace_Tampon_Collection.Add(aEspace_Tampon);

@@ -426,7 +426,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT
         protected override void Calcul_Final_Donnees_Sortie(double aQreq)
         {
             m_Eta_eff = m_GUE_LR;
-            m_Q_aux = this.Data.Rdim * m_Paux;
+            bd = this.Data.Rdim * m_Paux;
             m_Q_fou = this.Data.Rdim * m_Pfou_LR;
             m_Q_rest = this.Data.Rdim * (Qreqact - m_Pfou_LR);
             m_Q_cons = this.Data.Rdim * m_Pgaz_Cons_LR;

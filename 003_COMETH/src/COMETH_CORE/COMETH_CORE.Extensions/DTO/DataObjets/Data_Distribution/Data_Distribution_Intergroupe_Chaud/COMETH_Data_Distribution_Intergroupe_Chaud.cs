@@ -9,7 +9,7 @@ namespace COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe
     /// <summary>
     /// COMETH_Data_Distribution_Intergroupe
     /// </summary>
-    public class COMETH_Data_Distribution_Intergroupe_Chaud : COMETH_Data_Distribution_Intergroupe, ICOMETH_Distribution_Intergroupe_Chaud
+    public class COMETH_Data_Distribution_Intergroupe_Chaud : COMETH_Data_Distribution_Intergroupe, ICOMETH_Distribution_Intergroupe_Chaud, ICOMETH_Data_Distribution_Intergroupe_Chaud
     {
         #region Fields
         private ICOMETH_Data_Gestion_Regulation_Intergroupe_Chaud m_Ges_Reg_Primaire_Chaud;

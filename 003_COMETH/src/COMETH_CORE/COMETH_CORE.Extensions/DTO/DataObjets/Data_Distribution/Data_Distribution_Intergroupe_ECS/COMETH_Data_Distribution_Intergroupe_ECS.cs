@@ -9,7 +9,7 @@ namespace COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe_ECS
     /// <summary>
     /// COMETH_Data_Distribution_Intergroupe
     /// </summary>
-    public class COMETH_Data_Distribution_Intergroupe_ECS : COMETH_Data_Input_Base, ICOMETH_Data_Distribution_Intergroupe_ECS
+    public class COMETH_Data_Distribution_Intergroupe_ECS : COMETH_Data_Input_Base, ICOMETH_Data_Distribution_Intergroupe_ECS, ICOMETH_Distribution_Intergroupe_ECS
     {
 
         /// <summary>

@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static COMETH.I_Tgbt_Logger;
 
 namespace COMETH.Moteur.Ven.Puits_Hydraulique
 {
@@ -56,7 +55,7 @@ namespace COMETH.Moteur.Ven.Puits_Hydraulique
 
         public COMETH_Puits_Hydraulique(COMETH_Data_Puits_Hydraulique aPuits_Hydraulique, COMETH_Data_Sortie_Puits_Hydraulique aData_Sortie_Puits_Hydraulique)
         {
-            index = aPuits_Hydraulique.Index;
+            Index = aPuits_Hydraulique.Index;
             Ventilation_Mecanique_Collection = new List<COMETH.Moteur.Ven.Ventilation_Mecanique.COMETH_Base_Ventilation_Mecanique>();
             Transfert_Data(aPuits_Hydraulique);
             Init_Temp_Sol(); //lancée une seule fois en debut de projet

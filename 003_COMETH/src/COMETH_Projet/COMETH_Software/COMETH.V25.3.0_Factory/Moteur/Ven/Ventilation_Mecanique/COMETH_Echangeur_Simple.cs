@@ -1,7 +1,6 @@
 using COMETH.Extensions;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using static COMETH.I_Tgbt_Logger;
 
 namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static COMETH.I_Tgbt_Logger;
 
 namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 {

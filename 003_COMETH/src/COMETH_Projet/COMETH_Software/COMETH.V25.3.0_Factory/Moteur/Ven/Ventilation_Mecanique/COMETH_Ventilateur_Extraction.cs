@@ -2,7 +2,6 @@ using COMETH.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using static COMETH.I_Tgbt_Logger;
 
 namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 {

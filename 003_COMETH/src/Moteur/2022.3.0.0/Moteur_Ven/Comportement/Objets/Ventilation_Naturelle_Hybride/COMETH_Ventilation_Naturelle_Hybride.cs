@@ -90,7 +90,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Naturelle_Hybride
 
         #region Constructeur
 
-        public COMETH_Ventilation_Naturelle_Hybride(RE2020.Extensions.ICOMETH_Ventilation_Naturelle_Hybride aVentilationData, COMETH.Data.Sortie.Ven.Data_Ventilations_Mecaniques.COMETH_Data_Sortie_Ventilation_Naturelle_Hybride a_Data_Sortie_Ventilation_Naturelle_Hybride)
+        public COMETH_Ventilation_Naturelle_Hybride(ICOMETH_Ventilation_Naturelle_Hybride aVentilationData, COMETH.Data.Sortie.Ven.Data_Ventilations_Mecaniques.COMETH_Data_Sortie_Ventilation_Naturelle_Hybride a_Data_Sortie_Ventilation_Naturelle_Hybride)
         {
             Copy(aVentilationData);
 
@@ -120,7 +120,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Naturelle_Hybride
         }
 
         #region PrivateMethods
-        private void Copy(RE2020.Extensions.ICOMETH_Ventilation_Naturelle_Hybride aVentilationData)
+        private void Copy(ICOMETH_Ventilation_Naturelle_Hybride aVentilationData)
         {
 
 

@@ -3,7 +3,6 @@ using COMETH.Data.Sortie.Dis.Data_Distribution;
 using RE2020.Extensions.Enums;
 using System;
 using System.ComponentModel.Composition;
-using static RE2020.Extensions.RT_Flags;
 
 namespace COMETH.Moteur.Dis.Distribution_Groupe
 {

@@ -1,5 +1,6 @@
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Chauffage;
 using COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.ECS;
+using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique;
 using COMETH.Exceptions;
 using RE2020.Extensions;

@@ -4,7 +4,7 @@ using COMETH.Moteur.Generique;
 
 namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Reversible
 {
-    abstract class COMETH_Generateur_Thermodynamique_Reversible : COMETH_Generateur
+    abstract class COMETH_Generateur_Thermodynamique_Reversible : COMETH_Generateur, IMoteur_Generateur_Thermodynamique_Reversible
     {
         public abstract int IdGroupe { get; }
         public abstract COMETH_Generateur_Thermodynamique_MonoPoste Generateur_Thermo_Chauffage { get; }

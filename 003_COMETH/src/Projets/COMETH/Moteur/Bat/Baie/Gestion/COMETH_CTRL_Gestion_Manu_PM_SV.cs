@@ -50,7 +50,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
             if (this.Climat.Is_Conf_Adapt) this.m_Alpha_manu = 90d;
             if (this.Climat.Mode.Valeur == E_Mode_de_calcul.Bat_C || this.Climat.Mode.Valeur == E_Mode_de_calcul.Bat_D ||  this.Climat.Mode.Valeur == E_Mode_de_calcul.Bat_E || this.Climat.Mode.Valeur == E_Mode_de_calcul.Bat_F)
             {
-                this.m_Is_PM2_active = this.m_PM2;
+                this.m_Is_PM2_active = this.be;
                 this.Calcul_Position_Protection_Mobile_Mode = Calcul_Position_Protection_Mobile_ThBC;
             }
             else if (this.Climat.Mode.Valeur == E_Mode_de_calcul.Res_V2 || this.Climat.Mode.Valeur == E_Mode_de_calcul.ThC_RT2012 || this.Climat.Mode.Valeur == E_Mode_de_calcul.Res_V3)

@@ -7,7 +7,7 @@ using RE2020.Extensions.Production_Stockage;
 
 namespace COMETH.Data.Entree.Sto.Data_Eau_Chaude
 {
-    public class COMETH_Data_Assemblage_Ballon : COMETH_Data_Generateur, ICOMETH_Data_Assemblage_Ballon
+    public class COMETH_Data_Assemblage_Ballon : COMETH_Data_Generateur, ICOMETH_Data_Assemblage_Ballon, ICOMETH_Assemblage_Ballon
     {
         private COMETH_Data_Base_Collection<ICOMETH_Data_Ballon_Stockage> m_Ballon_Stockage_Collection;
         private COMETH_Data_Base_Collection<ICOMETH_Gestion_Regulation_Thermostat_Ballon>

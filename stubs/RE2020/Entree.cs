@@ -1,0 +1,22 @@
+// Remplacement minimal de RE2020.Entree.Gen et RE2020.Entree.Ven (bibliothèque du fabricant, non disponible) : seules les valeurs nommées par COMETH.
+namespace RE2020.Entree.Gen
+{
+    public enum E_Statut_Phi_th_stab_30 { }
+    public enum E_Statut_Pth_chp_min { }
+    public enum E_Statut_Pw_aux_veille { }
+    public enum E_Statut_chp100sup0 { }
+    public enum E_Statut_chp100sup100 { }
+    public enum E_Type_Pile { }
+    public enum E_Valeur_Certifie_Justifiee_Declaree { }
+}
+
+namespace RE2020.Entree.Ven
+{
+    public enum E_Type_Humidification { ADIABATIQUE, EAU, Vapeur }
+    public enum E_Type_Ventilateur_DAV { Cas_Aubes_Inclinees_Arriere, Cas_Aubes_Inclinees_Avant, Cas_Variation_Frequence }
+    public enum RT_Detail_Echangeur_PH { }
+    public enum RT_Type_Echangeur_Detaille { Contre_Courant, Contre_courant, Courants_Croises, Courants_Paralleles, Flux_traversant, _Flux_a_contrecourant_parfait_parallele_ASHRAE }
+    public enum RT_Type_Echangeur_Ventilation { ECHANGEUR_HYGIENIQUE_REFRIGERANT, Equilibre, HYGIENIQUE, PAS_D_ECHANGEUR, Simple }
+    public enum RT_Type_Efficacite_Echangeur { Canalisation, Defaut, Forfaitaire, N_Saisi, O_Horaire, Reglementaire }
+    public enum RT_Type_Surventilation_Puits { Active, Desactive, N, O, Suren, Synchronisée }
+}

@@ -1,0 +1,67 @@
+// Remplacement minimal de RE2020.Extensions.Enums et des attributs RT_SortieCalendrier / RT_SortieClimat de RE2020.Extensions (bibliothèque du fabricant, non disponible) : seuls les membres utilisés par COMETH.
+
+namespace RE2020.Extensions.Enums
+{
+    public enum E_Combustible_Gaz {  }
+    public enum E_Direction { Descente, Montée }
+    public enum E_Existe_Valeur_Certifiee {  }
+    public enum E_Gest_2nd_Ch {  }
+    public enum E_Gest_2nd_Fr {  }
+    public enum E_Jour_Nuit { JOUR, JOUR_NUIT, NUIT }
+    public enum E_Lim_T {  }
+    public enum E_Mode_Reg_Debit {  }
+    public enum E_Mode_de_calcul { Bat_C, Bat_D, Bat_E, Bat_F, Bois_Froid_3CL, CALCUL_EB_ANAH, CALCUL_EC_ANAH, CALCUL_GV, CALCUL_GV_HYD, CALCUL_REGLEMENTAIRE, CALCUL_REGLEMENTAIRE_HYD, CALCUL_REGL_VENT, CE2_1, CE2_2, CNTN_2020_Destocke, CNTN_2020_Stocke, COMETH_ThB_0, COP23, Confort_Ete, ConventionnelCHetFR, ConventionnelCHoFR, DIMENSIONNEMENT, Effet_joule, FREE_METRO_NO_TH_E, FREE_METRO_TH_S, Generateur_eclairage, Mode_1_RE2020, Mode_1_RT2012_U, Mode_2_RE2020, Mode_2_RT2012_NP, Mode_2_RT2012_U, Mode_3_RT2012_NP, Mode_3_RT2012_P, PCE, PCE_BATIMENT, PCE_NO_WEEKEND, Préparatoire, Passif, RE2012oLD, RE2020, RE2020_RT2012SHON, REEL, REEL_BATIMENT, REF_Locale_2020, REF_Nationale_2020, RT2005_Ch, RT2005_Ch_et_Fr, RT2005_ECS, RT2005_Fr, RT2012, RT2012_Ch, RT2012_Ch_et_Fr, RT2012_Fr, RT2012_Monozone, RT2012_RE2020SHAB, Res_V2, Res_V3, SCE, Simulation, THBCE, ThBis_P2010, ThC, ThCE_E3C1, ThC_P2018, ThC_RT2012, ThE, Th_Ete_Pol1, Th_Ete_Pol2, Th_Ete_Pol3, climatise_annuel, climatise_saison_chaude, climatise_saison_froide, non_climatise_annuel, non_climatise_annuel_simplifie, non_climatise_saison_chaude, non_climatise_saison_froide, prescriptif, reglementaire }
+    public enum E_Mode_gestion_brasseur { CLASSIQUE, HORAIRE, OPTI }
+    public enum E_Position_Gen {  }
+    public enum E_Position_Recuperateur { eRecuperateurAmontMitigeur, eRecuperateurAvalMitigeur, eRecuperateurInstantane }
+    public enum E_Statut_Efficacite_Recuperateur { eAttesteOuCertifie_Efficacite_Experimentale, eAttesteOuCertifie_Efficacite_par_defaut, eNon_Ateste_ni_Certifie, eSansCertification_Regle_generale }
+    public enum E_Temperatures_Amont_Air_Eau_Ch {  }
+    public enum E_Temperatures_Aval_Air_Eau_Ch {  }
+    public enum E_Type_Echange_Air { Aeration, Emetteur_Naturel_Emetteur_Mecanique_Exterieur, Neuf, Ouverture_Baies, Transversal_Interne, Ventilation_Specifique }
+    public enum E_Type_Etude_Sensibilite {  }
+    public enum E_Type_gest_PC { Gestion_temperaturelute10c }
+    public enum E_Valeur_Certifie_Justifiee_Defaut {  }
+    public enum E_Zone_Ete {  }
+    public enum E_activation_PC { Arret_PC, Puits_Active }
+    // Indices de COMETH_Rc.Mat_Rc[ligne][colonne] : lignes co/et/ce = calcul sans Psys / Psys convectif / Psys radiatif
+    // (lignes 1, 3, 5 de Save_Result_Rc), colonnes tri/trm = température d'air / radiante moyenne (O_Theta_i, O_Theta_rm).
+    public enum RT2020_E_INDICE_RC { co = 1, et = 3, ce = 5, tri = 2, trm = 3 }
+    public enum RT_Gest_2nd_Ch { Modulations_en_fonction_temperature_exterieure, Reglage_Temperature_Unique, Temperature_Depart_Constante, Temperature_Retour_Constante, Temperature_depart_constante, Temperature_retour_constante, _2_TregCte }
+    public enum RT_Gest_2nd_Fr { Temperature_Depart_Constante, Temperature_Retour_Constante, Temperature_depart_constante, Temperature_retour_constante, _2_TregCte }
+    public enum RT_Gest_Circ_2nd { Circulateur_vitesse_variable_et_maintien_du_reseau_a_pression_differentielle_constante, Circulateur_vitesse_variable_et_variation_du_pression_differentielle, Circulateurs_vitesse_constante, PASDECIRC_2nd, Pas_De_Circulateurs, Pas_de_circulateurs, RT_CTEPVARIP_2nd, RT_CTE_2nd, RT_MAINTPREPRESDIFF_2nd, Vitesse_Constante, Vitesse_Variable_Et_Maintien_Du_Reseau_Pression_Differentielle_Constante, Vitesse_Variable_Et_Variation_Du_Reseau_Pression_Differentielle }
+    public enum RT_Mode_Reg_Debit { RT_Qv_Const_InterTherm, RT_Qv_Const_ThermStat, RT_Reg_Qv_Var }
+    public enum RT_Mode_Reg_Debit_CTA { Regulation_Debit_Constant_Fonctionnement_Continu, Regulation_Debit_Constant_Fonctionnement_Intermittent, Regulation_Debit_Variable }
+    public enum RT_Raccordement_Generateur_Ballon { Aval }
+    public enum RT_Type_2nd { Bouche_Chauffage, CE_Distribut_Principal_Sans_Pertes, Eau, Fictif, Fonctionnement_mixte, RESEAU_COMPLET, RESEAU_FICTIF, Reseau_Non_Regule, _0_AucunAucun }
+    public enum RT_Type_Ven_Meca { DAC, Double_flux, Dual_Flow, Generale, Heat_Recovery, Simple_Flow_Controlled, Simple_Flow_Uncontrolled, Simple_flux }
+    public enum RT_TypesCombustiblesBois {  }
+    public enum RT_Types_SortiesCalendrier { HEURE, MOIS }
+    public enum RT_Valeur_Declaree_Defaut {  }
+}
+
+namespace RE2020.Extensions
+{
+    /// <summary>Marque une propriété d'extension à alimenter par la sortie du cadenceur nommée (lue par ExtensionsManager).</summary>
+    [System.AttributeUsage(System.AttributeTargets.Property)]
+    public class RT_SortieCalendrier : System.Attribute
+    {
+        public RT_SortieCalendrier(Enums.RT_Types_SortiesCalendrier aSortie)
+        {
+            Sortie = aSortie;
+        }
+
+        public Enums.RT_Types_SortiesCalendrier Sortie { get; }
+    }
+
+    /// <summary>Marque une propriété d'extension à alimenter par la propriété nommée du climat (lue par ExtensionsManager).</summary>
+    [System.AttributeUsage(System.AttributeTargets.Property)]
+    public class RT_SortieClimat : System.Attribute
+    {
+        public RT_SortieClimat(string aSortie)
+        {
+            Sortie = aSortie;
+        }
+
+        public string Sortie { get; }
+    }
+}

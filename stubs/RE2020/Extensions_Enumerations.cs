@@ -1,0 +1,56 @@
+// Remplacement minimal des énumérations de RE2020.Extensions (bibliothèque du fabricant, non disponible) : seules les valeurs nommées par COMETH.
+namespace RE2020.Extensions
+{
+    public enum E_Ballon { Appoint, Bas, Base, CC, EXISTANT, Haut, UNIQUE, un }
+    public enum E_Fonction_Gen_Id_En_Gen { }
+    public enum E_Fonction_Prim { Alimentation_Principale, Chauffage, FROID, Froid }
+    public enum E_Fonctionnement_Bruleur { Continu, MarcheArretAuto }
+    public enum E_Fonctionnement_Compresseur { Mode_Continu, Mode_Cycle_Marche_Arret }
+    public enum E_Fonctionnement_Moteur { Continu, Cycle_Marche_Arret, Marche_arret }
+    public enum E_Fr_Grad_ecl { Fractionne, Grad_sup_ou_egal_10, Non_fractionne }
+    public enum E_Generateur { Elec_Reversible_ModeAmbiance, Elec_Reversible_ModeAmbianceDynamique }
+    public enum E_Gest_Circ_2nd { }
+    public enum E_Id_Fluide { }
+    public enum E_Mode_Fonctionnement_Combustion { Arret, Aucun, Chauffage, ECS, Marche }
+    public enum E_Mode_Fonctionnement_Matrice { Chauffage, ECS, Off }
+    public enum E_PEBN_EnergieCO2 { Electricité, EnR_BiogazCogénéré, Géothermie, PAC, Réseau_EnR_Cogénération_Biomasse, Réseau_EnR_Incinération, Réseau_EnR_MixRenouvelable, Solaire }
+    public enum E_Raccord_Gnr { Collecteur_Aller, Raccord_Permanent }
+    public enum E_Regul_Batt_Refroidissement { }
+    public enum E_Saison { Estivale, Ete, Hiver, Hivernale, Inter_Saison, Intermediaire, Intersaison, Intersaison_Chauffage, Mi_Saison, Mi_saison, Mixte }
+    public enum E_Type_Appoint { EN_Direct, EN_Relai }
+    public enum E_Type_Baie { GV, GVU, VN }
+    public enum E_Type_Bouche_Extraction { AutoReglable, Fixe }
+    public enum E_Type_GPM_SE_V { Auto_comp, Auto_simp, Baie_coulissant, Expositon_Coulissant, GPM2, GPM2_Sensible, GPM3, Manu, NON_DEFINI, Ouvrant, VOLET_ROULANT, Volet_Roulant }
+    public enum E_Type_GPM_SV { Auto, BACKUP, BuildingConfManu, BuildingConfTeleRelevage, GPM1, GPM2, GPM2_Automatique, GPM2_Sensible, Manu, NON_DEFINI }
+    public enum E_Type_Gestion_Chaud { Variation_Consigne }
+    public enum E_Type_Gestion_Froid { }
+    public enum E_Type_Lim_T { AUCUNE, Aucun, Avec_temperature_maximale_d_entree, Bon, DIRECT, Dynamique, Inferieur, Max_And_Min, Max_Or_Min, Moyen, None, REVERSE, Strict, non_utilise, paire_de_temperature, refroidissement }
+    public enum E_Type_PCAD { Collectif, Individuel }
+    public enum E_Type_Parking { COLLECTIF, INDIVIDUEL }
+    public enum E_Type_Paroi_Inclk { }
+    public enum E_Type_Priorite { Alternee, Cascade, Puissance }
+    public enum E_Type_Reseau { }
+    public enum E_Type_Ventilation_NatHyb { HYBRIDE, Hybride, NATURELLE, Naturelle }
+    public enum E_Type_volume { T_LARGE, Type_01, Type_1 }
+    public enum RT_Echangeur { Plaque_Contre_Courant, Plaque_Courants_Paralleles }
+    public enum RT_Gen_Ballon { BallonAppoint, BallonBase, Base, FONCTION_APPOINT, FONCTION_BASE }
+    public enum RT_Gestion_Captage { Marche_Continue }
+    public enum RT_Gestion_Pompe_Captage { Tout_Ou_Rien }
+    public enum RT_Id_Fl_Amont { }
+    public enum RT_Mois { }
+    public enum RT_Oui_Non { Non, Oui }
+    public enum RT_Periode_Journee { JOUR, NUIT, POINTE_MATIN, POINTE_SOIR, RT_Periode_Journee_sans_clim_Pas_de_Modif }
+    public enum RT_Source_Amont_Eau { Boucle, Boucle_Eau_Avec_Rafraichisseur, Captage, Nappe_Echangeur, Tour_Refroidissement }
+    public enum RT_Type_Calcul_Rouv_Manuel { AUTRE, Hotel_Res_Secondaire_FJT_CiteU_EtbSanitaire }
+    public enum RT_Type_Fluide { }
+    public enum RT_Type_Generateur_Fr { Humide, Raffraichisseur_Adiabatic_PAC_Reversible, Sans_Objet, Seche }
+    public enum RT_Types_Fonctionnements_Generateur { Appoint, Appoint_ECS, BASE_EN_ECS_APPOINT_EN_CHAUFFAGE, BASE_ET_APPOINT, CH, CHAUFFAGE, CHAUFFAGE_ECS, CH_ECS, ChECS, Chaud_Froid, Chauffage, Chauffage_Combine_ECS_Instantane, Chauffage_ECS, Chauffage_Ecs, Chauffage_Refroidissement, Chauffage_et_ECS, Chauffage_et_ECS_et_Refroidissement, Chauffage_et_Refroidissement, ECS, ECS_et_Chauffage, E_CHAUFFAGE, Ecs, FR, Froid, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS_plus_Rafraichissement, Generateur_Thermodynamique_Elec_Chauffage_plus_Rafraichissement, INST_ECS, MIXTE_CHAUD_FROID, Mixte, Moteur_Gaz, Moteur_Gaz_Avec_ECS, Multi_Chauffage_ECS, Multi_Chauffage_Refroidissement, Multi_service, Production_ECS, REFROIDISSEMENT, Raccordement_Bouclage_MonoPoste, Raccordement_Bouclage_Multi_Poste, Raccordement_MonoPoste, Raccordement_Multi_Poste, Refroidissement, Refroidissement_ECS, Refroidissement_Ecs, T13_STOCKAGE_GEOTHERMIQUE, T4_CHAUDIERE_CORRIGEE, T8_CHAUDIERE_ECS, T9_Installation_Autoconsommation }
+    public enum RT_Types_Source_Amont_Air { Amb_Vnc, Ext, Rep }
+    public enum RT_Usage { AUTRES_USAGES, BATIMENT_MIXTE, BUREAU, BUREAUX, BUREAUX_ENSEIGNEMENT, CELLULAIRE, CELLULAIRE_CLIMAT_DEUX_ET_TROIS, CELLULE_COMMERCIALE, CENTRE_JEUNE_ENFANT, CINEMA, COMMERCES, CRECHE, EHPAD, ENSEIGNEMENT, ENSEIGNEMENT_MATERNEL, ENSEIGNEMENT_PRIMAIRE_SECONDAIRE, ENSEIGNEMENT_SUPERIEUR, ENTREPOTS, GYMNASE, HOPITAL, HOTEL, Kindergarten, MAISON_DE_RETRAITE, MUSEE, PALAIS_DE_CONGRES, PISCINE, PrimarySchool, RESIDENCE_SERVICE, RESTAURANT, SALLE_DE_CONCERT, SPORT, SecondarySchool }
+    public enum RT_Jour { DIMANCHE = 1, DIM = DIMANCHE, SAM = 7 }
+    public enum E_Mode_Fonctionnement { Inoccupe, Occupe, E_Inoccupe = Inoccupe, E_Occupe = Occupe }
+    // Chauffage, ECS, Refroidissement valent 1, 2, 3 : COMETH_Matrice_Consommation les range en lignes ((int)fonction - 1) * 6
+    public enum E_Fonction_Generateur { Chauffage = 1, ECS = 2, Refroidissement = 3, CH, CHAUFFAGE, Cef_ECS, Ch, Chaud, Ecs, FR, FROID, Fraicheur, Froid, Production_ECS, REFROIDISSEMENT, fou }
+    // les six énergies de COMETH_Matrice_Consommation.Add valent 0 à 5 (colonnes de la matrice)
+    public enum E_Id_En_Gen { GazNat, BoisBuche, Combustibles, UrbainPerm, Elec, BoisPlaquette, AMONT, AUXILIAIRES_GENERALES, Auxiliaire, BOIL_IN_AUX, BOIS, Bois, Cef_ECS_auxiliaire, Charbon, ELEC, ELECTRICITE, ELECTRIQUE, ENERGIE_ENV, E_Auxiliaires_generateur, E_ELEC, Ele, ElecAutre, Elec_Auxiliaire, Electricite, Fioul, GAZ, Gaz, Gaz_Naturel, RESEAU_CHALEUR_OU_GEOTHERMIE_EAU, Reseau, Waux_Pro, elec, gaz_naturel, s_elec }
+}
