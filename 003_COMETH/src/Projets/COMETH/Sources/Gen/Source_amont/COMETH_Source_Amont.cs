@@ -1033,7 +1033,7 @@ namespace COMETH.Moteur.Gen.Source_Amont
             m_Idmois_Mini_sol = aSource_Amont.Idmois_Mini_sol;
             m_Theta_min_sol = aSource_Amont.Theta_min_sol;
             m_Theta_max_sol = aSource_Amont.Theta_max_sol;
-            m_Is_Ixbetec = aSource_Amont.Is_Nibe;
+            m_Is_Ixbetec = aSource_Amont.Is_Ixbetec;
         }
 
         #endregion

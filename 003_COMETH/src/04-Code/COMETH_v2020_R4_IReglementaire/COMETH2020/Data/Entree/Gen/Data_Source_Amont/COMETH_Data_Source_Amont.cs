@@ -39,6 +39,7 @@ namespace COMETH.Data.Entree.Gen.Data_Source_Amont
         public RT_Echangeur Type_Echangeur { get; set; }
         public RT_Gestion_Pompe_Captage Idgestion_Pompe_Captage { get; set; }
         public bool Is_Nibe { get; set; }
+        public bool Is_Ixbetec { get; set; }
         public int Idmois_Mini_sol { get; set; }
         public double Theta_min_sol { get; set; }
 	    public double Theta_max_sol { get; set; }
