@@ -26,8 +26,13 @@ else
     failed=$((failed + 1))
 fi
 
-# --- 003_COMETH : la bibliothèque ---
-dotnet build -c Release 003_COMETH/COMETH.csproj || { echo "ECHEC de la construction : 003_COMETH"; failed=$((failed + 1)); }
+# --- 003_COMETH : la bibliothèque, ses tests xunit (dotnet test) et l'exemple du README ---
+dotnet build -c Release 003_COMETH/example/COMETH.Example.csproj || { echo "ECHEC de la construction : 003_COMETH/example"; failed=$((failed + 1)); }
+journal=$(mktemp)
+dotnet test -c Release 003_COMETH/tests/COMETH.Tests/COMETH.Tests.csproj | tee "$journal"
+# Résumé de dotnet test ("Failed:     0, Passed:     3, ...") converti en "N passed, N failed" pour compter
+sed -nE 's/.*Failed: +([0-9]+), Passed: +([0-9]+),.*/\2 passed, \1 failed/p' "$journal" > "$journal.compte"
+compter "$journal.compte"
 # --- fin 003_COMETH ---
 
 echo "$passed passed, $failed failed"

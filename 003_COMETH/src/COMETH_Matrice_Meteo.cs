@@ -23,6 +23,7 @@ namespace COMETH.Moteur.Eex.Meteo
         public COMETH_Matrice_Meteo()
         {
             COMETH_Status.Status.Declenche_Status("Chargement des fichiers météo");
+            m_Data_Meteo = new COMETH_Meteo_Synthetique().Data_Meteo(m_Nb_Lignes);
         }
 
 

@@ -16,7 +16,8 @@ namespace RE2020.Extensions
     public enum E_PEBN_EnergieCO2 { Electricité, EnR_BiogazCogénéré, Géothermie, PAC, Réseau_EnR_Cogénération_Biomasse, Réseau_EnR_Incinération, Réseau_EnR_MixRenouvelable, Solaire }
     public enum E_Raccord_Gnr { Collecteur_Aller, Raccord_Permanent }
     public enum E_Regul_Batt_Refroidissement { }
-    public enum E_Saison { Estivale, Ete, Hiver, Hivernale, Inter_Saison, Intermediaire, Intersaison, Intersaison_Chauffage, Mi_Saison, Mi_saison, Mixte }
+    // Hiver, Ete et Intersaison indicent les tableaux par saison ([.., 3]) ; Hivernale, Estivale, Intermediaire et Mixte (saison propre au groupe) et Mi_Saison en sont les synonymes
+    public enum E_Saison { Hiver = 0, Ete = 1, Intersaison = 2, Hivernale = Hiver, Estivale = Ete, Intermediaire = Intersaison, Inter_Saison = Intersaison, Intersaison_Chauffage = 3, Mi_Saison = Intersaison, Mi_saison = Intersaison, Mixte = Intersaison }
     public enum E_Type_Appoint { EN_Direct, EN_Relai }
     public enum E_Type_Baie { GV, GVU, VN }
     public enum E_Type_Bouche_Extraction { AutoReglable, Fixe }
@@ -50,7 +51,9 @@ namespace RE2020.Extensions
     public enum RT_Jour { DIMANCHE = 1, DIM = DIMANCHE, SAM = 7 }
     public enum E_Mode_Fonctionnement { Inoccupe, Occupe, E_Inoccupe = Inoccupe, E_Occupe = Occupe }
     // Chauffage, ECS, Refroidissement valent 1, 2, 3 : COMETH_Matrice_Consommation les range en lignes ((int)fonction - 1) * 6
-    public enum E_Fonction_Generateur { Chauffage = 1, ECS = 2, Refroidissement = 3, CH, CHAUFFAGE, Cef_ECS, Ch, Chaud, Ecs, FR, FROID, Fraicheur, Froid, Production_ECS, REFROIDISSEMENT, fou }
+    // Chauffage, ECS et Refroidissement sont les lignes 1 à 3 de COMETH_Matrice_Consommation ; les autres noms de ces fonctions en sont les synonymes
+    public enum E_Fonction_Generateur { Chauffage = 1, ECS = 2, Refroidissement = 3, CH = Chauffage, CHAUFFAGE = Chauffage, Ch = Chauffage, Chaud = Chauffage, Cef_ECS = ECS, Ecs = ECS, Production_ECS = ECS, FR = Refroidissement, FROID = Refroidissement, Fraicheur = Refroidissement, Froid = Refroidissement, REFROIDISSEMENT = Refroidissement, fou = 4 }
     // les six énergies de COMETH_Matrice_Consommation.Add valent 0 à 5 (colonnes de la matrice)
-    public enum E_Id_En_Gen { GazNat, BoisBuche, Combustibles, UrbainPerm, Elec, BoisPlaquette, AMONT, AUXILIAIRES_GENERALES, Auxiliaire, BOIL_IN_AUX, BOIS, Bois, Cef_ECS_auxiliaire, Charbon, ELEC, ELECTRICITE, ELECTRIQUE, ENERGIE_ENV, E_Auxiliaires_generateur, E_ELEC, Ele, ElecAutre, Elec_Auxiliaire, Electricite, Fioul, GAZ, Gaz, Gaz_Naturel, RESEAU_CHALEUR_OU_GEOTHERMIE_EAU, Reseau, Waux_Pro, elec, gaz_naturel, s_elec }
+    // Elec, UrbainPerm, BoisBuche, GazNat, Combustibles et BoisPlaquette sont les colonnes 0 à 5 de COMETH_Matrice_Consommation ; les autres noms de ces énergies en sont les synonymes (Charbon et Fioul : combustibles)
+    public enum E_Id_En_Gen { Elec = 0, UrbainPerm = 1, BoisBuche = 2, GazNat = 3, Combustibles = 4, BoisPlaquette = 5, Electricite = Elec, ELECTRICITE = Elec, Reseau = UrbainPerm, Bois = BoisBuche, Gaz = GazNat, Fioul = Combustibles, Charbon = Combustibles, AMONT = 6, AUXILIAIRES_GENERALES, Auxiliaire, BOIL_IN_AUX, BOIS, Cef_ECS_auxiliaire, ELEC, ELECTRIQUE, ENERGIE_ENV, E_Auxiliaires_generateur, E_ELEC, Ele, ElecAutre, Elec_Auxiliaire, GAZ, Gaz_Naturel, RESEAU_CHALEUR_OU_GEOTHERMIE_EAU, Waux_Pro, elec, gaz_naturel, s_elec }
 }

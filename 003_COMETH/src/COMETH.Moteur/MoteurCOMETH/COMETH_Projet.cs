@@ -1,7 +1,33 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
 using COMETH.Data.Entree.Data_Projet;
+using COMETH.Data.Sortie.Bat.Data_Batiment;
 using COMETH.Data.Sortie.Bat.Data_Projet;
+using COMETH.Data.Sortie.Data_Parking;
+using COMETH.Data.Sortie.Gen.Data_Generation;
+using COMETH.Data.Sortie.Pv.Data_Onduleur;
+using COMETH.ExtensionsManager;
 using COMETH.Moteur.Bat.Batiment;
+using COMETH.Moteur.Bat.Groupe;
+using COMETH.Moteur.Bat.Pertes_Recuperable;
+using COMETH.Moteur.Bat.Zone;
+using COMETH.Moteur.Cadenceur;
+using COMETH.Moteur.Dis.Distribution_Groupe;
+using COMETH.Moteur.Dis.Distribution_Intergroupe.Gestion_Regulation_Intergroupe;
+using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe;
+using COMETH.Moteur.Eex.Meteo;
+using COMETH.Moteur.Eex.Meteo.Climat;
+using COMETH.Moteur.Event_Raiser;
+using COMETH.Moteur.Gen.Generateur;
+using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
+using COMETH.Moteur.Gen.Parking;
+using COMETH.Moteur.Pv.Photovoltaique;
+using COMETH.Moteur.Ven.Ventilation_Mecanique;
+using RE2020.Extensions;
+using RE2020.Extensions.Distribution_Groupe_Chaud;
+using RE2020.Extensions.Distribution_Intergroupe_Chaud;
+using RE2020.Extensions.Enums;
 
 namespace COMETH.Moteur.Projet
 {
@@ -15,6 +41,27 @@ namespace COMETH.Moteur.Projet
         private COMETH_Data_Projet m_Data_Entree_Projet;
         private COMETH_Data_Sortie_Projet m_Data_Sortie_Projet;
         private COMETH_Batiment_Collection m_Batiment_Collection = new COMETH_Batiment_Collection();
+        private List<COMETH_Generation> m_Generation_Collection = new List<COMETH_Generation>();
+        private COMETH_PV_install_Collection m_PV_Install_Collection = new COMETH_PV_install_Collection();
+        private COMETH_Parking_Collection m_Parking_Collection = new COMETH_Parking_Collection();
+        private COMETH_CadenceurDuProjetCourant m_Cadenceur;
+        private COMETH_Event_Raiser m_Event_Raiser;
+        private int m_ManagedThreadId;
+
+        #endregion
+
+        #region CONSTRUCTEUR
+
+        /// <summary>
+        /// Le cadenceur du thread courant est créé avec le projet : les données de sortie en ont besoin dès leur construction
+        /// </summary>
+        public COMETH_Projet()
+        {
+            m_ManagedThreadId = Thread.CurrentThread.ManagedThreadId;
+            m_Cadenceur = new COMETH_CadenceurDuProjetCourant(E_Mode_de_calcul.REEL);
+            m_Cadenceur.Index = m_ManagedThreadId;
+            COMETH_PoolDeCadenceur.AddCadenceur(m_Cadenceur);
+        }
 
         #endregion
 
@@ -41,8 +88,177 @@ namespace COMETH.Moteur.Projet
         {
             m_Data_Entree_Projet = aData_Entree_Projet;
             m_Data_Sortie_Projet = aData_Sortie_Projet;
-            // La création des objets moteur (cadenceur, climat, bâtiments...) et le pilotage du cadenceur ne font pas partie de ce fragment.
-            throw new NotImplementedException("COMETH_Projet.CompletedIntegratorStep : la simulation du projet n'est pas encore écrite");
+
+            Init_Pools();
+            Transfert_Data();
+
+            // Le projet s'abonne en dernier : les objets ont préparé leur heure quand il lance les calculs
+            m_Cadenceur.OnNewHour += Projet_OnNewHour;
+
+            m_Cadenceur.Init();
+            while (!m_Cadenceur.Get_Heure_Suivante()) { }
+        }
+
+        /// <summary>
+        /// Climat, environnement proche et gestionnaire d'extensions du thread de calcul
+        /// </summary>
+        private void Init_Pools()
+        {
+            COMETH_ClimatDuProjetCourant lClimat = new COMETH_ClimatDuProjetCourant(m_Cadenceur.Duree_Simul.Valeur, false);
+            lClimat.Index = m_ManagedThreadId;
+            (lClimat.Mode as SortieMoteur<E_Mode_de_calcul>).Valeur = m_Data_Entree_Projet.Simu.Mode;
+            lClimat.Cven = 1;
+            lClimat.TAM = COMETH_Meteo_Synthetique.TAM;
+            lClimat.Delta_Ta = COMETH_Meteo_Synthetique.Delta_Ta;
+            (lClimat.Temp_Base as SortieMoteur<double>).Valeur = COMETH_Meteo_Synthetique.Temp_Base;
+            COMETH_PoolDeClimat.AddClimat(lClimat);
+            m_Cadenceur.Attach(lClimat);
+
+            COMETH_Environnement_ProcheDuProjetCourant lEnvironnement = new COMETH_Environnement_ProcheDuProjetCourant();
+            lEnvironnement.Index = m_ManagedThreadId;
+            lEnvironnement.Alpha = m_Data_Entree_Projet.Ori_Alpha.ToArray();
+            lEnvironnement.Beta = m_Data_Entree_Projet.Ori_Beta.ToArray();
+            COMETH_Environnement_Proche.AddEnvironnementProche(lEnvironnement);
+            m_Cadenceur.Attach(lEnvironnement);
+
+            COMETH.ExtensionsManager.COMETH_Pool_ExtensionsManager.AddExtensionsManager(new COMETH.ExtensionsManager.ExtensionsManager(m_ManagedThreadId));
+
+            m_Event_Raiser = new COMETH_Event_Raiser();
+        }
+
+        /// <summary>
+        /// Création des objets moteur à partir des données d'entrée
+        /// </summary>
+        private void Transfert_Data()
+        {
+            IEnumerator<ICOMETH_Batiment> lBatiment_iterator = m_Data_Entree_Projet.IBatiment_iterator;
+            while (lBatiment_iterator.MoveNext())
+            {
+                COMETH_Data_Sortie_Batiment lData_Sortie_Batiment = new COMETH_Data_Sortie_Batiment();
+                COMETH_Batiment lBatiment = new COMETH_Batiment(lBatiment_iterator.Current, lData_Sortie_Batiment, this, m_ManagedThreadId);
+                m_Batiment_Collection.Add(lBatiment);
+                m_Data_Sortie_Projet.Data_Sortie_Batiment_Collection.Add(lData_Sortie_Batiment);
+                lBatiment.Transfert_Data(lBatiment_iterator.Current, m_Event_Raiser);
+            }
+            COMETH.ExtensionsManager.COMETH_Pool_ExtensionsManager.get_ExtensionsManager(m_ManagedThreadId).AjouteParoisOpaquesAuMoteur(m_Data_Entree_Projet, this);
+
+            COMETH_Ventilation_Mecanique_Collection lVentilation_Mecanique_Collection = new COMETH_Ventilation_Mecanique_Collection();
+            foreach (COMETH_Batiment lBatiment in m_Batiment_Collection)
+                foreach (COMETH_Zone lZone in lBatiment.Zone_Collection)
+                    if (lZone.Ventilation_Mecanique_Collection != null) lVentilation_Mecanique_Collection.AddRange(lZone.Ventilation_Mecanique_Collection);
+
+            IEnumerator<ICOMETH_Generation> lGeneration_iterator = m_Data_Entree_Projet.IGeneration_Iterator;
+            while (lGeneration_iterator.MoveNext())
+            {
+                COMETH_Data_Sortie_Generation lData_Sortie_Generation = new COMETH_Data_Sortie_Generation();
+                COMETH_Generation lGeneration = new COMETH_Generation(lGeneration_iterator.Current, lData_Sortie_Generation, this);
+                m_Data_Sortie_Projet.Data_Sortie_Generation_Collection.Add(lData_Sortie_Generation);
+                lGeneration.Transfert_Data(lGeneration_iterator.Current, lVentilation_Mecanique_Collection, m_Batiment_Collection);
+                m_Generation_Collection.Add(lGeneration);
+                Connexion_Generation_Groupes(lGeneration);
+            }
+
+            IEnumerator<ICOMETH_PV_install> lPV_install_iterator = m_Data_Entree_Projet.IPV_install_iterator;
+            while (lPV_install_iterator.MoveNext())
+            {
+                COMETH_PV_install lPV_install = new COMETH_PV_install(lPV_install_iterator.Current);
+                m_PV_Install_Collection.Add(lPV_install);
+                IEnumerator<ICOMETH_Onduleur_PV> lOnduleur_iterator = lPV_install_iterator.Current.IOnduleur_PV_iterator;
+                while (lOnduleur_iterator != null && lOnduleur_iterator.MoveNext())
+                {
+                    COMETH_Data_Sortie_Onduleur lData_Sortie_Onduleur = new COMETH_Data_Sortie_Onduleur();
+                    m_Data_Sortie_Projet.Data_Sortie_Onduleur_Collection.Add(lData_Sortie_Onduleur);
+                    COMETH_Onduleur_PV lOnduleur = new COMETH_Onduleur_PV(lOnduleur_iterator.Current, lData_Sortie_Onduleur);
+                    lPV_install.OnduleurPV_Collection.Add(lOnduleur);
+                    IEnumerator<ICOMETH_Capteur_PV> lCapteur_iterator = lOnduleur_iterator.Current.ICapteur_PV_iterator;
+                    while (lCapteur_iterator != null && lCapteur_iterator.MoveNext())
+                    {
+                        COMETH_Capteur_PV lCapteur = new COMETH_Capteur_PV(lCapteur_iterator.Current);
+                        lOnduleur.CapteursPV_Collection.Add(lCapteur);
+                        COMETH_Environnement_Proche.get_Environnement_Proche(m_ManagedThreadId).CapteurPV_Collection.Add(lCapteur);
+                    }
+                }
+            }
+
+            IEnumerator<ICOMETH_Parking> lParking_iterator = m_Data_Entree_Projet.IParking_Iterator;
+            while (lParking_iterator.MoveNext())
+            {
+                COMETH_Data_Sortie_Parking lData_Sortie_Parking = new COMETH_Data_Sortie_Parking();
+                m_Data_Sortie_Projet.Data_Sortie_Parking_Collection.Add(lData_Sortie_Parking);
+                m_Parking_Collection.Add(new COMETH_Parking(lParking_iterator.Current, lData_Sortie_Parking));
+            }
+        }
+
+        /// <summary>
+        /// Raccorde les distributions de groupe de la génération à leur groupe et à leur émetteur (Id_Gr, Id_Em) ;
+        /// les groupes desservis reçoivent les pertes et consommations des distributions intergroupes et de la génération
+        /// </summary>
+        private void Connexion_Generation_Groupes(COMETH_Generation aGeneration)
+        {
+            COMETH_Gestion_Regulation_Generation lGestion_Generation = aGeneration.Gestion_Regulation_Generation;
+            foreach (IMoteur_Distribution_Intergroupe_Chaud lDist_Primaire in lGestion_Generation.Dist_Primaire_Chaud_Collection)
+            {
+                COMETH_Gestion_Regulation_Intergroupe lGestion_Primaire = (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud;
+                foreach (IMoteur_Distribution_Groupe_Chaud lDist_Second in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
+                {
+                    COMETH_Distribution_Groupe_Chaud lDist_Groupe = (COMETH_Distribution_Groupe_Chaud)lDist_Second;
+                    COMETH_Gestion_Regulation_Chaud lGestion_Groupe = (COMETH_Gestion_Regulation_Chaud)lDist_Groupe.Gestion_Regulation_Chaud;
+                    COMETH_Groupe lGroupe = Groupe(lDist_Groupe.Id_Gr);
+                    lGestion_Groupe.Groupe = lGroupe;
+                    lGestion_Groupe.Emetteur = lGroupe.Emetteur_chaud_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
+                    lGestion_Primaire.Adess += lGestion_Groupe.Emetteur.A_eff;
+
+                    if (lDist_Primaire.List_Gr.Contains(lGroupe.Index)) continue;
+                    lDist_Primaire.List_Gr.Add(lGroupe.Index);
+                    lGestion_Primaire.Rat_Surf_Gr[lGroupe.Index] = 0;
+                    lGestion_Primaire.Rat_Surf_Dess_Gr[lGroupe.Index] = 0;
+                    lGestion_Primaire.Rat_Bes_Gr[lGroupe.Index] = 0;
+                    COMETH_Calcul_Pertes_Recuperables lPertes = (COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable;
+                    lGestion_Generation.Dist_Primaire_Chaud_Collection.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index].Add(lPertes.Receive_Pertes_vc_Prim);
+                    lGestion_Generation.Dist_Primaire_Chaud_Collection.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index].Add(lPertes.Receive_Pertes_vc_Circ_Prim);
+                    lGestion_Generation.Dist_Primaire_Chaud_Collection.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index].Add(lGroupe.Receive_Q_cef_aux_dp);
+
+                    if (aGeneration.List_Gr.Contains(lGroupe.Index)) continue;
+                    aGeneration.List_Gr.Add(lGroupe.Index);
+                    lGestion_Generation.Broadcast_Cef += lGroupe.Receive_Cef;
+                    lGestion_Generation.Broadcast_Qrep += lGroupe.Receive_Qrep;
+                    lGestion_Generation.Broadcast_Qreq_Ch += lGroupe.Receive_Qreq_Ch;
+                    lGestion_Generation.Broadcast_Qprelec_Groupes += lGroupe.Receive_Qprelec;
+                    aGeneration.Broadcast_Pertes_Gen_amb += lPertes.Receive_Pertes_Gen_amb;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Groupe du projet d'index donné
+        /// </summary>
+        private COMETH_Groupe Groupe(int aIndex)
+        {
+            foreach (COMETH_Batiment lBatiment in m_Batiment_Collection)
+                foreach (COMETH_Zone lZone in lBatiment.Zone_Collection)
+                    foreach (COMETH_Groupe lGroupe in lZone.Groupe_Collection)
+                        if (!lGroupe.Is_Hall_Virtuel && lGroupe.Index == aIndex) return lGroupe;
+            throw new COMETH.Exceptions.SimulationException("Le groupe " + aIndex + " desservi par une distribution n'existe pas");
+        }
+
+        /// <summary>
+        /// Calcul horaire du projet : éclairement, échanges d'air et bilans des groupes, générations, parkings puis bilans des bâtiments
+        /// </summary>
+        private void Projet_OnNewHour(object sender, EventArgs e)
+        {
+            m_Event_Raiser.Raise_Eclairage_Eclairement();
+            m_Event_Raiser.Raise_Calcul_Pib();
+            m_Event_Raiser.Raise_Calcul_Groupe();
+
+            m_Batiment_Collection.Init_Conso_Gr();
+            foreach (COMETH_Generation lGeneration in m_Generation_Collection)
+                lGeneration.Run();
+
+            foreach (COMETH_Parking lParking in m_Parking_Collection)
+                lParking.Run();
+
+            m_Batiment_Collection.Bilan_Energies_Consommees(m_Parking_Collection);
+            m_Batiment_Collection.Bilan_Energies_Importees();
         }
 
         #endregion

@@ -276,7 +276,9 @@ namespace COMETH.Moteur.Ein.Saisons
             if (Climat.Mode.Valeur == E_Mode_de_calcul.RE2012oLD ||
                 Climat.Mode.Valeur == E_Mode_de_calcul.ThC ||
                 Climat.Mode.Valeur == E_Mode_de_calcul.COMETH_ThB_0 ||
-                Climat.Mode.Valeur == E_Mode_de_calcul.ThC_P2018)
+                Climat.Mode.Valeur == E_Mode_de_calcul.ThC_P2018 ||
+                Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_GV || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_GV_HYD ||
+                Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_REGLEMENTAIRE || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_REGLEMENTAIRE_HYD)
             {
                 m_saison_propre_au_groupe = E_Saison.Hivernale;
             }
@@ -296,12 +298,12 @@ namespace COMETH.Moteur.Ein.Saisons
         protected void Init_Mode_Simu()
         {
             E_Mode_de_calcul a = Climat.Mode.Valeur;
-            if ((a == E_Mode_de_calcul.RE2012oLD) || (a == E_Mode_de_calcul.COMETH_ThB_0))
+            if ((a == E_Mode_de_calcul.RE2012oLD) || (a == E_Mode_de_calcul.COMETH_ThB_0) || (a == E_Mode_de_calcul.CALCUL_GV) || (a == E_Mode_de_calcul.CALCUL_GV_HYD))
             {
                 Calcul_Moyenne_Glissante = Calcul_Moyenne_Glissante_Th_B;
                 return;
             }
-            if ((a == E_Mode_de_calcul.ThC) || (a == E_Mode_de_calcul.ThC_P2018))
+            if ((a == E_Mode_de_calcul.ThC) || (a == E_Mode_de_calcul.ThC_P2018) || (a == E_Mode_de_calcul.CALCUL_REGLEMENTAIRE) || (a == E_Mode_de_calcul.CALCUL_REGLEMENTAIRE_HYD))
             {
                 Calcul_Moyenne_Glissante = Calcul_Moyenne_Glissante_Th_C;
                 return;

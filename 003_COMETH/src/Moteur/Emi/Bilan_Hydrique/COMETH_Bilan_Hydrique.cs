@@ -56,8 +56,22 @@ namespace COMETH.Moteur.Emi.Bilan_Hydrique
         /// </summary>
         public virtual void Bilan_hydrique()
         {
-            // Le modèle du bilan hydrique ne fait pas partie de ce fragment.
-            throw new NotImplementedException("COMETH_Bilan_Hydrique.Bilan_hydrique : modèle du bilan hydrique non écrit");
+            // Bilan de masse de vapeur sur l'heure (schéma implicite) : air du groupe (kg) et air entrant équivalent (Meq en kg/s, Weq en kg/kg)
+            double lMasse_Air = m_Groupe.Rho_Int * m_Groupe.V;
+            double lMasse_Entrante = 3600.0 * m_Groupe.Meq;
+            if (lMasse_Air + lMasse_Entrante > 0)
+                m_Groupe.Wi_fin = (lMasse_Air * m_Groupe.Wi_prev + lMasse_Entrante * m_Groupe.Weq) / (lMasse_Air + lMasse_Entrante);
+
+            // Humidité relative à la température d'air du groupe (pression atmosphérique normale)
+            double lTemp_Air = m_Groupe.Croisement_Emetteur_Rc.Rc.Temp_air;
+            double lP_Vapeur = m_Groupe.Wi_fin * 101325.0 / (0.622 + m_Groupe.Wi_fin);
+            double lP_Saturation = 610.5 * Math.Exp(17.27 * lTemp_Air / (237.3 + lTemp_Air));
+            m_HR = Math.Min(1.0, lP_Vapeur / lP_Saturation);
+
+            // Aucun système ne traite l'humidité : pas de besoin latent
+            m_Q_sys_lat = 0;
+
+            Call_Broadcast_Wi_Event();
         }
 
         /// <summary>

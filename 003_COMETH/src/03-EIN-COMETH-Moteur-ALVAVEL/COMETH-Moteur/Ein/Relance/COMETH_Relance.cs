@@ -106,6 +106,10 @@ namespace COMETH.Moteur.Ein.Relance {
                 case E_Mode_de_calcul.RT2012_Ch_et_Fr:
                 case E_Mode_de_calcul.RT2005_Ch:
                 case E_Mode_de_calcul.RT2005_Ch_et_Fr:
+                case E_Mode_de_calcul.CALCUL_GV:
+                case E_Mode_de_calcul.CALCUL_GV_HYD:
+                case E_Mode_de_calcul.CALCUL_REGLEMENTAIRE:
+                case E_Mode_de_calcul.CALCUL_REGLEMENTAIRE_HYD:
                     m_Aut_Ch_Eff = 1;
                     m_Aut_Fr_Eff = 0;
                     break;
@@ -113,6 +117,9 @@ namespace COMETH.Moteur.Ein.Relance {
                 case E_Mode_de_calcul.RT2012_Fr:
                 case E_Mode_de_calcul.RT2005_Fr:
                 case E_Mode_de_calcul.RT2005_ECS:
+                case E_Mode_de_calcul.CALCUL_EB_ANAH:
+                case E_Mode_de_calcul.CALCUL_REGL_VENT:
+                case E_Mode_de_calcul.CALCUL_EC_ANAH:
                     m_Aut_Ch_Eff = 0;
                     m_Aut_Fr_Eff = 0;
                     break;

@@ -97,12 +97,19 @@ namespace COMETH.Moteur.Bat.Croisement
                 case E_Mode_de_calcul.non_climatise_saison_chaude:
                 case E_Mode_de_calcul.non_climatise_annuel_simplifie:
                 case E_Mode_de_calcul.non_climatise_annuel:
+                case E_Mode_de_calcul.CALCUL_GV:
+                case E_Mode_de_calcul.CALCUL_GV_HYD:
+                case E_Mode_de_calcul.CALCUL_REGLEMENTAIRE:
+                case E_Mode_de_calcul.CALCUL_REGLEMENTAIRE_HYD:
                     m_Aut_Ch_Eff = true;
                     m_Aut_Fr_Eff = false;
                     break;
                 case E_Mode_de_calcul.climatise_saison_chaude:
                 case E_Mode_de_calcul.climatise_saison_froide:
                 case E_Mode_de_calcul.climatise_annuel:
+                case E_Mode_de_calcul.CALCUL_EB_ANAH:
+                case E_Mode_de_calcul.CALCUL_REGL_VENT:
+                case E_Mode_de_calcul.CALCUL_EC_ANAH:
                     m_Aut_Ch_Eff = false;
                     m_Aut_Fr_Eff = false;
                     break;
@@ -398,7 +405,9 @@ namespace COMETH.Moteur.Bat.Croisement
             if (Climat.Mode.Valeur == E_Mode_de_calcul.non_climatise_saison_froide
                 || Climat.Mode.Valeur == E_Mode_de_calcul.climatise_saison_chaude
                 || Climat.Mode.Valeur == E_Mode_de_calcul.climatise_annuel
-                || Climat.Mode.Valeur == E_Mode_de_calcul.non_climatise_annuel_simplifie)
+                || Climat.Mode.Valeur == E_Mode_de_calcul.non_climatise_annuel_simplifie
+                || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_GV || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_GV_HYD
+                || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_EB_ANAH || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_REGL_VENT)
             {
                 Calcul_Temp_Cons_Chaud = Calcul_Temp_Cons_Ch_B;
                 Calcul_Temp_Cons_Froid = Calcul_Temp_Cons_Fr_B;
@@ -406,7 +415,9 @@ namespace COMETH.Moteur.Bat.Croisement
             }
             else if (Climat.Mode.Valeur == E_Mode_de_calcul.non_climatise_saison_chaude 
                 || Climat.Mode.Valeur == E_Mode_de_calcul.climatise_saison_froide 
-                || Climat.Mode.Valeur == E_Mode_de_calcul.non_climatise_annuel)
+                || Climat.Mode.Valeur == E_Mode_de_calcul.non_climatise_annuel
+                || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_REGLEMENTAIRE || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_REGLEMENTAIRE_HYD
+                || Climat.Mode.Valeur == E_Mode_de_calcul.CALCUL_EC_ANAH)
             {
                 Calcul_Temp_Cons_Chaud = Calcul_Temp_Cons_Ch_C;
                 Calcul_Temp_Cons_Froid = Calcul_Temp_Cons_Fr_C;            

@@ -900,6 +900,8 @@ namespace COMETH.Moteur.Bat.Groupe
             Calcul_Surface_Parois_Dep_Groupe();
             Calcul_Surface_Parois_Dep_Plancher_Bas_Groupe();
             Calcul_Surface_Baies_Sud_Groupe();
+            // Le réseau RC du groupe est chargé une fois toutes ses parois connues, à sa température de consigne de chauffage initiale
+            if (!Is_Hall_Virtuel) m_Croisement_Emetteur_Rc.Load_COMETH_Data(this, m_Temp_Cons_Ch[0]);
             if (!Is_Hall_Virtuel) Transmet_Saison();
         }
         /// <param name="aGroupe"></param>Groupe faisant l'objet du calcul

@@ -1,0 +1,102 @@
+using System.Linq;
+using COMETH.Data.Entree.Bat.Data_Baie;
+using COMETH.Data.Entree.Bat.Data_Batiment;
+using COMETH.Data.Entree.Bat.Data_Groupe;
+using COMETH.Data.Entree.Bat.Data_Inertie;
+using COMETH.Data.Entree.Emi.Data_Emetteur;
+using COMETH.Data.Entree.Dis.Data_Distribution_Groupe;
+using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe;
+using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
+using COMETH.Data.Entree.Dis.Data_Gestion_Regulation_Distribution_Intergroupe;
+using COMETH.Data.Entree.Gen.Data_Generateur;
+using COMETH.Data.Entree.Gen.Data_Gestion_Regulation_Generation;
+using COMETH.Data.Entree.Ein.Data_Relance;
+using COMETH.Data.Entree.Ven.Data_Permeabilite;
+using COMETH.Data.Entree.Bat.Data_Paroi_Opaque;
+using COMETH.Data.Entree.Bat.Data_Zone;
+using COMETH.Data.Entree.Data_Projet;
+using COMETH.Data.Entree.Eex.Data_Meteo;
+using COMETH.Data.Entree.Ein.Data_Saison;
+using COMETH.Typologie;
+using RE2020.Extensions.Enums;
+
+namespace COMETH.Tests
+{
+    /// <summary>
+    /// Petit projet construit en code : un bâtiment, une zone, un groupe, quatre murs, une toiture, deux baies, un générateur de chauffage
+    /// </summary>
+    internal static class Petit_Projet
+    {
+        const int H = 8760;
+
+        static double[] Constante(double aValeur) => Enumerable.Repeat(aValeur, H).ToArray();
+        static float[] ConstanteF(float aValeur) => Enumerable.Repeat(aValeur, H).ToArray();
+
+        internal static COMETH_Data_Projet Cree()
+        {
+            COMETH_Data_Projet lProjet = new COMETH_Data_Projet();
+            lProjet.Simu = new COMETH_Data_Simu { Mode = E_Mode_de_calcul.CALCUL_REGLEMENTAIRE };
+            // Orientations : sud, ouest, nord, est (verticales) et horizontale
+            lProjet.Ori_Alpha.AddRange(new double[] { 180, 270, 0, 90, 0 });
+            lProjet.Ori_Beta.AddRange(new double[] { 90, 90, 90, 90, 0 });
+
+            COMETH_Data_Batiment lBatiment = new COMETH_Data_Batiment { Index = 1, Name = "Batiment" };
+            lProjet.Batiment_Collection.Add(lBatiment);
+
+            COMETH_Data_Zone lZone = new COMETH_Data_Zone { Index = 1, Name = "Zone", Azone = 100, Af_zone = 100, At_zone = 100, Hauteur_Zone = 2.5, Usage = RE2020.Extensions.RT_Usage.AUTRES_USAGES };
+            lZone.Typologie = Typologie();
+            lBatiment.Zone_Collection.Add(lZone);
+
+            COMETH_Data_Groupe lGroupe = new COMETH_Data_Groupe { Index = 1, Name = "Groupe", Agr = 100, At = 100, Af = 100, V = 250, Fsa = 1, RatGr = 1 };
+            lGroupe.Temp_Cons_Ch = Constante(19);
+            lGroupe.Temp_Cons_Fr = Constante(28);
+            lGroupe.Ind_occ = Constante(1);
+            lGroupe.Ind_occ_gpm = Constante(1);
+            lGroupe.Ind_vac = Constante(0);
+            lGroupe.Ind_Ecl = Constante(0);
+            lGroupe.IndChaud = ConstanteF(1);
+            lGroupe.IndFroid = ConstanteF(0);
+            lGroupe.TempAirMax = 50;
+            lGroupe.TempAirMin = -20;
+            lGroupe.Saison = new COMETH_Data_Saison_Groupe_Algo2014 { Aut_ch_initiale = 1, Aut_fr_initiale = 0, cat_amb = 2, jour_debut_vrai_ch = 288, jour_fin_vrai_ch = 120, jour_debut_faux_ch = 150, jour_fin_faux_ch = 260, jour_debut_vrai_fr = 366, jour_fin_vrai_fr = 0, jour_debut_faux_fr = 0, jour_fin_faux_fr = 366 };
+            lGroupe.Inertie = new COMETH_Data_Inertie { Amq = 250, Ams = 250, Ama = 250, Cmq = 1.1e7, Cms = 1.1e7, Cma = 1.1e7, Nbj_seq = 7 };
+            lGroupe.Relance = new COMETH_Data_Relance { Theta_iich = 16, Theta_iifr = 30 };
+            lGroupe.Emetteur_Chaud_Collection.Add(new COMETH_Data_Emetteur_Chaud { Index = 1, Rat_em = 1, Pem_conv = 0.5, Psd = 0.5, Cem = 1 });
+            lGroupe.Permeabilite_Collection.Add(new COMETH_Data_Permeabilite(0.01, 0.5, 0, 0.67));
+            lGroupe.Permeabilite_Collection.Add(new COMETH_Data_Permeabilite(0.01, 2.0, 0, 0.67));
+            lZone.Groupe_Collection.Add(lGroupe);
+
+            for (int i = 0; i < 4; i++)
+                lGroupe.Paroi_Opaque_Collection.Add(new COMETH_Data_Paroi_Opaque { Index = i + 1, Id_Ori = i, Alpha = lProjet.Ori_Alpha[i], Beta = 90, Ak = 25, Uk_Beta = 0.3, Id_Mas = new int[0] });
+            lGroupe.Paroi_Opaque_Collection.Add(new COMETH_Data_Paroi_Opaque { Index = 5, Id_Ori = 4, Alpha = 0, Beta = 0, Ak = 100, Uk_Beta = 0.2, Id_Mas = new int[0] });
+
+            for (int i = 0; i < 2; i++)
+                lGroupe.Baie_Collection.Add(new COMETH_Data_Baie { Index = i + 1, Id_Ori = 2 * i, Ab = 4, Uap_Vert = 1.4, Usp_Vert = 1.4, Sw1_sp_annee = 0.4, Flf = 0.7, Tli_sp = 0.6, Id_Mas = new int[0], Cpr = Enumerable.Range(0, H).Select(h => new double[5]).ToArray() });
+
+            // Génération : un générateur électrique à effet Joule, une distribution intergroupe sans pertes vers l'émetteur du groupe
+            COMETH_Data_Generation lGeneration = new COMETH_Data_Generation { Index = 1, Name = "Generation" };
+            COMETH_Data_Gestion_Regulation_Generation lGestion = lGeneration.Gestion_Regulation_Generation;
+            lGestion.Index = 1;
+            lGestion.Id_Bat = 1;
+            lGestion.Type_Priorite = RE2020.Extensions.E_Type_Priorite.Puissance;
+            lGestion.Generateur_Collection.Add(new COMETH_Data_Generateur_Electrique { Index = 1, Name = "Joule", Pn_Gen = 10000, Rdim = 1, Id_En_Gen = RE2020.Extensions.E_Id_En_Gen.Elec, Id_Fou_Gen = RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Chauffage });
+            COMETH_Data_Distribution_Intergroupe_Chaud lDistribution = new COMETH_Data_Distribution_Intergroupe_Chaud { Index = 1, Name = "Distribution" };
+            lDistribution.Create_HydrauliqueSansPertes();
+            ((COMETH_Data_Gestion_Regulation_Intergroupe_Chaud)lDistribution.Ges_Reg_Primaire_Chaud).Dist_Second_Chaud_Collection.Add(
+                new COMETH_Data_Distribution_Groupe_Chaud { Index = 1, Name = "Distribution groupe", Id_Gr = 1, Id_Em = 1, Type_2nd = RT_Type_2nd.Fictif, Gestion_Regulation_Chaud = new COMETH_Data_Gestion_Regulation_Groupe_Chaud { Type_2nd = RT_Type_2nd.Fictif } });
+            lGestion.Dist_Primaire_Chaud_Collection.Add(lDistribution);
+            lProjet.Generation_Collection.Add(lGeneration);
+
+            return lProjet;
+        }
+
+        static Typologie_Base Typologie()
+        {
+            Typologie_Base lTypologie = new Typologie_Base();
+            lTypologie.IndVentZone = Enumerable.Repeat(1, H).ToArray();
+            lTypologie.Consommation_autres_equipements = Constante(0);
+            lTypologie.IndOccZone = ConstanteF(1);
+            return lTypologie;
+        }
+    }
+}
