@@ -9,6 +9,8 @@ using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe;
 using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
 using COMETH.Data.Entree.Dis.Data_Gestion_Regulation_Distribution_Intergroupe;
 using COMETH.Data.Entree.Gen.Data_Generateur;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Refroidissement;
+using COMETH.Data.Entree.Gen.Data_Source_Amont;
 using COMETH.Data.Entree.Gen.Data_Gestion_Regulation_Generation;
 using COMETH.Data.Entree.Ein.Data_Relance;
 using COMETH.Data.Entree.Ven.Data_Permeabilite;
@@ -24,6 +26,7 @@ namespace COMETH.Tests
 {
     /// <summary>
     /// Petit projet construit en code : un bâtiment, une zone, un groupe, quatre murs, une toiture, deux baies, un générateur de chauffage
+    /// (et, si demandé, un climatiseur sur air extérieur qui refroidit le groupe l'été)
     /// </summary>
     internal static class Petit_Projet
     {
@@ -32,7 +35,7 @@ namespace COMETH.Tests
         static double[] Constante(double aValeur) => Enumerable.Repeat(aValeur, H).ToArray();
         static float[] ConstanteF(float aValeur) => Enumerable.Repeat(aValeur, H).ToArray();
 
-        internal static COMETH_Data_Projet Cree()
+        internal static COMETH_Data_Projet Cree(bool aRefroidissement = false)
         {
             COMETH_Data_Projet lProjet = new COMETH_Data_Projet();
             lProjet.Simu = new COMETH_Data_Simu { Mode = E_Mode_de_calcul.CALCUL_REGLEMENTAIRE };
@@ -87,7 +90,33 @@ namespace COMETH.Tests
             lGestion.Dist_Primaire_Chaud_Collection.Add(lDistribution);
             lProjet.Generation_Collection.Add(lGeneration);
 
+            if (aRefroidissement) Ajoute_Refroidissement(lGroupe, lGestion);
             return lProjet;
+        }
+
+        // Groupe climatisé l'été (jours 150 à 260) sous la température où il flotte, climatiseur électrique sur air extérieur, distribution sans pertes
+        static void Ajoute_Refroidissement(COMETH_Data_Groupe aGroupe, COMETH_Data_Gestion_Regulation_Generation aGestion)
+        {
+            aGroupe.Is_Climatise = true;
+            aGroupe.IndFroid = ConstanteF(1);
+            aGroupe.Temp_Cons_Fr = Enumerable.Range(0, H).Select(h => h / 24 >= 150 && h / 24 < 260 ? 18.0 : 30.0).ToArray();
+            COMETH_Data_Saison_Groupe_Algo2014 lSaison = (COMETH_Data_Saison_Groupe_Algo2014)aGroupe.Saison;
+            lSaison.jour_debut_vrai_fr = 150; lSaison.jour_fin_vrai_fr = 260; lSaison.jour_debut_faux_fr = 288; lSaison.jour_fin_faux_fr = 120;
+            aGroupe.Emetteur_Froid_Collection.Add(new COMETH_Data_Emetteur_Froid { Index = 1, Rat_em = 1, Pem_conv = 0.5, Psd = 0.5, Cem = 1 });
+
+            aGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Name = "Air exterieur", Source_Amont_Air = RE2020.Extensions.RT_Types_Source_Amont_Air.Ext });
+            aGestion.Generateur_Collection.Add(new COMETH_Data_Generateur_Thermodynamique_Elec_Refroidissement
+            {
+                Index = 2, Name = "Climatiseur", Pn_Gen = 5000, Rdim = 1, Id_En_Gen = RE2020.Extensions.E_Id_En_Gen.Elec, Id_Fou_Gen = RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Refroidissement,
+                Id_Source_Amont = 1, Nb_Temp_Amont = 2, Val_Temp_Amont = new double[] { 20, 40 }, Nb_Temp_Aval = 2, Val_Temp_Aval = new double[] { 10, 30 },
+                Matrice_Performances = new double[,] { { 3, 2 }, { 4, 3 } }, Matrice_Puissance_Absorbee_Pleine_Charge = new double[,] { { 1500, 1800 }, { 1300, 1500 } },
+                Type_Lim_T = RE2020.Extensions.E_Type_Lim_T.Aucun, Fonctionnement_Compresseur = RE2020.Extensions.E_Fonctionnement_Compresseur.Mode_Continu, LRcontmin = 0.3, CCP_LRcontmin = 1, Dfou0 = 1, Pabs_Nom = 1500
+            });
+            COMETH_Data_Distribution_Intergroupe_Froid lDistribution = new COMETH_Data_Distribution_Intergroupe_Froid { Index = 1, Name = "Distribution froid", Type_Prim = RT_Type_2nd.CE_Distribut_Principal_Sans_Pertes };
+            lDistribution.Ges_Reg_Primaire_Froid.Type_Prim = RT_Type_2nd.CE_Distribut_Principal_Sans_Pertes;
+            lDistribution.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection.Add(new COMETH_Data_Distribution_Groupe_Froid { Index = 1, Name = "Distribution groupe froid", Id_Gr = 1, Id_Em = 1, Type_2nd = RT_Type_2nd.Fictif });
+            lDistribution.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection[0].Gestion_Regulation_Froid.Type_2nd = RT_Type_2nd.Fictif;
+            aGestion.Dist_Primaire_Froid_Collection.Add(lDistribution);
         }
 
         static Typologie_Base Typologie()

@@ -32,6 +32,23 @@ namespace COMETH.Tests
         }
 
         [Fact]
+        public void Simulation_Petit_Projet_Climatise_Refroidissement_En_Ete()
+        {
+            COMETH_Facade lFacade = new COMETH_Facade();
+            lFacade.Data_Entree_Projet = Petit_Projet.Cree(true);
+            lFacade.Run();
+
+            COMETH_Data_Sortie_Batiment lBatiment = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection);
+            COMETH_Data_Sortie_Groupe lGroupe = Assert.Single(Assert.Single(lBatiment.Data_Sortie_Zone_Collection).Data_Sortie_Groupe_Collection);
+
+            // Climatiseur électrique : consommation en juillet, aucune en janvier
+            Assert.True(lBatiment.O_Cef_fr_electricite.Skip(181 * 24).Take(31 * 24).Sum() > 0);
+            Assert.Equal(0, lBatiment.O_Cef_fr_electricite.Take(31 * 24).Sum(), 6);
+            for (int h = 0; h < 8760; h++)
+                Assert.Equal(lGroupe.O_Q_Cef[h][E_Fonction_Generateur.Froid, E_Id_En_Gen.Electricite], lBatiment.O_Cef_fr_electricite[h], 6);
+        }
+
+        [Fact]
         public void Run_Sans_Entree_Leve_SimulationException()
         {
             SimulationException lException = Assert.Throws<SimulationException>(() => new COMETH_Facade().Run());

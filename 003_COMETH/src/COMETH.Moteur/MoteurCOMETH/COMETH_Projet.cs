@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using COMETH.Data.Entree.Data_Projet;
 using COMETH.Data.Sortie.Bat.Data_Batiment;
@@ -14,9 +15,14 @@ using COMETH.Moteur.Bat.Pertes_Recuperable;
 using COMETH.Moteur.Bat.Zone;
 using COMETH.Moteur.Cadenceur;
 using COMETH.Moteur.Dis.Distribution_Groupe;
+using COMETH.Moteur.Dis.Distribution_Groupe.Gestion_Regulation_Groupe;
+using COMETH.Moteur.Dis.Distribution_Groupe_ECS;
+using COMETH.Moteur.Dis.Distribution_Intergroupe;
+using COMETH.Moteur.Dis.Distribution_Intergroupe_ECS;
 using COMETH.Moteur.Dis.Distribution_Intergroupe.Gestion_Regulation_Intergroupe;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe;
 using COMETH.Moteur.Eex.Meteo;
+using COMETH.Moteur.Emi.Emetteur;
 using COMETH.Moteur.Eex.Meteo.Climat;
 using COMETH.Moteur.Event_Raiser;
 using COMETH.Moteur.Gen.Generateur;
@@ -26,7 +32,9 @@ using COMETH.Moteur.Pv.Photovoltaique;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;
 using RE2020.Extensions;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
+using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
+using RE2020.Extensions.Distribution_Intergroupe_ECS;
 using RE2020.Extensions.Enums;
 
 namespace COMETH.Moteur.Projet
@@ -41,7 +49,7 @@ namespace COMETH.Moteur.Projet
         private COMETH_Data_Projet m_Data_Entree_Projet;
         private COMETH_Data_Sortie_Projet m_Data_Sortie_Projet;
         private COMETH_Batiment_Collection m_Batiment_Collection = new COMETH_Batiment_Collection();
-        private List<COMETH_Generation> m_Generation_Collection = new List<COMETH_Generation>();
+        private COMETH_Generation_Collection m_Generation_Collection = new COMETH_Generation_Collection();
         private COMETH_PV_install_Collection m_PV_Install_Collection = new COMETH_PV_install_Collection();
         private COMETH_Parking_Collection m_Parking_Collection = new COMETH_Parking_Collection();
         private COMETH_CadenceurDuProjetCourant m_Cadenceur;
@@ -60,6 +68,8 @@ namespace COMETH.Moteur.Projet
             m_ManagedThreadId = Thread.CurrentThread.ManagedThreadId;
             m_Cadenceur = new COMETH_CadenceurDuProjetCourant(E_Mode_de_calcul.REEL);
             m_Cadenceur.Index = m_ManagedThreadId;
+            // Heure 0 : les objets créés avant Init lisent déjà les valeurs horaires (consignes de la gestion des ouvertures)
+            m_Cadenceur.Reset();
             COMETH_PoolDeCadenceur.AddCadenceur(m_Cadenceur);
         }
 
@@ -190,43 +200,94 @@ namespace COMETH.Moteur.Projet
         }
 
         /// <summary>
-        /// Raccorde les distributions de groupe de la génération à leur groupe et à leur émetteur (Id_Gr, Id_Em) ;
+        /// Raccorde les distributions de groupe (chauffage, refroidissement, ECS) de la génération à leur groupe et à leur émetteur (Id_Gr, Id_Em) ;
         /// les groupes desservis reçoivent les pertes et consommations des distributions intergroupes et de la génération
         /// </summary>
         private void Connexion_Generation_Groupes(COMETH_Generation aGeneration)
         {
             COMETH_Gestion_Regulation_Generation lGestion_Generation = aGeneration.Gestion_Regulation_Generation;
-            foreach (IMoteur_Distribution_Intergroupe_Chaud lDist_Primaire in lGestion_Generation.Dist_Primaire_Chaud_Collection)
+            COMETH_Distribution_Intergroupe_Chaud_Collection lChaud = lGestion_Generation.Dist_Primaire_Chaud_Collection;
+            COMETH_Distribution_Intergroupe_Froid_Collection lFroid = lGestion_Generation.Dist_Primaire_Froid_Collection;
+            COMETH_Distribution_Intergroupe_ECS_Collection lEcs = lGestion_Generation.Dist_Primaire_ECS_Collection;
+            HashSet<COMETH_Groupe> lGroupes_Ch = new HashSet<COMETH_Groupe>();
+            HashSet<COMETH_Groupe> lGroupes_Fr = new HashSet<COMETH_Groupe>();
+            HashSet<COMETH_Groupe> lGroupes_Ecs = new HashSet<COMETH_Groupe>();
+
+            foreach (IMoteur_Distribution_Intergroupe_Chaud lDist_Primaire in lChaud)
+                foreach (COMETH_Distribution_Groupe_Chaud lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
+                    lGroupes_Ch.Add(Connexion_Distribution_Groupe(lDist_Primaire, (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud, (COMETH_Gestion_Regulation_Groupe)lDist_Groupe.Gestion_Regulation_Chaud, lDist_Groupe, g => g.Emetteur_chaud_Collection,
+                        lChaud.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lChaud.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index], lChaud.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]));
+
+            foreach (COMETH_Distribution_Intergroupe_Froid lDist_Primaire in lFroid)
+                foreach (COMETH_Distribution_Groupe_Froid lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection)
+                    lGroupes_Fr.Add(Connexion_Distribution_Groupe(lDist_Primaire, lDist_Primaire.Ges_Reg_Primaire_Froid, (COMETH_Gestion_Regulation_Groupe)lDist_Groupe.Gestion_Regulation_Froid, lDist_Groupe, g => g.Emetteur_froid_Collection,
+                        lFroid.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lFroid.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index], lFroid.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]));
+
+            foreach (IMoteur_Distribution_Intergroupe_ECS lDist_Primaire in lEcs)
             {
-                COMETH_Gestion_Regulation_Intergroupe lGestion_Primaire = (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud;
-                foreach (IMoteur_Distribution_Groupe_Chaud lDist_Second in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
+                // La collection des distributions de groupe remet à zéro et normalise les ratios des groupes de sa distribution intergroupe
+                ((COMETH_Distribution_Groupe_ECS_Collection)lDist_Primaire.Dist_Second_ECS_Collection).List_Gr = lDist_Primaire.List_Gr;
+                foreach (COMETH_Distribution_Groupe_ECS lDist_Groupe in lDist_Primaire.Dist_Second_ECS_Collection)
                 {
-                    COMETH_Distribution_Groupe_Chaud lDist_Groupe = (COMETH_Distribution_Groupe_Chaud)lDist_Second;
-                    COMETH_Gestion_Regulation_Chaud lGestion_Groupe = (COMETH_Gestion_Regulation_Chaud)lDist_Groupe.Gestion_Regulation_Chaud;
                     COMETH_Groupe lGroupe = Groupe(lDist_Groupe.Id_Gr);
-                    lGestion_Groupe.Groupe = lGroupe;
-                    lGestion_Groupe.Emetteur = lGroupe.Emetteur_chaud_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
-                    lGestion_Primaire.Adess += lGestion_Groupe.Emetteur.A_eff;
+                    lDist_Groupe.Groupe = lGroupe;
+                    lDist_Groupe.Emetteur_ECS = lGroupe.Emetteur_ECS_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
+                    lGroupes_Ecs.Add(lGroupe);
 
                     if (lDist_Primaire.List_Gr.Contains(lGroupe.Index)) continue;
                     lDist_Primaire.List_Gr.Add(lGroupe.Index);
-                    lGestion_Primaire.Rat_Surf_Gr[lGroupe.Index] = 0;
-                    lGestion_Primaire.Rat_Surf_Dess_Gr[lGroupe.Index] = 0;
-                    lGestion_Primaire.Rat_Bes_Gr[lGroupe.Index] = 0;
-                    COMETH_Calcul_Pertes_Recuperables lPertes = (COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable;
-                    lGestion_Generation.Dist_Primaire_Chaud_Collection.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index].Add(lPertes.Receive_Pertes_vc_Prim);
-                    lGestion_Generation.Dist_Primaire_Chaud_Collection.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index].Add(lPertes.Receive_Pertes_vc_Circ_Prim);
-                    lGestion_Generation.Dist_Primaire_Chaud_Collection.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index].Add(lGroupe.Receive_Q_cef_aux_dp);
-
-                    if (aGeneration.List_Gr.Contains(lGroupe.Index)) continue;
-                    aGeneration.List_Gr.Add(lGroupe.Index);
-                    lGestion_Generation.Broadcast_Cef += lGroupe.Receive_Cef;
-                    lGestion_Generation.Broadcast_Qrep += lGroupe.Receive_Qrep;
-                    lGestion_Generation.Broadcast_Qreq_Ch += lGroupe.Receive_Qreq_Ch;
-                    lGestion_Generation.Broadcast_Qprelec_Groupes += lGroupe.Receive_Qprelec;
-                    aGeneration.Broadcast_Pertes_Gen_amb += lPertes.Receive_Pertes_Gen_amb;
+                    lDist_Primaire.Rat_Surf_Gr_Ecs[lGroupe.Index] = 0;
+                    lDist_Primaire.Rat_Bes_Gr_Ecs[lGroupe.Index] = 0;
+                    lEcs.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index].Add(((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Receive_Pertes_vc_Prim_e);
+                    lEcs.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index].Add(lGroupe.Receive_Q_cef_aux_dp);
                 }
             }
+
+            // Besoins requis par service et saisons des groupes vers la génération ; production électrique répartie sur les groupes chauffés ou servis en ECS
+            foreach (COMETH_Groupe lGroupe in lGroupes_Ch)
+            {
+                lGestion_Generation.Broadcast_Qreq_Ch += lGroupe.Receive_Qreq_Ch;
+                lGroupe.Saison_Groupe.OnCalculSaison_Chaud += lGestion_Generation.Saison_Generation.Get_Autorisations_Chaud;
+            }
+            foreach (COMETH_Groupe lGroupe in lGroupes_Fr)
+            {
+                lGestion_Generation.Broadcast_Qreq_Fr += lGroupe.Receive_Qreq_Fr;
+                lGroupe.Saison_Groupe.OnCalculSaison_Froid += lGestion_Generation.Saison_Generation.Get_Autorisations_Froid;
+            }
+            lGestion_Generation.Saison_Generation.OnFinCalculAutorisationChaud += m_Generation_Collection.Calcul_Final_Autorisations_Ch;
+            lGestion_Generation.Saison_Generation.OnFinCalculAutorisationFroid += m_Generation_Collection.Calcul_Final_Autorisations_Fr;
+            foreach (COMETH_Groupe lGroupe in lGroupes_Ch.Union(lGroupes_Ecs)) lGestion_Generation.Broadcast_Qprelec_Groupes += lGroupe.Receive_Qprelec;
+            foreach (COMETH_Groupe lGroupe in lGroupes_Ch.Union(lGroupes_Ecs).Union(lGroupes_Fr))
+            {
+                aGeneration.List_Gr.Add(lGroupe.Index);
+                lGestion_Generation.Broadcast_Cef += lGroupe.Receive_Cef;
+                lGestion_Generation.Broadcast_Qrep += lGroupe.Receive_Qrep;
+                aGeneration.Broadcast_Pertes_Gen_amb += ((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Receive_Pertes_Gen_amb;
+            }
+        }
+
+        /// <summary>
+        /// Raccorde une distribution de groupe chaud ou froid à son groupe et à son émetteur ; le groupe entre une fois dans la liste et les ratios
+        /// de la distribution intergroupe et reçoit ses pertes et consommations
+        /// </summary>
+        private COMETH_Groupe Connexion_Distribution_Groupe(IMoteur_Distribution_Intergroupe aDist_Primaire, COMETH_Gestion_Regulation_Intergroupe aGestion_Primaire, COMETH_Gestion_Regulation_Groupe aGestion_Groupe, COMETH_Distribution_Groupe aDist_Groupe,
+            Func<COMETH_Groupe, IEnumerable<COMETH_Emetteur>> aEmetteurs, List<Broadcast_Pertes> aPertes_vc_Prim, List<Broadcast_Pertes> aPertes_vc_Circ_Prim, List<Broadcast_Conso> aConso_Prim)
+        {
+            COMETH_Groupe lGroupe = Groupe(aDist_Groupe.Id_Gr);
+            aGestion_Groupe.Groupe = lGroupe;
+            aGestion_Groupe.Emetteur = aEmetteurs(lGroupe).First(e => e.Index == aDist_Groupe.Id_Em);
+            aGestion_Primaire.Adess += aGestion_Groupe.Emetteur.A_eff;
+
+            if (aDist_Primaire.List_Gr.Contains(lGroupe.Index)) return lGroupe;
+            aDist_Primaire.List_Gr.Add(lGroupe.Index);
+            aGestion_Primaire.Rat_Surf_Gr[lGroupe.Index] = 0;
+            aGestion_Primaire.Rat_Surf_Dess_Gr[lGroupe.Index] = 0;
+            aGestion_Primaire.Rat_Bes_Gr[lGroupe.Index] = 0;
+            COMETH_Calcul_Pertes_Recuperables lPertes = (COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable;
+            aPertes_vc_Prim.Add(lPertes.Receive_Pertes_vc_Prim);
+            aPertes_vc_Circ_Prim.Add(lPertes.Receive_Pertes_vc_Circ_Prim);
+            aConso_Prim.Add(lGroupe.Receive_Q_cef_aux_dp);
+            return lGroupe;
         }
 
         /// <summary>

@@ -1153,7 +1153,7 @@ namespace COMETH.Moteur.Bat.Groupe
                 lSomme += mEF_Enum.Current.Rat_em;
                 foreach (COMETH_Emetteur_Froid e in m_Emetteur_froid_Collection)
                 {
-                    e.Rat_eff = e.Rat_eff / lSomme;
+                    e.Rat_eff = e.Rat_em / lSomme;
                     e.A_eff = m_Agr * e.Rat_eff;
                 }
             }
