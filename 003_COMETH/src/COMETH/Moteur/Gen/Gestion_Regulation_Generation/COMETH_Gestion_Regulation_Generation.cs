@@ -439,62 +439,37 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
         private void Gestion_Alterne_Chauffage_Mono_Poste()
         {
-            int lIndice_Gr = 0;
-            double lQ_req_Ch = m_Q_req_Ch_Tot_AR;
-
             if (m_Saison_Generation.Aut_eff_gen_ch == 1)
-            {
-                foreach (int lPos_Gen in m_List_Pos_Gen_Ch)
-                {
-                    IMoteur_Generateur lGen = m_Generateur_Collection[lPos_Gen];
-
-                    Basculement_Generateur(lGen, lQ_req_Ch, m_Pngen_Ch[lIndice_Gr + 1]);
-                    if (m_Nb_Basculements_Generateurs[lGen] > 0) lQ_req_Ch = Fonctionnement_Generateur_Chauffage(lGen, lQ_req_Ch);
-
-                    lIndice_Gr++;
-                }
-
-                m_Q_rep_Ch = lQ_req_Ch;
-            }
+                m_Q_rep_Ch = Gestion_Alterne_Mono_Poste(m_List_Pos_Gen_Ch, m_Pngen_Ch, m_Q_req_Ch_Tot_AR, Fonctionnement_Generateur_Chauffage);
         }
 
         private void Gestion_Alterne_Refroidissement_Mono_Poste()
         {
-            int lIndice_Gr = 0;
-            double lQ_req_Fr = m_Q_req_Fr_Tot_AR;
-
             if (m_Saison_Generation.Aut_eff_gen_fr == 1)
-            {
-                foreach (int lPos_Gen in m_List_Pos_Gen_Fr)
-                {
-                    IMoteur_Generateur lGen = m_Generateur_Collection[lPos_Gen];
-
-                    Basculement_Generateur(lGen, lQ_req_Fr, m_Pngen_Fr[lIndice_Gr + 1]);
-                    if (m_Nb_Basculements_Generateurs[lGen] > 0) lQ_req_Fr = Fonctionnement_Generateur_Refroidissement(lGen, lQ_req_Fr);
-
-                    lIndice_Gr++;
-                }
-
-                m_Q_rep_Fr = lQ_req_Fr;
-            }
+                m_Q_rep_Fr = Gestion_Alterne_Mono_Poste(m_List_Pos_Gen_Fr, m_Pngen_Fr, m_Q_req_Fr_Tot_AR, Fonctionnement_Generateur_Refroidissement);
         }
 
         private void Gestion_Alterne_Ecs_Mono_Poste()
         {
-            int lIndice_Gr = 0;
-            double lQ_req_Ecs = m_Q_req_Ecs_Tot_AR;
+            m_Q_rep_Ecs = Gestion_Alterne_Mono_Poste(m_List_Pos_Gen_Ecs, m_Pngen_Ecs, m_Q_req_Ecs_Tot_AR, Fonctionnement_Generateur_Ecs);
+        }
 
-            foreach (int lPos_Gen in m_List_Pos_Gen_Ecs)
+        /// <summary>
+        /// Générateurs d'un service en alternance : chacun, s'il est basculé, couvre ce qui reste du besoin ; retourne le besoin non couvert
+        /// </summary>
+        private double Gestion_Alterne_Mono_Poste(List<int> aList_Pos_Gen, double[] aPngen, double aQ_req, Func<IMoteur_Generateur, double, double> aFonctionnement)
+        {
+            int lIndice_Gr = 0;
+            foreach (int lPos_Gen in aList_Pos_Gen)
             {
                 IMoteur_Generateur lGen = m_Generateur_Collection[lPos_Gen];
 
-                Basculement_Generateur(lGen, lQ_req_Ecs, m_Pngen_Ecs[lIndice_Gr + 1]);
-                if (m_Nb_Basculements_Generateurs[lGen] > 0) lQ_req_Ecs = Fonctionnement_Generateur_Ecs(lGen, lQ_req_Ecs);
+                Basculement_Generateur(lGen, aQ_req, aPngen[lIndice_Gr + 1]);
+                if (m_Nb_Basculements_Generateurs[lGen] > 0) aQ_req = aFonctionnement(lGen, aQ_req);
 
                 lIndice_Gr++;
             }
-
-            m_Q_rep_Ecs = lQ_req_Ecs;
+            return aQ_req;
         }
 
         #endregion
