@@ -12,11 +12,14 @@ namespace RE2020.Entree.Gen
 
 namespace RE2020.Entree.Ven
 {
-    public enum E_Type_Humidification { ADIABATIQUE, EAU, Vapeur }
+    public enum E_Type_Humidification { ADIABATIQUE, EAU, Vapeur = EAU }
     public enum E_Type_Ventilateur_DAV { Cas_Aubes_Inclinees_Arriere, Cas_Aubes_Inclinees_Avant, Cas_Variation_Frequence }
     public enum RT_Detail_Echangeur_PH { }
-    public enum RT_Type_Echangeur_Detaille { Contre_Courant, Contre_courant, Courants_Croises, Courants_Paralleles, Flux_traversant, _Flux_a_contrecourant_parfait_parallele_ASHRAE }
-    public enum RT_Type_Echangeur_Ventilation { ECHANGEUR_HYGIENIQUE_REFRIGERANT, Equilibre, HYGIENIQUE, PAS_D_ECHANGEUR, Simple }
-    public enum RT_Type_Efficacite_Echangeur { Canalisation, Defaut, Forfaitaire, N_Saisi, O_Horaire, Reglementaire }
-    public enum RT_Type_Surventilation_Puits { Active, Desactive, N, O, Suren, Synchronisée }
+    public enum RT_Type_Echangeur_Detaille { Contre_Courant, Courants_Croises, Courants_Paralleles, Flux_traversant, _Flux_a_contrecourant_parfait_parallele_ASHRAE, Contre_courant = Contre_Courant }
+    // Sans échangeur, échangeur d'efficacité donnée, échangeur détaillé : graphies de COMETH_Ventilation_Mecanique_Lorvolia, et celles de COMETH_VMC_Double_Flux en synonymes
+    public enum RT_Type_Echangeur_Ventilation { ECHANGEUR_HYGIENIQUE_REFRIGERANT, HYGIENIQUE, PAS_D_ECHANGEUR, Equilibre = PAS_D_ECHANGEUR, Simple = HYGIENIQUE }
+    // Efficacité des batteries du puits : 0,65 par défaut, ou déduite des puissances ; les graphies des trois ventilations en sont les synonymes
+    public enum RT_Type_Efficacite_Echangeur { Defaut, Reglementaire, Canalisation = Defaut, N_Saisi = Defaut, Forfaitaire = Reglementaire, O_Horaire = Reglementaire }
+    // Surventilation synchronisée au puits : activée ou non, sous les graphies des différentes ventilations
+    public enum RT_Type_Surventilation_Puits { Desactive, Active, O = Active, Suren = Active, Synchronisée = Active, N = Desactive }
 }

@@ -26,14 +26,18 @@ namespace RE2020.Extensions.Enums
     // Indices de COMETH_Rc.Mat_Rc[ligne][colonne] : lignes co/et/ce = calcul sans Psys / Psys convectif / Psys radiatif
     // (lignes 1, 3, 5 de Save_Result_Rc), colonnes tri/trm = température d'air / radiante moyenne (O_Theta_i, O_Theta_rm).
     public enum RT2020_E_INDICE_RC { co = 1, et = 3, ce = 5, tri = 2, trm = 3 }
-    public enum RT_Gest_2nd_Ch { Modulations_en_fonction_temperature_exterieure, Reglage_Temperature_Unique, Temperature_Depart_Constante, Temperature_Retour_Constante, Temperature_depart_constante, Temperature_retour_constante, _2_TregCte }
-    public enum RT_Gest_2nd_Fr { Temperature_Depart_Constante, Temperature_Retour_Constante, Temperature_depart_constante, Temperature_retour_constante, _2_TregCte }
-    public enum RT_Gest_Circ_2nd { Circulateur_vitesse_variable_et_maintien_du_reseau_a_pression_differentielle_constante, Circulateur_vitesse_variable_et_variation_du_pression_differentielle, Circulateurs_vitesse_constante, PASDECIRC_2nd, Pas_De_Circulateurs, Pas_de_circulateurs, RT_CTEPVARIP_2nd, RT_CTE_2nd, RT_MAINTPREPRESDIFF_2nd, Vitesse_Constante, Vitesse_Variable_Et_Maintien_Du_Reseau_Pression_Differentielle_Constante, Vitesse_Variable_Et_Variation_Du_Reseau_Pression_Differentielle }
+    // Gestions de la température de départ du secondaire : les graphies des distributions de groupe et des CTA sont une même valeur ;
+    // _2_TregCte (température maximale = retour + écart de l'émetteur) est le retour constant, Reglage_Temperature_Unique prend la loi en fonction de la température extérieure
+    public enum RT_Gest_2nd_Ch { Modulations_en_fonction_temperature_exterieure, Temperature_Depart_Constante, Temperature_Retour_Constante, Reglage_Temperature_Unique = Modulations_en_fonction_temperature_exterieure, Temperature_depart_constante = Temperature_Depart_Constante, Temperature_retour_constante = Temperature_Retour_Constante, _2_TregCte = Temperature_Retour_Constante }
+    public enum RT_Gest_2nd_Fr { Temperature_Depart_Constante, Temperature_Retour_Constante, Temperature_depart_constante = Temperature_Depart_Constante, Temperature_retour_constante = Temperature_Retour_Constante, _2_TregCte = Temperature_Retour_Constante }
+    // Gestions des circulateurs : quatre valeurs, chacune sous les trois graphies des distributions de groupe, intergroupe et des CTA
+    public enum RT_Gest_Circ_2nd { Circulateur_vitesse_variable_et_maintien_du_reseau_a_pression_differentielle_constante, Circulateur_vitesse_variable_et_variation_du_pression_differentielle, Circulateurs_vitesse_constante, Pas_de_circulateurs, PASDECIRC_2nd = Pas_de_circulateurs, Pas_De_Circulateurs = Pas_de_circulateurs, RT_CTE_2nd = Circulateurs_vitesse_constante, Vitesse_Constante = Circulateurs_vitesse_constante, RT_MAINTPREPRESDIFF_2nd = Circulateur_vitesse_variable_et_maintien_du_reseau_a_pression_differentielle_constante, Vitesse_Variable_Et_Maintien_Du_Reseau_Pression_Differentielle_Constante = Circulateur_vitesse_variable_et_maintien_du_reseau_a_pression_differentielle_constante, RT_CTEPVARIP_2nd = Circulateur_vitesse_variable_et_variation_du_pression_differentielle, Vitesse_Variable_Et_Variation_Du_Reseau_Pression_Differentielle = Circulateur_vitesse_variable_et_variation_du_pression_differentielle }
     public enum RT_Mode_Reg_Debit { RT_Qv_Const_InterTherm, RT_Qv_Const_ThermStat, RT_Reg_Qv_Var }
     public enum RT_Mode_Reg_Debit_CTA { Regulation_Debit_Constant_Fonctionnement_Continu, Regulation_Debit_Constant_Fonctionnement_Intermittent, Regulation_Debit_Variable }
     public enum RT_Raccordement_Generateur_Ballon { Aval }
-    public enum RT_Type_2nd { Bouche_Chauffage, CE_Distribut_Principal_Sans_Pertes, Eau, Fictif, Fonctionnement_mixte, RESEAU_COMPLET, RESEAU_FICTIF, Reseau_Non_Regule, _0_AucunAucun }
-    public enum RT_Type_Ven_Meca { DAC, Double_flux, Dual_Flow, Generale, Heat_Recovery, Simple_Flow_Controlled, Simple_Flow_Uncontrolled, Simple_flux }
+    public enum RT_Type_2nd { Bouche_Chauffage, CE_Distribut_Principal_Sans_Pertes, Eau, Fonctionnement_mixte, RESEAU_COMPLET, RESEAU_FICTIF, Reseau_Non_Regule, _0_AucunAucun, Fictif = RESEAU_FICTIF }
+    // Dual_Flow et Heat_Recovery (CTA) sont la double flux, Simple_Flow_* la simple flux de COMETH_Ventilation_Mecanique_Lorvolia
+    public enum RT_Type_Ven_Meca { DAC, Double_flux, Generale, Simple_flux, Dual_Flow = Double_flux, Heat_Recovery = Double_flux, Simple_Flow_Controlled = Simple_flux, Simple_Flow_Uncontrolled = Simple_flux }
     public enum RT_TypesCombustiblesBois {  }
     public enum RT_Types_SortiesCalendrier { HEURE, MOIS }
     public enum RT_Valeur_Declaree_Defaut {  }

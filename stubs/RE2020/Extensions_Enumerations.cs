@@ -3,15 +3,15 @@ namespace RE2020.Extensions
 {
     public enum E_Ballon { Appoint, Bas, Base, CC, EXISTANT, Haut, UNIQUE, un }
     public enum E_Fonction_Gen_Id_En_Gen { }
-    public enum E_Fonction_Prim { Alimentation_Principale, Chauffage, FROID, Froid }
+    public enum E_Fonction_Prim { Alimentation_Principale, Chauffage, Froid, FROID = Froid }
     public enum E_Fonctionnement_Bruleur { Continu, MarcheArretAuto }
     public enum E_Fonctionnement_Compresseur { Mode_Continu, Mode_Cycle_Marche_Arret }
-    public enum E_Fonctionnement_Moteur { Continu, Cycle_Marche_Arret, Marche_arret }
+    public enum E_Fonctionnement_Moteur { Continu, Cycle_Marche_Arret, Marche_arret = Cycle_Marche_Arret }
     public enum E_Fr_Grad_ecl { Fractionne, Grad_sup_ou_egal_10, Non_fractionne }
     public enum E_Generateur { Elec_Reversible_ModeAmbiance, Elec_Reversible_ModeAmbianceDynamique }
     public enum E_Gest_Circ_2nd { }
     public enum E_Id_Fluide { }
-    public enum E_Mode_Fonctionnement_Combustion { Arret, Aucun, Chauffage, ECS, Marche }
+    public enum E_Mode_Fonctionnement_Combustion { Aucun, Chauffage, ECS, Marche, Arret = Aucun }
     public enum E_Mode_Fonctionnement_Matrice { Chauffage, ECS, Off }
     public enum E_PEBN_EnergieCO2 { Electricité, EnR_BiogazCogénéré, Géothermie, PAC, Réseau_EnR_Cogénération_Biomasse, Réseau_EnR_Incinération, Réseau_EnR_MixRenouvelable, Solaire }
     public enum E_Raccord_Gnr { Collecteur_Aller, Raccord_Permanent }
@@ -25,13 +25,14 @@ namespace RE2020.Extensions
     public enum E_Type_GPM_SV { Auto, BACKUP, BuildingConfManu, BuildingConfTeleRelevage, GPM1, GPM2, GPM2_Automatique, GPM2_Sensible, Manu, NON_DEFINI }
     public enum E_Type_Gestion_Chaud { Variation_Consigne }
     public enum E_Type_Gestion_Froid { }
-    public enum E_Type_Lim_T { AUCUNE, Aucun, Avec_temperature_maximale_d_entree, Bon, DIRECT, Dynamique, Inferieur, Max_And_Min, Max_Or_Min, Moyen, None, REVERSE, Strict, non_utilise, paire_de_temperature, refroidissement }
+    // AUCUNE, Aucun, None et non_utilise (pas de limitation, selon le générateur) sont une même valeur
+    public enum E_Type_Lim_T { AUCUNE, Avec_temperature_maximale_d_entree, Bon, DIRECT, Dynamique, Inferieur, Max_And_Min, Max_Or_Min, Moyen, REVERSE, Strict, paire_de_temperature, refroidissement, Aucun = AUCUNE, None = AUCUNE, non_utilise = AUCUNE }
     public enum E_Type_PCAD { Collectif, Individuel }
     public enum E_Type_Parking { COLLECTIF, INDIVIDUEL }
     public enum E_Type_Paroi_Inclk { }
     public enum E_Type_Priorite { Alternee, Cascade, Puissance }
     public enum E_Type_Reseau { }
-    public enum E_Type_Ventilation_NatHyb { HYBRIDE, Hybride, NATURELLE, Naturelle }
+    public enum E_Type_Ventilation_NatHyb { HYBRIDE, NATURELLE, Hybride = HYBRIDE, Naturelle = NATURELLE }
     public enum E_Type_volume { T_LARGE, Type_01, Type_1 }
     public enum RT_Echangeur { Plaque_Contre_Courant, Plaque_Courants_Paralleles }
     public enum RT_Gen_Ballon { BallonAppoint, BallonBase, Base, FONCTION_APPOINT, FONCTION_BASE }
@@ -47,13 +48,13 @@ namespace RE2020.Extensions
     public enum RT_Type_Generateur_Fr { Humide, Raffraichisseur_Adiabatic_PAC_Reversible, Sans_Objet, Seche }
     public enum RT_Types_Fonctionnements_Generateur { Appoint, Appoint_ECS, BASE_EN_ECS_APPOINT_EN_CHAUFFAGE, BASE_ET_APPOINT, CH, CHAUFFAGE, CHAUFFAGE_ECS, CH_ECS, ChECS, Chaud_Froid, Chauffage, Chauffage_Combine_ECS_Instantane, Chauffage_ECS, Chauffage_Ecs, Chauffage_Refroidissement, Chauffage_et_ECS, Chauffage_et_ECS_et_Refroidissement, Chauffage_et_Refroidissement, ECS, ECS_et_Chauffage, E_CHAUFFAGE, Ecs, FR, Froid, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS_plus_Rafraichissement, Generateur_Thermodynamique_Elec_Chauffage_plus_Rafraichissement, INST_ECS, MIXTE_CHAUD_FROID, Mixte, Moteur_Gaz, Moteur_Gaz_Avec_ECS, Multi_Chauffage_ECS, Multi_Chauffage_Refroidissement, Multi_service, Production_ECS, REFROIDISSEMENT, Raccordement_Bouclage_MonoPoste, Raccordement_Bouclage_Multi_Poste, Raccordement_MonoPoste, Raccordement_Multi_Poste, Refroidissement, Refroidissement_ECS, Refroidissement_Ecs, T13_STOCKAGE_GEOTHERMIQUE, T4_CHAUDIERE_CORRIGEE, T8_CHAUDIERE_ECS, T9_Installation_Autoconsommation }
     public enum RT_Types_Source_Amont_Air { Amb_Vnc, Ext, Rep }
-    public enum RT_Usage { AUTRES_USAGES, BATIMENT_MIXTE, BUREAU, BUREAUX, BUREAUX_ENSEIGNEMENT, CELLULAIRE, CELLULAIRE_CLIMAT_DEUX_ET_TROIS, CELLULE_COMMERCIALE, CENTRE_JEUNE_ENFANT, CINEMA, COMMERCES, CRECHE, EHPAD, ENSEIGNEMENT, ENSEIGNEMENT_MATERNEL, ENSEIGNEMENT_PRIMAIRE_SECONDAIRE, ENSEIGNEMENT_SUPERIEUR, ENTREPOTS, GYMNASE, HOPITAL, HOTEL, Kindergarten, MAISON_DE_RETRAITE, MUSEE, PALAIS_DE_CONGRES, PISCINE, PrimarySchool, RESIDENCE_SERVICE, RESTAURANT, SALLE_DE_CONCERT, SPORT, SecondarySchool }
+    public enum RT_Usage { AUTRES_USAGES, BATIMENT_MIXTE, BUREAU, BUREAUX_ENSEIGNEMENT, CELLULAIRE, CELLULAIRE_CLIMAT_DEUX_ET_TROIS, CELLULE_COMMERCIALE, CENTRE_JEUNE_ENFANT, CINEMA, COMMERCES, CRECHE, EHPAD, ENSEIGNEMENT, ENSEIGNEMENT_MATERNEL, ENSEIGNEMENT_PRIMAIRE_SECONDAIRE, ENSEIGNEMENT_SUPERIEUR, ENTREPOTS, GYMNASE, HOPITAL, HOTEL, MAISON_DE_RETRAITE, MUSEE, PALAIS_DE_CONGRES, PISCINE, RESIDENCE_SERVICE, RESTAURANT, SALLE_DE_CONCERT, SPORT, BUREAUX = BUREAU, Kindergarten = ENSEIGNEMENT_MATERNEL, PrimarySchool = ENSEIGNEMENT_PRIMAIRE_SECONDAIRE, SecondarySchool = ENSEIGNEMENT_PRIMAIRE_SECONDAIRE }
     public enum RT_Jour { DIMANCHE = 1, DIM = DIMANCHE, SAM = 7 }
     public enum E_Mode_Fonctionnement { Inoccupe, Occupe, E_Inoccupe = Inoccupe, E_Occupe = Occupe }
     // Chauffage, ECS, Refroidissement valent 1, 2, 3 : COMETH_Matrice_Consommation les range en lignes ((int)fonction - 1) * 6
     // Chauffage, ECS et Refroidissement sont les lignes 1 à 3 de COMETH_Matrice_Consommation ; les autres noms de ces fonctions en sont les synonymes
     public enum E_Fonction_Generateur { Chauffage = 1, ECS = 2, Refroidissement = 3, CH = Chauffage, CHAUFFAGE = Chauffage, Ch = Chauffage, Chaud = Chauffage, Cef_ECS = ECS, Ecs = ECS, Production_ECS = ECS, FR = Refroidissement, FROID = Refroidissement, Fraicheur = Refroidissement, Froid = Refroidissement, REFROIDISSEMENT = Refroidissement, fou = 4 }
     // les six énergies de COMETH_Matrice_Consommation.Add valent 0 à 5 (colonnes de la matrice)
-    // Elec, UrbainPerm, BoisBuche, GazNat, Combustibles et BoisPlaquette sont les colonnes 0 à 5 de COMETH_Matrice_Consommation ; les autres noms de ces énergies en sont les synonymes (Charbon et Fioul : combustibles)
-    public enum E_Id_En_Gen { Elec = 0, UrbainPerm = 1, BoisBuche = 2, GazNat = 3, Combustibles = 4, BoisPlaquette = 5, Electricite = Elec, ELECTRICITE = Elec, Reseau = UrbainPerm, Bois = BoisBuche, Gaz = GazNat, Fioul = Combustibles, Charbon = Combustibles, AMONT = 6, AUXILIAIRES_GENERALES, Auxiliaire, BOIL_IN_AUX, BOIS, Cef_ECS_auxiliaire, ELEC, ELECTRIQUE, ENERGIE_ENV, E_Auxiliaires_generateur, E_ELEC, Ele, ElecAutre, Elec_Auxiliaire, GAZ, Gaz_Naturel, RESEAU_CHALEUR_OU_GEOTHERMIE_EAU, Waux_Pro, elec, gaz_naturel, s_elec }
+    // Elec, UrbainPerm, BoisBuche, GazNat, Combustibles et BoisPlaquette sont les colonnes 0 à 5 de COMETH_Matrice_Consommation ; les autres noms de ces énergies en sont les synonymes (Charbon et Fioul : combustibles ; auxiliaires : électricité)
+    public enum E_Id_En_Gen { Elec = 0, UrbainPerm = 1, BoisBuche = 2, GazNat = 3, Combustibles = 4, BoisPlaquette = 5, Electricite = Elec, ELECTRICITE = Elec, ELEC = Elec, ELECTRIQUE = Elec, E_ELEC = Elec, Ele = Elec, elec = Elec, s_elec = Elec, ElecAutre = Elec, AUXILIAIRES_GENERALES = Elec, Auxiliaire = Elec, BOIL_IN_AUX = Elec, Cef_ECS_auxiliaire = Elec, E_Auxiliaires_generateur = Elec, Elec_Auxiliaire = Elec, Waux_Pro = Elec, Reseau = UrbainPerm, RESEAU_CHALEUR_OU_GEOTHERMIE_EAU = UrbainPerm, Bois = BoisBuche, BOIS = BoisBuche, Gaz = GazNat, GAZ = GazNat, Gaz_Naturel = GazNat, gaz_naturel = GazNat, Fioul = Combustibles, Charbon = Combustibles, AMONT = 6, ENERGIE_ENV }
 }
