@@ -39,7 +39,7 @@ COMETH_Data_Groupe groupe = new COMETH_Data_Groupe
     Index = 1, Name = "Groupe", Agr = 100, At = 100, V = 250, RatGr = 1, TempAirMax = 50, TempAirMin = -20,
     Temp_Cons_Ch = Heures(19), Temp_Cons_Fr = Heures(28), Ind_occ = Heures(1), Ind_occ_gpm = Heures(1), Ind_vac = Heures(0), Ind_Ecl = Heures(0),
     IndChaud = HeuresF(1), IndFroid = HeuresF(0),
-    Inertie = new COMETH_Data_Inertie { Amq = 250, Ams = 250, Ama = 250, Cmq = 1.1e7, Cms = 1.1e7, Cma = 1.1e7, Nbj_seq = 7 },
+    Inertie = new COMETH_Data_Inertie { Amq = 250, Ams = 250, Ama = 250, Cmq = 1.1e4, Cms = 1.1e4, Cma = 1.1e4, Nbj_seq = 7 },
     Relance = new COMETH_Data_Relance { Theta_iich = 16, Theta_iifr = 30 },
     // chauffage autorisé du 15 octobre au 30 avril, jamais de juin à mi-septembre, selon les besoins entre les deux
     Saison = new COMETH_Data_Saison_Groupe_Algo2014 { Aut_ch_initiale = 1, cat_amb = 2, jour_debut_vrai_ch = 288, jour_fin_vrai_ch = 120, jour_debut_faux_ch = 150, jour_fin_faux_ch = 260, jour_debut_vrai_fr = 366, jour_fin_faux_fr = 366 },
@@ -48,7 +48,7 @@ for (int i = 0; i < 4; i++)
     groupe.Paroi_Opaque_Collection.Add(new COMETH_Data_Paroi_Opaque { Index = i + 1, Id_Ori = i, Alpha = projet.Ori_Alpha[i], Beta = 90, Ak = 25, Uk_Beta = 0.3, Id_Mas = new int[0] });
 groupe.Paroi_Opaque_Collection.Add(new COMETH_Data_Paroi_Opaque { Index = 5, Id_Ori = 4, Ak = 100, Uk_Beta = 0.2, Id_Mas = new int[0] });
 for (int i = 0; i < 2; i++)
-    groupe.Baie_Collection.Add(new COMETH_Data_Baie { Index = i + 1, Id_Ori = 2 * i, Ab = 4, Uap_Vert = 1.4, Sw1_sp_annee = 0.4, Flf = 0.7, Tli_sp = 0.6, Id_Mas = new int[0], Cpr = Enumerable.Range(0, H).Select(h => new double[5]).ToArray() });
+    groupe.Baie_Collection.Add(new COMETH_Data_Baie { Index = i + 1, Id_Ori = 2 * i, Ab = 4, Uap_Vert = 1.4, Usp_Vert = 1.4, Sw1_sp_annee = 0.4, Flf = 0.7, Tli_sp = 0.6, Id_Mas = new int[0], Cpr = Enumerable.Range(0, H).Select(h => new double[5]).ToArray() });
 groupe.Permeabilite_Collection.Add(new COMETH_Data_Permeabilite(0.01, 0.5, 0, 0.67));
 groupe.Permeabilite_Collection.Add(new COMETH_Data_Permeabilite(0.01, 2.0, 0, 0.67));
 groupe.Emetteur_Chaud_Collection.Add(new COMETH_Data_Emetteur_Chaud { Index = 1, Rat_em = 1, Pem_conv = 0.5, Psd = 0.5, Cem = 1 });

@@ -62,7 +62,7 @@ namespace COMETH.Tests
             lGroupe.TempAirMax = 50;
             lGroupe.TempAirMin = -20;
             lGroupe.Saison = new COMETH_Data_Saison_Groupe_Algo2014 { Aut_ch_initiale = 1, Aut_fr_initiale = 0, cat_amb = 2, jour_debut_vrai_ch = 288, jour_fin_vrai_ch = 120, jour_debut_faux_ch = 150, jour_fin_faux_ch = 260, jour_debut_vrai_fr = 366, jour_fin_vrai_fr = 0, jour_debut_faux_fr = 0, jour_fin_faux_fr = 366 };
-            lGroupe.Inertie = new COMETH_Data_Inertie { Amq = 250, Ams = 250, Ama = 250, Cmq = 1.1e7, Cms = 1.1e7, Cma = 1.1e7, Nbj_seq = 7 };
+            lGroupe.Inertie = new COMETH_Data_Inertie { Amq = 250, Ams = 250, Ama = 250, Cmq = 1.1e4, Cms = 1.1e4, Cma = 1.1e4, Nbj_seq = 7 };
             lGroupe.Relance = new COMETH_Data_Relance { Theta_iich = 16, Theta_iifr = 30 };
             lGroupe.Emetteur_Chaud_Collection.Add(new COMETH_Data_Emetteur_Chaud { Index = 1, Rat_em = 1, Pem_conv = 0.5, Psd = 0.5, Cem = 1 });
             lGroupe.Permeabilite_Collection.Add(new COMETH_Data_Permeabilite(0.01, 0.5, 0, 0.67));
@@ -94,7 +94,8 @@ namespace COMETH.Tests
             return lProjet;
         }
 
-        // Groupe climatisé l'été (jours 150 à 260) sous la température où il flotte, climatiseur électrique sur air extérieur, distribution sans pertes
+        // Groupe climatisé l'été (jours 150 à 260) à 18 °C : sans apports internes et sous la météo synthétique (juillet : 18,4 °C en moyenne), la maison
+        // ne dépasse pas 19,7 °C, une consigne d'été ordinaire (26 °C) ne serait jamais atteinte ; climatiseur électrique sur air extérieur, distribution sans pertes
         static void Ajoute_Refroidissement(COMETH_Data_Groupe aGroupe, COMETH_Data_Gestion_Regulation_Generation aGestion)
         {
             aGroupe.Is_Climatise = true;
