@@ -35,7 +35,8 @@ namespace COMETH.Tests
         static double[] Constante(double aValeur) => Enumerable.Repeat(aValeur, H).ToArray();
         static float[] ConstanteF(float aValeur) => Enumerable.Repeat(aValeur, H).ToArray();
 
-        internal static COMETH_Data_Projet Cree(bool aRefroidissement = false)
+        /// <param name="aGenerateur">Générateur de chauffage à la place de l'effet Joule</param>
+        internal static COMETH_Data_Projet Cree(bool aRefroidissement = false, COMETH_Data_Generateur aGenerateur = null)
         {
             COMETH_Data_Projet lProjet = new COMETH_Data_Projet();
             lProjet.Simu = new COMETH_Data_Simu { Mode = E_Mode_de_calcul.CALCUL_REGLEMENTAIRE };
@@ -82,7 +83,7 @@ namespace COMETH.Tests
             lGestion.Index = 1;
             lGestion.Id_Bat = 1;
             lGestion.Type_Priorite = RE2020.Extensions.E_Type_Priorite.Puissance;
-            lGestion.Generateur_Collection.Add(new COMETH_Data_Generateur_Electrique { Index = 1, Name = "Joule", Pn_Gen = 10000, Rdim = 1, Id_En_Gen = RE2020.Extensions.E_Id_En_Gen.Elec, Id_Fou_Gen = RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Chauffage });
+            lGestion.Generateur_Collection.Add(aGenerateur ?? new COMETH_Data_Generateur_Electrique { Index = 1, Name = "Joule", Pn_Gen = 10000, Rdim = 1, Id_En_Gen = RE2020.Extensions.E_Id_En_Gen.Elec, Id_Fou_Gen = RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Chauffage });
             COMETH_Data_Distribution_Intergroupe_Chaud lDistribution = new COMETH_Data_Distribution_Intergroupe_Chaud { Index = 1, Name = "Distribution" };
             lDistribution.Create_HydrauliqueSansPertes();
             ((COMETH_Data_Gestion_Regulation_Intergroupe_Chaud)lDistribution.Ges_Reg_Primaire_Chaud).Dist_Second_Chaud_Collection.Add(
