@@ -21,7 +21,8 @@ namespace RE2020.Extensions
     public enum E_Type_Appoint { EN_Direct, EN_Relai }
     public enum E_Type_Baie { GV, GVU, VN }
     public enum E_Type_Bouche_Extraction { AutoReglable, Fixe }
-    public enum E_Type_GPM_SE_V { Auto_comp, Auto_simp, Baie_coulissant, Expositon_Coulissant, GPM2, GPM2_Sensible, GPM3, Manu, NON_DEFINI, Ouvrant, VOLET_ROULANT, Volet_Roulant }
+    // VOLET_ROULANT (seul type pour lequel COMETH_Groupe bâtit la gestion automatique) et Volet_Roulant (que lisent les gestions automatique et manuelle) sont le même volet roulant
+    public enum E_Type_GPM_SE_V { Auto_comp, Auto_simp, Baie_coulissant, Expositon_Coulissant, GPM2, GPM2_Sensible, GPM3, Manu, NON_DEFINI, Ouvrant, VOLET_ROULANT, Volet_Roulant = VOLET_ROULANT }
     public enum E_Type_GPM_SV { Auto, BACKUP, BuildingConfManu, BuildingConfTeleRelevage, GPM1, GPM2, GPM2_Automatique, GPM2_Sensible, Manu, NON_DEFINI }
     public enum E_Type_Gestion_Chaud { Variation_Consigne }
     public enum E_Type_Gestion_Froid { }
