@@ -1,7 +1,8 @@
 // Remplacement minimal des énumérations de RE2020.Extensions (bibliothèque du fabricant, non disponible) : seules les valeurs nommées par COMETH.
 namespace RE2020.Extensions
 {
-    public enum E_Ballon { Appoint, Bas, Base, CC, EXISTANT, Haut, UNIQUE, un }
+    // Base et Appoint valent 0 et 1 : indices des ballons d'un assemblage (m_Ballon_Stockage_Collection[(int)ballon] de COMETH_Assemblage_Ballon_Generique) ; EXISTANT, UNIQUE, CC et un (assemblages à un seul ballon) sont le ballon 0, Haut et Bas les ballons de base et d'appoint
+    public enum E_Ballon { Base = 0, Appoint = 1, EXISTANT = Base, UNIQUE = Base, CC = Base, un = Base, Haut = Base, Bas = Appoint }
     public enum E_Fonction_Gen_Id_En_Gen { }
     public enum E_Fonction_Prim { Alimentation_Principale, Chauffage, FROID, Froid }
     public enum E_Fonctionnement_Bruleur { Continu, MarcheArretAuto }
@@ -34,7 +35,8 @@ namespace RE2020.Extensions
     public enum E_Type_Ventilation_NatHyb { HYBRIDE, Hybride, NATURELLE, Naturelle }
     public enum E_Type_volume { T_LARGE, Type_01, Type_1 }
     public enum RT_Echangeur { Plaque_Contre_Courant, Plaque_Courants_Paralleles }
-    public enum RT_Gen_Ballon { BallonAppoint, BallonBase, Base, FONCTION_APPOINT, FONCTION_BASE }
+    // Base et BallonAppoint valent 0 et 1 : indices du thermostat et du générateur de base et d'appoint d'un ballon dans COMETH_Assemblage_Ballon_Generique ; BallonBase, FONCTION_BASE et FONCTION_APPOINT en sont les synonymes
+    public enum RT_Gen_Ballon { Base = 0, BallonAppoint = 1, BallonBase = Base, FONCTION_BASE = Base, FONCTION_APPOINT = BallonAppoint }
     public enum RT_Gestion_Captage { Marche_Continue }
     public enum RT_Gestion_Pompe_Captage { Tout_Ou_Rien }
     public enum RT_Id_Fl_Amont { }
@@ -45,7 +47,8 @@ namespace RE2020.Extensions
     public enum RT_Type_Calcul_Rouv_Manuel { AUTRE, Hotel_Res_Secondaire_FJT_CiteU_EtbSanitaire }
     public enum RT_Type_Fluide { }
     public enum RT_Type_Generateur_Fr { Humide, Raffraichisseur_Adiabatic_PAC_Reversible, Sans_Objet, Seche }
-    public enum RT_Types_Fonctionnements_Generateur { Appoint, Appoint_ECS, BASE_EN_ECS_APPOINT_EN_CHAUFFAGE, BASE_ET_APPOINT, CH, CHAUFFAGE, CHAUFFAGE_ECS, CH_ECS, ChECS, Chaud_Froid, Chauffage, Chauffage_Combine_ECS_Instantane, Chauffage_ECS, Chauffage_Ecs, Chauffage_Refroidissement, Chauffage_et_ECS, Chauffage_et_ECS_et_Refroidissement, Chauffage_et_Refroidissement, ECS, ECS_et_Chauffage, E_CHAUFFAGE, Ecs, FR, Froid, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS_plus_Rafraichissement, Generateur_Thermodynamique_Elec_Chauffage_plus_Rafraichissement, INST_ECS, MIXTE_CHAUD_FROID, Mixte, Moteur_Gaz, Moteur_Gaz_Avec_ECS, Multi_Chauffage_ECS, Multi_Chauffage_Refroidissement, Multi_service, Production_ECS, REFROIDISSEMENT, Raccordement_Bouclage_MonoPoste, Raccordement_Bouclage_Multi_Poste, Raccordement_MonoPoste, Raccordement_Multi_Poste, Refroidissement, Refroidissement_ECS, Refroidissement_Ecs, T13_STOCKAGE_GEOTHERMIQUE, T4_CHAUDIERE_CORRIGEE, T8_CHAUDIERE_ECS, T9_Installation_Autoconsommation }
+    // Chauffage, Refroidissement et ECS valent 1, 2, 3 : COMETH_Assemblage_Ballon_Generique lit la zone de puisage d'un ballon en z_p[(int)fonction - 1], case 2 pour l'ECS ; les autres noms de ces services et de leurs combinaisons en sont les synonymes
+    public enum RT_Types_Fonctionnements_Generateur { Chauffage = 1, Refroidissement = 2, ECS = 3, CH = Chauffage, CHAUFFAGE = Chauffage, E_CHAUFFAGE = Chauffage, FR = Refroidissement, Froid = Refroidissement, REFROIDISSEMENT = Refroidissement, Ecs = ECS, INST_ECS = ECS, Production_ECS = ECS, Chauffage_ECS = 4, CHAUFFAGE_ECS = Chauffage_ECS, CH_ECS = Chauffage_ECS, ChECS = Chauffage_ECS, Chauffage_Ecs = Chauffage_ECS, Chauffage_et_ECS = Chauffage_ECS, ECS_et_Chauffage = Chauffage_ECS, Multi_Chauffage_ECS = Chauffage_ECS, Chauffage_Refroidissement = 5, Chaud_Froid = Chauffage_Refroidissement, Chauffage_et_Refroidissement = Chauffage_Refroidissement, Multi_Chauffage_Refroidissement = Chauffage_Refroidissement, Chauffage_et_ECS_et_Refroidissement = 6, Multi_service = Chauffage_et_ECS_et_Refroidissement, Refroidissement_ECS = Chauffage_et_ECS_et_Refroidissement, Refroidissement_Ecs = Chauffage_et_ECS_et_Refroidissement, Appoint = 7, Appoint_ECS, BASE_EN_ECS_APPOINT_EN_CHAUFFAGE, BASE_ET_APPOINT, Chauffage_Combine_ECS_Instantane, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS, Generateur_Thermodynamique_Elec_Chauffage_plus_ECS_plus_Rafraichissement, Generateur_Thermodynamique_Elec_Chauffage_plus_Rafraichissement, MIXTE_CHAUD_FROID, Mixte, Moteur_Gaz, Moteur_Gaz_Avec_ECS, Raccordement_Bouclage_MonoPoste, Raccordement_Bouclage_Multi_Poste, Raccordement_MonoPoste, Raccordement_Multi_Poste, T13_STOCKAGE_GEOTHERMIQUE, T4_CHAUDIERE_CORRIGEE, T8_CHAUDIERE_ECS, T9_Installation_Autoconsommation }
     public enum RT_Types_Source_Amont_Air { Amb_Vnc, Ext, Rep }
     public enum RT_Usage { AUTRES_USAGES, BATIMENT_MIXTE, BUREAU, BUREAUX, BUREAUX_ENSEIGNEMENT, CELLULAIRE, CELLULAIRE_CLIMAT_DEUX_ET_TROIS, CELLULE_COMMERCIALE, CENTRE_JEUNE_ENFANT, CINEMA, COMMERCES, CRECHE, EHPAD, ENSEIGNEMENT, ENSEIGNEMENT_MATERNEL, ENSEIGNEMENT_PRIMAIRE_SECONDAIRE, ENSEIGNEMENT_SUPERIEUR, ENTREPOTS, GYMNASE, HOPITAL, HOTEL, Kindergarten, MAISON_DE_RETRAITE, MUSEE, PALAIS_DE_CONGRES, PISCINE, PrimarySchool, RESIDENCE_SERVICE, RESTAURANT, SALLE_DE_CONCERT, SPORT, SecondarySchool }
     public enum RT_Jour { DIMANCHE = 1, DIM = DIMANCHE, SAM = 7 }
