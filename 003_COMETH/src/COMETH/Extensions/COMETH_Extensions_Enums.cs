@@ -15,15 +15,16 @@ namespace COMETH.Extensions.Enums.Bat
     /// </summary>
     public enum E_Type_PM
     {
-        PM_Non,
         Vitrage_Seul,
         Store_Int,
         Store_Ext,
-        Store_Venitien,
         PM_Optimisee_angle_incidence_et_classique,
         T_PM_NO_MOBILE_SHADING_DEVICE,
         T_PM_OUTER_SHUTTER_BLINDS,
         T_PM_INTEGRATED_SHADING_DEVISE,
-        T_PM_UNDEFINED_DEVISE
+        T_PM_UNDEFINED_DEVISE,
+        // COMETH_Groupe donne T_PM_NO_MOBILE_SHADING_DEVICE à une baie sans protection mobile et T_PM_OUTER_SHUTTER_BLINDS à un store vénitien, que la baie et l'assemblage des gestions lisent sous ces noms
+        PM_Non = T_PM_NO_MOBILE_SHADING_DEVICE,
+        Store_Venitien = T_PM_OUTER_SHUTTER_BLINDS
     }
 }
