@@ -31,7 +31,7 @@ namespace RE2020.Extensions
     public enum E_Type_Paroi_Inclk { }
     public enum E_Type_Priorite { Alternee, Cascade, Puissance }
     public enum E_Type_Reseau { }
-    public enum E_Type_Ventilation_NatHyb { HYBRIDE, Hybride, NATURELLE, Naturelle }
+    public enum E_Type_Ventilation_NatHyb { HYBRIDE, NATURELLE, Hybride = HYBRIDE, Naturelle = NATURELLE }
     public enum E_Type_volume { T_LARGE, Type_01, Type_1 }
     public enum RT_Echangeur { Plaque_Contre_Courant, Plaque_Courants_Paralleles }
     public enum RT_Gen_Ballon { BallonAppoint, BallonBase, Base, FONCTION_APPOINT, FONCTION_BASE }

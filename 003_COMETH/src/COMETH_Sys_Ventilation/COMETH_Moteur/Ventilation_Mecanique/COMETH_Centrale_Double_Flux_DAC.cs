@@ -5,7 +5,9 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
     using COMETH.Moteur.Bat.Groupe;
     using COMETH.Moteur.Ven.Puits_Climatique;
     using COMETH.Moteur.Ven.Puits_Hydraulique;
+    using COMETH.Moteur.Ven.Ventilation_Specifique;
     using RE2020.Extensions;
+    using System.Collections.Generic;
 
     /// <summary>
     /// Centrale double flux à débit d'air constant : modèle générique de ventilation mécanique (COMETH_Ventilation_Mecanique_Lorvolia)
@@ -13,11 +15,21 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
     /// </summary>
     internal class COMETH_Centrale_Double_Flux_DAC : COMETH_Ventilation_Mecanique_Lorvolia
     {
+        #region Attributs
+
+        private COMETH_Ventil_Specifique_Souffle m_Ventil_Specifique_Soufflage_AN;
+
+        #endregion
+
         #region Constructeur
 
         public COMETH_Centrale_Double_Flux_DAC(ICOMETH_Centrale_Double_Flux_DAC aCentrale_Double_Flux_DAC, COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia aData_Sortie_Ventilation_Mecanique_Lorvolia)
             : base(aCentrale_Double_Flux_DAC, aData_Sortie_Ventilation_Mecanique_Lorvolia)
         {
+            Ventil_Specifique_Repris_Collection = new List<IMoteur_Ventil_Specifique_Repris>();
+            Ventil_Specifique_Soufflage_Collection = new List<IMoteur_Ventil_Specifique_Souffle>();
+            m_Ventil_Specifique_Soufflage_AN = new COMETH_Ventil_Specifique_Souffle();
+            Copy(aCentrale_Double_Flux_DAC);
         }
 
         #endregion
@@ -39,17 +51,23 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
         public COMETH_Puits_Hydraulique Puits_Hydraulique { get; set; }
 
         /// <summary>
-        /// Ventilateur de soufflage d'air neuf de la centrale (raccordé au puits climatique)
+        /// Ventilateur de soufflage d'air neuf de la centrale (raccordé au puits climatique), en amont de la boîte de mélange :
+        /// la centrale lui donne son autorisation de chauffage et la température du groupe, et fixe elle-même le débit d'air neuf du puits
         /// </summary>
         public IMoteur_Ventil_Specifique_Souffle Ventil_Specifique_Soufflage_AN
         {
-            // Le modèle du ventilateur d'air neuf de la centrale DAC ne fait pas partie de ce fragment.
-            get { throw new System.NotImplementedException("COMETH_Centrale_Double_Flux_DAC.Ventil_Specifique_Soufflage_AN : modèle non écrit"); }
+            get { return m_Ventil_Specifique_Soufflage_AN; }
         }
 
         #endregion
 
         #region Methodes
+
+        public void Copy(ICOMETH_Centrale_Double_Flux_DAC aCentrale_Double_Flux_DAC)
+        {
+            ba = aCentrale_Double_Flux_DAC.Index;
+            Copy(aCentrale_Double_Flux_DAC, aCentrale_Double_Flux_DAC.Id_Puits_Hydraulique > 0 || aCentrale_Double_Flux_DAC.Id_Puits_Climatique > 0);
+        }
 
         /// <summary>
         /// Une centrale avec humidification d'été au soufflage (rafraîchissement adiabatique) ne peut pas desservir un groupe climatisé (sauf climatisation fictive)
