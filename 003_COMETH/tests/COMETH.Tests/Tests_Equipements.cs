@@ -1,8 +1,21 @@
 using System.Linq;
+using COMETH.Data.Entree.Bat.Data_Groupe;
+using COMETH.Data.Entree.Bat.Data_Protection_Solaire;
+using COMETH.Data.Entree.Bat.Data_Zone;
+using COMETH.Data.Entree.Data_Projet;
+using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
+using COMETH.Data.Entree.Ven.Data_Bouche_Conduit;
+using COMETH.Data.Entree.Ven.Data_Puits_Climatique;
+using COMETH.Data.Entree.Ven.Data_Ventilation_Mecanique;
+using COMETH.Data.Entree.Ven.Data_Ventilation_Naturelle_Hybride;
+using COMETH.Extensions.Enums.Bat;
 using COMETH.Data.Sortie.Bat.Data_Batiment;
 using COMETH.Data.Sortie.Bat.Data_Groupe;
+using RE2020.Entree.Ven;
 using RE2020.Extensions;
+using RE2020.Extensions.Enums;
+using RE2020.Extensions.Interfaces_Extension.Enums;
 using Xunit;
 
 namespace COMETH.Tests
@@ -12,13 +25,19 @@ namespace COMETH.Tests
     /// </summary>
     public class Tests_Equipements
     {
-        static COMETH_Facade Simule(COMETH.Data.Entree.Data_Projet.COMETH_Data_Projet aProjet)
+        static COMETH_Facade Simule(COMETH_Data_Projet aProjet)
         {
             COMETH_Facade lFacade = new COMETH_Facade { Data_Entree_Projet = aProjet };
             lFacade.Run();
             Assert.True(lFacade.IsCompleted);
             return lFacade;
         }
+
+        static COMETH_Data_Zone Zone(COMETH_Data_Projet aProjet) => aProjet.Batiment_Collection[0].Zone_Collection[0];
+
+        static COMETH_Data_Sortie_Groupe Sortie_Groupe(COMETH_Facade aFacade) => aFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Sortie_Groupe_Collection[0];
+
+        static double Auxiliaires_Ventilation(COMETH_Data_Sortie_Groupe aGroupe) => aGroupe.O_Welec_Cons.Sum(v => v[RT_TypesPosteConsommation.Aux_vent]);
 
         [Theory]
         [InlineData("reseau")]
@@ -38,6 +57,94 @@ namespace COMETH.Tests
             Assert.InRange(lEnergie, lBesoin, 2 * lBesoin);
             Assert.Equal(aGenerateur == "poele", lBatiment.O_Cef_ch_electricite.Sum() > 0);
             Assert.Equal(0, lBatiment.O_Cef_ch_gaz.Sum() + lBatiment.O_Cef_ch_fioul.Sum(), 6);
+        }
+    
+        [Fact]
+        public void Protection_Mobile_A_Gestion_Manuelle_Se_Ferme_En_Mode_Reglementaire()
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Groupe lGroupe = Zone(lProjet).Groupe_Collection[0];
+            lGroupe.Pocc = 0.5;
+            lGroupe.Pderog = 1;
+            lGroupe.Baie_Collection[1].Prot_Ext = true;
+            lGroupe.Baie_Collection[1].Protection_Mobile_Collection.Add(new COMETH_Data_Protection_Mobile_Autre
+            {
+                Index = 1, Id_Protection = 1, Type_PM = E_Type_PM.T_PM_INTEGRATED_SHADING_DEVISE, Type_GPM_SE_V = E_Type_GPM_SE_V.Ouvrant, Tli = 0.02, Vvent_Lim_Manu = 100, Temp_Op_Lim_Manu = 24,
+                M_Rprot1_Man_Occ = Matrice(16, 4, 0.5), M_Rprot1_Man_Inocc = Matrice(8, 3, 0.5),
+            });
+
+            double[] lRprot1 = Sortie_Groupe(Simule(lProjet)).Data_Sortie_Baie_Collection[1].O_Rprot1_b;
+            Assert.True(lRprot1.Max() > 0);
+            Assert.True(lRprot1.Min() < 1);
+        }
+
+        static double[,] Matrice(int aLignes, int aColonnes, double aValeur)
+        {
+            double[,] lMatrice = new double[aLignes, aColonnes];
+            for (int i = 0; i < aLignes; i++)
+                for (int j = 0; j < aColonnes; j++)
+                    lMatrice[i, j] = aValeur;
+            return lMatrice;
+        }
+
+        [Fact]
+        public void Ventilateur_Local_Consomme_En_Saison_De_Chauffe()
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Zone(lProjet).Groupe_Collection[0].Ventilateur_Local_Collection.Add(new COMETH_Data_Ventilateur_Local
+            {
+                Index = 1, Id_Em = 1, Gest_vcv = 2, I_spv = true, P_VCV_gv = 30, P_VCV_mv = 20, P_VCV_pv = 10, P_VCV_spv = 2, Seuil_VCV_pvmv_ch = 20, Seuil_VCV_pvmv_fr = 20,
+                Q_v_recirc_GV = 0.1, Q_v_recirc_MV = 0.07, Q_v_recirc_PV = 0.04, Theta_batt_dim = 7, FB_batt = 1,
+            });
+
+            COMETH_Data_Sortie_Groupe lGroupe = Sortie_Groupe(Simule(lProjet));
+            double[] lVentilateur = lGroupe.Data_Sortie_Ventilateur_Local_Collection[0].O_Phi_Vent_loc;
+            Assert.True(lVentilateur.Take(31 * 24).Sum() > 0);
+            Assert.Equal(0, lVentilateur.Skip(181 * 24).Take(31 * 24).Sum(), 6);
+            Assert.Equal(lVentilateur.Sum(), Auxiliaires_Ventilation(lGroupe), 3);
+        }
+
+        [Fact]
+        public void Centrale_DAC_Avec_Puits_Climatique_Souffle_Et_Consomme()
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Zone lZone = Zone(lProjet);
+            COMETH_Data_Groupe lGroupe = lZone.Groupe_Collection[0];
+            lGroupe.Bouche_Conduit_Collection.Add(new COMETH_Data_Bouche_Conduit_Repris { Index = 1, Index_Systeme_Mecanique = 1, Is_CTA_Connected = true,
+                Qv_rep_ZN_dep_occ = -120.0 / 3600, Qv_rep_ZN_dep_inocc = -120.0 / 3600, Qv_rep_CH_dep = -120.0 / 3600, Qv_rep_fuites = -5.0 / 3600, Ratfuitevc = 1, A_cond_rep = 5, R_rep = 0.5 });
+            lGroupe.Bouche_Conduit_Collection.Add(new COMETH_Data_Bouche_Conduit_Soufflage { Index = 2, Index_Systeme_Mecanique = 1, Is_CTA_Connected = true,
+                Qv_souf_ZN_dep_occ = 120.0 / 3600, Qv_souf_ZN_dep_inocc = 120.0 / 3600, Qv_souf_CH_dep = 120.0 / 3600, Qv_souf_fuites = 5.0 / 3600, Ratfuitevc = 1, A_cond_souf = 5, R_souf = 0.5, Taux_AN_min_occ = 1, Taux_AN_min_inocc = 1 });
+            lZone.Ventilation_Mecanique_Collection.Add(new COMETH_Data_Centrale_Double_Flux_DAC { Index = 1, Type_Ventilation_Mecanique = RT_Type_Ven_Meca.DAC, Id_Puits_Climatique = 1,
+                Type_eff_echangeur = RT_Type_Efficacite_Echangeur.Canalisation, Efficacite_Echangeur_saisie = 0.8,
+                Pvent_souf_ZN_occ = 20, Pvent_souf_ZN_inocc = 20, Pvent_souf_CH = 20, Pvent_rep_ZN_occ = 20, Pvent_rep_ZN_inocc = 20, Pvent_rep_CH = 20 });
+            lZone.Puits_Climatique_Collection.Add(new COMETH_Data_Puits_Climatique { Index = 1, n_d = 1, Z = 1.5, L = 30, d_i = 0.2, e_p = 0.005, Lamda_tube = 0.4, gm = 1, Theta_ext_arret_PC_hiver = 12, Theta_ext_arret_PC_ete = 22 });
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            COMETH_Data_Sortie_Groupe lSortie = Sortie_Groupe(lFacade);
+            int j = System.Array.IndexOf(lSortie.O_Type_aj_Souffe.Select(t => t[0]).ToArray(), E_Type_Echange_Air.Ventilation_Specifique.ToString());
+            Assert.True(lSortie.O_Qmaj_Souffle[j].Average() > 0);
+            Assert.True(Auxiliaires_Ventilation(lSortie) > 0);
+            Assert.True(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Puits_Climatique_Sortie_Collection[0].O_Active_Puits.Sum() > 0);
+        }
+
+        [Theory]
+        [InlineData(E_Type_Ventilation_NatHyb.NATURELLE)]
+        [InlineData(E_Type_Ventilation_NatHyb.Hybride)]
+        public void Ventilation_Naturelle_Ou_Hybride_Extrait_Et_L_Hybride_Consomme(E_Type_Ventilation_NatHyb aType)
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Ventilation_Naturelle_Hybride lVentilation = new COMETH_Data_Ventilation_Naturelle_Hybride { Index = 1, id_type_vent = aType,
+                Pvent = new double[,] { { 10, 20 }, { 15, 25 } }, V_vent_reg = new double[] { 0, 3 }, Theta_ext_reg = new double[] { 0, 15 }, Pvent_pointe = 30, Theta_hyb = 12, V_vent_hyb = 2, H_gd = new[] { 7, 9, 18, 20 } };
+            lVentilation.Conduit_Collection.Add(new COMETH_Data_Conduit_Ventilation_Naturelle_Hybride { Groupe_Index = 1, dP_ref = 100, Kres = 0.0001, A_cond = 5, Nid = 1, A_bouche_eq = 0.01, A_section_cond = 0.02,
+                Qv_fuites_Pref = 0.001, Qv_bouche_Pref = 0.02, dP_bea = new double[] { 20, 50, 80, 100, 130, 160 }, Qv_bea = new double[] { 0.01, 0.015, 0.02, 0.022, 0.024, 0.025 },
+                h_mot = 6, Ratfuite_vc = 1, Crdbnr = 1, Cdep = 1, Qv_rep_dep_ven_hyb = -100.0 / 3600, Qv_rep_fuite_ven_hyb = -5.0 / 3600,
+                id_type_bouche = E_Type_Bouche_Extraction.Fixe, Lambda_cond = 0.02, X_coud = 0.5, v_cond = new double[] { 0, 1, 2, 3 }, C_extr = new double[] { -0.3, -0.2, -0.1, 0 }, V_vent_ref = 4, Epsilon_Extr = 1 });
+            Zone(lProjet).Ventilation_Naturelle_Hybride_Collection.Add(lVentilation);
+
+            COMETH_Data_Sortie_Groupe lSortie = Sortie_Groupe(Simule(lProjet));
+            int j = System.Array.IndexOf(lSortie.O_Type_aj_Repris.Select(t => t[0]).ToArray(), E_Type_Echange_Air.Ventilation_Specifique.ToString());
+            Assert.True(lSortie.O_Qmaj_Repris[j].Average() < 0);
+            Assert.Equal(aType == E_Type_Ventilation_NatHyb.HYBRIDE, Auxiliaires_Ventilation(lSortie) > 0);
         }
     }
 }
