@@ -4,6 +4,9 @@ using COMETH.Data.Entree.Bat.Data_Batiment;
 using COMETH.Data.Entree.Bat.Data_Groupe;
 using COMETH.Data.Entree.Bat.Data_Inertie;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
+using COMETH.Data.Entree.Emi.Data_Emetteur_ECS;
+using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe_ECS;
+using COMETH.Data.Entree.Dis.Data_Distribution_Groupe_ECS;
 using COMETH.Data.Entree.Dis.Data_Distribution_Groupe;
 using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe;
 using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
@@ -119,6 +122,35 @@ namespace COMETH.Tests
             lDistribution.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection.Add(new COMETH_Data_Distribution_Groupe_Froid { Index = 1, Name = "Distribution groupe froid", Id_Gr = 1, Id_Em = 1, Type_2nd = RT_Type_2nd.Fictif });
             lDistribution.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection[0].Gestion_Regulation_Froid.Type_2nd = RT_Type_2nd.Fictif;
             aGestion.Dist_Primaire_Froid_Collection.Add(lDistribution);
+        }
+
+        // Émetteur ECS du groupe (puisages de 7 h à 20 h, 120 L/jour à 40 °C, une douche) et sa distribution, servis par aProduction
+        // dans la génération du chauffage, ou dans une seconde génération en cascade
+        internal static COMETH_Data_Emetteur_ECS Ajoute_ECS(COMETH_Data_Projet aProjet, COMETH_Data_Generateur aProduction, bool aCascade, int aId_Ballon = 0)
+        {
+            COMETH_Data_Emetteur_ECS lEmetteur = new COMETH_Data_Emetteur_ECS
+            {
+                Index = 1, V40_h = Enumerable.Range(0, H).Select(h => (h % 24) switch { 7 => 50.0, 8 => 20.0, 12 => 10.0, 19 => 15.0, 20 => 25.0, _ => 0.0 }).ToArray(),
+                Agr_em_e = 100, Corr_em_e = 1, Rat_douches_bains = 0.6, Index_generation_ecs = Constante(1), Nb_total_douches_bains = 1, Nb_douches_bains_non_relies = 1, Index_semaine_ecs = new double[52, 7],
+            };
+            aProjet.Batiment_Collection[0].Zone_Collection[0].Groupe_Collection[0].Emetteur_ECS_Collection.Add(lEmetteur);
+
+            COMETH_Data_Gestion_Regulation_Generation lGestion = aProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            if (aCascade)
+            {
+                COMETH_Data_Generation lGeneration = new COMETH_Data_Generation { Index = 2, Name = "Generation ECS" };
+                lGestion = lGeneration.Gestion_Regulation_Generation;
+                lGestion.Index = 2;
+                lGestion.Id_Bat = 1;
+                lGestion.Type_Priorite = RE2020.Extensions.E_Type_Priorite.Cascade;
+                aProjet.Generation_Collection.Add(lGeneration);
+            }
+            lGestion.Theta_Wm_Ecs = 55;
+            lGestion.Generateur_Collection.Add(aProduction);
+            COMETH_Data_Distribution_Intergroupe_ECS lDistribution = new COMETH_Data_Distribution_Intergroupe_ECS { Index = 1, Name = "Distribution ECS" };
+            lDistribution.Dist_Second_ECS_Collection.Add(new COMETH_Data_Distribution_Groupe_ECS { Index = 1, Id_Gr = 1, Id_Em = 1, Id_Ballon = aId_Ballon, nb_bouc = 1, d_int_2nd_e = 0.012, l_vc_2nd_e = 5, nb_dist_2nd_e = 1, theta_2nd_e = 55 });
+            lGestion.Dist_Primaire_ECS_Collection.Add(lDistribution);
+            return lEmetteur;
         }
 
         static Typologie_Base Typologie()

@@ -5,6 +5,7 @@ using COMETH.Data.Entree.Bat.Data_Zone;
 using COMETH.Data.Entree.Data_Projet;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
+using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Entree.Ven.Data_Bouche_Conduit;
 using COMETH.Data.Entree.Ven.Data_Puits_Climatique;
 using COMETH.Data.Entree.Ven.Data_Ventilation_Mecanique;
@@ -59,6 +60,30 @@ namespace COMETH.Tests
             Assert.Equal(0, lBatiment.O_Cef_ch_gaz.Sum() + lBatiment.O_Cef_ch_fioul.Sum(), 6);
         }
     
+        [Fact]
+        public void Ballon_Electrique_D_Une_Generation_ECS_En_Cascade_Fournit_Le_Besoin()
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            // Ballon de 200 L (4 zones, eau froide en bas, puisage en haut), thermostat à 60 °C, résistance de 2 kW
+            double[] lV_z = { 0.05, 0.05, 0.05, 0.05 };
+            COMETH_Data_Assemblage_Ballon lAssemblage = new COMETH_Data_Assemblage_Ballon { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, nb_assembl = 1, Nb_Source = 1, zp_ecs = 4, zinj_ecs = 1 };
+            lAssemblage.Ballon_Stockage_Collection.Add(new COMETH_Data_Ballon_Stockage { Index = 1, n_zone = 4, v_z = lV_z, Theta_initiale_z = new double[] { 60, 60, 60, 60 }, UA_S = 1.5, Theta_Max = 65, hech_base = 0.25 });
+            lAssemblage.Gestion_Regulation_Thermostat_Ballon_Collection.Add(new COMETH_Data_Gestion_Regulation_Thermostat_Ballon { Index = 1, theta_c = 60, delta_theta = 5, z = 1, z_reg = 2, v_z = lV_z, n_zone = 4 });
+            COMETH_Data_Assemblage_Echangeur_Generateur_Ballon lResistance = new COMETH_Data_Assemblage_Echangeur_Generateur_Ballon { Index = 1,
+                Generateur_ECS = new COMETH_Data_Generateur_Electrique { Index = 11, Pn_Gen = 2000, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Idpriorite_Ecs = 1 } };
+            lResistance.Echangeur_Ballon.UA_hx_Vtot = 1000;
+            lAssemblage.Assemblage_Echangeur_Generateur_Ballon_Collection.Add(lResistance);
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_BaseSeule { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000, Assemblage_Ballon = lAssemblage }, true, 10);
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[1].Data_Sortie_Gestion_Regulation_Generation;
+            double lBesoin = lGeneration.O_Q_req_Ecs_Tot_SR.Sum();
+            Assert.True(lBesoin > 0);
+            Assert.Equal(lBesoin, lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs.Sum(), 0);
+            // Électricité de la résistance : le besoin et les pertes du ballon, sous le service ECS
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum(), lBesoin, 2 * lBesoin);
+        }
+
         [Fact]
         public void Protection_Mobile_A_Gestion_Manuelle_Se_Ferme_En_Mode_Reglementaire()
         {
