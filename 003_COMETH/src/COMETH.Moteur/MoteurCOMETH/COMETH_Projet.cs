@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using COMETH.Data.Entree.Data_Projet;
+using COMETH.Data.Entree.Dis;
 using COMETH.Data.Sortie.Bat.Data_Batiment;
 using COMETH.Data.Sortie.Bat.Data_Projet;
 using COMETH.Data.Sortie.Data_Parking;
+using COMETH.Data.Sortie.Emi.Data_Echangeur_EG;
 using COMETH.Data.Sortie.Gen.Data_Generation;
 using COMETH.Data.Sortie.Pv.Data_Onduleur;
 using COMETH.ExtensionsManager;
@@ -14,6 +16,7 @@ using COMETH.Moteur.Bat.Groupe;
 using COMETH.Moteur.Bat.Pertes_Recuperable;
 using COMETH.Moteur.Bat.Zone;
 using COMETH.Moteur.Cadenceur;
+using COMETH.Moteur.Dis;
 using COMETH.Moteur.Dis.Distribution_Groupe;
 using COMETH.Moteur.Dis.Distribution_Groupe.Gestion_Regulation_Groupe;
 using COMETH.Moteur.Dis.Distribution_Groupe_ECS;
@@ -23,6 +26,7 @@ using COMETH.Moteur.Dis.Distribution_Intergroupe.Gestion_Regulation_Intergroupe;
 using COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe;
 using COMETH.Moteur.Eex.Meteo;
 using COMETH.Moteur.Emi.Emetteur;
+using COMETH.Moteur.Emi.Emetteur_ECS;
 using COMETH.Moteur.Eex.Meteo.Climat;
 using COMETH.Moteur.Event_Raiser;
 using COMETH.Moteur.Gen.Generateur;
@@ -151,6 +155,7 @@ namespace COMETH.Moteur.Projet
                 lBatiment.Transfert_Data(lBatiment_iterator.Current, m_Event_Raiser);
             }
             COMETH.ExtensionsManager.COMETH_Pool_ExtensionsManager.get_ExtensionsManager(m_ManagedThreadId).AjouteParoisOpaquesAuMoteur(m_Data_Entree_Projet, this);
+            Connexion_Recuperateurs_EG();
 
             COMETH_Ventilation_Mecanique_Collection lVentilation_Mecanique_Collection = new COMETH_Ventilation_Mecanique_Collection();
             foreach (COMETH_Batiment lBatiment in m_Batiment_Collection)
@@ -231,7 +236,10 @@ namespace COMETH.Moteur.Projet
                 {
                     COMETH_Groupe lGroupe = Groupe(lDist_Groupe.Id_Gr);
                     lDist_Groupe.Groupe = lGroupe;
-                    lDist_Groupe.Emetteur_ECS = lGroupe.Emetteur_ECS_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
+                    COMETH_Emetteur_ECS lEmetteur_ECS = lGroupe.Emetteur_ECS_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
+                    // température de production ECS, vers laquelle l'eau préchauffée par un récupérateur instantané est chauffée
+                    lEmetteur_ECS.Theta_Wm_Ecs = lGestion_Generation.Theta_Wm_Ecs;
+                    lDist_Groupe.Emetteur_ECS = lEmetteur_ECS;
                     lGroupes_Ecs.Add(lGroupe);
 
                     if (lDist_Primaire.List_Gr.Contains(lGroupe.Index)) continue;
@@ -264,6 +272,46 @@ namespace COMETH.Moteur.Projet
                 lGestion_Generation.Broadcast_Qrep += lGroupe.Receive_Qrep;
                 aGeneration.Broadcast_Pertes_Gen_amb += ((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Receive_Pertes_Gen_amb;
             }
+        }
+
+        /// <summary>
+        /// Raccorde les récupérateurs de chaleur sur eaux grises des émetteurs ECS : ceux sans échangeur propre à la distribution intergroupe d'évacuation
+        /// qu'ils désignent (Id_distribution_inter), créée ici avec ses données ; chaque échangeur reçoit ses sorties, dans celles du projet, et les groupes qu'il sert
+        /// </summary>
+        private void Connexion_Recuperateurs_EG()
+        {
+            Dictionary<int, COMETH_Distribution_Evacuation_EG_Intergroupe> lIntergroupes = new Dictionary<int, COMETH_Distribution_Evacuation_EG_Intergroupe>();
+            foreach (COMETH_Data_Distribution_Evacuation_EG_Intergroupe lData in m_Data_Entree_Projet.Distribution_Intergroupe_Evacuation_EG_Collection)
+            {
+                lIntergroupes[lData.Index] = new COMETH_Distribution_Evacuation_EG_Intergroupe();
+                lIntergroupes[lData.Index].Transfert_Data(lData);
+            }
+
+            foreach (COMETH_Batiment lBatiment in m_Batiment_Collection)
+                foreach (COMETH_Zone lZone in lBatiment.Zone_Collection)
+                    foreach (COMETH_Groupe lGroupe in lZone.Groupe_Collection)
+                        foreach (COMETH_Emetteur_ECS lEmetteur_ECS in lGroupe.Emetteur_ECS_Collection)
+                        {
+                            COMETH_Recuperateur_EG lRecuperateur = lEmetteur_ECS.Evacuation_eg;
+                            if (lRecuperateur == null) continue;
+                            COMETH_Echangeur_EG lEchangeur = lRecuperateur.Echangeur;
+                            if (lEchangeur == null)
+                            {
+                                lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe = lIntergroupes[lRecuperateur.Id_distribution_inter];
+                                lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe.Recuperateur_EG_Collection.Add(lRecuperateur);
+                                lEchangeur = lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe.Echangeur;
+                            }
+
+                            if (lEchangeur.Data_Sortie_Echangeur == null)
+                            {
+                                lEchangeur.Data_Sortie_Echangeur = new COMETH_Data_Sortie_Echangeur_EG { Index = lEchangeur.Index, Name = lEchangeur.Name };
+                                m_Data_Sortie_Projet.Data_Sortie_Echangeur_EG_Collection.Add(lEchangeur.Data_Sortie_Echangeur);
+                            }
+                            if (!lEchangeur.Data_Sortie_Echangeur.Liste_Index_Groupes_Connectes.Contains(lGroupe.Index))
+                                lEchangeur.Data_Sortie_Echangeur.Liste_Index_Groupes_Connectes.Add(lGroupe.Index);
+                            if (!lGroupe.Data_Sortie_Groupe.Liste_Index_Echangeur_EG_connectes.Contains(lEchangeur.Index))
+                                lGroupe.Data_Sortie_Groupe.Liste_Index_Echangeur_EG_connectes.Add(lEchangeur.Index);
+                        }
         }
 
         /// <summary>

@@ -19,6 +19,8 @@ namespace COMETH.Moteur.Emi.Emetteur_ECS
 
         public void Transfert_Data(COMETH_Distribution_Evacuation_EG aCOMETH_Distribution_Evacuation_EG, COMETH_Data_Echangeur_EG aData_Echangeur)
         {
+            Index = aData_Echangeur.Index;
+            Name = aData_Echangeur.Name;
             m_COMETH_Distribution_Evacuation_EG = aCOMETH_Distribution_Evacuation_EG;
             m_Statut_Efficacite_Recuperateur =  aData_Echangeur.Statut_Efficacite_Recuperateur;
             m_Efficacite_Echangeur_fixe =  aData_Echangeur.Efficacite_Echangeur_fixe;

@@ -248,7 +248,7 @@ namespace COMETH.Moteur.Emi.Emetteur_ECS
                                 m_evacuation_eg.Calcul_Temps_moyen_puisage_par_heure_relies();
                                 m_evacuation_eg.Calcul_energie_consommee_pompe_de_relevage();
 
-                                Theta_cw_fp = m_evacuation_eg.Echangeur.Theta_CW_prechauff; //sortie FP56 théta CW precedent au moins tous les mois
+                                Theta_cw_fp = m_evacuation_eg.Theta_prechauffee; //sortie FP56 théta CW precedent au moins tous les mois
 
                                 Q_eg_bi = m_q_eg_recup * ((m_theta_em - Theta_cw_fp) / (theta_ec - Theta_cw_fp)); //Q recupération moyen/ jour
 
@@ -263,6 +263,7 @@ namespace COMETH.Moteur.Emi.Emetteur_ECS
                         break;
                 }
 
+                m_q_relevage = m_evacuation_eg.Q_relevage;
             }
         }
 
@@ -278,12 +279,12 @@ namespace COMETH.Moteur.Emi.Emetteur_ECS
 
             if (m_evacuation_eg != null && m_evacuation_eg.Echangeur != null)
             {
-                m_theta_cw_prechauffee = m_evacuation_eg.Echangeur.Theta_CW_prechauff;
+                m_theta_cw_prechauffee = m_evacuation_eg.Theta_prechauffee;
             }
             else
             {
                 if ((Distribution_Evacuation_EG_Intergroupe != null) && (Distribution_Evacuation_EG_Intergroupe.Echangeur != null))
-                { m_theta_cw_prechauffee = Distribution_Evacuation_EG_Intergroupe.Echangeur.Theta_CW_prechauff; }
+                { m_theta_cw_prechauffee = m_evacuation_eg.Theta_prechauffee; }
             }
 
             V_uw_h = m_v40_h[Day] * m_corr_em_e;

@@ -2127,6 +2127,9 @@ namespace COMETH.Moteur.Bat.Groupe
         private double Calcul_Conso_Aux_Distribution_Groupe()
         {
             double retour = m_O_Cef_aux_dp + m_O_Cef_aux_ds;
+            // pompes de relevage des récupérateurs de chaleur sur eaux grises des émetteurs ECS
+            foreach (COMETH_Emetteur_ECS b in m_Emetteur_ECS_Collection)
+                retour += b.Q_relevage;
             if (Em_Raf_Direct != null)
             {
                 retour += Em_Raf_Direct.W_aux_dis;
