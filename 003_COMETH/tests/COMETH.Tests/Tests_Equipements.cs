@@ -3,6 +3,8 @@ using COMETH.Data.Entree.Bat.Data_Groupe;
 using COMETH.Data.Entree.Bat.Data_Protection_Solaire;
 using COMETH.Data.Entree.Bat.Data_Zone;
 using COMETH.Data.Entree.Data_Projet;
+using COMETH.Data.Entree.Dis;
+using COMETH.Data.Entree.Emi.Data_Emetteur_ECS;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
@@ -82,6 +84,39 @@ namespace COMETH.Tests
             Assert.Equal(lBesoin, lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs.Sum(), 0);
             // Électricité de la résistance : le besoin et les pertes du ballon, sous le service ECS
             Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum(), lBesoin, 2 * lBesoin);
+        }
+
+        [Theory]
+        [InlineData(E_Position_Recuperateur.eRecuperateurAvalMitigeur)]
+        [InlineData(E_Position_Recuperateur.eRecuperateurAmontMitigeur)]
+        [InlineData(E_Position_Recuperateur.eRecuperateurInstantane)]
+        public void Recuperateur_Sur_Eaux_Grises_Abaisse_La_Consommation_ECS(E_Position_Recuperateur aPosition)
+        {
+            (double lSans, double lPompe_Sans) = Consommation_ECS(null);
+            // Évacuation relevée par une pompe de 50 W
+            (double lAvec, double lPompe) = Consommation_ECS(new COMETH_Data_Recuperateur_EG
+            {
+                Index = 1, Position_recuperateur = aPosition, Nb_echangeurs = 1, Nb_douches_bains_relies = 1, L_evac_vc = 3, L_evac = 3, L_aval_vc = 1, P_relevage_nominale = 50,
+                Echangeur = new COMETH_Data_Echangeur_EG { Index = 1, Statut_Efficacite_Recuperateur = E_Statut_Efficacite_Recuperateur.eAttesteOuCertifie_Efficacite_Experimentale, Efficacite_Echangeur_fixe = 0.4, Ctrans = 1, Id_Gen = 2 },
+            });
+            Assert.InRange(lAvec, 0.1 * lSans, 0.95 * lSans);
+            Assert.Equal(0, lPompe_Sans, 6);
+            Assert.True(lPompe > 0);
+        }
+
+        // Consommations électriques d'ECS et des auxiliaires de distribution du petit projet, chauffe-eau électrique de 3 kW, la douche reliée ou non à un récupérateur
+        static (double, double) Consommation_ECS(COMETH_Data_Recuperateur_EG aRecuperateur)
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Emetteur_ECS lEmetteur = Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Generateur_Electrique { Index = 2, Pn_Gen = 3000, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS }, false);
+            if (aRecuperateur != null)
+            {
+                lEmetteur.Nb_douches_bains_relies = 1;
+                lEmetteur.Nb_douches_bains_non_relies = 0;
+                lEmetteur.Evacuation_eg = aRecuperateur;
+            }
+            COMETH_Facade lFacade = Simule(lProjet);
+            return (lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum(), Sortie_Groupe(lFacade).O_Welec_Cons.Sum(v => v[RT_TypesPosteConsommation.Aux_dist]));
         }
 
         [Fact]
