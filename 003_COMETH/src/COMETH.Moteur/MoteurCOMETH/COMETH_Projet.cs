@@ -287,31 +287,29 @@ namespace COMETH.Moteur.Projet
                 lIntergroupes[lData.Index].Transfert_Data(lData);
             }
 
-            foreach (COMETH_Batiment lBatiment in m_Batiment_Collection)
-                foreach (COMETH_Zone lZone in lBatiment.Zone_Collection)
-                    foreach (COMETH_Groupe lGroupe in lZone.Groupe_Collection)
-                        foreach (COMETH_Emetteur_ECS lEmetteur_ECS in lGroupe.Emetteur_ECS_Collection)
-                        {
-                            COMETH_Recuperateur_EG lRecuperateur = lEmetteur_ECS.Evacuation_eg;
-                            if (lRecuperateur == null) continue;
-                            COMETH_Echangeur_EG lEchangeur = lRecuperateur.Echangeur;
-                            if (lEchangeur == null)
-                            {
-                                lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe = lIntergroupes[lRecuperateur.Id_distribution_inter];
-                                lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe.Recuperateur_EG_Collection.Add(lRecuperateur);
-                                lEchangeur = lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe.Echangeur;
-                            }
+            foreach (COMETH_Groupe lGroupe in Groupes())
+                foreach (COMETH_Emetteur_ECS lEmetteur_ECS in lGroupe.Emetteur_ECS_Collection)
+                {
+                    COMETH_Recuperateur_EG lRecuperateur = lEmetteur_ECS.Evacuation_eg;
+                    if (lRecuperateur == null) continue;
+                    COMETH_Echangeur_EG lEchangeur = lRecuperateur.Echangeur;
+                    if (lEchangeur == null)
+                    {
+                        lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe = lIntergroupes[lRecuperateur.Id_distribution_inter];
+                        lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe.Recuperateur_EG_Collection.Add(lRecuperateur);
+                        lEchangeur = lEmetteur_ECS.Distribution_Evacuation_EG_Intergroupe.Echangeur;
+                    }
 
-                            if (lEchangeur.Data_Sortie_Echangeur == null)
-                            {
-                                lEchangeur.Data_Sortie_Echangeur = new COMETH_Data_Sortie_Echangeur_EG { Index = lEchangeur.Index, Name = lEchangeur.Name };
-                                m_Data_Sortie_Projet.Data_Sortie_Echangeur_EG_Collection.Add(lEchangeur.Data_Sortie_Echangeur);
-                            }
-                            if (!lEchangeur.Data_Sortie_Echangeur.Liste_Index_Groupes_Connectes.Contains(lGroupe.Index))
-                                lEchangeur.Data_Sortie_Echangeur.Liste_Index_Groupes_Connectes.Add(lGroupe.Index);
-                            if (!lGroupe.Data_Sortie_Groupe.Liste_Index_Echangeur_EG_connectes.Contains(lEchangeur.Index))
-                                lGroupe.Data_Sortie_Groupe.Liste_Index_Echangeur_EG_connectes.Add(lEchangeur.Index);
-                        }
+                    if (lEchangeur.Data_Sortie_Echangeur == null)
+                    {
+                        lEchangeur.Data_Sortie_Echangeur = new COMETH_Data_Sortie_Echangeur_EG { Index = lEchangeur.Index, Name = lEchangeur.Name };
+                        m_Data_Sortie_Projet.Data_Sortie_Echangeur_EG_Collection.Add(lEchangeur.Data_Sortie_Echangeur);
+                    }
+                    if (!lEchangeur.Data_Sortie_Echangeur.Liste_Index_Groupes_Connectes.Contains(lGroupe.Index))
+                        lEchangeur.Data_Sortie_Echangeur.Liste_Index_Groupes_Connectes.Add(lGroupe.Index);
+                    if (!lGroupe.Data_Sortie_Groupe.Liste_Index_Echangeur_EG_connectes.Contains(lEchangeur.Index))
+                        lGroupe.Data_Sortie_Groupe.Liste_Index_Echangeur_EG_connectes.Add(lEchangeur.Index);
+                }
         }
 
         /// <summary>
@@ -343,11 +341,20 @@ namespace COMETH.Moteur.Projet
         /// </summary>
         private COMETH_Groupe Groupe(int aIndex)
         {
+            foreach (COMETH_Groupe lGroupe in Groupes())
+                if (!lGroupe.Is_Hall_Virtuel && lGroupe.Index == aIndex) return lGroupe;
+            throw new COMETH.Exceptions.SimulationException("Le groupe " + aIndex + " desservi par une distribution n'existe pas");
+        }
+
+        /// <summary>
+        /// Groupes des zones des bâtiments du projet
+        /// </summary>
+        private IEnumerable<COMETH_Groupe> Groupes()
+        {
             foreach (COMETH_Batiment lBatiment in m_Batiment_Collection)
                 foreach (COMETH_Zone lZone in lBatiment.Zone_Collection)
                     foreach (COMETH_Groupe lGroupe in lZone.Groupe_Collection)
-                        if (!lGroupe.Is_Hall_Virtuel && lGroupe.Index == aIndex) return lGroupe;
-            throw new COMETH.Exceptions.SimulationException("Le groupe " + aIndex + " desservi par une distribution n'existe pas");
+                        yield return lGroupe;
         }
 
         /// <summary>
