@@ -63,6 +63,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
             m_M_Rprot1_Auto_SV = aCOMETH_CTRL_Gestion_Auto_PM_SV.M_Rprot1_Auto;
             m_Temp_op_limb_Auto = aCOMETH_CTRL_Gestion_Auto_PM_SV.Temp_Op_Limb;
             m_Temp_op_limh_Auto = aCOMETH_CTRL_Gestion_Auto_PM_SV.Temp_Op_Limh;
+            m_Vvent_lim_Auto = aCOMETH_CTRL_Gestion_Auto_PM_SV.Vvent_Lim_Auto;
             m_Is_Alpha_SV_Cor = aCOMETH_CTRL_Gestion_Auto_PM_SV.Is_Alpha_sv_Cor;
             m_Alpha_SV_Auto = aCOMETH_CTRL_Gestion_Auto_PM_SV.Alpha_sv;
         }

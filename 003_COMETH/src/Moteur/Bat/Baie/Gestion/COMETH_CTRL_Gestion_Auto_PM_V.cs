@@ -53,6 +53,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
             m_M_Rprot1_Auto = aCOMETH_CTRL_Gestion_Auto_PM_V.M_Rprot1_Auto;
             m_Temp_op_limb_Auto = aCOMETH_CTRL_Gestion_Auto_PM_V.Temp_Op_Limb;
             m_Temp_op_limh_Auto = aCOMETH_CTRL_Gestion_Auto_PM_V.Temp_Op_Limh;
+            m_Vvent_lim_Auto = aCOMETH_CTRL_Gestion_Auto_PM_V.Vvent_Lim_Auto;
         }
 
         protected override void Calcul_Rprot1_Auto(double aEtp, E_Saison aSaisonGroupe, double aTemp_op_h_1, double aTemp_op_h_2)

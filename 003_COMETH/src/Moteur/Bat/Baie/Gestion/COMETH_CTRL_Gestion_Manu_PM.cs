@@ -110,9 +110,9 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
                 (this as COMETH_CTRL_Gestion_Manu_PM_V).Set_Is_PM2_active();
             }
 
-            int lLine = getLineEcl2_Occ();
             if (m_Is_PM2_active)
             {
+                int lLine = getLineEcl2_Occ();
                 if (m_Ind_occ_gpm[this.Cadenceur.T_Simul.Valeur] == 1)
                 {
                     if (aEtp < m_M_Ecl2_Occ[lLine])

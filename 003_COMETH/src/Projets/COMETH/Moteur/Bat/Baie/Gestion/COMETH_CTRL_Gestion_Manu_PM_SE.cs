@@ -37,6 +37,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
 
             this.m_M_Rprot1_manu_inocc_se = aCOMETH_CTRL_Gestion_Manu_PM_SE.M_Rprot1_Man_Inocc;
             this.m_M_Rprot1_manu_occ_se = aCOMETH_CTRL_Gestion_Manu_PM_SE.M_Rprot1_Man_Occ;
+            this.m_Vvent_lim_manu_se = aCOMETH_CTRL_Gestion_Manu_PM_SE.Vvent_Lim_Manu;
         }
 
         protected override void Calcul_Rprot1_Part_GPM(double aEtp)
