@@ -17,7 +17,7 @@ namespace RE2020.Extensions.EspaceTampon
     {
     }
 
-    public interface ICOMETH_Data_Espace_Tampon_Solarise
+    public interface ICOMETH_Data_Espace_Tampon_Solarise : ICOMETH_Data_Espace_Tampon
     {
         List<ICOMETH_Data_Paroi_Ext_Espace_Tampon> Paroi_Ext_Espace_Tampon_Collection { get; }
     }
@@ -59,6 +59,7 @@ namespace RE2020.Extensions.EspaceTampon
 
     public interface IMoteur_Element_Enveloppe_Connecte_EspaceTampon
     {
+        int Id_Et { get; }
         double Bther { get; set; }
         double Bsol { get; set; }
         double Becl { get; set; }

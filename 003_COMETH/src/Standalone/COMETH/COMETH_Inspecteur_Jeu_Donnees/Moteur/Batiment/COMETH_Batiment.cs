@@ -424,6 +424,7 @@ namespace COMETH.Moteur.Bat.Batiment
                             Paroi_Ext_Espace_Tampon_Collection.Add(aParoi);
                             
                         }
+                        Espace_Tampon_Collection[j].Init();
                     }
                     else if(Espace_Tampon_iterator.Current is IData_Espace_Tampon_Extension)
                     {
@@ -493,6 +494,15 @@ namespace COMETH.Moteur.Bat.Batiment
                     foreach (COMETH_Lineaire Ligne in groupe.Lineaire_Collection)
                     {
                         EnvironnementProcheDuProjet.Lineare_Collection.Add(Ligne); 
+                    }
+                    //Connexion des parois, baies et liaisons du groupe a l'espace tampon sur lequel elles donnent, et du groupe a cet espace tampon
+                    IEnumerable<IMoteur_Element_Enveloppe_Connecte_EspaceTampon> lElements = groupe.Paroi_Opaque_Collection.OfType<IMoteur_Element_Enveloppe_Connecte_EspaceTampon>().Concat(groupe.Baie_Collection).Concat(groupe.Lineaire_Collection);
+                    foreach (COMETH_Espace_Tampon aEspace_Tampon in Espace_Tampon_Collection.OfType<COMETH_Espace_Tampon>())
+                    {
+                        foreach (IMoteur_Element_Enveloppe_Connecte_EspaceTampon aElement in lElements.Where(e => e.Id_Et == aEspace_Tampon.Index))
+                            aEspace_Tampon.Elements_Enveloppe_Connectes_Collection.Add(aElement);
+                        if (lElements.Any(e => e.Id_Et == aEspace_Tampon.Index))
+                            aEspace_Tampon.Groupe_Collection.Add(groupe);
                     }
                 }
             }

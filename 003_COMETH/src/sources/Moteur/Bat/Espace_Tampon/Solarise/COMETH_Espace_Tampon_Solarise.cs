@@ -29,6 +29,7 @@ namespace COMETH.Moteur.Bat.Espace_Tampon.Solarise
         {
             this.m_Paroi_Ext_Espace_Tampon_Collection = new COMETH_Paroi_Ext_Espace_Tampon_Collection();
             this.m_Ges_Reg_Espace_Tampon_Solarise = new COMETH_Ges_Reg_Espace_Tampon_Solarise(aEspace_Tampon_Solarise.IGes_Reg_Espace_Tampon_Solarise);
+            this.m_Ges_Reg_Espace_Tampon_Solarise.Groupe_Collection = this.m_Groupe_Collection;
             this.Copy(aEspace_Tampon_Solarise);
         }
 
