@@ -1,6 +1,7 @@
 using System.Linq;
 using COMETH.Data.Entree.Bat.Data_Baie;
 using COMETH.Data.Entree.Bat.Data_Batiment;
+using COMETH.Data.Entree.Bat.Data_Espace_Tampon;
 using COMETH.Data.Entree.Bat.Data_Groupe;
 using COMETH.Data.Entree.Bat.Data_Inertie;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
@@ -151,6 +152,16 @@ namespace COMETH.Tests
             lDistribution.Dist_Second_ECS_Collection.Add(new COMETH_Data_Distribution_Groupe_ECS { Index = 1, Id_Gr = 1, Id_Em = 1, Id_Ballon = aId_Ballon, nb_bouc = 1, d_int_2nd_e = 0.012, l_vc_2nd_e = 5, nb_dist_2nd_e = 1, theta_2nd_e = 55 });
             lGestion.Dist_Primaire_ECS_Collection.Add(lDistribution);
             return lEmetteur;
+        }
+
+        // Véranda contre le mur d'azimut 180° (paroi 1, au nord pour la météo dont l'azimut du soleil est nul au sud) : non solarisée (b = 0,6),
+        // ou solarisée de 15 m² au sol vitrée de 10 m² sur la même orientation, sans protection ni surventilation
+        internal static void Ajoute_Veranda(COMETH_Data_Projet aProjet, bool aSolarisee)
+        {
+            ((COMETH_Data_Paroi_Opaque)aProjet.Batiment_Collection[0].Zone_Collection[0].Groupe_Collection[0].Paroi_Opaque_Collection[0]).Id_Et = 1;
+            aProjet.Batiment_Collection[0].Espace_Tampon_Collection.Add(!aSolarisee ? new COMETH_Data_Espace_Tampon_Non_Solarise { Index = 1, b_et_ns = 0.6 } :
+                new COMETH_Data_Espace_Tampon_Solarise { Index = 1, A_et = 15, Cm_et_surf = 100, Httfet = 2.5, Uet_pb = 0.4, Volet = 37.5, Qv_et_base = 15,
+                    Paroi_Ext_Espace_Tampon_Collection = { new COMETH_Data_Paroi_Ext_Espace_Tampon { Index = 1, Id_Ori = 0, Beta = 90, Id_Mas = new int[0], Aue = 10, Uue = 2.8, Swe_sp = 0.6, Tle_sp = 0.7 } } });
         }
 
         static Typologie_Base Typologie()

@@ -1,4 +1,5 @@
 using System.Linq;
+using COMETH.Data.Entree.Bat.Data_Baie;
 using COMETH.Data.Entree.Bat.Data_Groupe;
 using COMETH.Data.Entree.Bat.Data_Protection_Solaire;
 using COMETH.Data.Entree.Bat.Data_Zone;
@@ -13,7 +14,9 @@ using COMETH.Data.Entree.Ven.Data_Puits_Climatique;
 using COMETH.Data.Entree.Ven.Data_Ventilation_Mecanique;
 using COMETH.Data.Entree.Ven.Data_Ventilation_Naturelle_Hybride;
 using COMETH.Extensions.Enums.Bat;
+using COMETH.Moteur.Bat.Protection_Solaire;
 using COMETH.Data.Sortie.Bat.Data_Batiment;
+using COMETH.Data.Sortie.Bat.Data_Espace_Tampon;
 using COMETH.Data.Sortie.Bat.Data_Groupe;
 using RE2020.Entree.Ven;
 using RE2020.Extensions;
@@ -136,6 +139,54 @@ namespace COMETH.Tests
             double[] lRprot1 = Sortie_Groupe(Simule(lProjet)).Data_Sortie_Baie_Collection[1].O_Rprot1_b;
             Assert.True(lRprot1.Max() > 0);
             Assert.True(lRprot1.Min() < 1);
+        }
+
+        // Position heure par heure d'une protection extérieure posée sur la seconde baie du petit projet
+        static double[] Rprot1_Protection_Exterieure(ICOMETH_Protection_Mobile aProtection)
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Baie lBaie = Zone(lProjet).Groupe_Collection[0].Baie_Collection[1];
+            lBaie.Prot_Ext = true;
+            lBaie.Protection_Mobile_Collection.Add(aProtection);
+            return Sortie_Groupe(Simule(lProjet)).Data_Sortie_Baie_Collection[1].O_Rprot1_b;
+        }
+
+        [Fact]
+        public void Volet_Roulant_Exterieur_Automatique_Se_Ferme_Quand_Sa_Matrice_Le_Dit()
+        {
+            // fermé à la mi-saison (lignes 1 et 4 : occupation, inoccupation ; le groupe, sans froid, y est de juin à septembre), ouvert l'hiver ; vent jamais au-delà de 10 m/s
+            double[,] lAuto = Matrice(6, 6, 0);
+            for (int j = 0; j < 6; j++)
+                lAuto[1, j] = lAuto[4, j] = 1;
+            double[] lRprot1 = Rprot1_Protection_Exterieure(new COMETH_Data_Protection_Mobile_Autre
+                { Index = 1, Id_Protection = 1, Type_PM = E_Type_PM.T_PM_UNDEFINED_DEVISE, Type_GPM_SE_V = E_Type_GPM_SE_V.VOLET_ROULANT, Vvent_Lim_Auto = 10, Vvent_Lim_Manu = 10, M_Rprot1_Auto = lAuto });
+            Assert.All(lRprot1.Skip(4344).Take(744), r => Assert.Equal(1, r));
+            Assert.All(lRprot1.Take(744), r => Assert.Equal(0, r));
+        }
+
+        [Fact]
+        public void Store_Venitien_A_Gestion_Automatique_Se_Baisse()
+        {
+            double[] lRprot1 = Rprot1_Protection_Exterieure(new COMETH_Data_Protection_Mobile_Venitien
+                { Index = 1, Id_Protection = 1, Type_GPM_SV = E_Type_GPM_SV.Auto, Alpha_sv = 45, Vvent_Lim_Auto = 10, Vvent_Lim_Manu = 10, Eclim_Auto = 10000, M_Rprot1_Auto = Matrice(6, 3, 1) });
+            Assert.All(lRprot1, r => Assert.Equal(1, r));
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Veranda_Contre_La_Maison_Est_Entre_Dehors_Et_Dedans_Et_Abaisse_Le_Besoin_De_Chauffage(bool aSolarisee)
+        {
+            double lBesoin_Mur_Exterieur = Sortie_Groupe(Simule(Petit_Projet.Cree())).O_Psys.Sum();
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Petit_Projet.Ajoute_Veranda(lProjet, aSolarisee);
+            COMETH_Facade lFacade = Simule(lProjet);
+            COMETH_Data_Sortie_Groupe lGroupe = Sortie_Groupe(lFacade);
+            COMETH_Data_Sortie_Espace_Tampon lVeranda = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Espace_Tampon_Collection[0];
+            static double Janvier(double[] aHeures) => aHeures.Take(744).Average();
+            Assert.InRange(Janvier(lVeranda.O_Theta), Janvier(lGroupe.O_Temp_ext), Janvier(lGroupe.O_Temp_air));
+            Assert.Equal(aSolarisee ? 10 * 2.8 + 15 * 0.4 : 0, lVeranda.O_H_th_ext.Max(), 6);   // vitrages et parois de la véranda vers l'extérieur
+            Assert.True(lGroupe.O_Psys.Sum() < lBesoin_Mur_Exterieur);
         }
 
         static double[,] Matrice(int aLignes, int aColonnes, double aValeur)
