@@ -38,7 +38,8 @@ namespace RE2020.Extensions.Boucle_Solaire
         string DataType { get; }
     }
 
-    public interface IMoteur_Boucle_Solaire
+    // la boucle solaire est un générateur d'ECS (base d'un ballon, PCAD) et de chauffage : COMETH_Assemblage_Generateur_Echangeur_Pour_Ballon et les PCAD la font tourner par ces services
+    public interface IMoteur_Boucle_Solaire : IMoteur_Service_ECS, IMoteur_Service_Chauffage
     {
         int Id_Ori { get; set; }
         int[] Id_Mas { get; set; }

@@ -174,6 +174,13 @@ namespace COMETH.Moteur.Sto.Eau_Chaude
 
         public RT_Consommations_Energies Q_Cef_Ch { get; private set; }
 
+        /// <summary>
+        /// Puissance nominale de la boucle en ECS et en chauffage (Pn_Gen de ses données)
+        /// </summary>
+        public double Pn_Gen_Ecs { get { return m_Pmax; } }
+
+        public double Pn_Gen_Ch { get { return m_Pmax; } }
+
 
 
         double m_theta_amb = 20.0;   //temperature ambiante
