@@ -57,6 +57,7 @@ namespace COMETH.Moteur.Sto.PCAD
                 ICOMETH_Data_Distribution_Intergroupe_ECS ICOMETH_Data_Distribution_Intergroupe_ECS = aIterator.Current;
                 Data.Sortie.Dis.Data_Distribution.COMETH_Data_Sortie_Distribution_Intergroupe Data_Sortie_Distribution_Intergroupe_ECS = null;
                 Data_Sortie_Distribution_Intergroupe_ECS = new();
+                Data_Sortie_Distribution_Intergroupe_ECS.Data_Sortie_Gestion_Regulation_Distribution_Intergroupe = new();
 
                 m_Data_Sortie_Assemblage_Ballon_Centralise_PCAD.Data_Sortie_Distribution_Intergroupe_ECS_Collection.Add(Data_Sortie_Distribution_Intergroupe_ECS);
                 if (ICOMETH_Data_Distribution_Intergroupe_ECS is Data.Entree.Dis.Data_Distribution_Intergroupe_ECS.COMETH_Data_Distribution_Intergroupe_ECS)

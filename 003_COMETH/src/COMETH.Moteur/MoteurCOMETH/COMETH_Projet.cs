@@ -10,6 +10,10 @@ using COMETH.Data.Sortie.Data_Parking;
 using COMETH.Data.Sortie.Emi.Data_Echangeur_EG;
 using COMETH.Data.Sortie.Gen.Data_Generation;
 using COMETH.Data.Sortie.Pv.Data_Onduleur;
+using COMETH.Data.Sortie.Gen.Data_Boucle_Solaire;
+using COMETH.Data.Sortie.Gen.Data_Generateur;
+using COMETH.Data.Sortie.Sto.Data_PCAD;
+using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.ExtensionsManager;
 using COMETH.Moteur.Bat.Batiment;
 using COMETH.Moteur.Bat.Groupe;
@@ -33,8 +37,11 @@ using COMETH.Moteur.Gen.Generateur;
 using COMETH.Moteur.Gen.Gestion_Regulation_Generation;
 using COMETH.Moteur.Gen.Parking;
 using COMETH.Moteur.Pv.Photovoltaique;
+using COMETH.Moteur.Sto.Eau_Chaude;
+using COMETH.Moteur.Sto.PCAD;
 using COMETH.Moteur.Ven.Ventilation_Mecanique;
 using RE2020.Extensions;
+using RE2020.Extensions.Boucle_Solaire;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
@@ -56,6 +63,7 @@ namespace COMETH.Moteur.Projet
         private COMETH_Generation_Collection m_Generation_Collection = new COMETH_Generation_Collection();
         private COMETH_PV_install_Collection m_PV_Install_Collection = new COMETH_PV_install_Collection();
         private COMETH_Parking_Collection m_Parking_Collection = new COMETH_Parking_Collection();
+        private COMETH_PCAD_Collection m_PCAD_Collection = new COMETH_PCAD_Collection();
         private COMETH_CadenceurDuProjetCourant m_Cadenceur;
         private COMETH_Event_Raiser m_Event_Raiser;
         private int m_ManagedThreadId;
@@ -173,6 +181,23 @@ namespace COMETH.Moteur.Projet
                 Connexion_Generation_Groupes(lGeneration);
             }
 
+            // PCAD : individuel (CESCI) ou collectif (CESCAI), avec sa boucle solaire et les groupes que servent les distributions de ses ballons
+            IEnumerator<ICOMETH_PCAD> lPCAD_iterator = m_Data_Entree_Projet.IPCAD_Iterator;
+            while (lPCAD_iterator.MoveNext())
+            {
+                COMETH_Data_Sortie_PCAD lData_Sortie_PCAD = new COMETH_Data_Sortie_PCAD { Index = lPCAD_iterator.Current.Index, Name = lPCAD_iterator.Current.Name };
+                m_Data_Sortie_Projet.Data_Sortie_PCAD_Collection.Add(lData_Sortie_PCAD);
+                COMETH_PCAD lPCAD;
+                if (lPCAD_iterator.Current.Type_PCAD == E_Type_PCAD.Collectif)
+                    lPCAD = new COMETH_PCAD_CESCAI(lPCAD_iterator.Current, lData_Sortie_PCAD, 0);
+                else
+                    lPCAD = new COMETH_PCAD_CESCI(lPCAD_iterator.Current, lData_Sortie_PCAD, 0);
+                lPCAD.Transfert_Data(lPCAD_iterator.Current, 0);
+                lPCAD.Boucle_solaire = Boucle_Solaire_PCAD(lPCAD_iterator.Current.IBoucle_solaire, lData_Sortie_PCAD, lPCAD.Pos_Gen);
+                m_PCAD_Collection.Add(lPCAD);
+                Connexion_PCAD_Groupes(lPCAD);
+            }
+
             IEnumerator<ICOMETH_PV_install> lPV_install_iterator = m_Data_Entree_Projet.IPV_install_iterator;
             while (lPV_install_iterator.MoveNext())
             {
@@ -229,27 +254,12 @@ namespace COMETH.Moteur.Projet
                         lFroid.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lFroid.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index], lFroid.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]));
 
             foreach (IMoteur_Distribution_Intergroupe_ECS lDist_Primaire in lEcs)
-            {
-                // La collection des distributions de groupe remet à zéro et normalise les ratios des groupes de sa distribution intergroupe
-                ((COMETH_Distribution_Groupe_ECS_Collection)lDist_Primaire.Dist_Second_ECS_Collection).List_Gr = lDist_Primaire.List_Gr;
-                foreach (COMETH_Distribution_Groupe_ECS lDist_Groupe in lDist_Primaire.Dist_Second_ECS_Collection)
+                foreach (COMETH_Distribution_Groupe_ECS lDist_Groupe in Connexion_Distribution_ECS(lDist_Primaire, lEcs.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lEcs.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]))
                 {
-                    COMETH_Groupe lGroupe = Groupe(lDist_Groupe.Id_Gr);
-                    lDist_Groupe.Groupe = lGroupe;
-                    COMETH_Emetteur_ECS lEmetteur_ECS = lGroupe.Emetteur_ECS_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
                     // température de production ECS, vers laquelle l'eau préchauffée par un récupérateur instantané est chauffée
-                    lEmetteur_ECS.Theta_Wm_Ecs = lGestion_Generation.Theta_Wm_Ecs;
-                    lDist_Groupe.Emetteur_ECS = lEmetteur_ECS;
-                    lGroupes_Ecs.Add(lGroupe);
-
-                    if (lDist_Primaire.List_Gr.Contains(lGroupe.Index)) continue;
-                    lDist_Primaire.List_Gr.Add(lGroupe.Index);
-                    lDist_Primaire.Rat_Surf_Gr_Ecs[lGroupe.Index] = 0;
-                    lDist_Primaire.Rat_Bes_Gr_Ecs[lGroupe.Index] = 0;
-                    lEcs.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index].Add(((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Receive_Pertes_vc_Prim_e);
-                    lEcs.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index].Add(lGroupe.Receive_Q_cef_aux_dp);
+                    ((COMETH_Emetteur_ECS)lDist_Groupe.Emetteur_ECS).Theta_Wm_Ecs = lGestion_Generation.Theta_Wm_Ecs;
+                    lGroupes_Ecs.Add((COMETH_Groupe)lDist_Groupe.Groupe);
                 }
-            }
 
             // Besoins requis par service et saisons des groupes vers la génération ; production électrique répartie sur les groupes chauffés ou servis en ECS
             foreach (COMETH_Groupe lGroupe in lGroupes_Ch)
@@ -272,6 +282,116 @@ namespace COMETH.Moteur.Projet
                 lGestion_Generation.Broadcast_Qrep += lGroupe.Receive_Qrep;
                 aGeneration.Broadcast_Pertes_Gen_amb += ((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Receive_Pertes_Gen_amb;
             }
+        }
+
+        /// <summary>
+        /// Raccorde les distributions de groupe d'une distribution intergroupe ECS à leur groupe et à leur émetteur (Id_Gr, Id_Em) ; le groupe entre une fois
+        /// dans la liste et les ratios de la distribution intergroupe et ses réceptions des pertes et consommations sont ajoutées aux listes données
+        /// </summary>
+        private IEnumerable<COMETH_Distribution_Groupe_ECS> Connexion_Distribution_ECS(IMoteur_Distribution_Intergroupe_ECS aDist_Primaire, List<Broadcast_Pertes> aPertes_vc_Prim, List<Broadcast_Conso> aConso_Prim)
+        {
+            // La collection des distributions de groupe remet à zéro et normalise les ratios des groupes de sa distribution intergroupe
+            ((COMETH_Distribution_Groupe_ECS_Collection)aDist_Primaire.Dist_Second_ECS_Collection).List_Gr = aDist_Primaire.List_Gr;
+            List<COMETH_Distribution_Groupe_ECS> lDist_Groupes = new List<COMETH_Distribution_Groupe_ECS>();
+            foreach (COMETH_Distribution_Groupe_ECS lDist_Groupe in aDist_Primaire.Dist_Second_ECS_Collection)
+            {
+                COMETH_Groupe lGroupe = Groupe(lDist_Groupe.Id_Gr);
+                lDist_Groupe.Groupe = lGroupe;
+                lDist_Groupe.Emetteur_ECS = lGroupe.Emetteur_ECS_Collection.Find(e => e.Index == lDist_Groupe.Id_Em);
+                lDist_Groupes.Add(lDist_Groupe);
+
+                if (aDist_Primaire.List_Gr.Contains(lGroupe.Index)) continue;
+                aDist_Primaire.List_Gr.Add(lGroupe.Index);
+                aDist_Primaire.Rat_Surf_Gr_Ecs[lGroupe.Index] = 0;
+                aDist_Primaire.Rat_Bes_Gr_Ecs[lGroupe.Index] = 0;
+                aPertes_vc_Prim.Add(((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Receive_Pertes_vc_Prim_e);
+                aConso_Prim.Add(lGroupe.Receive_Q_cef_aux_dp);
+            }
+            return lDist_Groupes;
+        }
+
+        /// <summary>
+        /// Boucle solaire d'un PCAD, créée de ses données (ou par son extension) ; ses sorties sont celles du PCAD
+        /// </summary>
+        private IMoteur_Boucle_Solaire Boucle_Solaire_PCAD(ICOMETH_Data_Boucle_Solaire aData_Boucle_Solaire, COMETH_Data_Sortie_PCAD aData_Sortie_PCAD, int aPos_Gen)
+        {
+            aData_Sortie_PCAD.Data_Sortie_Boucle_Solaire = new COMETH_Data_Sortie_Boucle_Solaire { Index = aData_Boucle_Solaire.Index, Name = aData_Boucle_Solaire.Name };
+            if (aData_Boucle_Solaire is IData_Boucle_Solaire_ProdCAD_Extension)
+                return COMETH.ExtensionsManager.COMETH_Pool_ExtensionsManager.get_ExtensionsManager(m_ManagedThreadId).AjouteBoucleSolaireProdCADAuMoteur((IData_Boucle_Solaire_ProdCAD_Extension)aData_Boucle_Solaire, aData_Sortie_PCAD.Data_Sortie_Boucle_Solaire);
+
+            aData_Sortie_PCAD.Data_Sortie_Generateur = new COMETH_Data_Sortie_Generateur { Index = aData_Boucle_Solaire.Index, Name = aData_Boucle_Solaire.Name };
+            COMETH_Boucle_Solaire lBoucle_Solaire = new COMETH_Boucle_Solaire((COMETH_Data_Boucle_Solaire)aData_Boucle_Solaire, aData_Sortie_PCAD.Data_Sortie_Generateur, aPos_Gen, 0);
+            lBoucle_Solaire.Data_Sortie_Boucle_Solaire = aData_Sortie_PCAD.Data_Sortie_Boucle_Solaire;
+            return lBoucle_Solaire;
+        }
+
+        /// <summary>
+        /// Raccorde les distributions ECS et chauffage des ballons décentralisés d'un PCAD aux groupes qu'elles servent (List_Gr_ECS, List_Gr_Chaud) : ces groupes
+        /// reçoivent les pertes et consommations des distributions intergroupes et des ballons, la consommation du PCAD et les pertes de sa boucle solaire ;
+        /// les distributions ECS du ballon centralisé d'un PCAD collectif envoient elles-mêmes leurs pertes et consommations, comme celles d'une génération
+        /// </summary>
+        private void Connexion_PCAD_Groupes(COMETH_PCAD aPCAD)
+        {
+            foreach (COMETH_Ballon_Decentralise_PCAD lBallon in aPCAD.Ballon_Decentralise_PCAD_Collection)
+            {
+                List<Broadcast_Pertes> lPertes_Ecs = new List<Broadcast_Pertes>(), lPertes_Ch = new List<Broadcast_Pertes>();
+                List<Broadcast_Conso> lConso_Ecs = new List<Broadcast_Conso>(), lConso_Ch = new List<Broadcast_Conso>();
+                foreach (COMETH_Groupe lGroupe in Connexion_Distributions_ECS_Ballon(lBallon.Distribution_Intergroupe_ECS_Collection, lPertes_Ecs, lConso_Ecs))
+                {
+                    if (!aPCAD.List_Gr_ECS.Contains(lGroupe.Index)) aPCAD.List_Gr_ECS.Add(lGroupe.Index);
+                    lBallon.Broadcast_Pertes_PCAD_amb += Receive_Pertes_PCAD_amb(lGroupe);
+                }
+
+                COMETH_Distribution_Intergroupe_Chaud_Collection lChaud = lBallon.Distribution_Intergroupe_Chaud_Collection;
+                foreach (IMoteur_Distribution_Intergroupe_Chaud lDist_Primaire in lChaud)
+                    foreach (COMETH_Distribution_Groupe_Chaud lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
+                    {
+                        COMETH_Groupe lGroupe = Connexion_Distribution_Groupe(lDist_Primaire, (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud, (COMETH_Gestion_Regulation_Groupe)lDist_Groupe.Gestion_Regulation_Chaud, lDist_Groupe, g => g.Emetteur_chaud_Collection,
+                            lPertes_Ch, lChaud.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index], lConso_Ch);
+                        if (!aPCAD.List_Gr_Chaud.Contains(lGroupe.Index)) aPCAD.List_Gr_Chaud.Add(lGroupe.Index);
+                    }
+
+                // le ballon envoie lui-même les pertes et consommations de ses distributions intergroupes
+                lPertes_Ecs.ForEach(p => lBallon.Broadcast_Pertes_vc_Prim_distri_ecs += p);
+                lConso_Ecs.ForEach(c => lBallon.Broadcast_Conso_Prim_distri_ecs += c);
+                lPertes_Ch.ForEach(p => lBallon.Broadcast_Pertes_vc_Prim_distri_chaud += p);
+                lConso_Ch.ForEach(c => lBallon.Broadcast_Conso_Prim_distri_chaud += c);
+            }
+
+            COMETH_Ballon_Centralise_PCAD lCentralise = aPCAD.Ballon_Centralise_PCAD;
+            if (lCentralise != null)
+            {
+                COMETH_Distribution_Intergroupe_ECS_Collection lEcs = lCentralise.Distribution_Intergroupe_ECS_Collection;
+                foreach (COMETH_Groupe lGroupe in Connexion_Distributions_ECS_Ballon(lEcs, null, null))
+                    lCentralise.Broadcast_Pertes_PCAD_amb += Receive_Pertes_PCAD_amb(lGroupe);
+            }
+
+            // consommation du PCAD vers les groupes servis, pertes de la boucle solaire vers les groupes servis en ECS
+            foreach (int lIndex in aPCAD.List_Gr_ECS.Union(aPCAD.List_Gr_Chaud))
+                aPCAD.Broadcast_Conso_PCAD += Groupe(lIndex).Receive_Cef;
+            foreach (int lIndex in aPCAD.List_Gr_ECS)
+                aPCAD.Broadcast_Pertes_PCAD_amb += Receive_Pertes_PCAD_amb(Groupe(lIndex));
+        }
+
+        /// <summary>
+        /// Groupes, chacun une fois, que servent les distributions ECS d'un ballon de PCAD, raccordées ; leurs réceptions des pertes et consommations vont dans les listes
+        /// données, ou à défaut dans celles de la collection
+        /// </summary>
+        private IEnumerable<COMETH_Groupe> Connexion_Distributions_ECS_Ballon(COMETH_Distribution_Intergroupe_ECS_Collection aEcs, List<Broadcast_Pertes> aPertes_vc_Prim, List<Broadcast_Conso> aConso_Prim)
+        {
+            HashSet<COMETH_Groupe> lGroupes = new HashSet<COMETH_Groupe>();
+            foreach (IMoteur_Distribution_Intergroupe_ECS lDist_Primaire in aEcs)
+                foreach (COMETH_Distribution_Groupe_ECS lDist_Groupe in Connexion_Distribution_ECS(lDist_Primaire, aPertes_vc_Prim ?? aEcs.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], aConso_Prim ?? aEcs.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]))
+                    lGroupes.Add((COMETH_Groupe)lDist_Groupe.Groupe);
+            return lGroupes;
+        }
+
+        /// <summary>
+        /// Réception des pertes d'un PCAD (ballon, boucle solaire) par un groupe
+        /// </summary>
+        private static Broadcast_Pertes Receive_Pertes_PCAD_amb(COMETH_Groupe aGroupe)
+        {
+            return ((COMETH_Calcul_Pertes_Recuperables)aGroupe.Pertes_Recuperable).Receive_Pertes_PCAD_amb;
         }
 
         /// <summary>
@@ -358,7 +478,7 @@ namespace COMETH.Moteur.Projet
         }
 
         /// <summary>
-        /// Calcul horaire du projet : éclairement, échanges d'air et bilans des groupes, générations, parkings puis bilans des bâtiments
+        /// Calcul horaire du projet : éclairement, échanges d'air et bilans des groupes, générations, PCAD, parkings puis bilans des bâtiments
         /// </summary>
         private void Projet_OnNewHour(object sender, EventArgs e)
         {
@@ -369,6 +489,7 @@ namespace COMETH.Moteur.Projet
             m_Batiment_Collection.Init_Conso_Gr();
             foreach (COMETH_Generation lGeneration in m_Generation_Collection)
                 lGeneration.Run();
+            m_PCAD_Collection.Run();
 
             foreach (COMETH_Parking lParking in m_Parking_Collection)
                 lParking.Run();
