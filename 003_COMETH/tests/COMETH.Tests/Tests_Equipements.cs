@@ -4,10 +4,18 @@ using COMETH.Data.Entree.Bat.Data_Protection_Solaire;
 using COMETH.Data.Entree.Bat.Data_Zone;
 using COMETH.Data.Entree.Data_Projet;
 using COMETH.Data.Entree.Dis;
+using COMETH.Data.Entree.Dis.Data_Distribution_Groupe;
+using COMETH.Data.Entree.Dis.Data_Distribution_Groupe_ECS;
+using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe;
+using COMETH.Data.Entree.Dis.Data_Distribution_Intergroupe_ECS;
+using COMETH.Data.Entree.Dis.Data_Gestion_Distribution_Groupe;
+using COMETH.Data.Entree.Dis.Data_Gestion_Regulation_Distribution_Intergroupe;
+using COMETH.Data.Entree.Eex.Data_Masque;
 using COMETH.Data.Entree.Emi.Data_Emetteur_ECS;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
+using COMETH.Data.Entree.Sto.Data_PCAD;
 using COMETH.Data.Entree.Ven.Data_Bouche_Conduit;
 using COMETH.Data.Entree.Ven.Data_Puits_Climatique;
 using COMETH.Data.Entree.Ven.Data_Ventilation_Mecanique;
@@ -15,6 +23,7 @@ using COMETH.Data.Entree.Ven.Data_Ventilation_Naturelle_Hybride;
 using COMETH.Extensions.Enums.Bat;
 using COMETH.Data.Sortie.Bat.Data_Batiment;
 using COMETH.Data.Sortie.Bat.Data_Groupe;
+using COMETH.Data.Sortie.Sto.Data_PCAD;
 using RE2020.Entree.Ven;
 using RE2020.Extensions;
 using RE2020.Extensions.Enums;
@@ -84,6 +93,77 @@ namespace COMETH.Tests
             Assert.Equal(lBesoin, lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs.Sum(), 0);
             // Électricité de la résistance : le besoin et les pertes du ballon, sous le service ECS
             Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum(), lBesoin, 2 * lBesoin);
+        }
+
+        [Fact]
+        public void Boucle_Solaire_Abaisse_L_Electricite_ECS_Du_Ballon()
+        {
+            Assert.InRange(Electricite_ECS_Chauffe_Eau_Solaire(4), 0.1, 0.9 * Electricite_ECS_Chauffe_Eau_Solaire(0));
+        }
+
+        // Électricité d'ECS du petit projet dont le ballon, en génération ECS en cascade, a pour base une boucle solaire de aSurface m² et pour appoint une résistance de 2 kW
+        static double Electricite_ECS_Chauffe_Eau_Solaire(double aSurface)
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_Base_et_Appoint { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000,
+                Assemblage_Ballon = Ballon_Solaire(Boucle_Solaire(aSurface, false), 2000) }, true, 10);
+            return Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum();
+        }
+
+        // Capteur horizontal de aSurface m² (η0 = 0,75, a1 = 3,5 W/m²/K, a2 = 0,015 W/m²/K²), pompe de 40 W, débit calorifique de 70 W/K, arrêt à 80 °C
+        static COMETH_Data_Boucle_Solaire Boucle_Solaire(double aSurface, bool aPCAD) => new COMETH_Data_Boucle_Solaire
+        {
+            Index = 12, Id_Fou_Gen = aPCAD ? RT_Types_Fonctionnements_Generateur.Chauffage_ECS : RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Pn_Gen = 3000, Is_PCAD = aPCAD,
+            Id_Ori = 4, a = aSurface, Eta = 0.75, a_1 = 3.5, a_2 = 0.015, k_theta = 0.9, p_np = 40, alpha_p = 0.5, mCp = 70, delta_theta_reg = 5, m_theta_max = 80, Id_Mas = new int[0], COMETH_Masque_Collection = new COMETH_Data_Masque_Collection(),
+        };
+
+        // Ballon de 300 L à quatre zones : la boucle solaire chauffe le bas jusqu'à 80 °C, une résistance de aPuissance W la zone 2, régulée en haut à 60 °C
+        static COMETH_Data_Assemblage_Ballon Ballon_Solaire(COMETH_Data_Boucle_Solaire aBoucle, double aPuissance)
+        {
+            double[] lV_z = { 0.075, 0.075, 0.075, 0.075 };
+            COMETH_Data_Assemblage_Ballon lAssemblage = new COMETH_Data_Assemblage_Ballon { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, nb_assembl = 1, Nb_Source = 2, f_aux = 0.5, zp_ecs = 4, zinj_ecs = 1 };
+            lAssemblage.Ballon_Stockage_Collection.Add(new COMETH_Data_Ballon_Stockage { Index = 1, n_zone = 4, v_z = lV_z, Theta_initiale_z = new double[] { 60, 60, 60, 60 }, UA_S = 1.8, Theta_Max = 85, hech_base = 0.25, hech_appoint = 0.25 });
+            lAssemblage.Gestion_Regulation_Thermostat_Ballon_Collection.Add(new COMETH_Data_Gestion_Regulation_Thermostat_Ballon { Index = 1, theta_c = 80, delta_theta = 5, z = 0, z_reg = 0, v_z = lV_z, n_zone = 4 });
+            lAssemblage.Gestion_Regulation_Thermostat_Ballon_Collection.Add(new COMETH_Data_Gestion_Regulation_Thermostat_Ballon { Index = 2, theta_c = 60, delta_theta = 5, z = 2, z_reg = 3, v_z = lV_z, n_zone = 4 });
+            lAssemblage.Assemblage_Echangeur_Generateur_Ballon_Collection.Add(new COMETH_Data_Assemblage_Echangeur_Generateur_Ballon { Index = 1, Generateur_ECS = aBoucle });
+            COMETH_Data_Assemblage_Echangeur_Generateur_Ballon lResistance = new COMETH_Data_Assemblage_Echangeur_Generateur_Ballon { Index = 2,
+                Generateur_ECS = new COMETH_Data_Generateur_Electrique { Index = 11, Pn_Gen = aPuissance, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Idpriorite_Ecs = 1 } };
+            lResistance.Echangeur_Ballon.UA_hx_Vtot = 1000;
+            lAssemblage.Assemblage_Echangeur_Generateur_Ballon_Collection.Add(lResistance);
+            return lAssemblage;
+        }
+
+        [Fact]
+        public void PCAD_Individuel_Sert_L_ECS_Et_Le_Chauffage_Du_Groupe()
+        {
+            // Appoint seul : une résistance de 10 kW produit l'ECS dans la génération du petit projet, qui chauffe par effet Joule (10 kW)
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Generateur_Electrique { Index = 2, Pn_Gen = 10000, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS }, false);
+            COMETH_Data_Sortie_Batiment lAppoint_Seul = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+
+            // PCAD à la place de la génération : 10 m² de capteurs, ballon à appoint de 10 kW dont les distributions servent les émetteurs ECS et de chauffage du groupe
+            lProjet = Petit_Projet.Cree();
+            Petit_Projet.Ajoute_ECS(lProjet, null, false);
+            lProjet.Generation_Collection.Clear();
+            COMETH_Data_Boucle_Solaire lBoucle = Boucle_Solaire(10, true);
+            COMETH_Data_Assemblage_Ballon_Decentralise_PCAD lBallon = new COMETH_Data_Assemblage_Ballon_Decentralise_PCAD { Index = 20, nb_sto_b = 1, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Appoint_ECS, Id_En_Gen = E_Id_En_Gen.Elec, Pn_Gen = 10000, Rdim = 1, Assemblage_Ballon = Ballon_Solaire(lBoucle, 10000) };
+            ((COMETH_Data_Distribution_Intergroupe_ECS)lBallon.Distribution_Intergroupe_ECS).Dist_Second_ECS_Collection.Add(new COMETH_Data_Distribution_Groupe_ECS { Index = 1, Id_Gr = 1, Id_Em = 1, nb_bouc = 1, d_int_2nd_e = 0.012, l_vc_2nd_e = 5, nb_dist_2nd_e = 1, theta_2nd_e = 55 });
+            COMETH_Data_Distribution_Intergroupe_Chaud lChauffage = (COMETH_Data_Distribution_Intergroupe_Chaud)lBallon.Distribution_Intergroupe_Chaud;
+            lChauffage.Create_HydrauliqueSansPertes();
+            ((COMETH_Data_Gestion_Regulation_Intergroupe_Chaud)lChauffage.Ges_Reg_Primaire_Chaud).Dist_Second_Chaud_Collection.Add(new COMETH_Data_Distribution_Groupe_Chaud { Index = 1, Id_Gr = 1, Id_Em = 1, Type_2nd = RT_Type_2nd.Fictif, Gestion_Regulation_Chaud = new COMETH_Data_Gestion_Regulation_Groupe_Chaud { Type_2nd = RT_Type_2nd.Fictif } });
+            COMETH_Data_PCAD lPCAD = new COMETH_Data_PCAD { Index = 1, Type_PCAD = E_Type_PCAD.Individuel, Pos_Gen = 1, Theta_Wm_Ch = 35, Boucle_solaire = lBoucle };
+            lPCAD.Assemblage_Ballon_Decentralise_PCAD_Collection.Add(lBallon);
+            lProjet.PCAD_Collection.Add(lPCAD);
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            COMETH_Data_Sortie_PCAD lSortie = lFacade.Data_Sortie_Projet.Data_Sortie_PCAD_Collection.Single();
+            COMETH_Data_Sortie_Batiment lBatiment = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+            Assert.True(lSortie.O_P_sol.Sum() > 0);
+            Assert.True(lSortie.O_Q_req_Ch_Tot.Sum() > 0);
+            // La consommation du PCAD est celle du groupe : son ECS, abaissée par le soleil ; son chauffage, que l'appoint fournit au besoin
+            Assert.Equal(lSortie.O_Q_Cef.Sum(c => c[E_Fonction_Generateur.ECS, E_Id_En_Gen.Elec]), lBatiment.O_Cef_ecs_electricite.Sum(), 3);
+            Assert.InRange(lBatiment.O_Cef_ecs_electricite.Sum(), 0.1 * lAppoint_Seul.O_Cef_ecs_electricite.Sum(), 0.9 * lAppoint_Seul.O_Cef_ecs_electricite.Sum());
+            Assert.Equal(lAppoint_Seul.O_Cef_ch_electricite.Sum(), lBatiment.O_Cef_ch_electricite.Sum(), 0);
         }
 
         [Theory]
