@@ -29,7 +29,7 @@ double[] Heures(double v) => Enumerable.Repeat(v, H).ToArray();
 float[] HeuresF(float v) => Enumerable.Repeat(v, H).ToArray();
 
 COMETH_Data_Projet projet = new COMETH_Data_Projet { Simu = new COMETH_Data_Simu { Mode = E_Mode_de_calcul.CALCUL_REGLEMENTAIRE } };
-projet.Ori_Alpha.AddRange(new double[] { 180, 270, 0, 90, 0 });   // sud, ouest, nord, est, horizontale
+projet.Ori_Alpha.AddRange(new double[] { 180, 270, 0, 90, 0 });   // nord, est, sud, ouest (azimut nul au sud, positif vers l'ouest), horizontale
 projet.Ori_Beta.AddRange(new double[] { 90, 90, 90, 90, 0 });
 
 Typologie_Base typologie = new Typologie_Base { IndVentZone = Enumerable.Repeat(1, H).ToArray(), Consommation_autres_equipements = Heures(0), IndOccZone = HeuresF(1) };

@@ -44,7 +44,7 @@ namespace COMETH.Tests
         {
             COMETH_Data_Projet lProjet = new COMETH_Data_Projet();
             lProjet.Simu = new COMETH_Data_Simu { Mode = E_Mode_de_calcul.CALCUL_REGLEMENTAIRE };
-            // Orientations : sud, ouest, nord, est (verticales) et horizontale
+            // Orientations : nord, est, sud, ouest (verticales ; azimut nul au sud, positif vers l'ouest) et horizontale
             lProjet.Ori_Alpha.AddRange(new double[] { 180, 270, 0, 90, 0 });
             lProjet.Ori_Beta.AddRange(new double[] { 90, 90, 90, 90, 0 });
 
