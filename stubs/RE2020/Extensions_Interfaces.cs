@@ -81,13 +81,13 @@ namespace RE2020.Extensions
         double Waux_Am { get; set; }
     }
 
-    public interface IMoteur_Generateur_Thermodynamique_Double_service
+    public interface IMoteur_Generateur_Thermodynamique_Double_service : IMoteur_Generateur_Thermodynamique, IMoteur_Service_Chauffage, IMoteur_Service_ECS
     {
         IMoteur_Generateur_Thermodynamique Generateur_Thermo_Chauffage { get; }
         IMoteur_Generateur_Thermodynamique Generateur_Thermo_ECS { get; }
     }
 
-    public interface IMoteur_Generateur_Thermodynamique_Triple_service
+    public interface IMoteur_Generateur_Thermodynamique_Triple_service : IMoteur_Generateur_Thermodynamique, IMoteur_Service_Chauffage, IMoteur_Service_ECS, IMoteur_Service_Refroidissement
     {
         IMoteur_Generateur_Thermodynamique Generateur_Thermo_Chauffage { get; }
         IMoteur_Generateur_Thermodynamique Generateur_Thermo_ECS { get; }
