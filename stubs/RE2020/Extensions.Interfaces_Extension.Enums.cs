@@ -11,5 +11,6 @@ namespace RE2020.Extensions.Interfaces_Extension.Enums
     public enum RT_Statut_Regulation_Antigel { Antigel_30, Antigel_40_MODE_DEGRADE_35_MODE_NORMAL_motorisation_ON_OFF, Antigel_40_MODE_DEGRADE_35_MODE_NORMAL_motorisation_modulante, Antigel_desactive }
     public enum RT_Type_Pgrm_Ch { Bihebdo_Horloge, Bihebdo_Horloge_Ext_AmbMin, Reference, Sans_Relance }
     public enum RT_Type_Pgrm_Fr { Bihebdo_Horloge, Bihebdo_Horloge_Ext_AmbMax, Reference, Sans_Relance }
-    public enum RT_TypesPosteConsommation { Aux_dist, Aux_vent, Chauffage, ECS, Eclairage, Parking, ParttiesCommunesInterieur, PiecesVie, Refroidissement }
+    // PiecesVie (usages mobiliers) est le dernier poste : COMETH_Zone somme O_Welec_hors_mobilier sur tous les postes sauf le dernier, puis y ajoute PiecesVie
+    public enum RT_TypesPosteConsommation { Aux_dist, Aux_vent, Chauffage, ECS, Eclairage, Parking, ParttiesCommunesInterieur, Refroidissement, PiecesVie }
 }
