@@ -35,7 +35,8 @@ namespace RE2020.Extensions
     public enum E_Type_Priorite { Alternee, Cascade, Puissance }
     public enum E_Type_Reseau { }
     public enum E_Type_Ventilation_NatHyb { HYBRIDE, NATURELLE, Hybride = HYBRIDE, Naturelle = NATURELLE }
-    public enum E_Type_volume { T_LARGE, Type_01, Type_1 }
+    // T_LARGE (COMETH_Groupe) et Type_1 (COMETH_Eclairage) sont le même type de volume ; Type_01, que COMETH_Eclairage accepte, est le défaut
+    public enum E_Type_volume { Type_01, Type_1, T_LARGE = Type_1 }
     public enum RT_Echangeur { Plaque_Contre_Courant, Plaque_Courants_Paralleles }
     // Base et BallonAppoint valent 0 et 1 : indices du thermostat et du générateur de base et d'appoint d'un ballon dans COMETH_Assemblage_Ballon_Generique ; BallonBase, FONCTION_BASE et FONCTION_APPOINT en sont les synonymes
     public enum RT_Gen_Ballon { Base = 0, BallonAppoint = 1, BallonBase = Base, FONCTION_BASE = Base, FONCTION_APPOINT = BallonAppoint }
