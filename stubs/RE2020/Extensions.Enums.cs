@@ -37,7 +37,8 @@ namespace RE2020.Extensions.Enums
     public enum RT_Mode_Reg_Debit { RT_Qv_Const_InterTherm, RT_Qv_Const_ThermStat, RT_Reg_Qv_Var }
     public enum RT_Mode_Reg_Debit_CTA { Regulation_Debit_Constant_Fonctionnement_Continu, Regulation_Debit_Constant_Fonctionnement_Intermittent, Regulation_Debit_Variable }
     public enum RT_Raccordement_Generateur_Ballon { Aval }
-    public enum RT_Type_2nd { Bouche_Chauffage, CE_Distribut_Principal_Sans_Pertes, Eau, Fonctionnement_mixte, RESEAU_COMPLET, RESEAU_FICTIF, Reseau_Non_Regule, _0_AucunAucun, Fictif = RESEAU_FICTIF }
+    // _0_AucunAucun est le réseau fictif d'une distribution de CTA (COMETH_Distribution_CTA), que la génération donne à la distribution intergroupe qu'elle lui crée : RESEAU_FICTIF pour celle-ci
+    public enum RT_Type_2nd { Bouche_Chauffage, CE_Distribut_Principal_Sans_Pertes, Eau, Fonctionnement_mixte, RESEAU_COMPLET, RESEAU_FICTIF, Reseau_Non_Regule, Fictif = RESEAU_FICTIF, _0_AucunAucun = RESEAU_FICTIF }
     // Dual_Flow et Heat_Recovery (CTA) sont la double flux, Simple_Flow_* la simple flux de COMETH_Ventilation_Mecanique_Lorvolia
     public enum RT_Type_Ven_Meca { DAC, Double_flux, Generale, Simple_flux, Dual_Flow = Double_flux, Heat_Recovery = Double_flux, Simple_Flow_Controlled = Simple_flux, Simple_Flow_Uncontrolled = Simple_flux }
     public enum RT_TypesCombustiblesBois {  }

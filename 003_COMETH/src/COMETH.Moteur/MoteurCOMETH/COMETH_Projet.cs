@@ -17,6 +17,8 @@ using COMETH.Moteur.Bat.Pertes_Recuperable;
 using COMETH.Moteur.Bat.Zone;
 using COMETH.Moteur.Cadenceur;
 using COMETH.Moteur.Dis;
+using COMETH.Moteur.Dis.Distribution_CTA;
+using COMETH.Moteur.Dis.Distribution_CTA.Gestion_Regulation_CTA;
 using COMETH.Moteur.Dis.Distribution_Groupe;
 using COMETH.Moteur.Dis.Distribution_Groupe.Gestion_Regulation_Groupe;
 using COMETH.Moteur.Dis.Distribution_Groupe_ECS;
@@ -205,7 +207,8 @@ namespace COMETH.Moteur.Projet
         }
 
         /// <summary>
-        /// Raccorde les distributions de groupe (chauffage, refroidissement, ECS) de la génération à leur groupe et à leur émetteur (Id_Gr, Id_Em) ;
+        /// Raccorde les distributions de groupe (chauffage, refroidissement, ECS) de la génération à leur groupe et à leur émetteur (Id_Gr, Id_Em),
+        /// et ses distributions CTA chaud aux groupes qu'elles servent ;
         /// les groupes desservis reçoivent les pertes et consommations des distributions intergroupes et de la génération
         /// </summary>
         private void Connexion_Generation_Groupes(COMETH_Generation aGeneration)
@@ -219,9 +222,23 @@ namespace COMETH.Moteur.Projet
             HashSet<COMETH_Groupe> lGroupes_Ecs = new HashSet<COMETH_Groupe>();
 
             foreach (IMoteur_Distribution_Intergroupe_Chaud lDist_Primaire in lChaud)
-                foreach (COMETH_Distribution_Groupe_Chaud lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
-                    lGroupes_Ch.Add(Connexion_Distribution_Groupe(lDist_Primaire, (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud, (COMETH_Gestion_Regulation_Groupe)lDist_Groupe.Gestion_Regulation_Chaud, lDist_Groupe, g => g.Emetteur_chaud_Collection,
-                        lChaud.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lChaud.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index], lChaud.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]));
+                foreach (IMoteur_Distribution_Groupe_Chaud lDist in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
+                {
+                    COMETH_Gestion_Regulation_Intergroupe lGestion_Primaire = (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud;
+                    List<Broadcast_Pertes> lPertes_vc_Prim = lChaud.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lPertes_vc_Circ_Prim = lChaud.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index];
+                    List<Broadcast_Conso> lConso_Prim = lChaud.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index];
+                    // Distribution d'une CTA : elle sert les groupes que ses données associent à sa ventilation (List_Id_Gr_Ven, groupe en premier)
+                    if (lDist is COMETH_Distribution_CTA_Chaud lDist_CTA)
+                        foreach (Tuple<int, int> lId_Gr_Ven in lDist_CTA.List_Id_Gr_Ven)
+                        {
+                            COMETH_Groupe lGroupe_CTA = Groupe(lId_Gr_Ven.Item1);
+                            ((COMETH_Gestion_Regulation_CTA)lDist_CTA.Gestion_Regulation_Chaud).Groupe_Collection.Add(lGroupe_CTA);
+                            lGroupes_Ch.Add(Raccorde_Groupe(lDist_Primaire, lGestion_Primaire, lGroupe_CTA, lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
+                        }
+                    else
+                        lGroupes_Ch.Add(Connexion_Distribution_Groupe(lDist_Primaire, lGestion_Primaire, (COMETH_Gestion_Regulation_Groupe)lDist.Gestion_Regulation_Chaud, (COMETH_Distribution_Groupe)lDist, g => g.Emetteur_chaud_Collection,
+                            lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
+                }
 
             foreach (COMETH_Distribution_Intergroupe_Froid lDist_Primaire in lFroid)
                 foreach (COMETH_Distribution_Groupe_Froid lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection)
@@ -323,17 +340,25 @@ namespace COMETH.Moteur.Projet
             aGestion_Groupe.Groupe = lGroupe;
             aGestion_Groupe.Emetteur = aEmetteurs(lGroupe).First(e => e.Index == aDist_Groupe.Id_Em);
             aGestion_Primaire.Adess += aGestion_Groupe.Emetteur.A_eff;
+            return Raccorde_Groupe(aDist_Primaire, aGestion_Primaire, lGroupe, aPertes_vc_Prim, aPertes_vc_Circ_Prim, aConso_Prim);
+        }
 
-            if (aDist_Primaire.List_Gr.Contains(lGroupe.Index)) return lGroupe;
-            aDist_Primaire.List_Gr.Add(lGroupe.Index);
-            aGestion_Primaire.Rat_Surf_Gr[lGroupe.Index] = 0;
-            aGestion_Primaire.Rat_Surf_Dess_Gr[lGroupe.Index] = 0;
-            aGestion_Primaire.Rat_Bes_Gr[lGroupe.Index] = 0;
-            COMETH_Calcul_Pertes_Recuperables lPertes = (COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable;
+        /// <summary>
+        /// Le groupe entre une fois dans la liste et les ratios de la distribution intergroupe et reçoit ses pertes et consommations
+        /// </summary>
+        private COMETH_Groupe Raccorde_Groupe(IMoteur_Distribution_Intergroupe aDist_Primaire, COMETH_Gestion_Regulation_Intergroupe aGestion_Primaire, COMETH_Groupe aGroupe,
+            List<Broadcast_Pertes> aPertes_vc_Prim, List<Broadcast_Pertes> aPertes_vc_Circ_Prim, List<Broadcast_Conso> aConso_Prim)
+        {
+            if (aDist_Primaire.List_Gr.Contains(aGroupe.Index)) return aGroupe;
+            aDist_Primaire.List_Gr.Add(aGroupe.Index);
+            aGestion_Primaire.Rat_Surf_Gr[aGroupe.Index] = 0;
+            aGestion_Primaire.Rat_Surf_Dess_Gr[aGroupe.Index] = 0;
+            aGestion_Primaire.Rat_Bes_Gr[aGroupe.Index] = 0;
+            COMETH_Calcul_Pertes_Recuperables lPertes = (COMETH_Calcul_Pertes_Recuperables)aGroupe.Pertes_Recuperable;
             aPertes_vc_Prim.Add(lPertes.Receive_Pertes_vc_Prim);
             aPertes_vc_Circ_Prim.Add(lPertes.Receive_Pertes_vc_Circ_Prim);
-            aConso_Prim.Add(lGroupe.Receive_Q_cef_aux_dp);
-            return lGroupe;
+            aConso_Prim.Add(aGroupe.Receive_Q_cef_aux_dp);
+            return aGroupe;
         }
 
         /// <summary>

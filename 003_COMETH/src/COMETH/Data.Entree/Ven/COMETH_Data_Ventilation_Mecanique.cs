@@ -6,7 +6,7 @@ namespace COMETH.Data.Entree.Ven.Data_Ventilation_Mecanique
     /// <summary>
     /// Classe des données d'une ventilation mécanique
     /// </summary>
-    public class COMETH_Data_Ventilation_Mecanique : COMETH_Data_Input_Base, ICOMETH_Data_Ventilation_Mecanique
+    public class COMETH_Data_Ventilation_Mecanique : COMETH_Data_Input_Base, ICOMETH_Data_Ventilation_Mecanique, IRT_Data_Ventilation_Mecanique
     {
         /// <summary>
         /// Type de ventilation mécanique (simple flux, etc.)

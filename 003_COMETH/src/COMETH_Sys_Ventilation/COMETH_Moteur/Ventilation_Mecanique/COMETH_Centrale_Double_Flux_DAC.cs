@@ -59,6 +59,14 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             get { return m_Ventil_Specifique_Soufflage_AN; }
         }
 
+        /// <summary>
+        /// Chaleur de la batterie de la centrale (recalcul de la partie II), que la distribution CTA chaud de la génération lui fournit
+        /// </summary>
+        public override double Q_Chaud
+        {
+            get { return Q_chaud_recalc; }
+        }
+
         #endregion
 
         #region Methodes
