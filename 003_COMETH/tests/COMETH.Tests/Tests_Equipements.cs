@@ -1,4 +1,14 @@
+using System.Collections.Generic;
 using System.Linq;
+using COMETH.Data.Entree.Dis.Data_Distribution_CTA;
+using COMETH.Data.Entree.Ecl.Data_Eclairage;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Chauffage;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Ecs;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Refroidissement;
+using COMETH.Data.Entree.Gen.Data_Source_Amont;
+using COMETH.Data.Sortie.Ven.Data_Ventilations_Mecaniques;
+using Math_GARTARA;
 using COMETH.Data.Entree.Bat.Data_Groupe;
 using COMETH.Data.Entree.Bat.Data_Protection_Solaire;
 using COMETH.Data.Entree.Bat.Data_Zone;
@@ -169,14 +179,7 @@ namespace COMETH.Tests
         {
             COMETH_Data_Projet lProjet = Petit_Projet.Cree();
             COMETH_Data_Zone lZone = Zone(lProjet);
-            COMETH_Data_Groupe lGroupe = lZone.Groupe_Collection[0];
-            lGroupe.Bouche_Conduit_Collection.Add(new COMETH_Data_Bouche_Conduit_Repris { Index = 1, Index_Systeme_Mecanique = 1, Is_CTA_Connected = true,
-                Qv_rep_ZN_dep_occ = -120.0 / 3600, Qv_rep_ZN_dep_inocc = -120.0 / 3600, Qv_rep_CH_dep = -120.0 / 3600, Qv_rep_fuites = -5.0 / 3600, Ratfuitevc = 1, A_cond_rep = 5, R_rep = 0.5 });
-            lGroupe.Bouche_Conduit_Collection.Add(new COMETH_Data_Bouche_Conduit_Soufflage { Index = 2, Index_Systeme_Mecanique = 1, Is_CTA_Connected = true,
-                Qv_souf_ZN_dep_occ = 120.0 / 3600, Qv_souf_ZN_dep_inocc = 120.0 / 3600, Qv_souf_CH_dep = 120.0 / 3600, Qv_souf_fuites = 5.0 / 3600, Ratfuitevc = 1, A_cond_souf = 5, R_souf = 0.5, Taux_AN_min_occ = 1, Taux_AN_min_inocc = 1 });
-            lZone.Ventilation_Mecanique_Collection.Add(new COMETH_Data_Centrale_Double_Flux_DAC { Index = 1, Type_Ventilation_Mecanique = RT_Type_Ven_Meca.DAC, Id_Puits_Climatique = 1,
-                Type_eff_echangeur = RT_Type_Efficacite_Echangeur.Canalisation, Efficacite_Echangeur_saisie = 0.8,
-                Pvent_souf_ZN_occ = 20, Pvent_souf_ZN_inocc = 20, Pvent_souf_CH = 20, Pvent_rep_ZN_occ = 20, Pvent_rep_ZN_inocc = 20, Pvent_rep_CH = 20 });
+            Ajoute_Centrale_DAC(lProjet).Id_Puits_Climatique = 1;
             lZone.Puits_Climatique_Collection.Add(new COMETH_Data_Puits_Climatique { Index = 1, n_d = 1, Z = 1.5, L = 30, d_i = 0.2, e_p = 0.005, Lamda_tube = 0.4, gm = 1, Theta_ext_arret_PC_hiver = 12, Theta_ext_arret_PC_ete = 22 });
 
             COMETH_Facade lFacade = Simule(lProjet);
@@ -185,6 +188,105 @@ namespace COMETH.Tests
             Assert.True(lSortie.O_Qmaj_Souffle[j].Average() > 0);
             Assert.True(Auxiliaires_Ventilation(lSortie) > 0);
             Assert.True(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Puits_Climatique_Sortie_Collection[0].O_Active_Puits.Sum() > 0);
+        }
+
+        // Centrale DAC (index 1) raccordée au groupe par une bouche de reprise (1) et une bouche de soufflage (2)
+        static COMETH_Data_Centrale_Double_Flux_DAC Ajoute_Centrale_DAC(COMETH_Data_Projet aProjet)
+        {
+            COMETH_Data_Groupe lGroupe = Zone(aProjet).Groupe_Collection[0];
+            lGroupe.Bouche_Conduit_Collection.Add(new COMETH_Data_Bouche_Conduit_Repris { Index = 1, Index_Systeme_Mecanique = 1, Is_CTA_Connected = true,
+                Qv_rep_ZN_dep_occ = -120.0 / 3600, Qv_rep_ZN_dep_inocc = -120.0 / 3600, Qv_rep_CH_dep = -120.0 / 3600, Qv_rep_fuites = -5.0 / 3600, Ratfuitevc = 1, A_cond_rep = 5, R_rep = 0.5 });
+            lGroupe.Bouche_Conduit_Collection.Add(new COMETH_Data_Bouche_Conduit_Soufflage { Index = 2, Index_Systeme_Mecanique = 1, Is_CTA_Connected = true,
+                Qv_souf_ZN_dep_occ = 120.0 / 3600, Qv_souf_ZN_dep_inocc = 120.0 / 3600, Qv_souf_CH_dep = 120.0 / 3600, Qv_souf_fuites = 5.0 / 3600, Ratfuitevc = 1, A_cond_souf = 5, R_souf = 0.5, Taux_AN_min_occ = 1, Taux_AN_min_inocc = 1 });
+            COMETH_Data_Centrale_Double_Flux_DAC lCentrale = new COMETH_Data_Centrale_Double_Flux_DAC { Index = 1, Type_Ventilation_Mecanique = RT_Type_Ven_Meca.DAC,
+                Type_eff_echangeur = RT_Type_Efficacite_Echangeur.Canalisation, Efficacite_Echangeur_saisie = 0.8,
+                Pvent_souf_ZN_occ = 20, Pvent_souf_ZN_inocc = 20, Pvent_souf_CH = 20, Pvent_rep_ZN_occ = 20, Pvent_rep_ZN_inocc = 20, Pvent_rep_CH = 20 };
+            Zone(aProjet).Ventilation_Mecanique_Collection.Add(lCentrale);
+            return lCentrale;
+        }
+
+        [Fact]
+        public void Distribution_CTA_Chaud_Alimente_La_Batterie_De_La_Centrale_DAC()
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Centrale_Double_Flux_DAC lCentrale = Ajoute_Centrale_DAC(lProjet);
+            lCentrale.Is_Prechaud = true;
+            // La moitié de l'émission du groupe passe par la bouche de soufflage : la batterie de la centrale, servie par la distribution CTA de la génération
+            COMETH_Data_Groupe lGroupe = Zone(lProjet).Groupe_Collection[0];
+            ((COMETH_Data_Emetteur_Chaud)lGroupe.Emetteur_Chaud_Collection[0]).Rat_em = 0.5;
+            lGroupe.Emetteur_Chaud_Collection.Add(new COMETH_Data_Emetteur_Chaud { Index = 2, Rat_em = 0.5, Pem_conv = 0.5, Psd = 0.5, Cem = 1, IsConnectedToBoucheConduit = true, IdBoucheConduit = 2 });
+            COMETH_Data_Distribution_CTA_Chaud lDistribution = new COMETH_Data_Distribution_CTA_Chaud { Index = 1, Type_2nd = RT_Type_2nd._0_AucunAucun, IData_Ventilation_Mecanique = lCentrale };
+            lDistribution.Gestion_Regulation_CTA_Chaud.Type_2nd = RT_Type_2nd._0_AucunAucun;
+            lDistribution.List_Id_Gr_Ven.Add(System.Tuple.Create(1, 1));
+            lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_CTA_Chaud_Collection.Add(lDistribution);
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia lSortie = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Ventilation_Mecanique_Sortie_Collection.OfType<COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia>().Single();
+            Assert.True(lSortie.Q_chaud_recalc.Sum() > 0);
+            Assert.True(lSortie.Theta_souf_bouches.Take(744).Average() > Sortie_Groupe(lFacade).O_Temp_air.Take(744).Average());
+            // La génération fournit le besoin du groupe, émetteur et batterie
+            double lPsys = Sortie_Groupe(lFacade).O_Psys.Sum();
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.O_Q_req_Ch_Tot_SR.Sum(), 0.99 * lPsys, 1.01 * lPsys);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Pompe_A_Chaleur_Multiservice_Sert_Ses_Services_Et_Le_Batiment_Somme_Ses_Postes(bool aTriple)
+        {
+            // Postes sur air extérieur (source amont 1) : chauffage, ECS et, pour la triple service, refroidissement
+            COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage lChauffage = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage { Theta_Max_Av = 60, Theta_Min_Am = -20 }, 11, new double[] { -10, 15 }, new double[] { 30, 55 });
+            COMETH_Data_Generateur_Thermodynamique_Elec_ECS lEcs = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_ECS { Theta_Max_Av = 70, Theta_Min_Am = -20 }, 12, new double[] { -10, 15 }, new double[] { 45, 65 });
+            COMETH_Data_Generateur lPac = aTriple
+                ? new COMETH_Data_Generateur_Thermodynamique_Elec_TripleService { Generateur_Thermo_Chauffage = lChauffage, Generateur_Thermo_Ecs = lEcs, Id_Source_Amont = 1,
+                    Generateur_Thermo_Refroidissement = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Refroidissement { Theta_Max_Am = 45, Theta_Min_Av = 5 }, 13, new double[] { 20, 40 }, new double[] { 10, 30 }) }
+                : new COMETH_Data_Generateur_Thermodynamique_Elec_DoubleService { Generateur_Thermo_Chauffage = lChauffage, Generateur_Thermo_Ecs = lEcs, Id_Source_Amont = 1 };
+            lPac.Index = 1; lPac.Pn_Gen = 8000; lPac.Rdim = 1;
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(aTriple, lPac);
+            var lGestion = lProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            if (aTriple) lGestion.Generateur_Collection.RemoveAt(1);   // le climatiseur : la pompe à chaleur refroidit
+            else lGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Source_Amont_Air = RT_Types_Source_Amont_Air.Ext });
+            Petit_Projet.Ajoute_ECS(lProjet, lPac, false);
+            lGestion.Generateur_Collection.RemoveAt(1);   // la pompe à chaleur n'y est qu'une fois
+            Zone(lProjet).Typologie.Consommation_autres_equipements = Enumerable.Repeat(300.0, 8760).ToArray();
+
+            COMETH_Data_Sortie_Batiment lBatiment = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+            Assert.True(lBatiment.O_Cef_ch_electricite.Sum() > 0);
+            Assert.True(lBatiment.O_Cef_ecs_electricite.Sum() > 0);
+            Assert.Equal(aTriple, lBatiment.O_Cef_fr_electricite.Sum() > 0);
+            Assert.Equal(lBatiment.O_Welec_Cons.Sum(v => Enumerable.Range(0, v.Taille).Sum(i => v[i])), lBatiment.O_Welec_tous_usages.Sum(), 3);
+        }
+
+        // Poste d'une pompe à chaleur électrique (Id_Fou_Gen de son constructeur), COP 3 au point pivot, matrices 2 x 2 de températures amont et aval
+        static T Poste<T>(T aPoste, int aIndex, double[] aAmont, double[] aAval) where T : COMETH_Data_Generateur_Thermodynamique_Elec_MonoPoste
+        {
+            aPoste.Index = aIndex; aPoste.Pn_Gen = 8000; aPoste.Rdim = 1; aPoste.Id_Source_Amont = 1;
+            aPoste.Nb_Temp_Amont = 2; aPoste.Val_Temp_Amont = aAmont; aPoste.Nb_Temp_Aval = 2; aPoste.Val_Temp_Aval = aAval;
+            aPoste.Matrice_Performances = new double[,] { { 3, 2 }, { 4, 3 } };
+            aPoste.Matrice_Puissance_Absorbee_Pleine_Charge = new double[,] { { 2700, 3200 }, { 2300, 2700 } };
+            aPoste.Type_Lim_T = E_Type_Lim_T.Aucun; aPoste.Fonctionnement_Compresseur = E_Fonctionnement_Compresseur.Mode_Continu;
+            aPoste.LRcontmin = 0.3; aPoste.CCP_LRcontmin = 1; aPoste.Dfou0 = 1; aPoste.Pabs_Nom = 2700;
+            return aPoste;
+        }
+
+        [Fact]
+        public void Eclairage_Naturel_D_Un_Volume_Type_1_Abaisse_La_Consommation_D_Eclairage()
+        {
+            Assert.InRange(Consommation_Eclairage(0.5), 1, 0.95 * Consommation_Eclairage(0));
+        }
+
+        // Électricité d'éclairage du petit projet (5 W/m² de 8 h à 18 h, gestion non fractionnée, baies verticales ordinaires), éclairé naturellement sur aRatio de sa surface
+        static double Consommation_Eclairage(double aRatio_ecl_nat)
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Groupe lGroupe = Zone(lProjet).Groupe_Collection[0];
+            double[] lJour = Enumerable.Range(0, 8760).Select(h => h % 24 >= 8 && h % 24 < 18 ? 1.0 : 0.0).ToArray();
+            lGroupe.Ind_Ecl = lJour;
+            foreach (var lBaie in lGroupe.Baie_Collection) lBaie.Type_Baie = E_Type_Baie.VN;
+            lGroupe.Eclairage_Collection.Add(new COMETH_Data_Eclairage { Index = 1, Pecl_tot = 5, Crec_ecl_conv = 0.5, Crec_ecl_rad = 0.3, Crec_ecl_non_emis = 0.2, C1 = 1,
+                Points_Courbe_C2 = new List<COMETH_Point> { new COMETH_Point("a", 0, 1), new COMETH_Point("b", 300, 0.5), new COMETH_Point("c", 1000, 0.1), new COMETH_Point("d", 1e6, 0.1) },
+                Ind_Eclairage = lJour, Alocal = 100, Rat_local = 1, Ratio_ecl_nat = aRatio_ecl_nat, Nb_Gest_Ecl = E_Fr_Grad_ecl.Non_fractionne, Type_volume = E_Type_volume.Type_1 });
+            return Sortie_Groupe(Simule(lProjet)).O_Welec_Cons.Sum(v => v[RT_TypesPosteConsommation.Eclairage]);
         }
 
         [Theory]
