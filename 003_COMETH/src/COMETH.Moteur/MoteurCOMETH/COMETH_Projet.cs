@@ -247,11 +247,12 @@ namespace COMETH.Moteur.Projet
             HashSet<COMETH_Groupe> lGroupes_Ecs = new HashSet<COMETH_Groupe>();
 
             foreach (IMoteur_Distribution_Intergroupe_Chaud lDist_Primaire in lChaud)
+            {
+                COMETH_Gestion_Regulation_Intergroupe lGestion_Primaire = (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud;
+                List<Broadcast_Pertes> lPertes_vc_Prim = lChaud.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lPertes_vc_Circ_Prim = lChaud.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index];
+                List<Broadcast_Conso> lConso_Prim = lChaud.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index];
                 foreach (IMoteur_Distribution_Groupe_Chaud lDist in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
                 {
-                    COMETH_Gestion_Regulation_Intergroupe lGestion_Primaire = (COMETH_Gestion_Regulation_Intergroupe)lDist_Primaire.Ges_Reg_Primaire_Chaud;
-                    List<Broadcast_Pertes> lPertes_vc_Prim = lChaud.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lPertes_vc_Circ_Prim = lChaud.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index];
-                    List<Broadcast_Conso> lConso_Prim = lChaud.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index];
                     // Distribution d'une CTA : elle sert les groupes que ses données associent à sa ventilation (List_Id_Gr_Ven, groupe en premier)
                     if (lDist is COMETH_Distribution_CTA_Chaud lDist_CTA)
                         foreach (Tuple<int, int> lId_Gr_Ven in lDist_CTA.List_Id_Gr_Ven)
@@ -264,6 +265,7 @@ namespace COMETH.Moteur.Projet
                         lGroupes_Ch.Add(Connexion_Distribution_Groupe(lDist_Primaire, lGestion_Primaire, (COMETH_Gestion_Regulation_Groupe)lDist.Gestion_Regulation_Chaud, (COMETH_Distribution_Groupe)lDist, g => g.Emetteur_chaud_Collection,
                             lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
                 }
+            }
 
             foreach (COMETH_Distribution_Intergroupe_Froid lDist_Primaire in lFroid)
                 foreach (COMETH_Distribution_Groupe_Froid lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection)

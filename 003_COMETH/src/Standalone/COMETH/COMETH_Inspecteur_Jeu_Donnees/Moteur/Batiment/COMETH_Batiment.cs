@@ -499,9 +499,10 @@ namespace COMETH.Moteur.Bat.Batiment
                     IEnumerable<IMoteur_Element_Enveloppe_Connecte_EspaceTampon> lElements = groupe.Paroi_Opaque_Collection.OfType<IMoteur_Element_Enveloppe_Connecte_EspaceTampon>().Concat(groupe.Baie_Collection).Concat(groupe.Lineaire_Collection);
                     foreach (COMETH_Espace_Tampon aEspace_Tampon in Espace_Tampon_Collection.OfType<COMETH_Espace_Tampon>())
                     {
-                        foreach (IMoteur_Element_Enveloppe_Connecte_EspaceTampon aElement in lElements.Where(e => e.Id_Et == aEspace_Tampon.Index))
+                        List<IMoteur_Element_Enveloppe_Connecte_EspaceTampon> lConnectes = lElements.Where(e => e.Id_Et == aEspace_Tampon.Index).ToList();
+                        foreach (IMoteur_Element_Enveloppe_Connecte_EspaceTampon aElement in lConnectes)
                             aEspace_Tampon.Elements_Enveloppe_Connectes_Collection.Add(aElement);
-                        if (lElements.Any(e => e.Id_Et == aEspace_Tampon.Index))
+                        if (lConnectes.Count > 0)
                             aEspace_Tampon.Groupe_Collection.Add(groupe);
                     }
                 }
