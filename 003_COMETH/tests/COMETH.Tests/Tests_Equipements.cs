@@ -336,29 +336,70 @@ namespace COMETH.Tests
             return lCentrale;
         }
 
-        [Fact]
-        public void Distribution_CTA_Chaud_Alimente_La_Batterie_De_La_Centrale_DAC()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Distribution_CTA_Chaud_Alimente_La_Batterie_De_La_Centrale_DAC(bool aSeule)
         {
             COMETH_Data_Projet lProjet = Petit_Projet.Cree();
             COMETH_Data_Centrale_Double_Flux_DAC lCentrale = Ajoute_Centrale_DAC(lProjet);
             lCentrale.Is_Prechaud = true;
-            // La moitié de l'émission du groupe passe par la bouche de soufflage : la batterie de la centrale, servie par la distribution CTA de la génération
+            // La moitié de l'émission du groupe, ou toute (la génération n'a alors que la distribution CTA), passe par la bouche de soufflage : la batterie de la centrale
             COMETH_Data_Groupe lGroupe = Zone(lProjet).Groupe_Collection[0];
-            ((COMETH_Data_Emetteur_Chaud)lGroupe.Emetteur_Chaud_Collection[0]).Rat_em = 0.5;
-            lGroupe.Emetteur_Chaud_Collection.Add(new COMETH_Data_Emetteur_Chaud { Index = 2, Rat_em = 0.5, Pem_conv = 0.5, Psd = 0.5, Cem = 1, IsConnectedToBoucheConduit = true, IdBoucheConduit = 2 });
+            var lGestion = lProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            if (aSeule)
+            {
+                lGroupe.Emetteur_Chaud_Collection[0].IsConnectedToBoucheConduit = true;
+                lGroupe.Emetteur_Chaud_Collection[0].IdBoucheConduit = 2;
+                lGestion.Dist_Primaire_Chaud_Collection.Clear();
+            }
+            else
+            {
+                ((COMETH_Data_Emetteur_Chaud)lGroupe.Emetteur_Chaud_Collection[0]).Rat_em = 0.5;
+                lGroupe.Emetteur_Chaud_Collection.Add(new COMETH_Data_Emetteur_Chaud { Index = 2, Rat_em = 0.5, Pem_conv = 0.5, Psd = 0.5, Cem = 1, IsConnectedToBoucheConduit = true, IdBoucheConduit = 2 });
+            }
             COMETH_Data_Distribution_CTA_Chaud lDistribution = new COMETH_Data_Distribution_CTA_Chaud { Index = 1, Type_2nd = RT_Type_2nd._0_AucunAucun, IData_Ventilation_Mecanique = lCentrale };
             lDistribution.Gestion_Regulation_CTA_Chaud.Type_2nd = RT_Type_2nd._0_AucunAucun;
             lDistribution.List_Id_Gr_Ven.Add(System.Tuple.Create(1, 1));
-            lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_CTA_Chaud_Collection.Add(lDistribution);
+            lGestion.Dist_CTA_Chaud_Collection.Add(lDistribution);
 
             COMETH_Facade lFacade = Simule(lProjet);
-            COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia lSortie = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Ventilation_Mecanique_Sortie_Collection.OfType<COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia>().Single();
+            COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia lSortie = Sortie_Centrale(lFacade);
             Assert.True(lSortie.Q_chaud_recalc.Sum() > 0);
             Assert.True(lSortie.Theta_souf_bouches.Take(744).Average() > Sortie_Groupe(lFacade).O_Temp_air.Take(744).Average());
-            // La génération fournit le besoin du groupe, émetteur et batterie
+            // La génération fournit le besoin du groupe, émetteur et batterie ; seule, l'électricité du chauffage est la chaleur de la batterie
             double lPsys = Sortie_Groupe(lFacade).O_Psys.Sum();
             Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.O_Q_req_Ch_Tot_SR.Sum(), 0.99 * lPsys, 1.01 * lPsys);
+            if (aSeule) Assert.Equal(lSortie.Q_chaud_recalc.Sum(), lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0);
         }
+
+        [Fact]
+        public void Distribution_CTA_Froid_Refroidit_Par_La_Batterie_De_La_Centrale_DAC()
+        {
+            // Le climatiseur du petit projet sert, par une distribution CTA froid, la batterie de prérefroidissement ; l'émetteur froid du groupe est à la bouche de soufflage
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(true);
+            COMETH_Data_Centrale_Double_Flux_DAC lCentrale = Ajoute_Centrale_DAC(lProjet);
+            lCentrale.Is_Prefroid = true;
+            lCentrale.Theta_dim_fr = 7;
+            lCentrale.Theta_i_base = 26; lCentrale.Delta_Theta_i_1 = 1; lCentrale.Delta_Theta_i_2 = 1;
+            COMETH_Data_Groupe lGroupe = Zone(lProjet).Groupe_Collection[0];
+            lGroupe.Emetteur_Froid_Collection[0].IsConnectedToBoucheConduit = true;
+            lGroupe.Emetteur_Froid_Collection[0].IdBoucheConduit = 2;
+            var lGestion = lProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            lGestion.Dist_Primaire_Froid_Collection.Clear();
+            COMETH_Data_Distribution_CTA_Froid lDistribution = new COMETH_Data_Distribution_CTA_Froid { Index = 2, Type_2nd = RT_Type_2nd._0_AucunAucun, IData_Ventilation_Mecanique = lCentrale };
+            lDistribution.Gestion_Regulation_CTA_Froid.Type_2nd = RT_Type_2nd._0_AucunAucun;
+            lDistribution.List_Id_Gr_Ven.Add(System.Tuple.Create(1, 1));
+            lGestion.Dist_CTA_Froid_Collection.Add(lDistribution);
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            Assert.True(Sortie_Centrale(lFacade).Q_froid_recalc.Skip(150 * 24).Take(110 * 24).Sum() < 0);
+            double lFroid = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_fr_electricite.Sum();
+            Assert.True(lFroid > 0 && !double.IsInfinity(lFroid));
+        }
+
+        static COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia Sortie_Centrale(COMETH_Facade aFacade) =>
+            aFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Ventilation_Mecanique_Sortie_Collection.OfType<COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia>().Single();
 
         [Theory]
         [InlineData(false)]

@@ -45,6 +45,7 @@ using COMETH.Moteur.Ven.Ventilation_Mecanique;
 using RE2020.Extensions;
 using RE2020.Extensions.Boucle_Solaire;
 using RE2020.Extensions.Distribution_Groupe_Chaud;
+using RE2020.Extensions.Distribution_Groupe_Froid;
 using RE2020.Extensions.Distribution_Intergroupe;
 using RE2020.Extensions.Distribution_Intergroupe_Chaud;
 using RE2020.Extensions.Distribution_Intergroupe_ECS;
@@ -233,7 +234,7 @@ namespace COMETH.Moteur.Projet
 
         /// <summary>
         /// Raccorde les distributions de groupe (chauffage, refroidissement, ECS) de la génération à leur groupe et à leur émetteur (Id_Gr, Id_Em),
-        /// et ses distributions CTA chaud aux groupes qu'elles servent ;
+        /// et ses distributions CTA chaud et froid aux groupes qu'elles servent ;
         /// les groupes desservis reçoivent les pertes et consommations des distributions intergroupes et de la génération
         /// </summary>
         private void Connexion_Generation_Groupes(COMETH_Generation aGeneration)
@@ -253,14 +254,9 @@ namespace COMETH.Moteur.Projet
                 List<Broadcast_Conso> lConso_Prim = lChaud.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index];
                 foreach (IMoteur_Distribution_Groupe_Chaud lDist in lDist_Primaire.Ges_Reg_Primaire_Chaud.Dist_Second_Chaud_Collection)
                 {
-                    // Distribution d'une CTA : elle sert les groupes que ses données associent à sa ventilation (List_Id_Gr_Ven, groupe en premier)
                     if (lDist is COMETH_Distribution_CTA_Chaud lDist_CTA)
-                        foreach (Tuple<int, int> lId_Gr_Ven in lDist_CTA.List_Id_Gr_Ven)
-                        {
-                            COMETH_Groupe lGroupe_CTA = Groupe(lId_Gr_Ven.Item1);
-                            ((COMETH_Gestion_Regulation_CTA)lDist_CTA.Gestion_Regulation_Chaud).Groupe_Collection.Add(lGroupe_CTA);
-                            lGroupes_Ch.Add(Raccorde_Groupe(lDist_Primaire, lGestion_Primaire, lGroupe_CTA, lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
-                        }
+                        lGroupes_Ch.UnionWith(Connexion_Distribution_CTA(lDist_Primaire, lGestion_Primaire, lDist_CTA, (COMETH_Gestion_Regulation_CTA)lDist_CTA.Gestion_Regulation_Chaud, g => g.Emetteur_chaud_Collection,
+                            lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
                     else
                         lGroupes_Ch.Add(Connexion_Distribution_Groupe(lDist_Primaire, lGestion_Primaire, (COMETH_Gestion_Regulation_Groupe)lDist.Gestion_Regulation_Chaud, (COMETH_Distribution_Groupe)lDist, g => g.Emetteur_chaud_Collection,
                             lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
@@ -268,9 +264,17 @@ namespace COMETH.Moteur.Projet
             }
 
             foreach (COMETH_Distribution_Intergroupe_Froid lDist_Primaire in lFroid)
-                foreach (COMETH_Distribution_Groupe_Froid lDist_Groupe in lDist_Primaire.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection)
-                    lGroupes_Fr.Add(Connexion_Distribution_Groupe(lDist_Primaire, lDist_Primaire.Ges_Reg_Primaire_Froid, (COMETH_Gestion_Regulation_Groupe)lDist_Groupe.Gestion_Regulation_Froid, lDist_Groupe, g => g.Emetteur_froid_Collection,
-                        lFroid.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lFroid.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index], lFroid.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]));
+            {
+                List<Broadcast_Pertes> lPertes_vc_Prim = lFroid.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lPertes_vc_Circ_Prim = lFroid.Broadcast_Pertes_vc_Circ_Prim_Collection[lDist_Primaire.Index];
+                List<Broadcast_Conso> lConso_Prim = lFroid.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index];
+                foreach (IMoteur_Distribution_Groupe_Froid lDist in lDist_Primaire.Ges_Reg_Primaire_Froid.Dist_Second_Froid_Collection)
+                    if (lDist is COMETH_Distribution_CTA_Froid lDist_CTA)
+                        lGroupes_Fr.UnionWith(Connexion_Distribution_CTA(lDist_Primaire, lDist_Primaire.Ges_Reg_Primaire_Froid, lDist_CTA, (COMETH_Gestion_Regulation_CTA)lDist_CTA.Gestion_Regulation_Froid, g => g.Emetteur_froid_Collection,
+                            lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
+                    else
+                        lGroupes_Fr.Add(Connexion_Distribution_Groupe(lDist_Primaire, lDist_Primaire.Ges_Reg_Primaire_Froid, (COMETH_Gestion_Regulation_Groupe)lDist.Gestion_Regulation_Froid, (COMETH_Distribution_Groupe)lDist, g => g.Emetteur_froid_Collection,
+                            lPertes_vc_Prim, lPertes_vc_Circ_Prim, lConso_Prim));
+            }
 
             foreach (IMoteur_Distribution_Intergroupe_ECS lDist_Primaire in lEcs)
                 foreach (COMETH_Distribution_Groupe_ECS lDist_Groupe in Connexion_Distribution_ECS(lDist_Primaire, lEcs.Broadcast_Pertes_vc_Prim_Collection[lDist_Primaire.Index], lEcs.Broadcast_Conso_Prim_Collection[lDist_Primaire.Index]))
@@ -463,6 +467,25 @@ namespace COMETH.Moteur.Projet
             aGestion_Groupe.Emetteur = aEmetteurs(lGroupe).First(e => e.Index == aDist_Groupe.Id_Em);
             aGestion_Primaire.Adess += aGestion_Groupe.Emetteur.A_eff;
             return Raccorde_Groupe(aDist_Primaire, aGestion_Primaire, lGroupe, aPertes_vc_Prim, aPertes_vc_Circ_Prim, aConso_Prim);
+        }
+
+        /// <summary>
+        /// Raccorde une distribution CTA aux groupes que ses données associent à sa ventilation (List_Id_Gr_Ven, groupe en premier) ; la distribution intergroupe
+        /// compte la surface des émetteurs de ces groupes raccordés aux bouches de soufflage de la ventilation, comme celle de l'émetteur d'une distribution de groupe
+        /// </summary>
+        private IEnumerable<COMETH_Groupe> Connexion_Distribution_CTA(IMoteur_Distribution_Intergroupe aDist_Primaire, COMETH_Gestion_Regulation_Intergroupe aGestion_Primaire, COMETH_Distribution_CTA aDist_CTA, COMETH_Gestion_Regulation_CTA aGestion_CTA,
+            Func<COMETH_Groupe, IEnumerable<COMETH_Emetteur>> aEmetteurs, List<Broadcast_Pertes> aPertes_vc_Prim, List<Broadcast_Pertes> aPertes_vc_Circ_Prim, List<Broadcast_Conso> aConso_Prim)
+        {
+            List<COMETH_Groupe> lGroupes = new List<COMETH_Groupe>();
+            foreach (Tuple<int, int> lId_Gr_Ven in aDist_CTA.List_Id_Gr_Ven)
+            {
+                COMETH_Groupe lGroupe = Groupe(lId_Gr_Ven.Item1);
+                aGestion_CTA.Groupe_Collection.Add(lGroupe);
+                foreach (IMoteur_Ventil_Specifique_Souffle lBouche in lGroupe.Ventil_Specifique_Souffle_Collection.Intersect(aGestion_CTA.Ventilation_Mecanique.Ventil_Specifique_Soufflage_Collection))
+                    aGestion_Primaire.Adess += aEmetteurs(lGroupe).Where(e => e.IsConnectedToBoucheConduit && e.IdBoucheConduit == lBouche.Index).Sum(e => e.A_eff);
+                lGroupes.Add(Raccorde_Groupe(aDist_Primaire, aGestion_Primaire, lGroupe, aPertes_vc_Prim, aPertes_vc_Circ_Prim, aConso_Prim));
+            }
+            return lGroupes;
         }
 
         /// <summary>

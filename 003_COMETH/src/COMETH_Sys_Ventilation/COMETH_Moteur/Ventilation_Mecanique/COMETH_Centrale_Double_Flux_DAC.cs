@@ -67,6 +67,14 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             get { return Q_chaud_recalc; }
         }
 
+        /// <summary>
+        /// Froid de la batterie de la centrale (recalcul de la partie II), que la distribution CTA froid de la génération lui fournit
+        /// </summary>
+        public override double Q_Froid
+        {
+            get { return Q_froid_recalc; }
+        }
+
         #endregion
 
         #region Methodes
