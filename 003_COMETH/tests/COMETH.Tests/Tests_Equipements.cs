@@ -173,10 +173,31 @@ namespace COMETH.Tests
             COMETH_Data_Sortie_Batiment lBatiment = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
             Assert.True(lSortie.O_P_sol.Sum() > 0);
             Assert.True(lSortie.O_Q_req_Ch_Tot.Sum() > 0);
-            // La consommation du PCAD est celle du groupe : son ECS, abaissée par le soleil ; son chauffage, que l'appoint fournit au besoin
+            // La consommation du PCAD est celle du groupe : son ECS, abaissée par le soleil ; son chauffage, que l'appoint fournit au besoin, abaissé par les pertes du ballon dans le volume chauffé
             Assert.Equal(lSortie.O_Q_Cef.Sum(c => c[E_Fonction_Generateur.ECS, E_Id_En_Gen.Elec]), lBatiment.O_Cef_ecs_electricite.Sum(), 3);
             Assert.InRange(lBatiment.O_Cef_ecs_electricite.Sum(), 0.1 * lAppoint_Seul.O_Cef_ecs_electricite.Sum(), 0.9 * lAppoint_Seul.O_Cef_ecs_electricite.Sum());
-            Assert.Equal(lAppoint_Seul.O_Cef_ch_electricite.Sum(), lBatiment.O_Cef_ch_electricite.Sum(), 0);
+            Assert.InRange(lBatiment.O_Cef_ch_electricite.Sum(), 0.5 * lAppoint_Seul.O_Cef_ch_electricite.Sum(), 0.99 * lAppoint_Seul.O_Cef_ch_electricite.Sum());
+        }
+
+        [Fact]
+        public void Pertes_De_La_Distribution_ECS_Dans_Le_Volume_Chauffe_Sont_Recuperees()
+        {
+            (double lRecuperees, double lBesoin) = Pertes_Recuperees_Et_Besoin(false);
+            (double lRecuperees_Hors, double lBesoin_Hors) = Pertes_Recuperees_Et_Besoin(true);
+            Assert.True(lRecuperees > 0);
+            Assert.Equal(0, lRecuperees_Hors, 6);
+            Assert.True(lBesoin < lBesoin_Hors);
+        }
+
+        // Pertes récupérées et besoin de chauffage du groupe du petit projet, chauffe-eau électrique de 3 kW, les 5 m de tuyauterie ECS dans le volume chauffé ou hors de lui
+        static (double, double) Pertes_Recuperees_Et_Besoin(bool aHors_Volume)
+        {
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Generateur_Electrique { Index = 2, Pn_Gen = 3000, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS }, false);
+            COMETH_Data_Distribution_Groupe_ECS lDistribution = (COMETH_Data_Distribution_Groupe_ECS)((COMETH_Data_Distribution_Intergroupe_ECS)lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_ECS_Collection[0]).Dist_Second_ECS_Collection[0];
+            if (aHors_Volume) { lDistribution.l_vc_2nd_e = 0; lDistribution.l_hvc_2nd_e = 5; }
+            COMETH_Data_Sortie_Groupe lGroupe = Sortie_Groupe(Simule(lProjet));
+            return (lGroupe.O_Pertes_Recup_Conv.Sum() + lGroupe.O_Pertes_Recup_Rad.Sum(), lGroupe.O_Psys.Sum());
         }
 
         [Theory]

@@ -117,6 +117,10 @@ namespace COMETH.Moteur.Projet
             Init_Pools();
             Transfert_Data();
 
+            // Pertes récupérables des groupes : calculées en début d'heure, avant les bilans, de ce que les systèmes leur ont envoyé l'heure précédente
+            foreach (COMETH_Groupe lGroupe in Groupes())
+                m_Cadenceur.OnNewHour += ((COMETH_Calcul_Pertes_Recuperables)lGroupe.Pertes_Recuperable).Run;
+
             // Le projet s'abonne en dernier : les objets ont préparé leur heure quand il lance les calculs
             m_Cadenceur.OnNewHour += Projet_OnNewHour;
 
