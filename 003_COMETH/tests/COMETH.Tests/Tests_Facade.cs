@@ -3,6 +3,7 @@ using COMETH.Data.Sortie.Bat.Data_Batiment;
 using COMETH.Data.Sortie.Bat.Data_Groupe;
 using COMETH.Exceptions;
 using RE2020.Extensions;
+using RE2020.Extensions.Enums;
 using Xunit;
 
 namespace COMETH.Tests
@@ -46,6 +47,24 @@ namespace COMETH.Tests
             Assert.Equal(0, lBatiment.O_Cef_fr_electricite.Take(31 * 24).Sum(), 6);
             for (int h = 0; h < 8760; h++)
                 Assert.Equal(lGroupe.O_Q_Cef[h][E_Fonction_Generateur.Froid, E_Id_En_Gen.Electricite], lBatiment.O_Cef_fr_electricite[h], 6);
+        }
+
+        [Theory]
+        [InlineData(E_Mode_de_calcul.CALCUL_EB_ANAH)]
+        [InlineData(E_Mode_de_calcul.CALCUL_EC_ANAH)]
+        public void Mode_D_Ete_Laisse_La_Maison_En_Evolution_Libre(E_Mode_de_calcul aMode)
+        {
+            COMETH_Facade lFacade = new COMETH_Facade();
+            lFacade.Data_Entree_Projet = Petit_Projet.Cree();
+            lFacade.Data_Entree_Projet.Simu.Mode = aMode;
+            lFacade.Run();
+
+            // Aucun chauffage : en janvier la maison reste loin de sa consigne de 19 °C ; la température opérative moyenne du confort d'été est calculée
+            COMETH_Data_Sortie_Batiment lBatiment = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection);
+            COMETH_Data_Sortie_Groupe lGroupe = Assert.Single(Assert.Single(lBatiment.Data_Sortie_Zone_Collection).Data_Sortie_Groupe_Collection);
+            Assert.Equal(0, lBatiment.O_Cef_ch_electricite.Sum(), 6);
+            Assert.True(lGroupe.O_Temp_air.Take(31 * 24).Average() < 15);
+            Assert.True(lGroupe.O_Temp_op_moy.Skip(181 * 24).Take(31 * 24).Min() > 15);
         }
 
         [Fact]
