@@ -25,6 +25,7 @@ using COMETH.Data.Entree.Eex.Data_Masque;
 using COMETH.Data.Entree.Emi.Data_Emetteur_ECS;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
+using COMETH.Data.Entree.Gen.Data_Gestion_Regulation_Generation;
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Entree.Sto.Data_PCAD;
 using COMETH.Data.Entree.Ven.Data_Bouche_Conduit;
@@ -121,6 +122,27 @@ namespace COMETH.Tests
             Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_Base_et_Appoint { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000,
                 Assemblage_Ballon = Ballon_Solaire(Boucle_Solaire(aSurface, false), 2000) }, true, 10);
             return Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum();
+        }
+
+        [Fact]
+        public void Systeme_Solaire_Combine_Sert_L_ECS_En_Juillet()
+        {
+            // Le ballon solaire (8 m², appoint de 3 kW) sert aussi le chauffage par sa boucle, avant l'effet Joule, dans la génération du petit projet
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Gestion_Regulation_Generation lGestion = lProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            lGestion.Type_Priorite = E_Type_Priorite.Cascade;
+            ((COMETH_Data_Generateur_Electrique)lGestion.Generateur_Collection[0]).Idpriorite_Ch = 2;
+            COMETH_Data_Assemblage_Ballon lAssemblage = Ballon_Solaire(Boucle_Solaire(8, false), 3000);
+            lAssemblage.Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage_ECS;
+            lAssemblage.Gestion_Regulation_Boucle_Chauffage_pour_SSC = new COMETH_Data_Gestion_Regulation_Boucle_Chauffage_pour_SSC { Index = 1, delta_reg_bcl_ch = 5, z = 2, v_z = lAssemblage.Ballon_Stockage_Collection[0].v_z };
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_SSC_ap_ch_Independant { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage_ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1,
+                Idpriorite_Ecs = 1, Idpriorite_Ch = 1, Pn_Gen = 3000, Assemblage_Ballon = lAssemblage }, false, 10);
+
+            var lGeneration = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
+            IEnumerable<int> lJuillet = Enumerable.Range(181 * 24, 31 * 24);
+            double lBesoin = lJuillet.Sum(h => lGeneration.O_Q_req_Ecs_Tot_SR[h]);
+            Assert.True(lBesoin > 0);
+            Assert.Equal(lBesoin, lJuillet.Sum(h => lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs[h]), 0);
         }
 
         // Capteur horizontal de aSurface m² (η0 = 0,75, a1 = 3,5 W/m²/K, a2 = 0,015 W/m²/K²), pompe de 40 W, débit calorifique de 70 W/K, arrêt à 80 °C
