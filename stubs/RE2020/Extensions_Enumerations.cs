@@ -48,7 +48,8 @@ namespace RE2020.Extensions
     public enum RT_Periode_Journee { JOUR, NUIT, POINTE_MATIN, POINTE_SOIR, RT_Periode_Journee_sans_clim_Pas_de_Modif }
     public enum RT_Source_Amont_Eau { Boucle, Boucle_Eau_Avec_Rafraichisseur, Captage, Nappe_Echangeur, Tour_Refroidissement }
     public enum RT_Type_Calcul_Rouv_Manuel { AUTRE, Hotel_Res_Secondaire_FJT_CiteU_EtbSanitaire }
-    public enum RT_Type_Fluide { }
+    // fluide d'une source amont : COMETH_Source_Amont compare Id_Fl_Amont à RT_Fluide.Air, Eau et Sol, mêmes noms et mêmes valeurs
+    public enum RT_Type_Fluide { Air, Eau, Sol }
     public enum RT_Type_Generateur_Fr { Humide, Raffraichisseur_Adiabatic_PAC_Reversible, Sans_Objet, Seche }
     // Chauffage, Refroidissement et ECS valent 1, 2, 3 : COMETH_Assemblage_Ballon_Generique lit la zone de puisage d'un ballon en z_p[(int)fonction - 1], case 2 pour l'ECS ; les autres noms de ces services et de leurs combinaisons en sont les synonymes, dont ceux que les constructeurs des données donnent aux machines multi-services
     // la génération donne l'ECS seule hors saison de chauffage et de froid (IdEcs_Seul) à un générateur BASE_EN_ECS_APPOINT_EN_CHAUFFAGE et ne range un générateur de chauffage et d'ECS que sous Multi_Chauffage_ECS : c'est le même nom (BASE_ET_APPOINT reste à part)
