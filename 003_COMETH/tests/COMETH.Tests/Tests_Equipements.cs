@@ -410,6 +410,27 @@ namespace COMETH.Tests
             Assert.Equal(lBatiment.O_Welec_Cons.Sum(v => Enumerable.Range(0, v.Taille).Sum(i => v[i])), lBatiment.O_Welec_tous_usages.Sum(), 3);
         }
 
+        [Fact]
+        public void Pompe_A_Chaleur_Reversible_Sur_La_Boucle_D_Eau_Geree_Chauffe_Son_Groupe()
+        {
+            // Pompe à chaleur réversible attachée au groupe (Id_Groupe), ses deux postes sur la boucle d'eau à rafraîchisseur (source amont 1) de la génération à gestion de boucle d'eau
+            COMETH_Data_Generateur_Thermodynamique_Elec_Reversible lPac = new COMETH_Data_Generateur_Thermodynamique_Elec_Reversible { Index = 1, Pn_Gen = 8000, Rdim = 1, Id_Groupe = 1,
+                Generateur_Thermo_Chauffage = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage { Theta_Max_Av = 60, Theta_Min_Am = -20 }, 11, new double[] { -10, 15 }, new double[] { 30, 55 }),
+                Generateur_Thermo_Refroidissement = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Refroidissement { Theta_Max_Am = 45, Theta_Min_Av = 5 }, 12, new double[] { 20, 40 }, new double[] { 10, 30 }) };
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(false, lPac);
+            COMETH_Data_Gestion_Regulation_Boucle_Eau lGestion = new COMETH_Data_Gestion_Regulation_Boucle_Eau { Index = 1, Id_Bat = 1, Type_Priorite = E_Type_Priorite.Puissance, R_eff_trBE = 0.8 };
+            lGestion.Generateur_Collection.Add(lPac);
+            lGestion.Dist_Primaire_Chaud_Collection.Add(lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_Chaud_Collection[0]);
+            lGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Id_Fl_Amont = RT_Type_Fluide.Eau, Idamont_Eau_Type = RT_Source_Amont_Eau.Boucle_Eau_Avec_Rafraichisseur, IdTour_Refroidissement = RT_Type_Generateur_Fr.Humide });
+            lProjet.Generation_Collection[0].Gestion_Regulation_Generation = lGestion;
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            double lPsys = Sortie_Groupe(lFacade).O_Psys.Sum();
+            Assert.True(lPsys > 0);
+            Assert.Equal(lPsys, lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Generateur_Collection[0].O_Q_fou_Ch.Sum(), 0);
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0.1 * lPsys, 0.9 * lPsys);
+        }
+
         // Poste d'une pompe à chaleur électrique (Id_Fou_Gen de son constructeur), COP 3 au point pivot, matrices 2 x 2 de températures amont et aval
         static T Poste<T>(T aPoste, int aIndex, double[] aAmont, double[] aAval) where T : COMETH_Data_Generateur_Thermodynamique_Elec_MonoPoste
         {

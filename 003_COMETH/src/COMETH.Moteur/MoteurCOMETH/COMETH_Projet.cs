@@ -294,6 +294,10 @@ namespace COMETH.Moteur.Projet
             lGestion_Generation.Saison_Generation.OnFinCalculAutorisationChaud += m_Generation_Collection.Calcul_Final_Autorisations_Ch;
             lGestion_Generation.Saison_Generation.OnFinCalculAutorisationFroid += m_Generation_Collection.Calcul_Final_Autorisations_Fr;
             foreach (COMETH_Groupe lGroupe in lGroupes_Ch.Union(lGroupes_Ecs)) lGestion_Generation.Broadcast_Qprelec_Groupes += lGroupe.Receive_Qprelec;
+            // Groupes desservis par service, que la génération lit dès son Init (la gestion d'une boucle d'eau avant celui de sa base)
+            lGestion_Generation.List_Gr_Ch.AddRange(lGroupes_Ch.Select(g => g.Index));
+            lGestion_Generation.List_Gr_Fr.AddRange(lGroupes_Fr.Select(g => g.Index));
+            lGestion_Generation.List_Gr_ECS.AddRange(lGroupes_Ecs.Select(g => g.Index));
             foreach (COMETH_Groupe lGroupe in lGroupes_Ch.Union(lGroupes_Ecs).Union(lGroupes_Fr))
             {
                 aGeneration.List_Gr.Add(lGroupe.Index);

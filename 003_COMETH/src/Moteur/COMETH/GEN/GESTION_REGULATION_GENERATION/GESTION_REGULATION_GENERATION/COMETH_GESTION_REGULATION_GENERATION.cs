@@ -184,13 +184,6 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
             Calcul_Ratio_Repartition_Surfaciques();
 
-            // Groupes desservis par service : ceux des distributions intergroupes de la génération
-            foreach (RE2020.Extensions.Distribution_Intergroupe.IMoteur_Distribution_Intergroupe lDist in m_Dist_Primaire_Chaud_Collection)
-                foreach (int lGr in lDist.List_Gr) if (!m_List_Gr_Ch.Contains(lGr)) m_List_Gr_Ch.Add(lGr);
-            foreach (RE2020.Extensions.Distribution_Intergroupe_ECS.IMoteur_Distribution_Intergroupe_ECS lDist in m_Dist_Primaire_ECS_Collection)
-                foreach (int lGr in lDist.List_Gr) if (!m_List_Gr_ECS.Contains(lGr)) m_List_Gr_ECS.Add(lGr);
-            foreach (COMETH_Distribution_Intergroupe_Froid lDist in m_Dist_Primaire_Froid_Collection)
-                foreach (int lGr in lDist.List_Gr) if (!m_List_Gr_Fr.Contains(lGr)) m_List_Gr_Fr.Add(lGr);
             // Part de chaque groupe dans les pertes de la génération : sa part de la surface desservie en chauffage
             foreach (int lGr in m_List_Gr) m_Rat_Surf_Gen[lGr] = 0.0;
             foreach (RE2020.Extensions.Distribution_Intergroupe_Chaud.IMoteur_Distribution_Intergroupe_Chaud lDist in m_Dist_Primaire_Chaud_Collection)
