@@ -25,6 +25,7 @@ using COMETH.Data.Entree.Eex.Data_Masque;
 using COMETH.Data.Entree.Emi.Data_Emetteur_ECS;
 using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
+using COMETH.Data.Entree.Gen.Data_Gestion_Regulation_Generation;
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
 using COMETH.Data.Entree.Sto.Data_PCAD;
 using COMETH.Data.Entree.Ven.Data_Bouche_Conduit;
@@ -121,6 +122,27 @@ namespace COMETH.Tests
             Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_Base_et_Appoint { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000,
                 Assemblage_Ballon = Ballon_Solaire(Boucle_Solaire(aSurface, false), 2000) }, true, 10);
             return Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum();
+        }
+
+        [Fact]
+        public void Systeme_Solaire_Combine_Sert_L_ECS_En_Juillet()
+        {
+            // Le ballon solaire (8 m², appoint de 3 kW) sert aussi le chauffage par sa boucle, avant l'effet Joule, dans la génération du petit projet
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Gestion_Regulation_Generation lGestion = lProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            lGestion.Type_Priorite = E_Type_Priorite.Cascade;
+            ((COMETH_Data_Generateur_Electrique)lGestion.Generateur_Collection[0]).Idpriorite_Ch = 2;
+            COMETH_Data_Assemblage_Ballon lAssemblage = Ballon_Solaire(Boucle_Solaire(8, false), 3000);
+            lAssemblage.Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage_ECS;
+            lAssemblage.Gestion_Regulation_Boucle_Chauffage_pour_SSC = new COMETH_Data_Gestion_Regulation_Boucle_Chauffage_pour_SSC { Index = 1, delta_reg_bcl_ch = 5, z = 2, v_z = lAssemblage.Ballon_Stockage_Collection[0].v_z };
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_SSC_ap_ch_Independant { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage_ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1,
+                Idpriorite_Ecs = 1, Idpriorite_Ch = 1, Pn_Gen = 3000, Assemblage_Ballon = lAssemblage }, false, 10);
+
+            var lGeneration = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
+            IEnumerable<int> lJuillet = Enumerable.Range(181 * 24, 31 * 24);
+            double lBesoin = lJuillet.Sum(h => lGeneration.O_Q_req_Ecs_Tot_SR[h]);
+            Assert.True(lBesoin > 0);
+            Assert.Equal(lBesoin, lJuillet.Sum(h => lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs[h]), 0);
         }
 
         // Capteur horizontal de aSurface m² (η0 = 0,75, a1 = 3,5 W/m²/K, a2 = 0,015 W/m²/K²), pompe de 40 W, débit calorifique de 70 W/K, arrêt à 80 °C
@@ -448,6 +470,27 @@ namespace COMETH.Tests
             Assert.True(lBatiment.O_Cef_ecs_electricite.Sum() > 0);
             Assert.Equal(aTriple, lBatiment.O_Cef_fr_electricite.Sum() > 0);
             Assert.Equal(lBatiment.O_Welec_Cons.Sum(v => Enumerable.Range(0, v.Taille).Sum(i => v[i])), lBatiment.O_Welec_tous_usages.Sum(), 3);
+        }
+
+        [Fact]
+        public void Pompe_A_Chaleur_Reversible_Sur_La_Boucle_D_Eau_Geree_Chauffe_Son_Groupe()
+        {
+            // Pompe à chaleur réversible attachée au groupe (Id_Groupe), ses deux postes sur la boucle d'eau à rafraîchisseur (source amont 1) de la génération à gestion de boucle d'eau
+            COMETH_Data_Generateur_Thermodynamique_Elec_Reversible lPac = new COMETH_Data_Generateur_Thermodynamique_Elec_Reversible { Index = 1, Pn_Gen = 8000, Rdim = 1, Id_Groupe = 1,
+                Generateur_Thermo_Chauffage = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage { Theta_Max_Av = 60, Theta_Min_Am = -20 }, 11, new double[] { -10, 15 }, new double[] { 30, 55 }),
+                Generateur_Thermo_Refroidissement = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Refroidissement { Theta_Max_Am = 45, Theta_Min_Av = 5 }, 12, new double[] { 20, 40 }, new double[] { 10, 30 }) };
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(false, lPac);
+            COMETH_Data_Gestion_Regulation_Boucle_Eau lGestion = new COMETH_Data_Gestion_Regulation_Boucle_Eau { Index = 1, Id_Bat = 1, Type_Priorite = E_Type_Priorite.Puissance, R_eff_trBE = 0.8 };
+            lGestion.Generateur_Collection.Add(lPac);
+            lGestion.Dist_Primaire_Chaud_Collection.Add(lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_Chaud_Collection[0]);
+            lGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Id_Fl_Amont = RT_Type_Fluide.Eau, Idamont_Eau_Type = RT_Source_Amont_Eau.Boucle_Eau_Avec_Rafraichisseur, IdTour_Refroidissement = RT_Type_Generateur_Fr.Humide });
+            lProjet.Generation_Collection[0].Gestion_Regulation_Generation = lGestion;
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            double lPsys = Sortie_Groupe(lFacade).O_Psys.Sum();
+            Assert.True(lPsys > 0);
+            Assert.Equal(lPsys, lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Generateur_Collection[0].O_Q_fou_Ch.Sum(), 0);
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0.1 * lPsys, 0.9 * lPsys);
         }
 
         // Poste d'une pompe à chaleur électrique (Id_Fou_Gen de son constructeur), COP 3 au point pivot, matrices 2 x 2 de températures amont et aval
