@@ -19,7 +19,7 @@ namespace COMETH.Moteur.Gen.Generateur
         private double m_Theta_Fonc_Min;       //Température de fonctionnement [?C]      [<60?C, =60?C, >60?C (?C)]
 
         //Déclarations
-        protected double m_P_elec_aux;   //Consommation électrique des auxiliaires [W]
+        protected double m_P_elec_aux { get { return bd; } set { bd = value; } }   //Consommation électrique des auxiliaires [W] (Waux_Pro du générateur)
         protected double m_Qp0;          //Pertes de charge lorsque générateur en fonctionnement
         protected double m_Qp0_prev;     //Pertes de charge du pas de temps précédant le fonctionnement
         protected double m_Qpx;          //Perte chargées durant les phases de fonctionnement
