@@ -527,8 +527,12 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
         {
             foreach (RE2020.Extensions.IMoteur_Source_Amont m_Source_Amont in m_Source_Amont_Collection)
             {
-                if (m_Source_Amont is COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont)
-                    ((COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont)m_Source_Amont).Run_Conso_Aux(m_Saison_Generation.Aut_eff_gen_ch, m_Saison_Generation.Aut_eff_gen_fr, m_Dist_Primaire_ECS_Collection.Id_encl_e, m_generateurs_en_froid);
+                if (!(m_Source_Amont is COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont)) continue;
+                ((COMETH.Moteur.Gen.Source_Amont.COMETH_Source_Amont)m_Source_Amont).Run_Conso_Aux(m_Saison_Generation.Aut_eff_gen_ch, m_Saison_Generation.Aut_eff_gen_fr, m_Dist_Primaire_ECS_Collection.Id_encl_e, m_generateurs_en_froid);
+                // Les consommations des générateurs sont déjà sommées dans la génération : la part des auxiliaires amont que Run_Conso_Aux leur ajoute y est ajoutée sous le même service
+                foreach (RE2020.Extensions.IMoteur_Generateur_Thermodynamique lGen in m_Source_Amont.Generateurs_Thermodynamiques_connectes)
+                    if (!(lGen is COMETH_Interaction_Source_Amont))
+                        m_Q_Cef_Gen[lGen.Id_Fou_Gen == RE2020.Extensions.RT_Types_Fonctionnements_Generateur.ECS ? RE2020.Extensions.E_Fonction_Generateur.ECS : lGen is RE2020.Extensions.IMoteur_Service_Refroidissement ? RE2020.Extensions.E_Fonction_Generateur.FROID : RE2020.Extensions.E_Fonction_Generateur.CHAUFFAGE, RE2020.Extensions.E_Id_En_Gen.Ele] += lGen.Waux_Am;
             }
         }
 
