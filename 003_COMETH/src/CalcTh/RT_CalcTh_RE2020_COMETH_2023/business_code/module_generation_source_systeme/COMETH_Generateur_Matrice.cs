@@ -695,6 +695,7 @@ namespace COMETH.Moteur.Gen.Generateur
 		public double Run_Ch(double aQreq, double aTheta_aval, double aRat_puiDispo)
 		{
 			Init_Variables();
+			m_Id_a_fonctionne = E_Mode_Fonctionnement_Matrice.Chauffage;	// le repérage du point de fonctionnement le remet à Off sans besoin
 			Pre_Calculs_Communs_Tous_Postes(aQreq, aTheta_aval, aRat_puiDispo);
 			Calcul_Differencies_Par_Poste_Chauffage(aRat_puiDispo);
 			m_Phi_Rejet = Math.Min(0, m_Q_cons - m_Q_fou);
@@ -727,6 +728,7 @@ namespace COMETH.Moteur.Gen.Generateur
 		public double Run_Ecs(double aQreq, double aTheta_aval, double aRat_puiDispo)
 		{
 			Init_Variables();
+			m_Id_a_fonctionne = E_Mode_Fonctionnement_Matrice.ECS;	// le repérage du point de fonctionnement le remet à Off sans besoin
 			Pre_Calculs_Communs_Tous_Postes(aQreq, aTheta_aval, aRat_puiDispo);
 			Calcul_Differencies_Par_Poste_ECS();
 			m_Phi_Rejet = Math.Min(0, m_Q_cons - m_Q_fou);
