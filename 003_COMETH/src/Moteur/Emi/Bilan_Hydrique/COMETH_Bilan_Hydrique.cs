@@ -94,5 +94,18 @@ namespace COMETH.Moteur.Emi.Bilan_Hydrique
         public COMETH_Bilan_Hydrique_Virtuel(COMETH_Groupe aGroupe) : base(aGroupe)
         {
         }
+
+        /// <summary>
+        /// Le hall mélange l'air que lui passent les groupes et donne sa température et son humidité aux groupes qui le reprennent
+        /// </summary>
+        public override void Bilan_hydrique()
+        {
+            m_Groupe.Echange_Air_Souffle.Melange_Air();
+            m_Groupe.Meq = m_Groupe.Echange_Air_Souffle.Meq;
+            m_Groupe.Weq = m_Groupe.Echange_Air_Souffle.Weq;
+            m_Groupe.Croisement_Emetteur_Rc.Rc.Temp_air = m_Groupe.Echange_Air_Souffle.Teq;
+            m_Groupe.Croisement_Emetteur_Rc.Rc.Call_Broadcast_Ti_Event();
+            base.Bilan_hydrique();
+        }
     }
 }
