@@ -158,7 +158,7 @@ namespace COMETH.Moteur.Projet
             IEnumerator<ICOMETH_Batiment> lBatiment_iterator = m_Data_Entree_Projet.IBatiment_iterator;
             while (lBatiment_iterator.MoveNext())
             {
-                COMETH_Data_Sortie_Batiment lData_Sortie_Batiment = new COMETH_Data_Sortie_Batiment();
+                COMETH_Data_Sortie_Batiment lData_Sortie_Batiment = new COMETH_Data_Sortie_Batiment { Index = lBatiment_iterator.Current.Index, Name = lBatiment_iterator.Current.Name };
                 COMETH_Batiment lBatiment = new COMETH_Batiment(lBatiment_iterator.Current, lData_Sortie_Batiment, this, m_ManagedThreadId);
                 m_Batiment_Collection.Add(lBatiment);
                 m_Data_Sortie_Projet.Data_Sortie_Batiment_Collection.Add(lData_Sortie_Batiment);

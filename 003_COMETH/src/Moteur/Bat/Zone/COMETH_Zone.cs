@@ -293,6 +293,7 @@ namespace COMETH.Moteur.Bat.Zone
                     COMETH_Data_Sortie_Groupe aData_Sortie_Groupe = new COMETH.Data.Sortie.Bat.Data_Groupe.COMETH_Data_Sortie_Groupe();
                     COMETH_Groupe aCOMETH_Groupe = new COMETH_Groupe(aGroupe, aData_Sortie_Groupe, aCalcul, this);
                     aData_Sortie_Groupe.Index = aCOMETH_Groupe.Index;
+                    aData_Sortie_Groupe.Name = aGroupe.Name;
 
                     m_Data_Sortie_Zone.Data_Sortie_Groupe_Collection.Add(aData_Sortie_Groupe);
                     m_Groupe_Collection.Add(aCOMETH_Groupe);
