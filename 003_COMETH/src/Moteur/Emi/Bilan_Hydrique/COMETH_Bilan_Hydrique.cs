@@ -103,7 +103,7 @@ namespace COMETH.Moteur.Emi.Bilan_Hydrique
             m_Groupe.Echange_Air_Souffle.Melange_Air();
             m_Groupe.Meq = m_Groupe.Echange_Air_Souffle.Meq;
             m_Groupe.Weq = m_Groupe.Echange_Air_Souffle.Weq;
-            m_Groupe.Croisement_Emetteur_Rc.Rc.Temp_air = m_Groupe.Echange_Air_Souffle.Teq;
+            if (m_Groupe.Meq != 0) m_Groupe.Croisement_Emetteur_Rc.Rc.Temp_air = m_Groupe.Echange_Air_Souffle.Teq;   // sans air qui le traverse, le hall garde sa température
             m_Groupe.Croisement_Emetteur_Rc.Rc.Call_Broadcast_Ti_Event();
             base.Bilan_hydrique();
         }
