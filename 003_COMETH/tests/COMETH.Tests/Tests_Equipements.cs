@@ -84,6 +84,57 @@ namespace COMETH.Tests
             Assert.Equal(0, lBatiment.O_Cef_ch_gaz.Sum() + lBatiment.O_Cef_ch_fioul.Sum(), 6);
         }
     
+        [Theory]
+        [InlineData("chaudiere")]
+        [InlineData("air chaud")]
+        [InlineData("chauffe-eau")]
+        public void Generateur_A_Combustion_Consomme_L_Electricite_De_Ses_Auxiliaires(string aGenerateur)
+        {
+            // Chaudière et générateur d'air chaud : le chauffage ; chauffe-eau : l'ECS, dans une génération en cascade, la maison chauffée par effet Joule
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(false, aGenerateur == "chaudiere" ? Combustion(new COMETH_Data_Generateur_ChaudiereGaz(), RT_Types_Fonctionnements_Generateur.Chauffage)
+                : aGenerateur == "air chaud" ? Combustion(new COMETH_Data_Generateur_AirChaud(), RT_Types_Fonctionnements_Generateur.Chauffage) : null);
+            if (aGenerateur == "chauffe-eau") Petit_Projet.Ajoute_ECS(lProjet, Combustion(new COMETH_Data_Generateur_ChauffeEauGaz { Idpriorite_Ecs = 1 }, RT_Types_Fonctionnements_Generateur.ECS), true);
+
+            COMETH_Data_Sortie_Batiment lBatiment = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+            (double lGaz, double lElectricite) = aGenerateur == "chauffe-eau" ? (lBatiment.O_Cef_ecs_gaz.Sum(), lBatiment.O_Cef_ecs_electricite.Sum()) : (lBatiment.O_Cef_ch_gaz.Sum(), lBatiment.O_Cef_ch_electricite.Sum());
+            Assert.InRange(lElectricite, 0.001 * lGaz, 0.05 * lGaz);
+        }
+
+        // Générateur au gaz naturel de 10 kW : rendements de 90 % à pleine charge et de 88 % à 3 kW, 60 W de pertes à l'arrêt, auxiliaires de 50 W (5 W en veille)
+        static T Combustion<T>(T aGenerateur, RT_Types_Fonctionnements_Generateur aService) where T : COMETH_Data_Generateur_Combustion
+        {
+            aGenerateur.Index = 2; aGenerateur.Pn_Gen = 10000; aGenerateur.Rdim = 1; aGenerateur.Id_En_Gen = E_Id_En_Gen.Gaz; aGenerateur.Id_Fou_Gen = aService;
+            aGenerateur.PCSI = 1.11; aGenerateur.R_pn = 90; aGenerateur.R_Pint = 88; aGenerateur.Pint = 3000; aGenerateur.Q_po_30 = 60; aGenerateur.W_aux_nom = 50; aGenerateur.W_veille = 5;
+            aGenerateur.Theta_Fonc_Min = 20; aGenerateur.Theta_Fonc_Max = 90; aGenerateur.P_Qp_g = 0.48; aGenerateur.P_Qp_g_fonc = 0.48; aGenerateur.Fmaj = 1;
+            return aGenerateur;
+        }
+
+        [Fact]
+        public void Generateur_Generique_Matrice_Brule_Le_Gaz_De_Sa_Matrice()
+        {
+            // Une température amont, deux aval ; colonnes : 2 pleine puissance, 3 arrêt, 4 à 43 charges de 5 % en 5 % de Pn. Puissance absorbée : la puissance fournie / 0,9 (50 W à l'arrêt)
+            const double Pn = 10000;
+            static double[,] Lignes(System.Func<double, double> aPuissance, double aArret)
+            {
+                double[,] lMatrice = new double[2, 44];
+                for (int l = 0; l < 2; l++)
+                {
+                    lMatrice[l, 2] = aPuissance(Pn); lMatrice[l, 3] = aArret;
+                    for (int c = 4; c < 44; c++) lMatrice[l, c] = aPuissance(System.Math.Min(1, (c - 3) * 0.05) * Pn);
+                }
+                return lMatrice;
+            }
+            COMETH_Facade lFacade = Simule(Petit_Projet.Cree(false, new COMETH_Data_Generateur_Generique_Matrice
+            {
+                Index = 1, Pn_Gen = Pn, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Gaz, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage, Id_type = (E_Generateur)100,   // types 100 à 499 : combustion
+                Nb_Temp_Amont = 0, Val_Temp_Amont = new double[] { 0 }, Nb_Temp_Aval = 2, Val_Temp_Aval = new double[] { 35, 70 }, Id_com_pertes_caux = 1,
+                ValMat_Pfou = Lignes(p => p, 0), ValMat_Pabs = Lignes(p => p / 0.9, 50), ValMat_Rendement = Lignes(p => 0.9, 0), ValMat_Pthrecamont = Lignes(p => 0, 0),
+                ValMat_Pthrecamb = Lignes(p => 0.02 * p, 50), ValMat_Paux = Lignes(p => 5 + 45 * p / Pn, 5), ValMat_Pelecfou = Lignes(p => 0, 0), ValMat_Pthrecmot = Lignes(p => 0, 0),
+            }));
+            double lFourni = Sortie_Groupe(lFacade).O_Psys.Sum();
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_gaz.Sum(), lFourni / 0.9, 1.01 * lFourni / 0.9);
+        }
+
         [Fact]
         public void Ballon_Electrique_D_Une_Generation_ECS_En_Cascade_Fournit_Le_Besoin()
         {
@@ -279,6 +330,30 @@ namespace COMETH.Tests
             Assert.True(lGroupe.O_Psys.Sum() < lBesoin_Mur_Exterieur);
         }
 
+        [Fact]
+        public void Groupe_Le_Plus_Chaud_D_Une_Zone_Recoit_L_Air_Du_Hall_Et_N_A_Pas_Plus_Besoin_Que_Seul()
+        {
+            // Le petit projet chauffé à 21 °C, seul puis dans la zone d'un groupe semblable chauffé à 19 °C, que sert la même distribution
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Zone(lProjet).Groupe_Collection[0].Temp_Cons_Ch = Enumerable.Repeat(21.0, 8760).ToArray();
+            double lSeul = Sortie_Groupe(Simule(lProjet)).O_Psys.Sum();
+            COMETH_Data_Groupe lVoisin = Zone(Petit_Projet.Cree()).Groupe_Collection[0];
+            lVoisin.Index = 2;
+            Zone(lProjet).Groupe_Collection.Add(lVoisin);
+            ((COMETH_Data_Gestion_Regulation_Intergroupe_Chaud)lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_Chaud_Collection[0].Ges_Reg_Primaire_Chaud).Dist_Second_Chaud_Collection.Add(
+                new COMETH_Data_Distribution_Groupe_Chaud { Index = 2, Id_Gr = 2, Id_Em = 1, Type_2nd = RT_Type_2nd.Fictif, Gestion_Regulation_Chaud = new COMETH_Data_Gestion_Regulation_Groupe_Chaud { Type_2nd = RT_Type_2nd.Fictif } });
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            COMETH_Data_Sortie_Groupe lGroupe = Sortie_Groupe(lFacade);
+            double[] lTemp_Voisin = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Sortie_Groupe_Collection[1].O_Temp_air;
+            // L'air que le groupe reçoit du hall est celui que le voisin y pousse, à sa température (les rares heures où le voisin n'y pousse presque rien, le hall garde la sienne)
+            var lAir_Du_Hall = Enumerable.Range(0, 8760).SelectMany(h => Enumerable.Range(0, lGroupe.O_Type_aj_Souffe.Length)
+                .Where(j => lGroupe.O_Type_aj_Souffe[j][h] == E_Type_Echange_Air.Transversal_Interne.ToString()).Select(j => (lGroupe.O_Taj_Souffle[j][h], lTemp_Voisin[h]))).ToList();
+            Assert.NotEmpty(lAir_Du_Hall);
+            Assert.All(lAir_Du_Hall, t => Assert.InRange(t.Item1, t.Item2 - 1, t.Item2 + 1));
+            Assert.True(lGroupe.O_Psys.Sum() <= lSeul);
+        }
+
         static double[,] Matrice(int aLignes, int aColonnes, double aValeur)
         {
             double[,] lMatrice = new double[aLignes, aColonnes];
@@ -386,6 +461,21 @@ namespace COMETH.Tests
             Assert.True(lBatiment.O_Cef_ecs_electricite.Sum() > 0);
             Assert.Equal(aTriple, lBatiment.O_Cef_fr_electricite.Sum() > 0);
             Assert.Equal(lBatiment.O_Welec_Cons.Sum(v => Enumerable.Range(0, v.Taille).Sum(i => v[i])), lBatiment.O_Welec_tous_usages.Sum(), 3);
+        }
+
+        [Fact]
+        public void Pompe_A_Chaleur_Sur_Sondes_Geothermiques_Compte_La_Pompe_De_Captage_Dans_Son_Chauffage()
+        {
+            // Sondes de 100 m dont l'eau va de 8 à 14 °C, pompe de captage de 100 W en marche continue
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(false, Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage { Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage, Theta_Max_Av = 60, Theta_Min_Am = -20 }, 1, new double[] { -10, 15 }, new double[] { 30, 55 }));
+            lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Id_Fl_Amont = (RT_Type_Fluide)(int)RE2020.Extensions.EspaceTampon.RT_Fluide.Eau,
+                Idamont_Eau_Type = RT_Source_Amont_Eau.Captage, Idgestion_Captage = RT_Gestion_Captage.Marche_Continue, Ppompes_Cap = 100, Theta_Min_Source = 8, Theta_Max_Source = 14, Idmois_Mini = 2, Rb = 0.1, L = 100, Delta_Theta_Evap_Ch = 3 });
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
+            double lPompe = lGeneration.Data_Sortie_Source_Amont_Collection[0].O_Waux_Am.Sum();
+            Assert.True(lPompe > 0);
+            Assert.Equal(lGeneration.Data_Sortie_Generateur_Collection[0].O_Qcons.Sum() + lPompe, lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0);
         }
 
         // Poste d'une pompe à chaleur électrique (Id_Fou_Gen de son constructeur), COP 3 au point pivot, matrices 2 x 2 de températures amont et aval

@@ -49,6 +49,18 @@ namespace COMETH.Tests
         }
 
         [Fact]
+        public void Sorties_Du_Batiment_Et_Du_Groupe_Portent_L_Index_Et_Le_Nom_De_Leur_Entree()
+        {
+            COMETH_Facade lFacade = new COMETH_Facade { Data_Entree_Projet = Petit_Projet.Cree() };
+            lFacade.Run();
+
+            COMETH_Data_Sortie_Batiment lBatiment = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection);
+            COMETH_Data_Sortie_Groupe lGroupe = Assert.Single(Assert.Single(lBatiment.Data_Sortie_Zone_Collection).Data_Sortie_Groupe_Collection);
+            Assert.Equal((1, "Batiment"), (lBatiment.Index, lBatiment.Name));
+            Assert.Equal((1, "Groupe"), (lGroupe.Index, lGroupe.Name));
+        }
+
+        [Fact]
         public void Run_Sans_Entree_Leve_SimulationException()
         {
             SimulationException lException = Assert.Throws<SimulationException>(() => new COMETH_Facade().Run());
