@@ -68,7 +68,7 @@ namespace COMETH.Tests
         }
 
         [Fact]
-        public void Sorties_Du_Batiment_Et_Du_Groupe_Portent_L_Index_Et_Le_Nom_De_Leur_Entree()
+        public void Sorties_Du_Batiment_Du_Groupe_Et_De_La_Generation_Portent_L_Index_Et_Le_Nom_De_Leur_Entree()
         {
             COMETH_Facade lFacade = new COMETH_Facade { Data_Entree_Projet = Petit_Projet.Cree() };
             lFacade.Run();
@@ -77,6 +77,8 @@ namespace COMETH.Tests
             COMETH_Data_Sortie_Groupe lGroupe = Assert.Single(Assert.Single(lBatiment.Data_Sortie_Zone_Collection).Data_Sortie_Groupe_Collection);
             Assert.Equal((1, "Batiment"), (lBatiment.Index, lBatiment.Name));
             Assert.Equal((1, "Groupe"), (lGroupe.Index, lGroupe.Name));
+            COMETH.Data.Sortie.Gen.Data_Generation.COMETH_Data_Sortie_Generation lGeneration = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection);
+            Assert.Equal((1, "Generation"), (lGeneration.Index, lGeneration.Name));
         }
 
         [Fact]

@@ -180,7 +180,7 @@ namespace COMETH.Moteur.Projet
             IEnumerator<ICOMETH_Generation> lGeneration_iterator = m_Data_Entree_Projet.IGeneration_Iterator;
             while (lGeneration_iterator.MoveNext())
             {
-                COMETH_Data_Sortie_Generation lData_Sortie_Generation = new COMETH_Data_Sortie_Generation();
+                COMETH_Data_Sortie_Generation lData_Sortie_Generation = new COMETH_Data_Sortie_Generation { Index = lGeneration_iterator.Current.Index, Name = lGeneration_iterator.Current.Name };
                 COMETH_Generation lGeneration = new COMETH_Generation(lGeneration_iterator.Current, lData_Sortie_Generation, this);
                 m_Data_Sortie_Projet.Data_Sortie_Generation_Collection.Add(lData_Sortie_Generation);
                 lGeneration.Transfert_Data(lGeneration_iterator.Current, lVentilation_Mecanique_Collection, m_Batiment_Collection);
