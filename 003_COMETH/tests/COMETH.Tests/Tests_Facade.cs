@@ -68,9 +68,19 @@ namespace COMETH.Tests
         }
 
         [Fact]
-        public void Sorties_Du_Batiment_Du_Groupe_Et_De_La_Generation_Portent_L_Index_Et_Le_Nom_De_Leur_Entree()
+        public void Sorties_Du_Batiment_Du_Groupe_De_La_Generation_Du_Parking_Et_De_L_Onduleur_Portent_L_Index_Et_Le_Nom_De_Leur_Entree()
         {
             COMETH_Facade lFacade = new COMETH_Facade { Data_Entree_Projet = Petit_Projet.Cree() };
+            lFacade.Data_Entree_Projet.Parking_Collection.Add(new COMETH.Data.Entree.Data_Parking.COMETH_Data_Parking
+            {
+                Index = 7, Name = "Parking", Type_Parking = E_Type_Parking.INDIVIDUEL, Type_Usage = COMETH.Moteur.Gen.Parking.E_Typologie_Parking.HABITAT, Net = 1, Npl = 20, Reg = 1,
+                IsParamEclJoDefaut = true, IsParamEclHoDefaut = true, IsParamEclHdDefaut = true, IsParamEclPuisDefaut = true,
+            });
+            COMETH.Data.Entree.Pv.Data_Photovoltaique.COMETH_Data_Onduleur_PV lOnduleur = new COMETH.Data.Entree.Pv.Data_Photovoltaique.COMETH_Data_Onduleur_PV { Index = 5, Name = "Onduleur", Pac_Onduleur = 3000, Fm = 1, Rend_Onduleur = new double[,] { { 0, 0 }, { 1, 0.96 } } };
+            lOnduleur.DataCapteursPV.Add(new COMETH.Data.Entree.Pv.Data_Photovoltaique.COMETH_Data_Capteur_PV { Index = 1, Id_Ori = 4, Id_Mas = new int[0], Nb_capteurs_PV = 10, Pc = 300, RendStc = 0.2, CoefReducSolaire = 0.9, NOCT = 45, U1 = 25, U2 = 6.84, F = 1, Fr = 1, Fm = 1 });
+            COMETH.Data.Entree.Pv.Data_Photovoltaique.COMETH_Data_PV_install lPV = new COMETH.Data.Entree.Pv.Data_Photovoltaique.COMETH_Data_PV_install { Index = 3 };
+            lPV.DataOnduleurPV.Add(lOnduleur);
+            lFacade.Data_Entree_Projet.PV_install_Collection.Add(lPV);
             lFacade.Run();
 
             COMETH_Data_Sortie_Batiment lBatiment = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection);
@@ -79,6 +89,8 @@ namespace COMETH.Tests
             Assert.Equal((1, "Groupe"), (lGroupe.Index, lGroupe.Name));
             COMETH.Data.Sortie.Gen.Data_Generation.COMETH_Data_Sortie_Generation lGeneration = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection);
             Assert.Equal((1, "Generation"), (lGeneration.Index, lGeneration.Name));
+            Assert.Equal((7, "Parking"), (lFacade.Data_Sortie_Projet.Data_Sortie_Parking_Collection[0].Index, lFacade.Data_Sortie_Projet.Data_Sortie_Parking_Collection[0].Name));
+            Assert.Equal((5, "Onduleur"), (lFacade.Data_Sortie_Projet.Data_Sortie_Onduleur_Collection[0].Index, lFacade.Data_Sortie_Projet.Data_Sortie_Onduleur_Collection[0].Name));
         }
 
         [Fact]

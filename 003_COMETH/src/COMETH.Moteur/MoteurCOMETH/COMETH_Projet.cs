@@ -213,7 +213,7 @@ namespace COMETH.Moteur.Projet
                 IEnumerator<ICOMETH_Onduleur_PV> lOnduleur_iterator = lPV_install_iterator.Current.IOnduleur_PV_iterator;
                 while (lOnduleur_iterator != null && lOnduleur_iterator.MoveNext())
                 {
-                    COMETH_Data_Sortie_Onduleur lData_Sortie_Onduleur = new COMETH_Data_Sortie_Onduleur();
+                    COMETH_Data_Sortie_Onduleur lData_Sortie_Onduleur = new COMETH_Data_Sortie_Onduleur { Index = lOnduleur_iterator.Current.Index, Name = lOnduleur_iterator.Current.Name };
                     m_Data_Sortie_Projet.Data_Sortie_Onduleur_Collection.Add(lData_Sortie_Onduleur);
                     COMETH_Onduleur_PV lOnduleur = new COMETH_Onduleur_PV(lOnduleur_iterator.Current, lData_Sortie_Onduleur);
                     lPV_install.OnduleurPV_Collection.Add(lOnduleur);
@@ -230,7 +230,7 @@ namespace COMETH.Moteur.Projet
             IEnumerator<ICOMETH_Parking> lParking_iterator = m_Data_Entree_Projet.IParking_Iterator;
             while (lParking_iterator.MoveNext())
             {
-                COMETH_Data_Sortie_Parking lData_Sortie_Parking = new COMETH_Data_Sortie_Parking();
+                COMETH_Data_Sortie_Parking lData_Sortie_Parking = new COMETH_Data_Sortie_Parking { Index = lParking_iterator.Current.Index, Name = lParking_iterator.Current.Name };
                 m_Data_Sortie_Projet.Data_Sortie_Parking_Collection.Add(lData_Sortie_Parking);
                 m_Parking_Collection.Add(new COMETH_Parking(lParking_iterator.Current, lData_Sortie_Parking));
             }
