@@ -7,11 +7,12 @@ namespace RE2020.Extensions.EspaceTampon
 {
     public delegate double D_Calcul_Puissance_Fournie_Maximale(double aRdim, double aRatioCop, RT_Types_Fonctionnements_Generateur aId_Fou_gen = RT_Types_Fonctionnements_Generateur.Chauffage);
 
-    public enum RT_Emetteurs_Ecs_ou_Dissolveur { Emetteur }
+    // COMETH_Source_Amont compare Id_encl_e et Aut_eff_gen_ch / fr, que le moteur met à 1, à Emetteur et à oui
+    public enum RT_Emetteurs_Ecs_ou_Dissolveur { Emetteur = 1 }
 
     public enum RT_Fluide { Air, Eau, Sol }
 
-    public enum RT_Generateur_Autorise { oui }
+    public enum RT_Generateur_Autorise { oui = 1 }
 
     public interface ICOMETH_Data_Espace_Tampon
     {

@@ -46,7 +46,8 @@ namespace RE2020.Extensions
     public enum RT_Mois { }
     public enum RT_Oui_Non { Non, Oui }
     public enum RT_Periode_Journee { JOUR, NUIT, POINTE_MATIN, POINTE_SOIR, RT_Periode_Journee_sans_clim_Pas_de_Modif }
-    public enum RT_Source_Amont_Eau { Boucle, Boucle_Eau_Avec_Rafraichisseur, Captage, Nappe_Echangeur, Tour_Refroidissement }
+    // la boucle d'eau gérée (COMETH_Gestion_Regulation_Boucle_Eau) prend sa source Boucle_Eau_Avec_Rafraichisseur, que COMETH_Source_Amont calcule en Boucle : une seule valeur
+    public enum RT_Source_Amont_Eau { Boucle, Boucle_Eau_Avec_Rafraichisseur = Boucle, Captage, Nappe_Echangeur, Tour_Refroidissement }
     public enum RT_Type_Calcul_Rouv_Manuel { AUTRE, Hotel_Res_Secondaire_FJT_CiteU_EtbSanitaire }
     // fluide d'une source amont : COMETH_Source_Amont compare Id_Fl_Amont à RT_Fluide.Air, Eau et Sol, mêmes noms et mêmes valeurs
     public enum RT_Type_Fluide { Air, Eau, Sol }

@@ -558,7 +558,7 @@ namespace COMETH.Tests
             COMETH_Data_Gestion_Regulation_Boucle_Eau lGestion = new COMETH_Data_Gestion_Regulation_Boucle_Eau { Index = 1, Id_Bat = 1, Type_Priorite = E_Type_Priorite.Puissance, R_eff_trBE = 0.8 };
             lGestion.Generateur_Collection.Add(lPac);
             lGestion.Dist_Primaire_Chaud_Collection.Add(lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_Chaud_Collection[0]);
-            lGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Id_Fl_Amont = RT_Type_Fluide.Eau, Idamont_Eau_Type = RT_Source_Amont_Eau.Boucle_Eau_Avec_Rafraichisseur, IdTour_Refroidissement = RT_Type_Generateur_Fr.Humide });
+            lGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Id_Fl_Amont = RT_Type_Fluide.Eau, Idamont_Eau_Type = RT_Source_Amont_Eau.Boucle_Eau_Avec_Rafraichisseur, IdTour_Refroidissement = RT_Type_Generateur_Fr.Humide, Theta_Min_Boucle = 15, Theta_Max_Boucle = 25 });
             lProjet.Generation_Collection[0].Gestion_Regulation_Generation = lGestion;
 
             COMETH_Facade lFacade = Simule(lProjet);
@@ -566,6 +566,8 @@ namespace COMETH.Tests
             Assert.True(lPsys > 0);
             Assert.Equal(lPsys, lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Generateur_Collection[0].O_Q_fou_Ch.Sum(), 0);
             Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0.1 * lPsys, 0.9 * lPsys);
+            // la boucle reste entre son minimum et son maximum
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Source_Amont_Collection[0].O_Theta_Amont.Average(), 15, 25);
         }
 
         [Fact]
@@ -579,7 +581,9 @@ namespace COMETH.Tests
             COMETH_Facade lFacade = Simule(lProjet);
             var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
             double lPompe = lGeneration.Data_Sortie_Source_Amont_Collection[0].O_Waux_Am.Sum();
-            Assert.True(lPompe > 0);
+            // la pompe tourne en saison de chauffe : en janvier, pas en juillet
+            Assert.True(lGeneration.Data_Sortie_Source_Amont_Collection[0].O_Waux_Am.Take(31 * 24).Sum() > 0);
+            Assert.Equal(0, lGeneration.Data_Sortie_Source_Amont_Collection[0].O_Waux_Am.Skip(181 * 24).Take(31 * 24).Sum(), 6);
             Assert.Equal(lGeneration.Data_Sortie_Generateur_Collection[0].O_Qcons.Sum() + lPompe, lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0);
         }
 
