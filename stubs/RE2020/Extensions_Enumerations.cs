@@ -13,7 +13,7 @@ namespace RE2020.Extensions
     public enum E_Gest_Circ_2nd { }
     public enum E_Id_Fluide { }
     public enum E_Mode_Fonctionnement_Combustion { Aucun, Chauffage, ECS, Marche, Arret = Aucun }
-    public enum E_Mode_Fonctionnement_Matrice { Chauffage, ECS, Off }
+    public enum E_Mode_Fonctionnement_Matrice { Chauffage, ECS, Off, Refroidissement }
     public enum E_PEBN_EnergieCO2 { Electricité, EnR_BiogazCogénéré, Géothermie, PAC, Réseau_EnR_Cogénération_Biomasse, Réseau_EnR_Incinération, Réseau_EnR_MixRenouvelable, Solaire }
     public enum E_Raccord_Gnr { Collecteur_Aller, Raccord_Permanent }
     public enum E_Regul_Batt_Refroidissement { }

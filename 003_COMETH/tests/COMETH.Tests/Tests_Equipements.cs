@@ -110,11 +110,14 @@ namespace COMETH.Tests
             return aGenerateur;
         }
 
-        [Fact]
-        public void Generateur_Generique_Matrice_Brule_Le_Gaz_De_Sa_Matrice()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Generateur_Generique_Matrice_Consomme_L_Energie_De_Sa_Matrice(bool aFroid)
         {
-            // Une température amont, deux aval ; colonnes : 2 pleine puissance, 3 arrêt, 4 à 43 charges de 5 % en 5 % de Pn. Puissance absorbée : la puissance fournie / 0,9 (50 W à l'arrêt)
+            // Une température amont, deux aval ; colonnes : 2 pleine puissance, 3 arrêt, 4 à 43 charges de 5 % en 5 % de Pn. Puissance absorbée : la puissance fournie / 0,9 au gaz en chauffage (50 W à l'arrêt), / 3 à l'électricité en froid
             const double Pn = 10000;
+            double lRendement = aFroid ? 3 : 0.9;
             static double[,] Lignes(System.Func<double, double> aPuissance, double aArret)
             {
                 double[,] lMatrice = new double[2, 44];
@@ -125,15 +128,24 @@ namespace COMETH.Tests
                 }
                 return lMatrice;
             }
-            COMETH_Facade lFacade = Simule(Petit_Projet.Cree(false, new COMETH_Data_Generateur_Generique_Matrice
+            COMETH_Data_Generateur_Generique_Matrice lGenerateur = new COMETH_Data_Generateur_Generique_Matrice
             {
-                Index = 1, Pn_Gen = Pn, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Gaz, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage, Id_type = (E_Generateur)100,   // types 100 à 499 : combustion
-                Nb_Temp_Amont = 0, Val_Temp_Amont = new double[] { 0 }, Nb_Temp_Aval = 2, Val_Temp_Aval = new double[] { 35, 70 }, Id_com_pertes_caux = 1,
-                ValMat_Pfou = Lignes(p => p, 0), ValMat_Pabs = Lignes(p => p / 0.9, 50), ValMat_Rendement = Lignes(p => 0.9, 0), ValMat_Pthrecamont = Lignes(p => 0, 0),
+                Index = 1, Pn_Gen = Pn, Rdim = 1, Id_En_Gen = aFroid ? E_Id_En_Gen.Elec : E_Id_En_Gen.Gaz, Id_Fou_Gen = aFroid ? RT_Types_Fonctionnements_Generateur.Refroidissement : RT_Types_Fonctionnements_Generateur.Chauffage,
+                Id_type = aFroid ? default : (E_Generateur)100,   // types 100 à 499 : combustion
+                Nb_Temp_Amont = 0, Val_Temp_Amont = new double[] { 0 }, Nb_Temp_Aval = 2, Val_Temp_Aval = aFroid ? new double[] { 7, 18 } : new double[] { 35, 70 }, Id_com_pertes_caux = 1,
+                ValMat_Pfou = Lignes(p => p, 0), ValMat_Pabs = Lignes(p => p / lRendement, aFroid ? 0 : 50), ValMat_Rendement = Lignes(p => lRendement, 0), ValMat_Pthrecamont = Lignes(p => 0, 0),
                 ValMat_Pthrecamb = Lignes(p => 0.02 * p, 50), ValMat_Paux = Lignes(p => 5 + 45 * p / Pn, 5), ValMat_Pelecfou = Lignes(p => 0, 0), ValMat_Pthrecmot = Lignes(p => 0, 0),
-            }));
-            double lFourni = Sortie_Groupe(lFacade).O_Psys.Sum();
-            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_gaz.Sum(), lFourni / 0.9, 1.01 * lFourni / 0.9);
+            };
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(aFroid, aFroid ? null : lGenerateur);
+            if (aFroid) lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Generateur_Collection[1] = lGenerateur;   // à la place du climatiseur
+            COMETH_Facade lFacade = Simule(lProjet);
+            var lSortie = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Generateur_Collection[aFroid ? 1 : 0];
+            double lFourni = aFroid ? lSortie.O_Q_fou_Fr.Sum() : lSortie.O_Q_fou_Ch.Sum();
+            COMETH_Data_Sortie_Batiment lBatiment = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+            // en froid, l'électricité compte aussi les auxiliaires
+            double lCef = aFroid ? lBatiment.O_Cef_fr_electricite.Sum() - lSortie.O_Waux_Pro.Sum() : lBatiment.O_Cef_ch_gaz.Sum();
+            Assert.True(lFourni > 0);
+            Assert.InRange(lCef, lFourni / lRendement, 1.01 * lFourni / lRendement);
         }
 
         [Fact]

@@ -712,6 +712,7 @@ namespace COMETH.Moteur.Gen.Generateur
 		public double Run_Fr(double aQreq, double aTheta_aval, double aRat_puiDispo)
 		{
 			Init_Variables();
+			m_Id_a_fonctionne = E_Mode_Fonctionnement_Matrice.Refroidissement;	// le repérage du point de fonctionnement le remet à Off sans besoin
 			Pre_Calculs_Communs_Tous_Postes(aQreq, aTheta_aval, aRat_puiDispo);
 			Calcul_Differencies_Par_Poste_Refroidissement();
 			m_Phi_Rejet = m_Q_cons + m_Q_fou;
