@@ -151,6 +151,28 @@ namespace COMETH.Tests
         [Fact]
         public void Ballon_Electrique_D_Une_Generation_ECS_En_Cascade_Fournit_Le_Besoin()
         {
+            COMETH_Facade lFacade = Simule(Projet_Ballon_Electrique());
+            var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[1].Data_Sortie_Gestion_Regulation_Generation;
+            double lBesoin = lGeneration.O_Q_req_Ecs_Tot_SR.Sum();
+            Assert.True(lBesoin > 0);
+            Assert.Equal(lBesoin, lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs.Sum(), 0);
+            // Électricité de la résistance : le besoin et les pertes du ballon, sous le service ECS
+            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum(), lBesoin, 2 * lBesoin);
+        }
+
+        [Fact]
+        public void Ballon_Electrique_Dans_Le_Volume_Chauffe_Abaisse_Le_Besoin_De_Chauffage()
+        {
+            // la génération ECS n'a pas de distribution de chauffage : ses pertes vont au groupe que sert sa distribution ECS
+            COMETH_Data_Projet lDans_Le_Volume = Projet_Ballon_Electrique();
+            lDans_Le_Volume.Generation_Collection[1].Gestion_Regulation_Generation.Pos_Gen = 1;
+            double lHors_Volume = Sortie_Groupe(Simule(Projet_Ballon_Electrique())).O_Psys.Sum();
+            Assert.InRange(Sortie_Groupe(Simule(lDans_Le_Volume)).O_Psys.Sum(), 0.5 * lHors_Volume, 0.98 * lHors_Volume);
+        }
+
+        // Petit projet et sa génération ECS en cascade : un ballon électrique
+        static COMETH_Data_Projet Projet_Ballon_Electrique()
+        {
             COMETH_Data_Projet lProjet = Petit_Projet.Cree();
             // Ballon de 200 L (4 zones, eau froide en bas, puisage en haut), thermostat à 60 °C, résistance de 2 kW
             double[] lV_z = { 0.05, 0.05, 0.05, 0.05 };
@@ -162,14 +184,7 @@ namespace COMETH.Tests
             lResistance.Echangeur_Ballon.UA_hx_Vtot = 1000;
             lAssemblage.Assemblage_Echangeur_Generateur_Ballon_Collection.Add(lResistance);
             Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_BaseSeule { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000, Assemblage_Ballon = lAssemblage }, true, 10);
-
-            COMETH_Facade lFacade = Simule(lProjet);
-            var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[1].Data_Sortie_Gestion_Regulation_Generation;
-            double lBesoin = lGeneration.O_Q_req_Ecs_Tot_SR.Sum();
-            Assert.True(lBesoin > 0);
-            Assert.Equal(lBesoin, lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs.Sum(), 0);
-            // Électricité de la résistance : le besoin et les pertes du ballon, sous le service ECS
-            Assert.InRange(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum(), lBesoin, 2 * lBesoin);
+            return lProjet;
         }
 
         [Fact]

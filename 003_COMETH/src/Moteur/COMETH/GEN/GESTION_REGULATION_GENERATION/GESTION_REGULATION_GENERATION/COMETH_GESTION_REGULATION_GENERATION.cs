@@ -184,10 +184,13 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
             Calcul_Ratio_Repartition_Surfaciques();
 
-            // Part de chaque groupe dans les pertes de la génération : sa part de la surface desservie en chauffage
+            // Part de chaque groupe dans les pertes de la génération : sa part de la surface desservie en chauffage, à défaut en ECS
             foreach (int lGr in m_List_Gr) m_Rat_Surf_Gen[lGr] = 0.0;
             foreach (RE2020.Extensions.Distribution_Intergroupe_Chaud.IMoteur_Distribution_Intergroupe_Chaud lDist in m_Dist_Primaire_Chaud_Collection)
                 foreach (int lGr in lDist.List_Gr) m_Rat_Surf_Gen[lGr] += m_Rat_Surf_Dess_Ch[lDist.Index] * ((RE2020.Extensions.Distribution_Intergroupe.IMoteur_Gestion_Regulation_Intergroupe)lDist.Ges_Reg_Primaire_Chaud).Rat_Surf_Gr[lGr];
+            if (m_Dist_Primaire_Chaud_Collection.Count == 0)
+                foreach (RE2020.Extensions.Distribution_Intergroupe_ECS.IMoteur_Distribution_Intergroupe_ECS lDist in m_Dist_Primaire_ECS_Collection)
+                    foreach (KeyValuePair<int, double> lGr in lDist.Rat_Surf_Gr_Ecs) m_Rat_Surf_Gen[lGr.Key] += m_Rat_Surf_Dess_Ecs[lDist.Index] * lGr.Value;
 
             foreach (int set in m_List_Gr_Ch)
             {
