@@ -93,6 +93,7 @@ def test_rt_option_S_sauvegarde():
 
 def test_rt_sans_entree_erreur():
     d = tempfile.mkdtemp()
+    open(os.path.join(d, 'Sortie_ThBCE.xml'), 'w').write('<Sortie/>')  # sortie d'un calcul précédent
     log = os.path.join(d, 'logrt.txt')
     code = lancer(RT, [d, '0', '0'], d, 'Moteur RT', lambda: os.path.exists(log))
     assert code == 1, code

@@ -346,7 +346,7 @@ namespace MoteurRT
             // - code erreur à 0
             // - le fichier xml de sortie a été crée
 
-            if (Environment.ExitCode == 0 || File.Exists(filename + "\\Sortie_ThBCE.xml")) {
+            if (Environment.ExitCode == 0 && (OptionSauvegarde || File.Exists(filename + "\\Sortie_ThBCE.xml"))) {
 
                 Environment.ExitCode = 0;
 
