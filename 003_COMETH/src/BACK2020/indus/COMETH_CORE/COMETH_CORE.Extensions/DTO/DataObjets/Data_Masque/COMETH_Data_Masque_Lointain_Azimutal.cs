@@ -51,6 +51,8 @@ namespace COMETH.Data.Entree.Eex.Data_Masque
 
                 if (this.Id_Ori != lMasque.Id_Ori)
                     return false;
+                if (this.Az.Length != lMasque.Az.Length || this.Gamma.Length != lMasque.Gamma.Length)
+                    return false;
                 for (int i = 0; i < this.Az.Length; ++i)
                 {
                     if (this.Az[i] != lMasque.Az[i])
