@@ -209,7 +209,7 @@ namespace COMETH.Moteur.Bat
                 }
                 
 
-                if (Us == E_Jour_Nuit.NUIT || Us == E_Jour_Nuit.JOUR_NUIT)
+                if (Us == E_Jour_Nuit.NUIT || (Us == E_Jour_Nuit.JOUR_NUIT && (Cadenceur.Heure_Legal.Valeur <= 6 || Cadenceur.Heure_Legal.Valeur > 22)))
                     Calcul_Debit_Nuit();
                 else if (Us == E_Jour_Nuit.JOUR || Us == E_Jour_Nuit.JOUR_NUIT)
                     Calcul_Debit_Jour();
