@@ -203,6 +203,7 @@ namespace COMETH.Moteur.Sto.Echangeur_Ballon
         {
             // Récupération du temps de fonctionnement du générateur seul pour le compte rendu
             m_t_puisage = at_circulateur;
+            ForceArretPuisage = false;
 
             //Calcul du débit au primaire
             if (!Is_Circ_Vitesse_Variable)
