@@ -130,7 +130,7 @@ namespace COMETH.Moteur.Sto.Echangeur_Ballon
                 h_haut_z = aVz[i] / aVtot + h_bas_z;
                 if ((h_bas_ech_rel < h_haut_z) && (h_haut_ech_rel >= h_bas_z))
                 {
-                    mUA_ech_zone[i] = UAech / (h_haut_ech_rel - h_bas_ech_rel) * Math.Min(aVz[i] / aVtot, Math.Min(h_haut_z - h_bas_ech_rel, h_haut_ech_rel - h_bas_z));
+                    mUA_ech_zone[i] = UAech / (h_haut_ech_rel - h_bas_ech_rel) * Math.Min(Math.Min(aVz[i] / aVtot, h_haut_ech_rel - h_bas_ech_rel), Math.Min(h_haut_z - h_bas_ech_rel, h_haut_ech_rel - h_bas_z));
                 }
 
                 if ((h_bas_ech_rel >= h_bas_z) && (h_bas_ech_rel < h_haut_z)) z_ech_bas = i;
