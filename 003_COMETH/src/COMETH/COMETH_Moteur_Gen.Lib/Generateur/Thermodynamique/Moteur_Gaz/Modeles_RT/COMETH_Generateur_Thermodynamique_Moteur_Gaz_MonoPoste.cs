@@ -288,7 +288,8 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT
             m_Q_fou = this.Data.Rdim * m_Pfou_LR;
             m_Q_rest = this.Data.Rdim * (Qreqact - m_Pfou_LR);
             m_Q_cons = this.Data.Rdim * m_Pgaz_Cons_LR;
-            m_Eta_eff = m_Q_fou / m_Q_cons;
+            if (m_Q_cons == 0) m_Eta_eff = 0;
+            else m_Eta_eff = m_Q_fou / m_Q_cons;
             m_Pmax = m_Pfou_pc;
             m_Phi_Rejet = (m_Pgaz_Cons_LR + m_Pfou_LR) * this.Data.Rdim;
             Calcul_Rat_Fonct_ECS();
