@@ -41,7 +41,7 @@ namespace COMETH.Moteur.Bat.Lineaire
             Cadenceur.OnNewHour += COMETH_Lineaire_OnNewHour;
 
             #region Choix du type de Flux_vc enveloppe Care
-            if (!aILineaire.Is_Detail_Calcul)
+            if (aILineaire.Is_Detail_Calcul)
                 Calcul_Flux_sh_vc = Calcul_Flux_sh_vc_Detaille;
             else
                 Calcul_Flux_sh_vc = Calcul_Flux_sh_vc_Simplifie;    
