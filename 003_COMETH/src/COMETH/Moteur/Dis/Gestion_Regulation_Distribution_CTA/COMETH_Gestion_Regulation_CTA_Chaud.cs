@@ -113,7 +113,7 @@ namespace COMETH.Moteur.Dis.Gestion_Regulation_Distribution_CTA
                     m_Theta_Depart_2nd = System.Math.Max(m_ventilation_mecanique.T_air_int_moy + m_Delta_Theta_Em, m_Theta_Dep_2nd_Ch_Min);
                 if (Climat.Theta_ext.Valeur <= Climat.Temp_Base.Valeur)
                     m_Theta_Depart_2nd = m_Theta_Dep_Dim;
-                if (Climat.Theta_ext.Valeur > Climat.Temp_Base.Valeur && Climat.Theta_ext.Valeur < 15)
+                if (Climat.Theta_ext.Valeur > Climat.Temp_Base.Valeur && Climat.Theta_ext.Valeur < m_Theta_Ext_Reg_Sup)
                     m_Theta_Depart_2nd = System.Math.Max(m_ventilation_mecanique.T_air_int_moy + m_Delta_Theta_Em
                                 , m_Theta_Dep_Dim + (m_Theta_Dep_2nd_Ch_Min - m_Theta_Dep_Dim) * (Climat.Theta_ext.Valeur - Climat.Temp_Base.Valeur) / (m_Theta_Ext_Reg_Sup - Climat.Temp_Base.Valeur));
             }
