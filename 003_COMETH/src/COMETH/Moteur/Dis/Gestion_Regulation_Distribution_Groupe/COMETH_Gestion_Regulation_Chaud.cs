@@ -71,7 +71,7 @@ namespace COMETH.Moteur.Dis.Gestion_Regulation_Distribution_Groupe
 
                 if (Climat.Theta_ext.Valeur >= m_Theta_Ext_Reg_Sup) m_Theta_Depart_2nd = Math.Max(m_Groupe.Temp_air_moy + m_Delta_Theta_Em, m_Theta_Dep_2nd_Ch_Min);
                 if (Climat.Theta_ext.Valeur <= Climat.Temp_Base.Valeur) m_Theta_Depart_2nd = Theta_Dep_Dim;
-                if (Climat.Theta_ext.Valeur > Climat.Temp_Base.Valeur && Climat.Theta_ext.Valeur < 15) m_Theta_Depart_2nd = Math.Max(m_Groupe.Temp_air_moy + m_Delta_Theta_Em, Theta_Dep_Dim + (m_Theta_Dep_2nd_Ch_Min - Theta_Dep_Dim) * (Climat.Theta_ext.Valeur - Climat.Temp_Base.Valeur) / (m_Theta_Ext_Reg_Sup - Climat.Temp_Base.Valeur));
+                if (Climat.Theta_ext.Valeur > Climat.Temp_Base.Valeur && Climat.Theta_ext.Valeur < m_Theta_Ext_Reg_Sup) m_Theta_Depart_2nd = Math.Max(m_Groupe.Temp_air_moy + m_Delta_Theta_Em, Theta_Dep_Dim + (m_Theta_Dep_2nd_Ch_Min - Theta_Dep_Dim) * (Climat.Theta_ext.Valeur - Climat.Temp_Base.Valeur) / (m_Theta_Ext_Reg_Sup - Climat.Temp_Base.Valeur));
             }
 
         }
