@@ -31,7 +31,6 @@ namespace COMETH.Moteur.Gen.Generateur
         {
            m_Data_Sortie_Generateur = aDataSortieGenerateur_Tour_Refroidissement;
            this.Cadenceur.OnNewHour += base.COMETH_Generateur_OnNewHour;
-           m_Data_Sortie_Generateur = new COMETH_Data_Sortie_Generateur();
      
            m_Idraccord_Gnr           = aIdraccord_Gnr;
            m_Source_Amont_Boucle_Eau = aSource_Amont_Tour_Refroidissement;
