@@ -64,7 +64,7 @@ namespace COMETH.Moteur.Gen.Generateur
 
            m_Q_cons = m_Q_fou + m_Q_ss;
 
-           Q_Cef_Ch[this.Id_En_Gen] += m_Q_cons;
+           Q_Cef_Ch[this.Id_En_Gen] = m_Q_cons;
 
            m_Eta_eff = m_Q_fou/Q_Cef_Ch[this.Id_En_Gen];
 
@@ -93,7 +93,7 @@ namespace COMETH.Moteur.Gen.Generateur
 
            m_Q_cons = m_Q_fou + m_Q_ss;
 
-           Q_Cef_Ecs[this.Id_En_Gen] += m_Q_cons;
+           Q_Cef_Ecs[this.Id_En_Gen] = m_Q_cons;
 
            m_Eta_eff = m_Q_fou/Q_Cef_Ecs[this.Id_En_Gen];
 
