@@ -54,7 +54,7 @@ namespace COMETH.Moteur.Gen.Generateur
 
             m_Q_req_eff = aQreq / this.Data.Rdim;
 
-            m_Qfouact = Math.Min(m_Q_req_eff, this.m_Pn_Gen);
+            m_Qfouact = Math.Min(m_Q_req_eff, this.m_Pn_Gen * aRat_puiDispo);
 
             m_Q_fou = this.Data.Rdim * m_Qfouact;
 
