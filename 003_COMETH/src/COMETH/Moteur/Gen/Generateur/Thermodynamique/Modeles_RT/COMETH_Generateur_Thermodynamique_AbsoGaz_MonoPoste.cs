@@ -406,7 +406,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT
             }
             else
             {
-                m_Taux_Charge = m_Pfou_LR/(aRat_puiDispo* m_Pfou_pc);
+                m_Taux_Charge = Math.Min(Qreqact, aRat_puiDispo * m_Pfou_pc)/(aRat_puiDispo* m_Pfou_pc);
                 m_Pmax = aRat_puiDispo* m_Pfou_pc;
             }
 
