@@ -64,7 +64,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
                         #region Calcul du nombre d'utilisation du générateur si celui ci est utilisé en assemblage
 
-                        if (m_Nb_Assemblage_Generateurs_Base_Appoint.ContainsKey(lGen)) lRat_uti = m_Nb_Assemblage_Generateurs_Base_Appoint[lGen];
+                        lRat_uti = Ratio_Utilisation_Generateur(lGen);
 
                         #endregion
 
@@ -75,7 +75,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                         //On prend en compte la puissance Ecs dans la puissance total quand le ballon placé en amont du générateur est extérieur aux systèmes
                         ((IMoteur_Service_ECS)lGen).Run_Ecs(lQ_req_Tot_Loc / lRat_uti, m_Theta_Aval_Ecs, lratio);
                         lqrest = lGen.Qrest * lRat_uti;
-                        lQ_req_Tot_Loc = lqrest * lRat_uti;
+                        lQ_req_Tot_Loc = lqrest;
 
                         ((IMoteur_Service_ECS)lGen).Q_Cef_Ecs.Multiply(lRat_uti);
                         m_Phi_Vc_Tot += lGen.Phi_vc * lRat_uti;
@@ -154,7 +154,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
                         #region Calcul du nombre d'utilisation du générateur si celui ci est utilisé en assemblage
 
-                        if (m_Nb_Assemblage_Generateurs_Base_Appoint.ContainsKey(lGen)) lRat_uti = m_Nb_Assemblage_Generateurs_Base_Appoint[lGen];
+                        lRat_uti = Ratio_Utilisation_Generateur(lGen);
 
                         #endregion
 
@@ -165,7 +165,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                         //On prend en compte la puissance Ecs dans la puissance total quand le ballon placé en amont du générateur est extérieur aux systèmes
                         ((IMoteur_Service_ECS)lGen).Run_Ecs(lQ_req_Tot_Loc / lRat_uti, m_Theta_Aval_Ecs, lratio);
                         lqrest = lGen.Qrest * lRat_uti;
-                        lQ_req_Tot_Loc = lqrest * lRat_uti;
+                        lQ_req_Tot_Loc = lqrest;
 
                         ((IMoteur_Service_ECS)lGen).Q_Cef_Ecs.Multiply(lRat_uti);
                         m_Phi_Vc_Tot += lGen.Phi_vc * lRat_uti;
@@ -567,7 +567,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                                     }
                                 }
                             }
-                            else
+                            else if (lHeliopac_geopac == m_t5_HELIOPAC_Geopacsystem_Collection.First() && !m_t5_HELIOPAC_Geopacsystem_Collection.Any(lH => lGen.Id_Parent_Production_Stockage == lH.Data.Index))
                             {
                                 ((IMoteur_Service_ECS)lGen).Q_Cef_Ecs.Multiply(lNb_Assemblage_Generateurs_Base_Appoint);
                                 m_Q_Cef_Gen.Add(E_Fonction_Generateur.ECS, ((IMoteur_Service_ECS)lGen).Q_Cef_Ecs);
