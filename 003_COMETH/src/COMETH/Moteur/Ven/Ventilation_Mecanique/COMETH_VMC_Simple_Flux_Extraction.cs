@@ -226,7 +226,8 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 lNumerateur += lVentil_Specifique_Repris.Temp_Int * lVentil_Specifique_Repris.Rho_Int * lVentil_Specifique_Repris.Qv_rep_cond;
                 lDenominateur += lVentil_Specifique_Repris.Rho_Int * lVentil_Specifique_Repris.Qv_rep_cond;
             }
-            m_T_air_int_moy = lNumerateur / lDenominateur;
+            if (lDenominateur != 0)
+                m_T_air_int_moy = lNumerateur / lDenominateur;
             return m_T_air_int_moy;
         }
         #endregion
