@@ -40,7 +40,7 @@ namespace COMETH.Moteur.Bat.Paroi_Opaque
             double surface_Parois_par_type = 0.0;
             foreach (IMoteur_Paroi_Opaque cm_Paroi in this)
             {
-                if(cm_Paroi.Data.Beta >= 60.0)
+                if(cm_Paroi.Data.Beta > 90.0)
                     surface_Parois_par_type += cm_Paroi.Data.Ak;
             }
             return surface_Parois_par_type;
