@@ -14,6 +14,7 @@ namespace COMETH.Moteur.Bat.Zone
         #endregion
         public double Calcul_Surface_Parois_Dep_Zones()
         {
+            m_AT = 0.0;
             foreach (COMETH_Zone cm_Z in this)
             {                
                 m_AT = m_AT + cm_Z.O_AT_z;
