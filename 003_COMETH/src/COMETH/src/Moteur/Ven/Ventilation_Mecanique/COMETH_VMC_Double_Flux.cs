@@ -371,7 +371,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                     numer += item.Temp_Int * item.Rho_Int * item.Qv_rep_cond;
                     denom += item.Rho_Int * item.Qv_rep_cond;
                 }
-                return numer / denom;
+                return denom != 0 ? numer / denom : m_T_air_int_moy;
             }
         }
 
@@ -661,7 +661,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 {
                     if (item2.Index == item.Index_Groupe)
                     {
-                        is_reliee_clim = ((COMETH_Groupe)item2).Is_climatise;
+                        is_reliee_clim = is_reliee_clim || (((COMETH_Groupe)item2).Is_climatise && !((COMETH_Groupe)item2).Is_climfictive);
                         PresenceClimFictive = ((COMETH_Groupe)item2).Is_climfictive;
                     }
                 }
@@ -672,7 +672,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 {
                     if (item2.Index == item.Index_Groupe)
                     {
-                        is_reliee_clim = ((COMETH_Groupe)item2).Is_climatise;
+                        is_reliee_clim = is_reliee_clim || (((COMETH_Groupe)item2).Is_climatise && !((COMETH_Groupe)item2).Is_climfictive);
                         PresenceClimFictive = ((COMETH_Groupe)item2).Is_climfictive;
                     }
                 }
@@ -689,7 +689,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 {
                     if (Check_IsRelieClim())
                     {
-                        if (!PresenceClimFictive) throw new SimulationException("Ventilation_Mecanique (index:" + Index.ToString() + ", nom:" + Name + "): une centrale de ventilation disposant d'une fonction de rafraichissement adiabatique (humidificateur d'été) ne peut pas être reliée à un groupe climatisé.");
+                        throw new SimulationException("Ventilation_Mecanique (index:" + Index.ToString() + ", nom:" + Name + "): une centrale de ventilation disposant d'une fonction de rafraichissement adiabatique (humidificateur d'été) ne peut pas être reliée à un groupe climatisé.");
                     }
                 }
             }
@@ -806,7 +806,8 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 numer += item.Temp_Int * item.Rho_Int * item.Qv_rep_cond;
                 denom += item.Rho_Int * item.Qv_rep_cond;
             }
-            m_T_air_int_moy = numer / denom;
+            if (denom != 0)
+                m_T_air_int_moy = numer / denom;
         }
 
         #endregion Méthodes COMETH_System
@@ -868,7 +869,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             m_Data_Ventilation_Mecanique_sortie.T_souf_1[h] = Theta_souf_1;
             m_Data_Ventilation_Mecanique_sortie.T_souf_2[h] = Theta_souf_2;
 
-            m_H_vent = Math.Abs(m_Ventilateur_Soufflage.Ventil_Specifique_Soufflage_Collection[0].Qv_souf_cond) * m_Ca * (1 - m_Echangeur.Epsilon);
+            m_H_vent = m_Ventilateur_Soufflage.Ventil_Specifique_Soufflage_Collection.Count > 0 ? Math.Abs(m_Ventilateur_Soufflage.Ventil_Specifique_Soufflage_Collection[0].Qv_souf_cond) * m_Ca * (1 - m_Echangeur.Epsilon) : 0;
         }
 
         private double Calcul_T_Puits_Climatique()
