@@ -39,9 +39,9 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             return base.Calcul_Conso_System();
         }
 
-        private void Calcul_T_mel() => m_T_souf_mel = (base.T_air_out() * (m_Qm_souf_cond - m_Qm_air_neuf) + m_T_AN * m_Qm_air_neuf) / m_Qm_souf_cond;
+        private void Calcul_T_mel() => m_T_souf_mel = m_Qm_souf_cond == 0 ? base.T_air_out() : (base.T_air_out() * (m_Qm_souf_cond - m_Qm_air_neuf) + m_T_AN * m_Qm_air_neuf) / m_Qm_souf_cond;
 
-        private void Calcul_W_mel() => m_W_mel = ((Climat.Wesite.Valeur * m_Qm_air_neuf) + (m_Systeme.W_air_out() * (m_Qm_souf_cond - m_Qm_air_neuf))) / m_Qm_souf_cond;
+        private void Calcul_W_mel() => m_W_mel = m_Qm_souf_cond == 0 ? m_Systeme.W_air_out() : ((Climat.Wesite.Valeur * m_Qm_air_neuf) + (m_Systeme.W_air_out() * (m_Qm_souf_cond - m_Qm_air_neuf))) / m_Qm_souf_cond;
 
         public override double T_air_in_Prev_Comp() => base.T_air_out();
 
