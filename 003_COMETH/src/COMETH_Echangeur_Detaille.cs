@@ -61,7 +61,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             }
             
             m_T_souf_echangeur = m_T_AN + m_Epsilon * (base.T_air_out() - m_T_AN) * C_min_glob / m_C_air_neuf;
-            m_T_Air_Extrait = base.T_air_out() - m_Epsilon * (base.T_air_out() - m_T_AN) * C_min_glob / m_C_air_neuf;
+            m_T_Air_Extrait = base.T_air_out() - m_Epsilon * (base.T_air_out() - m_T_AN) * C_min_glob / Math.Abs(m_C_air_repris_rejete);
 
         }
         public double Calcul_Epsilon_Echangeur_Contre_Courant(double aNUT, double aC)
