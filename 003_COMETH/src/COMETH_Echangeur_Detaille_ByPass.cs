@@ -70,7 +70,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 EpsPrim2_All = Epsilon_ByPass();
             }
             m_T_souf_echangeur = m_T_AN + EpsPrim2_All * (base.T_air_out() - m_T_AN) * C_min_glob / m_C_air_neuf;
-            m_T_Air_Extrait = base.T_air_out() - EpsPrim2_All * (base.T_air_out() - m_T_AN) * C_min_glob / m_C_air_neuf;
+            m_T_Air_Extrait = base.T_air_out() - EpsPrim2_All * (base.T_air_out() - m_T_AN) * C_min_glob / Math.Abs(m_C_air_repris_rejete);
         }
 
         public double Calcul_Epsilon_Echangeur_Contre_Courant(double aNUT, double aC)
