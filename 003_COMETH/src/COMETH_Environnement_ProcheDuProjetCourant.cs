@@ -591,6 +591,7 @@ namespace COMETH.Moteur.Eex.Meteo
         {
             double tmp_FfDir = 1.0, tmp_FfDiff = 1.0;
             this.m_Isr_Paroi_Espace_Tampon = 0.0;
+            this.m_Etp_Paroi_Espace_Tampon = 0.0;
             foreach (COMETH.Moteur.Bat.Espace_Tampon.COMETH_Paroi_Ext_Espace_Tampon ljog in this.m_Paroi_Ext_Espace_Tampon_Collection)
             {
                 tmp_FfDir = 1.0;
