@@ -109,9 +109,12 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.DoubleService
             m_Rat_Fonct_ECS = m_Poste_Utilise_En_Dernier.R_fonctecs;
             m_Phi_Rejet = m_Poste_Utilise_En_Dernier.Phi_Rejet;
             int T_Simulation = Cadenceur.T_Simul.Valeur;
-            m_Data_Sortie_Generateur.O_Q_fou_Ecs[T_Simulation] = m_Q_fou;
-            m_Data_Sortie_Generateur.O_Taux_Charge_Ecs[T_Simulation] = m_Taux_Charge;
-            m_Data_Sortie_Generateur.O_Q_Cef[T_Simulation].Add(E_Fonction_Generateur.ECS, Q_Cef_Ecs);
+            if (m_Poste_Utilise_En_Dernier == m_Generateur_Thermo_Ecs)
+            {
+                m_Data_Sortie_Generateur.O_Q_fou_Ecs[T_Simulation] = m_Q_fou;
+                m_Data_Sortie_Generateur.O_Taux_Charge_Ecs[T_Simulation] = m_Taux_Charge;
+                m_Data_Sortie_Generateur.O_Q_Cef[T_Simulation].Add(E_Fonction_Generateur.ECS, Q_Cef_Ecs);
+            }
         }
 
         public override void Init_Variables()
