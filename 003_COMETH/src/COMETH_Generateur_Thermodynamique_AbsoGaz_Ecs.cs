@@ -109,7 +109,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Ecs
             else
             {
                 m_Pfou_LR = Math.Min(Qreqact, aRat_puiDispo * m_Pfou_pc);
-                m_LR = m_Pfou_LR / (aRat_puiDispo * m_Pfou_pc);
+                m_LR = (aRat_puiDispo * m_Pfou_pc) == 0 ? 0 : m_Pfou_LR / (aRat_puiDispo * m_Pfou_pc);
                 m_Pgaz_LR = m_Pfou_LR / m_GUE_pc;        // même formule qi Calcul_Puissance_Absorbee_Charge_Partielle (m_Pgazma = 0) 
 
                 m_Pgazma = 0;
@@ -118,7 +118,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.Ecs
 
                 m_Pgaz_Cons_LR = m_Pgaz_LR + m_Pgazma;
 
-                m_GUE_LR = m_Pfou_LR / m_Pgaz_Cons_LR;
+                m_GUE_LR = m_Pgaz_Cons_LR == 0 ? 0 : m_Pfou_LR / m_Pgaz_Cons_LR;
                 if (m_Pfou_pc == 0)
                 {
                     m_Taux_Charge = 0;
