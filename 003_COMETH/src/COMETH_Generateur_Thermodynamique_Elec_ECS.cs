@@ -134,7 +134,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT.ECS
         internal override void Calcul_Rat_Fonct_ECS()
         {
             m_Pmax = m_Pfou_pc;
-            m_Rat_Fonct_ECS = m_Q_fou / m_Pmax;
+            m_Rat_Fonct_ECS = (m_Pmax != 0) ? m_Q_fou / m_Pmax : 0.0;
         }
 
         #endregion
