@@ -49,7 +49,7 @@ namespace COMETH.Moteur.Gen
 
         public RT_Consommations_Energies Q_Cef_Fr { get; set; }
 
-        public RT_Types_Fonctionnements_Generateur Id_Fou_Gen => RT_Types_Fonctionnements_Generateur.REFROIDISSEMENT;
+        public RT_Types_Fonctionnements_Generateur Id_Fou_Gen => RT_Types_Fonctionnements_Generateur.Refroidissement;
 
         // Membres de IMoteur_Generateur / IMoteur_Service_Refroidissement non utilises pour l'interaction :
         // COMETH_Source_Amont traite COMETH_Interaction_Source_Amont a part (cf. tests "is COMETH_Interaction_Source_Amont")
