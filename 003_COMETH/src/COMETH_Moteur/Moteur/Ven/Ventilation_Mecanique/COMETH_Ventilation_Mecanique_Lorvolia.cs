@@ -2486,7 +2486,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 
                     Theta_souf_bouches = Theta_souf_bouches / Qm_souf_cond_tot_recalc;
                     Theta_souf_bouches = Math.Min(Theta_souf_bouches, Theta_souf_nom_froid);
-                    Qdouble_surg_souf_inter = (Cpa + Cpv * W_souf_2_recalc) * Qm_souf_spec_tot_recalc * (Theta_souf_bouches - Theta_Groupe()) + P_ZN_h;
+                    Qdouble_surg_souf_inter = (Cpa + Cpv * W_souf_2_recalc) * Qm_souf_spec_tot_recalc * (Theta_souf_bouches - Theta_Groupe()) - P_ZN_h;
                     Tau_surg_CH_FR_inter = Sum_Qsys_fr / Qdouble_surg_souf_inter;
 
                     if (Tau_surg_CH_FR_inter > 1)
@@ -2574,7 +2574,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             if (m_Aut_ch == 1 && Sum_Qsys_ch > 0)
             {
                 Theta_souf_CH_FR = Math.Min(60, Theta_air_souffle_tot_recalc);
-                if (Theta_souf_CH_FR > 60)
+                if (Theta_air_souffle_tot_recalc > 60)
                     m_Nbsousdim_DAV_Ch = m_Nbsousdim_DAV_Ch_h_1 + 1;
                 else
                     m_Nbsousdim_DAV_Ch = 0;
