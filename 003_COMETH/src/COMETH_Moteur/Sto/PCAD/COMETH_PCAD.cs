@@ -389,6 +389,15 @@ namespace COMETH.Moteur.Sto.PCAD
             }
             else
             {
+                double S_Gr_Ch = 0;
+                foreach (var ballon in m_Ballon_Decentralise_PCAD_Collection)
+                    foreach (var dist in ballon.Distribution_Intergroupe_Chaud_Collection)
+                        S_Gr_Ch += dist.Ges_Reg_Primaire_Chaud.Adess;
+
+                foreach (var ballon in m_Ballon_Decentralise_PCAD_Collection)
+                    foreach (var dist in ballon.Distribution_Intergroupe_Chaud_Collection)
+                        m_Rat_Bes_Gen_Ch[dist.Index] = dist.Ges_Reg_Primaire_Chaud.Adess / S_Gr_Ch;
+
                 foreach (var gr in m_List_Gr_Chaud)
                     m_Rat_Bes_Gr_Ch_PCAD[gr] = m_Rat_Surf_Gr_Ch_PCAD[gr];
             }
