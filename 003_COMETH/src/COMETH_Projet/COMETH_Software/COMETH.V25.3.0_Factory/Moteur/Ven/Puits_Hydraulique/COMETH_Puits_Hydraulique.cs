@@ -184,6 +184,15 @@ namespace COMETH.Moteur.Ven.Puits_Hydraulique
                     is_survent_Puits_active = 1 - aut_ch;
                 }
             }
+            else // le systeme ne tourne pas : le puits est a l'arret
+            {
+                m_Q_PH = 0.0;
+                W_PH_elec = 0.0;
+                E_batt_h = 0.0;
+                is_survent_Puits_active = 0;
+                Theta_eau_in_PH = Theta_G;
+                Theta_eau_out_PH = Theta_G;
+            }
         }
 
         private void Injecte_Data_Sortie(object sender, EventArgs e)
