@@ -114,7 +114,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
             var w_sat = w_sat_ini * m_Rendement_Humidificateur_Ete;
 
             if (w_sat < w_bis)
-                w_sat = w_bis;
+                w_bis = w_sat;
             if (w_sat < m_Systeme.W_air_out())
                 w_bis = m_Systeme.W_air_out();
 
