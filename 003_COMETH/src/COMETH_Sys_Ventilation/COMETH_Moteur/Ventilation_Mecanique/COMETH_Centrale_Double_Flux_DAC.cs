@@ -101,8 +101,8 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 {
                     if (lGroupe.Index == lVentil.Index_Groupe)
                     {
-                        lIs_Reliee_Clim = ((COMETH_Groupe)lGroupe).Is_climatise;
-                        lPresenceClimFictive = ((COMETH_Groupe)lGroupe).Is_climfictive;
+                        lIs_Reliee_Clim |= ((COMETH_Groupe)lGroupe).Is_climatise && !((COMETH_Groupe)lGroupe).Is_climfictive;
+                        lPresenceClimFictive |= ((COMETH_Groupe)lGroupe).Is_climfictive;
                     }
                 }
             }
@@ -112,12 +112,12 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 {
                     if (lGroupe.Index == lVentil.Index_Groupe)
                     {
-                        lIs_Reliee_Clim = ((COMETH_Groupe)lGroupe).Is_climatise;
-                        lPresenceClimFictive = ((COMETH_Groupe)lGroupe).Is_climfictive;
+                        lIs_Reliee_Clim |= ((COMETH_Groupe)lGroupe).Is_climatise && !((COMETH_Groupe)lGroupe).Is_climfictive;
+                        lPresenceClimFictive |= ((COMETH_Groupe)lGroupe).Is_climfictive;
                     }
                 }
             }
-            if (lIs_Reliee_Clim && !lPresenceClimFictive)
+            if (lIs_Reliee_Clim)
                 throw new SimulationException("Ventilation_Mecanique (index:" + Index.ToString() + ", nom:" + Name + "): une centrale de ventilation disposant d'une fonction de rafraichissement adiabatique (humidificateur d'été) ne peut pas être reliée à un groupe climatisé.");
         }
 
