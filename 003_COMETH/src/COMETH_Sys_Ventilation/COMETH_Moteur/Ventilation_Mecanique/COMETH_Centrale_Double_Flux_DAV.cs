@@ -262,7 +262,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                     Numerateur += vent.Temp_Int * vent.Rho_Int * vent.Qv_rep_cond;
                     Denominateur += vent.Rho_Int * vent.Qv_rep_cond;
                 }
-                return Numerateur / Denominateur;
+                return Denominateur != 0 ? Numerateur / Denominateur : m_T_Air_Int;
             }
         }
         public override double Taux_AN
@@ -599,7 +599,8 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 Numerateur += vent.Temp_Int * vent.Rho_Int * vent.Qv_rep_cond;
                 Denominateur += vent.Rho_Int * vent.Qv_rep_cond;
             }
-            m_T_Air_Int = Numerateur / Denominateur;
+            if (Denominateur != 0)
+                m_T_Air_Int = Numerateur / Denominateur;
             return m_T_Air_Int;
         }
         public void Calcul_Debits_PartieII()
@@ -610,7 +611,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                 Maj_Debit_Volumiques();
             }
             Calcul_Debit_AN();            
-            m_T_aux_AN = m_Boite_Melange.Qm_air_neuf / m_Qm_souf_cond;
+            m_T_aux_AN = m_Qm_souf_cond == 0 ? 0 : m_Boite_Melange.Qm_air_neuf / m_Qm_souf_cond;
             Calcul_Consommation_Ventilateur();
             if (m_i_rafnoc_active == 1)
             {
@@ -671,7 +672,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                         }
                         else
                         {
-                            m_Qm_rep_cond = -Math.Pow(10, -6);
+                            m_Qm_rep_cond += -Math.Pow(10, -6);
                         }
                         if (m_Qm_rep_cond == 0)
                         {
@@ -698,7 +699,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
                         }
                         else
                         {
-                            m_Qm_souf_cond = Math.Pow(10, -6);
+                            m_Qm_souf_cond += Math.Pow(10, -6);
                         }
                         if (m_Qm_souf_cond == 0)
                         {
