@@ -450,6 +450,11 @@ namespace COMETH.Moteur.Ein.Saisons
                             this.m_moyenne_glissante_gr_bb_ch = (f * this.m_moyenne_glissante_gr_bb_ch
                                                               + this.m_somme_bbchaud_sur_le_28eme_jour_precedent / m_Agr)
                                                               / this.m_nbh_total_somme;
+                            this.m_somme_bbchaud_sur_le_28eme_jour_precedent = 0;
+                            for (g = 0; g < 24; ++g)
+                            {
+                                this.m_somme_bbchaud_sur_le_28eme_jour_precedent += aListBesoinConso[g];
+                            }
                         }
                         else
                         {
@@ -517,7 +522,7 @@ namespace COMETH.Moteur.Ein.Saisons
                     int c = 1;
                     while (c <= 24)
                     {
-                        this.m_nbh_occ_somme_fr += this.m_Ind_Occ[((b + c) - 24)] - this.m_Ind_Occ[((b + c) - 672)];
+                        this.m_nbh_occ_somme_fr += this.m_Ind_Occ[((b + c) - 25)] - this.m_Ind_Occ[((b + c) - 673)];
                         c++;
                     }
                     this.m_moyenne_glissante_gr_dh_fr = this.m_moyenne_glissante_gr_dh_fr_j_1;
