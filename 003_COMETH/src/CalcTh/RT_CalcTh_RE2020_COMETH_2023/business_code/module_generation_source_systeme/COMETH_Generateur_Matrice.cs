@@ -425,7 +425,7 @@ namespace COMETH.Moteur.Gen.Generateur
 		private void Calcul_Caracteristiques_Fonctionnement_Chauffage_En_Arret_Generateur_Combustion(double aRat_puiDispo)
 		{	if (m_Idraccord_Gnr == 0)
 			{
-				if (m_Id_a_fonctionne == E_Mode_Fonctionnement_Matrice.Chauffage || aRat_puiDispo < 1)
+				if (m_Id_a_fonctionne_h_1 == E_Mode_Fonctionnement_Matrice.Chauffage || aRat_puiDispo < 1)
 				{
 					m_Phi_threcact = aRat_puiDispo * Math.Max(m_Val_Mat[4, 3], m_Qp0_prev);
 				}
