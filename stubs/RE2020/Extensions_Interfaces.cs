@@ -165,6 +165,9 @@ namespace RE2020.Extensions
 
     public interface IMoteur_Ballon_Decentralise_PCAD_Extension
     {
+        ICOMETH_Data_Assemblage_Ballon_Decentralise_PCAD Data { get; set; }
+        void Init_OnNewHour(object sender, EventArgs e);
+        void Termine(object sender, EventArgs e);
     }
 
     #endregion

@@ -736,6 +736,13 @@ namespace COMETH.ExtensionsManager
             {
                 var aMoteurDataBallon =
                     (IMoteur_Ballon_Decentralise_PCAD_Extension) Activator.CreateInstance(csPost.GetType());
+                aMoteurDataBallon.Data = unDataBallon;
+                AjouteEntreesExtension(aMoteurDataBallon);
+                mCadenceur.OnNewHour +=
+                    aMoteurDataBallon.Init_OnNewHour;
+                mCadenceur.OnFinalization +=
+                    aMoteurDataBallon.Termine;
+                return aMoteurDataBallon;
             }
             else
             {
