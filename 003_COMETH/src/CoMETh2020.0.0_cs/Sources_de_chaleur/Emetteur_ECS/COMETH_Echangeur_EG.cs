@@ -93,7 +93,10 @@ namespace COMETH.Moteur.Emi.Emetteur_ECS
             else
                 Theta_CW_prechauff = Temp_CW;
 
-            Theta_res_evac = aTemp_EG + m_Efficacite_Echangeur * (Temp_CW - aTemp_EG) * Math.Min(Ce_evac, Ccw_entrant) / Ce_evac;
+            if (Ce_evac != 0)
+                Theta_res_evac = aTemp_EG + m_Efficacite_Echangeur * (Temp_CW - aTemp_EG) * Math.Min(Ce_evac, Ccw_entrant) / Ce_evac;
+            else
+                Theta_res_evac = aTemp_EG;
 
 
             if (Is_Broadcast_ThetaCW && Broadcast_ThetaCW != null)
