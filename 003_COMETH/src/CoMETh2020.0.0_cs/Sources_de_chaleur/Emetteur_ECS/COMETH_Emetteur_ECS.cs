@@ -283,7 +283,7 @@ namespace COMETH.Moteur.Emi.Emetteur_ECS
             }
             else
             {
-                if ((Distribution_Evacuation_EG_Intergroupe != null) && (Distribution_Evacuation_EG_Intergroupe.Echangeur != null))
+                if ((m_evacuation_eg != null) && (Distribution_Evacuation_EG_Intergroupe != null) && (Distribution_Evacuation_EG_Intergroupe.Echangeur != null))
                 { m_theta_cw_prechauffee = m_evacuation_eg.Theta_prechauffee; }
             }
 
