@@ -41,11 +41,11 @@ namespace COMETH.Moteur.Dis.Distribution_CTA
         {
             m_Theta_moyen_2nd = (m_Gestion_Regulation_CTA_Chaud.Theta_Depart_2nd + m_Gestion_Regulation_CTA_Chaud.Theta_Retour_2nd) / 2;
             m_Phi_Pertes_Vc_2nd = m_Gestion_Regulation_CTA_Chaud.Mod_pertes * m_Umoyen_Vc *m_Lvc * 
-                Min(0, m_Theta_moyen_2nd - m_Gestion_Regulation_CTA_Chaud.Ventilation_Mecanique.T_air_int_moy);
+                Max(0, m_Theta_moyen_2nd - m_Gestion_Regulation_CTA_Chaud.Ventilation_Mecanique.T_air_int_moy);
 
             m_Theta_Hvc_2nd = B2nd * Climat.Theta_ext.Valeur + (1 - B2nd) * m_Gestion_Regulation_CTA_Chaud.Ventilation_Mecanique.T_air_int_moy;
             m_Phi_Pertes_Hvc_2nd = m_Gestion_Regulation_CTA_Chaud.Mod_pertes * m_Umoyen_Hvc * m_Lhvc * B2nd *
-                Min(0, m_Theta_moyen_2nd - m_Theta_Hvc_2nd);
+                Max(0, m_Theta_moyen_2nd - m_Theta_Hvc_2nd);
 
         }
         protected override void Calcul_Consommation_Auxiliaire()
