@@ -108,7 +108,7 @@ namespace COMETH.Data.Entree.Bat.Data_Espace_Tampon
 
         public Moteur.Bat.Espace_Tampon.ICOMETH_Ges_Reg_Espace_Tampon_Solarise IGes_Reg_Espace_Tampon_Solarise
         {
-            get { return m_Ges_Reg_Espace_Tampon_Solarise; }
+            get { return Ges_Reg_Espace_Tampon_Solarise; }
         }
         #endregion
     }
