@@ -62,6 +62,7 @@ namespace COMETH.Data.Entree.Bat.Data_Gestion_Ouverture
         #region fonctions
         public T[][] Convert2DtoJagged<T>(T[,] array2D)
         {
+            if (array2D == null) return null;
             int rows = array2D.GetLength(0);
             int cols = array2D.GetLength(1);
             T[][] jagged = new T[rows][];

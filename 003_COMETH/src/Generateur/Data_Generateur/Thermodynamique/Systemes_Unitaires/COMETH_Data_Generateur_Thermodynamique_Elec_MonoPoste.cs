@@ -58,6 +58,7 @@ namespace COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique
         /// <returns></returns>
         public T[][] Convert2DtoJagged<T>(T[,] array2D)
         {
+            if (array2D == null) return null;
             int rows = array2D.GetLength(0);
             int columns = array2D.GetLength(1);
             T[][] jaggedArray = new T[rows][];
