@@ -545,7 +545,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT
             m_Q_fou = this.Data.Rdim * m_Pfou_LR;
             m_Q_rest = this.Data.Rdim * (Qreqact - m_Pfou_LR);
             m_Q_cons = this.Data.Rdim * m_Pgaz_Cons_LR;
-            m_Eta_eff = m_Q_fou / m_Q_cons;
+            m_Eta_eff = m_Q_cons == 0.0 ? 0.0 : m_Q_fou / m_Q_cons;
 
             //Pmax
             m_Pmax = m_Pfou_pc;
