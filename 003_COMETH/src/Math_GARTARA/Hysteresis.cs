@@ -92,7 +92,7 @@ namespace Math_GARTARA.Hysteresis
                     }
                     else
                     {
-                        l_Couple.Couple_Point[0] = m_A;
+                        l_Couple.Couple_Point[0] = m_B;
                         l_Couple.Couple_Point[1] = m_C;
                     }
                 }
