@@ -10,7 +10,7 @@ namespace Math_GARTARA
 
         public COMETH_Courbe_Affine_Morceau(List<COMETH_Point> aListPoint, params bool[] lSort) : base(aListPoint)
         {
-            if (lSort != null)
+            if (lSort != null && lSort.Length > 0)
             {
                 if (lSort[0]) Sort(Comparison);
             }
