@@ -78,7 +78,7 @@ namespace Math_GARTARA.Solveur_Minimum_Rn_To_R
                 else if (l_result >= mFVertices[l_second])
                 {
                     double l_Test_reflexion = mFVertices[l_low];
-                    l_result = AMoTry(l_low, l_Psum, 2.0d);
+                    l_result = AMoTry(l_low, l_Psum, 0.5d);
                     if (l_result >= l_Test_reflexion)
                     {
                         for (int i = 0, loopTo2 = mNPts - 1; i <= loopTo2; i++)
