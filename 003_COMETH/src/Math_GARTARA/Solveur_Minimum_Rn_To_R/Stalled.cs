@@ -22,6 +22,7 @@ namespace Math_GARTARA.Solveur_Minimum_Rn_To_R
             {
                 Tolerances.Add(aRTol);
                 mAverage = mAverage + aRTol / 100.0d;
+                mEcartType = 0.0d;
             }
             else
             {
