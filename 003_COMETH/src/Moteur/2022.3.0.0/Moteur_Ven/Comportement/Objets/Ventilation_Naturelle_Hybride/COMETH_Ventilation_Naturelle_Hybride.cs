@@ -261,7 +261,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Naturelle_Hybride
                 {
                     m_Data_Sortie_Ventilation_Naturelle_Hybride.q_spec_repris[l_idx] += l_Bouche.Ventil_Specifique_Repris_Ven_Nat.Qv_rep;
                     m_Data_Sortie_Ventilation_Naturelle_Hybride.q_spec_souffle[l_idx] += l_Bouche.Ventil_Specifique_Souffle_Ven_Nat.Qv_souf;
-                    m_Data_Sortie_Ventilation_Naturelle_Hybride.q_spec_souffle[l_idx] += l_Bouche.Ventil_Specifique_Souffle_Ven_Nat.Temp_Souff;
+                    m_Data_Sortie_Ventilation_Naturelle_Hybride.Omega_air_souffle[l_idx] = l_Bouche.Ventil_Specifique_Souffle_Ven_Nat.W_Souff;
                     m_Data_Sortie_Ventilation_Naturelle_Hybride.Qv_cond[l_idx] += l_Bouche.Ventil_Specifique_Repris_Ven_Nat.Qv_rep_cond;
                     m_Data_Sortie_Ventilation_Naturelle_Hybride.dP_bouche[l_idx] += l_Bouche.dP_bouche;
                     m_Data_Sortie_Ventilation_Naturelle_Hybride.dP_cond[l_idx] += l_Bouche.dP_cond;
