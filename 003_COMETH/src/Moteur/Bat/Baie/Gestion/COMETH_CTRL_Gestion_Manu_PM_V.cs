@@ -38,6 +38,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
             m_CTRL_Gestion_PM_Service = new COMETH_CTRL_Gestion_PM_Service();
 
             Calcul_Type_GPM_Manu();
+            m_PM2 = aPM2;
 
             switch (this.Climat.Mode.Valeur)
             {
@@ -46,7 +47,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
                 case E_Mode_de_calcul.CE2_1:
                 case E_Mode_de_calcul.CE2_2:
                 case E_Mode_de_calcul.DIMENSIONNEMENT:
-                    m_Is_PM2_active = m_PM2;
+                    Set_Is_PM2_active();
                     Calcul_Position_Protection_Mobile_Mode = Calcul_Position_Protection_Mobile_ThBC;
                     break;
                 //Baie coulissant ou il n'est pas possible d'actionner le volet mobile en mode varaible automatique quand il la maison ou qu'il est occupé
@@ -54,6 +55,7 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
                 case E_Mode_de_calcul.Th_Ete_Pol2:
                 case E_Mode_de_calcul.Th_Ete_Pol3:
                     Calcul_Position_Protection_Mobile_Mode = Calcul_Position_Protection_Mobile_ThE;
+                    m_PM2 = false;
                     m_Is_PM2_active = false;
                     if (m_Type_GPM_SE_V == E_Type_GPM_SE_V.Volet_Roulant)
                     {
@@ -78,8 +80,6 @@ namespace COMETH.Moteur.Bat.Baie.Gestion
                 default:
                     throw new NotSupportedException("Mode de calcul non supporté");
             }
-            m_PM2 = aPM2;
-            Set_Is_PM2_active();
         }
         public void Set_Is_PM2_active()
         {
