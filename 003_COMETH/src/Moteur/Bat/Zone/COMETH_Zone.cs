@@ -340,7 +340,7 @@ namespace COMETH.Moteur.Bat.Zone
                 }
             }
 
-            lGroupe_Iterator.Reset();
+            lGroupe_Iterator?.Reset();
 
             //Gestion du Hall
             int i = 0;
