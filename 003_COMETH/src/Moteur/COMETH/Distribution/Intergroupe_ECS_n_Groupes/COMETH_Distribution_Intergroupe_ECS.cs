@@ -644,7 +644,7 @@ namespace COMETH.Moteur.Dis.Distribution_Intergroupe_ECS
 
             m_Data_Sortie_Distribution_Intergroupe.O_Phi_Pertes_Vc[i] = m_phi_pertes_vc_prim_e;
             m_Data_Sortie_Distribution_Intergroupe.O_Phi_Pertes_Hvc[i] = m_phi_pertes_hvc_prim_e;
-            m_Data_Sortie_Distribution_Intergroupe.O_Waux[i] = m_phi_aux_vc;
+            m_Data_Sortie_Distribution_Intergroupe.O_Waux[i] = m_W_aux_e;
             m_Data_Sortie_Distribution_Intergroupe.O_Theta_Depart[i] = m_theta_depart_prim_e;
             m_Data_Sortie_Distribution_Intergroupe.O_Theta_Retour[i] = m_theta_retour_prim_e;
         }
