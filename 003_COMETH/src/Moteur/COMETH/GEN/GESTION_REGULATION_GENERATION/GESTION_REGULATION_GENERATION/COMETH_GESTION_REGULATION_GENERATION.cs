@@ -136,10 +136,9 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
             }
             else if(m_Type_Priorite == RE2020.Extensions.E_Type_Priorite.Alternee)
             {
-                if(!(m_Generateur_Collection[m_Generateur_Collection.Count - 1].Id_Fou_Gen == RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Chauffage
+                if(m_Generateur_Collection[m_Generateur_Collection.Count - 1].Id_Fou_Gen != RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Chauffage_ECS
                     &&
-                    m_Generateur_Collection[m_Generateur_Collection.Count - 1].Id_Fou_Gen == RE2020.Extensions.RT_Types_Fonctionnements_Generateur.ECS)
-                    || !(m_Generateur_Collection[m_Generateur_Collection.Count - 1].Id_Fou_Gen == RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Refroidissement)
+                    m_Generateur_Collection[m_Generateur_Collection.Count - 1].Id_Fou_Gen != RE2020.Extensions.RT_Types_Fonctionnements_Generateur.Chauffage_Refroidissement
                     )
                 {
                     Tri_Generateur_Ch_Fr_Ecs();
