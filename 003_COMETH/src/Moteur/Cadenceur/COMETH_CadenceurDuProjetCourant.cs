@@ -248,8 +248,8 @@ namespace COMETH.Moteur.Cadenceur
             // Copie des infos du cadenceur
             for (int lCpt_heure = 0; lCpt_heure < (aHeureFin - aHeureDebut); lCpt_heure++)
             {
-                m_Data_Cadenceur[lCpt_heure, 0] = lCpt_heure;
-                m_Data_Cadenceur[lCpt_heure, 1] = lCpt_heure + 1;
+                m_Data_Cadenceur[lCpt_heure, 0] = lMatTmp[lCpt_heure + aHeureDebut, 0];
+                m_Data_Cadenceur[lCpt_heure, 1] = lMatTmp[lCpt_heure + aHeureDebut, 1];
                 for (int lCpt_colonne = 2; lCpt_colonne < 10; lCpt_colonne++)
                 {
                     m_Data_Cadenceur[lCpt_heure, lCpt_colonne] = lMatTmp[lCpt_heure + aHeureDebut, lCpt_colonne];
