@@ -9,12 +9,15 @@ namespace COMETH.Moteur.Cadenceur
 
         public static COMETH_CadenceurDuProjetCourant get_Cadenceur(int managedThreadId)
         {
-            if (_map == null || !_map.ContainsKey(managedThreadId))
+            lock (syncRoot)
             {
-                throw new SimulationException("Le cadenceur " + managedThreadId.ToString() + " n'a pas été initialisé." +
-                    "Vérifiez l'appel à la méthode COMETH_PoolDeCadenceur.Add_Cadenceur().");
+                if (_map == null || !_map.ContainsKey(managedThreadId))
+                {
+                    throw new SimulationException("Le cadenceur " + managedThreadId.ToString() + " n'a pas été initialisé." +
+                        "Vérifiez l'appel à la méthode COMETH_PoolDeCadenceur.Add_Cadenceur().");
+                }
+                return _map[managedThreadId];
             }
-            return _map[managedThreadId];
         }
 
         public static void RemoveCadenceur()
