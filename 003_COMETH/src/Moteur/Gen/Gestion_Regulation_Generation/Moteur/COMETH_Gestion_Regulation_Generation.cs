@@ -137,13 +137,13 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                 }
                 if ((lGenerateur.Id_Fou_Gen == RT_Types_Fonctionnements_Generateur.Refroidissement) || (lGenerateur.Id_Fou_Gen == RT_Types_Fonctionnements_Generateur.Multi_Chauffage_Refroidissement) || (lGenerateur.Id_Fou_Gen == RT_Types_Fonctionnements_Generateur.Multi_service))
                 {
-                    m_Pngen_Tot_Fr += ((IMoteur_Service_Refroidissement)lGenerateur).Pn_Gen_Fr;
+                    m_Pngen_Tot_Fr += ((IMoteur_Service_Refroidissement)lGenerateur).Pn_Gen_Fr * lGenerateur.Data.Rdim;
                     m_Rat_Pngen_Fr.Add(i, 0);
                     m_List_Pos_Gen_Fr.Add(i);
                 }
                 if ((lGenerateur.Id_Fou_Gen == RT_Types_Fonctionnements_Generateur.ECS) || (lGenerateur.Id_Fou_Gen == RT_Types_Fonctionnements_Generateur.Multi_Chauffage_ECS) || (lGenerateur.Id_Fou_Gen == RT_Types_Fonctionnements_Generateur.Multi_service))
                 {
-                    m_Pngen_Tot_Ecs += ((IMoteur_Service_ECS)lGenerateur).Pn_Gen_Ecs;
+                    m_Pngen_Tot_Ecs += ((IMoteur_Service_ECS)lGenerateur).Pn_Gen_Ecs * lGenerateur.Data.Rdim;
                     m_Rat_Pngen_Ecs.Add(i, 0);
                     m_List_Pos_Gen_Ecs.Add(i);
                 }
