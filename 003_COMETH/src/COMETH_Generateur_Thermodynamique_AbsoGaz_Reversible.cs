@@ -60,7 +60,7 @@ namespace COMETH.Moteur.Generation.Machines_Thermodynamiques.Reversible
             m_Poste_Utilise_En_Dernier = m_Generateur_Thermo_Chauffage;
             Calcul_Final_Donnees_Sortie(aQreq);
             Q_Cef_Ch[Id_En_Gen] = m_Generateur_Thermo_Chauffage.Pgaz_Cons_LR * Data.Rdim;
-            Q_Cef_Ch[E_Id_En_Gen.ELEC] = m_Generateur_Thermo_Chauffage.Paux_LR * Data.Rdim;
+            Q_Cef_Ch[E_Id_En_Gen.ELEC] = m_Generateur_Thermo_Chauffage.Waux_Pro;
             int num = Cadenceur.T_Simul.Valeur;
             m_Data_Sortie_Generateur.O_Q_fou_Ch[num] = m_Q_fou;
             m_Data_Sortie_Generateur.O_Taux_Charge_Ch[num] = m_Taux_Charge;
@@ -78,7 +78,7 @@ namespace COMETH.Moteur.Generation.Machines_Thermodynamiques.Reversible
             m_Poste_Utilise_En_Dernier = m_Generateur_Thermo_Refroidissement;
             Calcul_Final_Donnees_Sortie(aQreq);
             Q_Cef_Fr[Id_En_Gen] = m_Generateur_Thermo_Refroidissement.Pgaz_Cons_LR * Data.Rdim;
-            Q_Cef_Fr[E_Id_En_Gen.ELEC] = m_Generateur_Thermo_Refroidissement.Paux_LR * Data.Rdim;
+            Q_Cef_Fr[E_Id_En_Gen.ELEC] = m_Generateur_Thermo_Refroidissement.Waux_Pro;
             int num = Cadenceur.T_Simul.Valeur;
             m_Data_Sortie_Generateur.O_Q_fou_Fr[num] = m_Q_fou;
             m_Data_Sortie_Generateur.O_Taux_Charge_Fr[num] = m_Taux_Charge;

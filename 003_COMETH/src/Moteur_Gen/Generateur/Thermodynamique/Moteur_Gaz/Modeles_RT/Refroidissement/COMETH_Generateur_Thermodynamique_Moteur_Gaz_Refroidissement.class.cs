@@ -84,7 +84,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Ref
 
             // Mise ŕ jour des consos
             Q_Cef_Fr[Id_En_Gen] = m_Pgaz_Cons_LR * Data.Rdim; // énergie consommée
-            Q_Cef_Fr[E_Id_En_Gen.BOIL_IN_AUX] = m_Paux_LR;   // auxs
+            Q_Cef_Fr[E_Id_En_Gen.BOIL_IN_AUX] = Waux_Pro;   // auxs
 
             // Sauvegarde 
             int theta = Cadenceur.T_Simul.Valeur;

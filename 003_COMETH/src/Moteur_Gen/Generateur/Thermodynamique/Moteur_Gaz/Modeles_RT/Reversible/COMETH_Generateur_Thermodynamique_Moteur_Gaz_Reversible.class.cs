@@ -96,7 +96,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Rev
 
             // Mise ŕ jour des consos
             Q_Cef_Ch[Id_En_Gen] = m_Generateur_Thermo_Chauffage.Pgaz_Cons_LR * Data.Rdim; // énergie consommée
-            Q_Cef_Ch[E_Id_En_Gen.BOIL_IN_AUX] = m_Generateur_Thermo_Chauffage.Paux_LR * Data.Rdim; // auxs
+            Q_Cef_Ch[E_Id_En_Gen.BOIL_IN_AUX] = m_Generateur_Thermo_Chauffage.Waux_Pro; // auxs
 
             // ecriture dans la sortie
             int theta = Cadenceur.T_Simul.Valeur;
@@ -124,7 +124,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Rev
 
             // Mise ŕ jour des consos
             Q_Cef_Fr[Id_En_Gen] = m_Generateur_Thermo_Refroidissement.Pgaz_Cons_LR * Data.Rdim; // énergie consommée
-            Q_Cef_Fr[E_Id_En_Gen.BOIL_IN_AUX] = m_Generateur_Thermo_Refroidissement.Paux_LR * Data.Rdim; // auxs
+            Q_Cef_Fr[E_Id_En_Gen.BOIL_IN_AUX] = m_Generateur_Thermo_Refroidissement.Waux_Pro; // auxs
 
             // ecriture dans la sortie
             int theta = Cadenceur.T_Simul.Valeur;
