@@ -170,10 +170,11 @@ namespace COMETH.Moteur.Sto.PCAD
 
         public double Calcul_Energie_Disponible_Distribution_Intergroupe()
         {
-            foreach (COMETH_Distribution_Intergroupe_ECS aTemp_dist_pri_ecs in m_Distribution_Intergroupe_ECS_Collection)
+            foreach (IMoteur_Distribution_Intergroupe_ECS aDist_pri_ecs in m_Distribution_Intergroupe_ECS_Collection)
             {
-                aTemp_dist_pri_ecs.Calcul_Theta_moy_prim_e(Theta_bz_Derniere_Zone);
-                aTemp_dist_pri_ecs.Has_Been_Set_From_PCAD = true;
+                aDist_pri_ecs.Calcul_Theta_moy_prim_e(Theta_bz_Derniere_Zone);
+                if (aDist_pri_ecs is COMETH_Distribution_Intergroupe_ECS aTemp_dist_pri_ecs)
+                    aTemp_dist_pri_ecs.Has_Been_Set_From_PCAD = true;
             }
             m_Distribution_Intergroupe_ECS_Collection.Run();
 
