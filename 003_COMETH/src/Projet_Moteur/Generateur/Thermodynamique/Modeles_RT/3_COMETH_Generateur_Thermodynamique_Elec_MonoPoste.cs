@@ -205,7 +205,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Modeles_RT
 
         private void Calcul_Performance_Charge_Nulle(double aRat_puiDispo)
         {
-            m_Paux = aRat_puiDispo * m_Waux_0;
+            m_Paux = m_Waux_0;
             m_Pabs_LR = aRat_puiDispo * m_Paux;
         }
 
