@@ -965,25 +965,22 @@ namespace COMETH.Moteur.Gen.Source_Amont
             }
             foreach (IMoteur_Generateur_Thermodynamique generateur in m_Generateurs_Thermodynamiques_connectes)
             {
-                if (generateur is IMoteur_Service_Chauffage)
+                if (generateur is IMoteur_Service_Chauffage && aAut_gen_ch == (int)RT_Generateur_Autorise.oui)
                 {
-                    if (aAut_gen_ch == (int)RT_Generateur_Autorise.oui)
-                        m_Rat_Pn_gen[generateur] = (generateur as IMoteur_Service_Chauffage).Pn_Gen_Ch / m_Pn_Gen_Tot;
-                    else
-                        m_Rat_Pn_gen[generateur] = 0;
-                    
+                    m_Rat_Pn_gen[generateur] = (generateur as IMoteur_Service_Chauffage).Pn_Gen_Ch / m_Pn_Gen_Tot;
                 }
-                else if (generateur is IMoteur_Service_Refroidissement)
+                else if ((generateur is IMoteur_Service_Refroidissement && aAut_gen_fr == (int)RT_Generateur_Autorise.oui) || generateur is COMETH_Interaction_Source_Amont)
                 {
-                    if (aAut_gen_fr == (int)RT_Generateur_Autorise.oui)
-                        m_Rat_Pn_gen[generateur] = (generateur as IMoteur_Service_Refroidissement).Pn_Gen_Fr / m_Pn_Gen_Tot;
-                    else
-                        m_Rat_Pn_gen[generateur] = 0;
+                    m_Rat_Pn_gen[generateur] = (generateur as IMoteur_Service_Refroidissement).Pn_Gen_Fr / m_Pn_Gen_Tot;
                 }
                 else if(generateur is IMoteur_Service_ECS)
                 {
                     m_Rat_Pn_gen[generateur] = (generateur as IMoteur_Service_ECS).Pn_Gen_Ecs / m_Pn_Gen_Tot;
                  }
+                else
+                {
+                    m_Rat_Pn_gen[generateur] = 0;
+                }
             }
           }
 
@@ -1188,6 +1185,7 @@ namespace COMETH.Moteur.Gen.Source_Amont
             
             Calcul_Theta_Retour_Amont();
             Calcul_Theta_Depart_Amont();
+            m_Theta_depart_amont_h_1 = m_Theta_depart_amont;
             if (m_Phi_rejet_h_1_Gnr < 0)
                 o_Delta_Theta = -m_Delta_Theta_Evap_Ch;
             if (m_Phi_rejet_h_1_Gnr > 0)
