@@ -453,11 +453,11 @@ namespace COMETH.Moteur.Bat.Espace_Tampon
                 {
                     if (m_Theta_regul >= m_Thetaet_fer1_Pas)
                     {
-                        m_Rouv_req_h = 0.5;
+                        m_Rouv_req_h = m_Rouv_req_h_1;
                     }
                     else if (m_Theta_regul < m_Thetaet_fer1_Pas)
                     {
-                        m_Rouv_req_h = m_Rouv_req_h_1;
+                        m_Rouv_req_h = Math.Min((m_Theta_regul - m_Thetaet_fer2_Pas) / (m_Thetaet_fer1_Pas - m_Thetaet_fer2_Pas), m_Rouv_req_h_1);
                     }
                     else if (m_Thetaet_fer2_Pas < m_Theta_regul && m_Theta_regul < m_Thetaet_fer1_Pas)
                     {
