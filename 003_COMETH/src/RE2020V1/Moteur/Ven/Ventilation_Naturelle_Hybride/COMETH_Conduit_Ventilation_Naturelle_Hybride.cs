@@ -616,7 +616,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Naturelle_Hybride
                 }
                 else
                 {
-                    double lQv_fuites_1 = 0;
+                    double lQv_fuites_1 = lQv_fuites_max;
                     m_Qv_fuites_Pref = lQv_fuites_max;
                     int t = 1;
                     while (m_Qv_cond > m_Qv_bea[t] + m_Qv_fuites_Pref && t < 6)
@@ -646,14 +646,14 @@ namespace COMETH.Moteur.Ven.Ventilation_Naturelle_Hybride
         /// </summary>
         private void Calcul_dP_Extracteur()
         {
-            if ((Climat.Vent.Valeur == 0 & m_V_cond > 0.0) || ((m_V_cond >= m_V_cond_lim2) && (Climat.Vent.Valeur > 0.0)))
+            if (Climat.Vent.Valeur == 0 & m_V_cond > 0.0)
             {
                 m_dP_extr = 0.25 * (m_Ventil_Specifique_Repris_Ven_Nat.Rho_Int + Climat.Rho_ext.Valeur) * m_Epsilon_Extr * System.Math.Pow(m_V_cond, 2);
             }
             else
             {
                 m_V_cond_corr = m_V_cond * m_V_vent_ref / Climat.Vent.Valeur;
-                m_V_cond_lim1 = (m_v_cond[m_v_cond.Length - 1]) * m_V_vent_ref / Climat.Vent.Valeur;
+                m_V_cond_lim1 = (m_v_cond[m_v_cond.Length - 1]) * Climat.Vent.Valeur / m_V_vent_ref;
                 m_C_extr_lim1 = m_C_extr[m_v_cond.Length - 1];
                 m_dP_extr_lim1 = 0.5 * Climat.Rho_ext.Valeur * m_C_extr_lim1 * Math.Pow(Climat.Vent.Valeur, 2);
 
