@@ -602,7 +602,7 @@ namespace COMETH.Moteur.Gen.Generateur
             int valeur = base.Cadenceur.T_Simul.Valeur;
             this.m_Qcons_ch[valeur] = this.m_Qcons_service;
             this.m_aut_ch[valeur] = 1;
-            this.m_Data_Sortie_Generateur.O_Q_Cef[valeur].Add(E_Fonction_Generateur.ECS, this.Q_Cef_Ch);
+            this.m_Data_Sortie_Generateur.O_Q_Cef[valeur].Add(E_Fonction_Generateur.CHAUFFAGE, this.Q_Cef_Ch);
             this.m_Data_Sortie_Generateur.O_Q_fou_Ch[valeur] += this.m_Qfou_service;
             this.Gestion_Demarrage_Arret(this._Qreq_ECS, aQreq);
             this.Termine_Pas_de_Temps();
