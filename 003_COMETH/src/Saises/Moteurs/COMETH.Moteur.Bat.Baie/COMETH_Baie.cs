@@ -588,8 +588,8 @@ namespace COMETH.Moteur.Bat.Baie
                     {
                         if(EnvironnementProcheDuProjet.Beta[m_Id_Ori] < 150 && EnvironnementProcheDuProjet.Beta[m_Id_Ori] >= 120)
                         {
-                            m_Usp = ((m_Usp_Vert - m_Usp_Horiz) * EnvironnementProcheDuProjet.Beta[m_Id_Ori] + (150 * m_Usp_Horiz - 120 * m_Usp_Vert)) / (150 - 120);
-                            m_Uap = ((m_Uap_Vert - m_Uap_Horiz) * EnvironnementProcheDuProjet.Beta[m_Id_Ori] + (150 * m_Uap_Horiz - 120 * m_Uap_Vert)) / (150 - 120);
+                            m_Usp = ((m_Usp_Horiz - m_Usp_Vert) * EnvironnementProcheDuProjet.Beta[m_Id_Ori] + (150 * m_Usp_Vert - 120 * m_Usp_Horiz)) / (150 - 120);
+                            m_Uap = ((m_Uap_Horiz - m_Uap_Vert) * EnvironnementProcheDuProjet.Beta[m_Id_Ori] + (150 * m_Uap_Vert - 120 * m_Uap_Horiz)) / (150 - 120);
                         }
                         else
                         {
