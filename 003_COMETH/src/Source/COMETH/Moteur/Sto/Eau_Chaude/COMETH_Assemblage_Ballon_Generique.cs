@@ -1277,6 +1277,12 @@ namespace COMETH.Moteur.Sto.Eau_Chaude
                 {
                     Qu = Math.Min(aQmaxDispo, Qw_rechauboucle);
                     m_Ballon_Stockage_Collection[1].v_p = (Qu) / (m_Rho_Cp_Eau * (Θ_b4 - Theta_Retour_Ecs));
+                    m_Ballon_Stockage_Collection[0].v_p = m_Ballon_Stockage_Collection[1].v_p;
+                }
+                else
+                {
+                    m_Ballon_Stockage_Collection[0].v_p = 0.0;
+                    m_Ballon_Stockage_Collection[1].v_p = 0.0;
                 }
 
                 m_Qw_rechauboucle_PREV = Qw_rechauboucle - Qu;
