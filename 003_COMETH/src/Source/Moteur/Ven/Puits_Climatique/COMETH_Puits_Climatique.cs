@@ -172,6 +172,8 @@ namespace COMETH.Moteur.Ven.Puits_Climatique
         {
             double v, w, t,Rth_cond ;
             double Eff_Puits = 0;
+            if (m_m_air <= 0)
+                return 1; // limite de l'efficacité lorsque le débit tend vers zéro
             w = (m_m_air / m_n_d) / 1.22;
             v = w / (Math.PI * Math.Pow((m_d_i / 2), 2));
             t = (4.13 + 0.23 * (Tair_in / 100) - 0.0077 * Math.Pow((Tair_in / 100), 2)) * (Math.Pow(v, 0.75) / Math.Pow(m_d_i, 0.25));
