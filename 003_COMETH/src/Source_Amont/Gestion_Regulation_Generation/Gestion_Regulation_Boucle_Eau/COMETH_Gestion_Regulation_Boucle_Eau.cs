@@ -247,8 +247,8 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
             {
                 if (m_Pngen_tot_fr_gr.ContainsKey(aGenerateur.IdGroupe))
                 {
-                    aGenerateur.Rat_Pngen_gr = (double)(aGenerateur.Data.Rdim * aGenerateur.Pn_Gen_Fr) / m_Pngen_tot_fr_gr[aGenerateur.IdGroupe];
-                    m_Rat_Tot_Pngen_Fr_Tot[aGenerateur.IdGroupe] = m_Rat_Tot_Pngen_Fr_Tot[aGenerateur.IdGroupe] + aGenerateur.Rat_Pngen_gr;
+                    double fRat_Pngen_fr_gr = (double)(aGenerateur.Data.Rdim * aGenerateur.Pn_Gen_Fr) / m_Pngen_tot_fr_gr[aGenerateur.IdGroupe];
+                    m_Rat_Tot_Pngen_Fr_Tot[aGenerateur.IdGroupe] = m_Rat_Tot_Pngen_Fr_Tot[aGenerateur.IdGroupe] + fRat_Pngen_fr_gr;
                 }
             }
 
@@ -296,13 +296,12 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
 
         private void Gestion_PAC_Boucle_Eau_Refroidissement()
         {
+            foreach (COMETH_Generateur_Sur_Boucle_Eau n in m_Generateur_Thermodynamique_BE_Collection) m_generateurs_en_froid.Remove(n);
             foreach (int axGr in m_List_Gr_Fr)
             {
                 double fQ_nn_req_fr_gr_i = m_Q_req_fr[axGr];
                 if ((m_Saison_Generation.Aut_eff_gen_ch != 1 && m_Saison_Generation.Aut_eff_gen_fr == 1) || fQ_nn_req_fr_gr_i > 0)
                 {
-
-                    foreach (COMETH_Generateur_Sur_Boucle_Eau n in m_Generateur_Thermodynamique_BE_Collection) m_generateurs_en_froid.Remove(n);
                     
                     
                     m_Q_req_BE_Fr[axGr] = fQ_nn_req_fr_gr_i + m_Q_rep_BE_Fr[axGr];
@@ -312,7 +311,7 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                     {
                         if (aGenerateur.IdGroupe == axGr)
                         {
-                            double fQNNFr_req_daug_gen_i = (aGenerateur.Rat_Pngen_gr / m_Rat_Tot_Pngen_Fr_Tot[axGr]) * m_Q_req_BE_Fr[axGr];
+                            double fQNNFr_req_daug_gen_i = (((double)(aGenerateur.Data.Rdim * aGenerateur.Pn_Gen_Fr) / m_Pngen_tot_fr_gr[axGr]) / m_Rat_Tot_Pngen_Fr_Tot[axGr]) * m_Q_req_BE_Fr[axGr];
                             if (fQNNFr_req_daug_gen_i > 0) m_generateurs_en_froid.Add(aGenerateur);
                             aGenerateur.Run_Fr(fQNNFr_req_daug_gen_i, m_Theta_Aval_Fr, 1);
                             m_Phi_Vc_Tot = m_Phi_Vc_Tot + aGenerateur.Phi_vc;
