@@ -235,6 +235,38 @@ namespace COMETH.Moteur.Bat.Batiment
                 }
             }
 
+            #region Transfert masque
+            Masque_Collection = new COMETH_Masque_Collection();
+            if (Masque_iterator != null) Masque_iterator.Reset();
+            if (Masque_iterator != null)
+            {
+                while (Masque_iterator.MoveNext())
+                {
+                    if (Masque_iterator.Current is ICOMETH_Masque_Horizontal)
+                    {
+                        Masque_Collection.Add(new COMETH_Masque_Horizontal((ICOMETH_Masque_Horizontal)Masque_iterator.Current));
+                    }
+                    else if (Masque_iterator.Current is ICOMETH_Masque_Vert_Droite)
+                    {
+                        Masque_Collection.Add(new COMETH_Masque_Vert_Droite((ICOMETH_Masque_Vert_Droite)Masque_iterator.Current));
+                    }
+                    else if (Masque_iterator.Current is ICOMETH_Masque_Vert_Gauche)
+                    {
+                        Masque_Collection.Add(new COMETH_Masque_Vert_Gauche((ICOMETH_Masque_Vert_Gauche)Masque_iterator.Current));
+                    }
+                    else if (Masque_iterator.Current is ICOMETH_Masque_Lointain_Azimutal)
+                    {
+                        Masque_Collection.Add(new COMETH_Masque_Lointain_Azimutal((ICOMETH_Masque_Lointain_Azimutal)Masque_iterator.Current));
+                    }
+                    else if (Masque_iterator.Current is ICOMETH_Masque_Lointain_Vertical)
+                    {
+                        Masque_Collection.Add(new COMETH_Masque_Lointain_Vertical((ICOMETH_Masque_Lointain_Vertical)Masque_iterator.Current));
+                    }
+                    Masque_Collection.Mat_Mask_Data.Add(Masque_iterator.Current.Index);
+                }
+            }
+            #endregion
+
                 Zone_Collection = new COMETH_Zone_Collection();
                 if (Zone_iterator != null)
                 {
@@ -329,38 +361,6 @@ namespace COMETH.Moteur.Bat.Batiment
                 }
 
             
-            #region Transfert masque
-            Masque_Collection = new COMETH_Masque_Collection();
-            if (Masque_iterator != null) Masque_iterator.Reset();
-            if (Masque_iterator != null)
-            {
-                while (Masque_iterator.MoveNext())
-                {
-                    if (Masque_iterator.Current is ICOMETH_Masque_Horizontal)
-                    {
-                        Masque_Collection.Add(new COMETH_Masque_Horizontal((ICOMETH_Masque_Horizontal)Masque_iterator.Current));
-                    }
-                    else if (Masque_iterator.Current is ICOMETH_Masque_Vert_Droite)
-                    {
-                        Masque_Collection.Add(new COMETH_Masque_Vert_Droite((ICOMETH_Masque_Vert_Droite)Masque_iterator.Current));
-                    }
-                    else if (Masque_iterator.Current is ICOMETH_Masque_Vert_Gauche)
-                    {
-                        Masque_Collection.Add(new COMETH_Masque_Vert_Gauche((ICOMETH_Masque_Vert_Gauche)Masque_iterator.Current));
-                    }
-                    else if (Masque_iterator.Current is ICOMETH_Masque_Lointain_Azimutal)
-                    {
-                        Masque_Collection.Add(new COMETH_Masque_Lointain_Azimutal((ICOMETH_Masque_Lointain_Azimutal)Masque_iterator.Current));
-                    }
-                    else if (Masque_iterator.Current is ICOMETH_Masque_Lointain_Vertical)
-                    {
-                        Masque_Collection.Add(new COMETH_Masque_Lointain_Vertical((ICOMETH_Masque_Lointain_Vertical)Masque_iterator.Current));
-                    }
-                    Masque_Collection.Mat_Mask_Data.Add(Masque_iterator.Current.Index);
-                }
-            }
-            #endregion
-
             #region Transfert installation photovoltaique
             int k = 0;
             PV_Install_Collection = new COMETH_PV_install_Collection();
@@ -576,7 +576,7 @@ namespace COMETH.Moteur.Bat.Batiment
         public double Calcul_Surface_Baies_Sud_Batiment()
         {
 
-            m_O_Abaies_sud_Bat = Zone_Collection[Zone_Collection.Count-1].Calcul_Surface_Baies_Sud_Zone();
+            m_O_Abaies_sud_Bat = Zone_Collection.Sum(z => z.Calcul_Surface_Baies_Sud_Zone());
 
             return m_O_Abaies_sud_Bat;
         }
@@ -587,7 +587,7 @@ namespace COMETH.Moteur.Bat.Batiment
         public double Calcul_Total_Surface_Baies_Vitree_Batiment()
         {
 
-            m_O_Abaies_Bat = Zone_Collection[Zone_Collection.Count-1].Calcul_Total_Surface_Baies_Vitree_Zone();
+            m_O_Abaies_Bat = Zone_Collection.Sum(z => z.Calcul_Total_Surface_Baies_Vitree_Zone());
 
             return m_O_Abaies_Bat;
         }
@@ -598,7 +598,7 @@ namespace COMETH.Moteur.Bat.Batiment
         public double Calcul_Total_Surface_Parois_Batiment()
         {
 
-            m_O_Aparoi_Bat = Zone_Collection[Zone_Collection.Count-1].Calcul_Total_Surface_Parois_Zone();
+            m_O_Aparoi_Bat = Zone_Collection.Sum(z => z.Calcul_Total_Surface_Parois_Zone());
 
             return m_O_Aparoi_Bat;
         }
@@ -609,7 +609,7 @@ namespace COMETH.Moteur.Bat.Batiment
         public double Calcul_Longueur_Total_Batiment()
         {
 
-            m_O_Ll_Bat = Zone_Collection[Zone_Collection.Count-1].Calcul_Longueur_Total_Zone();
+            m_O_Ll_Bat = Zone_Collection.Sum(z => z.Calcul_Longueur_Total_Zone());
 
             return m_O_Ll_Bat;
         }
@@ -720,7 +720,7 @@ namespace COMETH.Moteur.Bat.Batiment
 
                 foreach (COMETH_Data_Sortie_Escalator Escalator_Data_Sortie_Escalator in Data_Sortie_Batiment.Data_Sortie_Escalator_Collection)
                 {
-                    Data_Sortie_Batiment.O_Pesc_h[i]=Escalator_Data_Sortie_Escalator.O_Pesc_h[i];
+                    Data_Sortie_Batiment.O_Pesc_h[i] = Data_Sortie_Batiment.Data_Sortie_Escalator_Collection.Sum(esc => esc.O_Pesc_h[i]);
                 }
                 #endregion
             }
