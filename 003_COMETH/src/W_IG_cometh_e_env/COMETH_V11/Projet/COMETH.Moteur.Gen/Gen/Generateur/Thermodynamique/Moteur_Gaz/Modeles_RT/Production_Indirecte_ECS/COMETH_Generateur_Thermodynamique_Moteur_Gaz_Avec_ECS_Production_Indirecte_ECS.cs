@@ -44,6 +44,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Pro
             : base(aGenerateur_Thermodynamique_Moteur_Gaz_Avec_ECS_MonoService, aData_Sortie_Generateur, aPos_Gen, aId_raccord_gnr)
         {
             Copy(aGenerateur_Thermodynamique_Moteur_Gaz_Avec_ECS_MonoService);
+            Pn_Gen_Ecs = m_Pn_Gen;
             Id_Parent_Production_Stockage = aGenerateur_Thermodynamique_Moteur_Gaz_Avec_ECS_MonoService.Id_Parent_Production_Stockage;
 
             Q_Cef_Ecs = new RT_Consommations_Energies();
@@ -153,7 +154,7 @@ namespace COMETH.Moteur.Gen.Generateur.Thermodynamique.Moteur_Gaz.Modeles_RT.Pro
         {
             m_LIM_ecs = Limitation_Ech(aTaval);
             Qecs_dispo = Qecs_dispo*m_LIM_ecs;
-            Q_fou = Qecs_dispo;
+            Q_fou = Math.Min(aQreq, Qecs_dispo);
             Wpompe_ecs = Consommation_Pompe_ECS(Q_fou);
             Qecs_dispo = 0;
             return Q_fou;
