@@ -23,6 +23,7 @@ namespace COMETH.Moteur.Bat.Groupe
         /// </summary>
         public double Calcul_Surface_Parois_Dep_Groupes()
         {
+            m_AT = 0;
             foreach (COMETH_Groupe igroupe in this)
             {
                 m_AT += igroupe.O_AT_gr;
@@ -35,6 +36,7 @@ namespace COMETH.Moteur.Bat.Groupe
         /// </summary>
         public double Calcul_Surface_Parois_Dep_Plancher_Bas_Groupes()
         {
+            m_AT_Perm = 0;
             foreach (COMETH_Groupe igroupe in this)
             {
                 m_AT_Perm += igroupe.O_AT_Perm_gr;
