@@ -95,7 +95,7 @@ namespace COMETH.Moteur.Gen.Generateur
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        protected new void COMETH_Generateur_OnNewHour(object sender, EventArgs e)
+        protected override void COMETH_Generateur_OnNewHour(object sender, EventArgs e)
         {
             // appel de la méthode mère
             base.COMETH_Generateur_OnNewHour(sender, e);
@@ -248,6 +248,7 @@ namespace COMETH.Moteur.Gen.Generateur
 
             if (m_IdEcs_Seul > 0 || m_Taux_charge_Ch == 0)
             {
+                Q_Cef_Ch = new RT_Consommations_Energies();
                 Q_Cef_Ecs[Data.Id_En_Gen] = m_Q_cons;
                 ProdElecEcs = m_Qprelec;
                 Q_Cef_Ecs[E_Id_En_Gen.E_ELEC] = m_Waux;
