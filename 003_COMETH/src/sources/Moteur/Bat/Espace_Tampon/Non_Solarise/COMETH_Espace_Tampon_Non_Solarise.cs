@@ -32,7 +32,7 @@ namespace COMETH.Moteur.Bat.Espace_Tampon.Non_Solarise
         protected override void Calcul_b()
         {
             double ext = Climat.Theta_ext.Valeur;
-            if (m_Phi_Rejet != 0 && m_Theta_int_eq != ext && m_H_th_int_eq != 0)
+            if (m_Phi_Rejet != 0 && m_Theta_int_eq != ext && m_H_th_int_eq != 0 && m_b_et_ns != 0)
             {
                 m_C_corr_therm = 1 - (m_Phi_Rejet * (1 - m_b_et_ns)) / ((m_Theta_int_eq - ext) * m_b_et_ns * m_H_th_int_eq);
             }
