@@ -1197,7 +1197,6 @@ namespace COMETH.Moteur.Bat.Groupe
                             mRep.Ivent = aInd_Vent;
                             m_Ventil_Specifique_Repris_Collection.Add(mRep);
                             m_Ventil_Base_Repris_Groupe.Add(mRep);
-                            m_Ventil_Base_Repris_Groupe.Add(mRep);
                         }
                     }
                     else
