@@ -1,9 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
+using COMETH.Data.Entree.Bat;
 using COMETH.Data.Entree.Bat.Data_Baie;
+using COMETH.Data.Entree.Bat.Data_Espace_Tampon;
 using COMETH.Data.Entree.Dis.Data_Distribution_CTA;
 using COMETH.Data.Entree.Ecl.Data_Eclairage;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.AbsoGaz;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Chauffage;
+using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Moteur_Gaz.Refroidissement;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Chauffage;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Ecs;
 using COMETH.Data.Entree.Gen.Data_Generateur.Thermodynamique.Refroidissement;
@@ -27,6 +33,7 @@ using COMETH.Data.Entree.Emi.Data_Emetteur;
 using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Entree.Gen.Data_Gestion_Regulation_Generation;
 using COMETH.Data.Entree.Sto.Data_Eau_Chaude;
+using COMETH.Data.Entree.Sto.Data_Echangeur_Ballon;
 using COMETH.Data.Entree.Sto.Data_PCAD;
 using COMETH.Data.Entree.Ven.Data_Bouche_Conduit;
 using COMETH.Data.Entree.Ven.Data_Puits_Climatique;
@@ -203,6 +210,30 @@ namespace COMETH.Tests
         }
 
         [Fact]
+        public void Ballon_A_Echangeur_Externe_Et_Appoint_Instantane_Separe_Fournit_L_ECS()
+        {
+            // Génération ECS en cascade : ballon de 100 L (4 zones) chauffé par une résistance de 300 W régulée à 58 °C, puisé par un échangeur externe de 20 kW
+            // (circulateur primaire de 30 W), et, en appoint instantané séparé, un chauffe-eau électrique de 10 kW de priorité 2
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            double[] lV_z = { 0.025, 0.025, 0.025, 0.025 };
+            COMETH_Data_Assemblage_Ballon lAssemblage = new COMETH_Data_Assemblage_Ballon { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, nb_assembl = 1, Nb_Source = 1, zp_ecs = 4, zinj_ecs = 1,
+                Data_Echangeur_Externe_ECS = new COMETH_Data_Echangeur_Externe { Pth_ech = 20, qv_prim_nom = 0.5, qv_prim_min = 0.1, Pw_circ_prim = 30 } };
+            lAssemblage.Ballon_Stockage_Collection.Add(new COMETH_Data_Ballon_Stockage { Index = 1, n_zone = 4, v_z = lV_z, Theta_initiale_z = new double[] { 60, 60, 60, 60 }, UA_S = 1.5, Theta_Max = 65, hech_base = 0.25 });
+            lAssemblage.Gestion_Regulation_Thermostat_Ballon_Collection.Add(new COMETH_Data_Gestion_Regulation_Thermostat_Ballon_AS_Instantane { Index = 1, theta_c = 58, delta_theta = 5, z = 1, z_reg = 2, v_z = lV_z, n_zone = 4 });
+            COMETH_Data_Assemblage_Echangeur_Generateur_Ballon lResistance = new COMETH_Data_Assemblage_Echangeur_Generateur_Ballon { Index = 1,
+                Generateur_ECS = new COMETH_Data_Generateur_Electrique { Index = 11, Pn_Gen = 300, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Idpriorite_Ecs = 1 } };
+            lResistance.Echangeur_Ballon.UA_hx_Vtot = 1000;
+            lAssemblage.Assemblage_Echangeur_Generateur_Ballon_Collection.Add(lResistance);
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_AS_Instantane { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000, Assemblage_Ballon = lAssemblage }, true, 10);
+            lProjet.Generation_Collection[1].Gestion_Regulation_Generation.Generateur_Collection.Add(new COMETH_Data_Generateur_Electrique { Index = 30, Pn_Gen = 10000, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Idpriorite_Ecs = 2 });
+
+            var lGeneration = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Generation_Collection[1].Data_Sortie_Gestion_Regulation_Generation;
+            double lBesoin = lGeneration.O_Q_req_Ecs_Tot_SR.Sum();
+            Assert.True(lBesoin > 0);
+            Assert.InRange(lGeneration.Data_Sortie_Assemblage_Ballon_AS_Instantane_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs.Sum(), 0.95 * lBesoin, 1.01 * lBesoin);
+        }
+
+        [Fact]
         public void Systeme_Solaire_Combine_Sert_L_ECS_En_Juillet()
         {
             // Le ballon solaire (8 m², appoint de 3 kW) sert aussi le chauffage par sa boucle, avant l'effet Joule, dans la génération du petit projet
@@ -298,6 +329,18 @@ namespace COMETH.Tests
             if (aHors_Volume) { lDistribution.l_vc_2nd_e = 0; lDistribution.l_hvc_2nd_e = 5; }
             COMETH_Data_Sortie_Groupe lGroupe = Sortie_Groupe(Simule(lProjet));
             return (lGroupe.O_Pertes_Recup_Conv.Sum() + lGroupe.O_Pertes_Recup_Rad.Sum(), lGroupe.O_Psys.Sum());
+        }
+
+        [Fact]
+        public void Boucle_Primaire_ECS_Compte_La_Consommation_De_Son_Circulateur()
+        {
+            // Réseau primaire bouclé de 10 m dans le volume chauffé, circulateur de 50 W en marche permanente
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Generateur_Electrique { Index = 2, Pn_Gen = 3000, Rdim = 1, Id_En_Gen = E_Id_En_Gen.Elec, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS }, false);
+            COMETH_Data_Distribution_Intergroupe_ECS lDistribution = (COMETH_Data_Distribution_Intergroupe_ECS)lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_ECS_Collection[0];
+            lDistribution.type_reseau_primaire_e = 1; lDistribution.type_gest_circ_prim_e = 0; lDistribution.p_circ_prim_e = 50; lDistribution.l_vc_prim_bcl_e = 10; lDistribution.u_prim_e = 0.3;
+            var lGeneration = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
+            Assert.Equal(50 * 8760, lGeneration.Data_Sortie_Distribution_Intergroupe_ECS_Collection[0].O_Waux.Sum(), 0);
         }
 
         [Theory]
@@ -401,6 +444,23 @@ namespace COMETH.Tests
         }
 
         [Fact]
+        public void Veranda_A_Protection_Solaire_Reste_Ouverte_En_Decembre()
+        {
+            // Protection de la véranda du petit projet, intérieure, qui ne se ferme qu'au-delà de 28 °C : en décembre, la véranda reçoit autant de soleil que sans protection
+            static double Apports_Solaires_De_Decembre(bool aProtegee)
+            {
+                COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+                Petit_Projet.Ajoute_Veranda(lProjet, true);
+                var lGestion = ((COMETH_Data_Espace_Tampon_Solarise)lProjet.Batiment_Collection[0].Espace_Tampon_Collection[0]).Ges_Reg_Espace_Tampon_Solarise;
+                lGestion.Is_Protected = aProtegee; lGestion.Protet_ext = false; lGestion.Theta_i_pm_limb = new double[] { 0, 0, 0 }; lGestion.Theta_i_pm_limh = new double[] { 28, 28, 28 };
+                return Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Espace_Tampon_Collection[0].O_Fs_et.Skip(8016).Sum();
+            }
+            double lSans_Protection = Apports_Solaires_De_Decembre(false);
+            Assert.True(lSans_Protection > 0);
+            Assert.Equal(lSans_Protection, Apports_Solaires_De_Decembre(true), 6);
+        }
+
+        [Fact]
         public void Groupe_Le_Plus_Chaud_D_Une_Zone_Recoit_L_Air_Du_Hall_Et_N_A_Pas_Plus_Besoin_Que_Seul()
         {
             // Le petit projet chauffé à 21 °C, seul puis dans la zone d'un groupe semblable chauffé à 19 °C, que sert la même distribution
@@ -448,6 +508,17 @@ namespace COMETH.Tests
             Assert.True(lVentilateur.Take(31 * 24).Sum() > 0);
             Assert.Equal(0, lVentilateur.Skip(181 * 24).Take(31 * 24).Sum(), 6);
             Assert.Equal(lVentilateur.Sum(), Auxiliaires_Ventilation(lGroupe), 3);
+        }
+
+        [Fact]
+        public void Brasseur_D_Air_De_Jour_Et_De_Nuit_Tourne_Aussi_Le_Jour()
+        {
+            // Deux brasseurs d'air sur 30 % de la surface du groupe climatisé du petit projet, gestion classique
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(true);
+            Zone(lProjet).Groupe_Collection[0].Brasseur_Air_Collection.Add(new COMETH_Data_Brasseur_Air { Index = 1, Nb = 2, Rat_surf = 0.3, Us = E_Jour_Nuit.JOUR_NUIT, Mode_gestion_brasseur = E_Mode_gestion_brasseur.CLASSIQUE,
+                DTheta_op1 = 1, DTheta_op2 = 1, DTheta_op3 = -5, Qv_air_int = 3000, Qv_air_max = 6000, P_elec_int = 15, P_elec_max = 30, Is_activable = true });
+            double[] lQv_air = Sortie_Groupe(Simule(lProjet)).Data_Sortie_Brasseur_Air_Collection[0].O_Qv_air;
+            Assert.Contains(Enumerable.Range(0, 8760), h => h % 24 >= 9 && h % 24 < 18 && lQv_air[h] > 0);
         }
 
         [Fact]
@@ -547,13 +618,16 @@ namespace COMETH.Tests
             aFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].Data_Sortie_Zone_Collection[0].Data_Ventilation_Mecanique_Sortie_Collection.OfType<COMETH_Data_Sortie_Ventilation_Mecanique_Lorvolia>().Single();
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void Pompe_A_Chaleur_Multiservice_Sert_Ses_Services_Et_Le_Batiment_Somme_Ses_Postes(bool aTriple)
+        [InlineData(false, E_Type_Lim_T.Aucun)]
+        [InlineData(true, E_Type_Lim_T.Aucun)]
+        [InlineData(false, E_Type_Lim_T.Moyen)]
+        public void Pompe_A_Chaleur_Multiservice_Sert_Ses_Services_Et_Le_Batiment_Somme_Ses_Postes(bool aTriple, E_Type_Lim_T aLimite_Ecs)
         {
-            // Postes sur air extérieur (source amont 1) : chauffage, ECS et, pour la triple service, refroidissement
+            // Postes sur air extérieur (source amont 1) : chauffage, ECS (limité, s'il le dit, sous 10 °C d'air extérieur) et, pour la triple service, refroidissement
             COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage lChauffage = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Chauffage { Theta_Max_Av = 60, Theta_Min_Am = -20 }, 11, new double[] { -10, 15 }, new double[] { 30, 55 });
-            COMETH_Data_Generateur_Thermodynamique_Elec_ECS lEcs = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_ECS { Theta_Max_Av = 70, Theta_Min_Am = -20 }, 12, new double[] { -10, 15 }, new double[] { 45, 65 });
+            COMETH_Data_Generateur_Thermodynamique_Elec_ECS lEcs = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_ECS { Theta_Max_Av = 70 }, 12, new double[] { -10, 15 }, new double[] { 45, 65 });
+            lEcs.Type_Lim_T = aLimite_Ecs;
+            lEcs.Theta_Min_Am = aLimite_Ecs == E_Type_Lim_T.Aucun ? -20 : 10;
             COMETH_Data_Generateur lPac = aTriple
                 ? new COMETH_Data_Generateur_Thermodynamique_Elec_TripleService { Generateur_Thermo_Chauffage = lChauffage, Generateur_Thermo_Ecs = lEcs, Id_Source_Amont = 1,
                     Generateur_Thermo_Refroidissement = Poste(new COMETH_Data_Generateur_Thermodynamique_Elec_Refroidissement { Theta_Max_Am = 45, Theta_Min_Av = 5 }, 13, new double[] { 20, 40 }, new double[] { 10, 30 }) }
@@ -612,6 +686,98 @@ namespace COMETH.Tests
             Assert.True(lGeneration.Data_Sortie_Source_Amont_Collection[0].O_Waux_Am.Take(31 * 24).Sum() > 0);
             Assert.Equal(0, lGeneration.Data_Sortie_Source_Amont_Collection[0].O_Waux_Am.Skip(181 * 24).Take(31 * 24).Sum(), 6);
             Assert.Equal(lGeneration.Data_Sortie_Generateur_Collection[0].O_Qcons.Sum() + lPompe, lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ch_electricite.Sum(), 0);
+        }
+
+        [Theory]
+        [InlineData(E_Type_Lim_T.Bon)]
+        [InlineData(E_Type_Lim_T.Moyen)]
+        public void Pompe_A_Chaleur_A_Absorption_Gaz_Double_Service_Fournit_L_ECS_Demandee(E_Type_Lim_T aLimite_Ecs)
+        {
+            // Postes au gaz sur air extérieur (source amont 1), auxiliaires de 50 W à pleine charge : chauffage (GUE de 1,4 au point pivot), ECS (1,3 ; limité, s'il le dit, sous 10 °C d'air extérieur)
+            static T Poste_Gaz<T>(T aPoste, int aIndex, double aGUE, double[] aAval) where T : COMETH_Data_Generateur_Thermodynamique_AbsoGaz_MonoPoste
+            {
+                aPoste.Index = aIndex; aPoste.Pn_Gen = 8000; aPoste.Rdim = 1; aPoste.Id_En_Gen = E_Id_En_Gen.Gaz; aPoste.Id_Source_Amont = 1;
+                aPoste.Nb_Temp_Amont = 2; aPoste.Val_Temp_Amont = new double[] { -10, 15 }; aPoste.Nb_Temp_Aval = 2; aPoste.Val_Temp_Aval = aAval;
+                aPoste.Matrice_Performances = new double[,] { { aGUE, 0.7 * aGUE }, { 1.3 * aGUE, aGUE } };
+                aPoste.Matrice_Puissance_Absorbee_Pleine_Charge = new double[,] { { 8000 / aGUE, 9600 / aGUE }, { 6800 / aGUE, 8000 / aGUE } };
+                aPoste.Matrice_Puissance_Auxi_Pleine_Charge = new double[,] { { 50, 50 }, { 50, 50 } }; aPoste.Paux0 = 10;
+                aPoste.Fonctionnement_Bruleur = E_Fonctionnement_Bruleur.Continu; aPoste.LRcontmin = 0.3; aPoste.CCP_LRcontmin = 1; aPoste.Dfou0 = 1; aPoste.Pabs_Nom = 8000 / aGUE; aPoste.Rdt_Comp = 0.9; aPoste.Pertes_40deg = 0.01;
+                return aPoste;
+            }
+            COMETH_Data_Generateur_Thermodynamique_AbsoGaz_DoubleService lPac = new COMETH_Data_Generateur_Thermodynamique_AbsoGaz_DoubleService { Index = 1, Pn_Gen = 8000, Rdim = 1, Id_Source_Amont = 1,
+                Generateur_Thermo_Chauffage = Poste_Gaz(new COMETH_Data_Generateur_Thermodynamique_AbsoGaz_Chauffage { Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage, Theta_Max_Av = 60, Theta_Min_Am = -20 }, 11, 1.4, new double[] { 30, 55 }),
+                Generateur_Thermo_Ecs = Poste_Gaz(new COMETH_Data_Generateur_Thermodynamique_AbsoGaz_Ecs { Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Type_Lim_T = aLimite_Ecs, Theta_Max_Av = 70, Theta_Min_Am = aLimite_Ecs == E_Type_Lim_T.Bon ? -20 : 10 }, 12, 1.3, new double[] { 45, 65 }) };
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(false, lPac);
+            var lGestion = lProjet.Generation_Collection[0].Gestion_Regulation_Generation;
+            lGestion.Source_Amont_Collection.Add(new COMETH_Data_Source_Amont { Index = 1, Source_Amont_Air = RT_Types_Source_Amont_Air.Ext });
+            Petit_Projet.Ajoute_ECS(lProjet, lPac, false);
+            lGestion.Generateur_Collection.RemoveAt(1);   // la pompe à chaleur n'y est qu'une fois
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
+            double lBesoin = lGeneration.O_Q_req_Ecs_Tot_SR.Sum();
+            COMETH_Data_Sortie_Batiment lBatiment = lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+            Assert.True(lBesoin > 0);
+            // limité, le poste ECS laisse au plus froid de l'hiver une part du besoin
+            Assert.InRange(lGeneration.Data_Sortie_Generateur_Collection[0].O_Q_fou_Ecs.Sum(), (aLimite_Ecs == E_Type_Lim_T.Bon ? 0.99 : 0.8) * lBesoin, 1.01 * lBesoin);
+            Assert.True(lBatiment.O_Cef_ecs_gaz.Sum() > 0);
+            Assert.True(lBatiment.O_Cef_ecs_electricite.Sum() > 0);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Pompe_A_Chaleur_A_Moteur_Gaz_Consomme_L_Electricite_De_Ses_Auxiliaires(bool aReversible)
+        {
+            // Postes au gaz sur air extérieur (source amont 1 du petit projet climatisé), auxiliaires de 50 W à pleine charge : refroidissement, à la place du climatiseur,
+            // et, pour la réversible, chauffage à la place de l'effet Joule
+            static T Poste_Gaz<T>(T aPoste, int aIndex, double aPn, double aGUE, double[] aAmont, double[] aAval) where T : COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_MonoPoste
+            {
+                aPoste.Index = aIndex; aPoste.Pn_Gen = aPn; aPoste.Rdim = 1; aPoste.Id_En_Gen = E_Id_En_Gen.Gaz; aPoste.Id_Source_Amont = 1;
+                aPoste.Nb_Temp_Amont = 2; aPoste.Val_Temp_Amont = aAmont; aPoste.Nb_Temp_Aval = 2; aPoste.Val_Temp_Aval = aAval;
+                aPoste.Matrice_Performances = new double[,] { { aGUE, 0.7 * aGUE }, { 1.3 * aGUE, aGUE } };
+                aPoste.Matrice_Puissance_Absorbee_Pleine_Charge = new double[,] { { aPn / aGUE, 1.2 * aPn / aGUE }, { 0.85 * aPn / aGUE, aPn / aGUE } };
+                aPoste.Matrice_Puissance_Auxi_Pleine_Charge = new double[,] { { 50, 50 }, { 50, 50 } }; aPoste.Paux0 = 10; aPoste.Paux_uint = 20;
+                aPoste.Fonct_Moteur = E_Fonctionnement_Moteur.Continu; aPoste.LRcontmin = 0.3; aPoste.CCP_LRcontmin = 1; aPoste.Dfou0 = 1; aPoste.Pabs_Nom = aPn / aGUE;
+                return aPoste;
+            }
+            COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Refroidissement lFroid = Poste_Gaz(new COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Refroidissement { Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Refroidissement, Theta_Max_Am = 45, Theta_Min_Av = 5 },
+                aReversible ? 13 : 2, 5000, 1.2, new double[] { 20, 40 }, new double[] { 10, 30 });
+            COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Reversible lPac = !aReversible ? null : new COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Reversible { Index = 1, Pn_Gen = 8000, Rdim = 1, Generateur_Thermo_MG_Refroidissement = lFroid,
+                Generateur_Thermo_MG_Chauffage = Poste_Gaz(new COMETH_Data_Generateur_Thermodynamique_Moteur_Gaz_Chauffage { Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.Chauffage, Theta_Max_Av = 60, Theta_Min_Am = -20 }, 11, 8000, 1.4, new double[] { -10, 15 }, new double[] { 30, 55 }) };
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree(true, lPac);
+            var lGenerateurs = lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Generateur_Collection;
+            if (aReversible) lGenerateurs.RemoveAt(1);   // le climatiseur : la pompe à chaleur refroidit
+            else lGenerateurs[1] = lFroid;
+
+            COMETH_Data_Sortie_Batiment lBatiment = Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0];
+            Assert.True(lBatiment.O_Cef_fr_gaz.Sum() > 0);
+            Assert.True(lBatiment.O_Cef_fr_electricite.Sum() > 0);
+            if (aReversible) Assert.True(lBatiment.O_Cef_ch_gaz.Sum() > 0 && lBatiment.O_Cef_ch_electricite.Sum() > 0);
+        }
+
+        [Fact]
+        public void Reseau_De_Groupe_Regule_Sur_L_Exterieur_Ne_Part_Pas_Sous_Son_Depart_Minimum()
+        {
+            // Réseaux intergroupe (10 m dans le volume chauffé, 5 m hors volume) et de groupe (20 m) complets, circulateurs à vitesse constante ;
+            // départ de 55 °C (retour 45 °C) à la température de base, abaissé avec l'extérieur jusqu'à 30 °C, atteint à 10 °C
+            COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+            COMETH_Data_Distribution_Intergroupe_Chaud lDistribution = (COMETH_Data_Distribution_Intergroupe_Chaud)lProjet.Generation_Collection[0].Gestion_Regulation_Generation.Dist_Primaire_Chaud_Collection[0];
+            lDistribution.Fonction_Prim = E_Fonction_Prim.Chauffage; lDistribution.Type_Prim = RT_Type_2nd.RESEAU_COMPLET;
+            lDistribution.Lvc_Prim = 10; lDistribution.Lhvc_Prim = 5; lDistribution.Umoyen_Vc_Prim = 0.3; lDistribution.Umoyen_Hvc_Prim = 0.3; lDistribution.Pcirc_Prim = 30;
+            COMETH_Data_Gestion_Regulation_Intergroupe_Chaud lPrimaire = (COMETH_Data_Gestion_Regulation_Intergroupe_Chaud)lDistribution.Ges_Reg_Primaire_Chaud;
+            lPrimaire.Type_Prim = RT_Type_2nd.RESEAU_COMPLET; lPrimaire.Fonction_Prim = E_Fonction_Prim.Chauffage; lPrimaire.Gest_Circ_Prim = RT_Gest_Circ_2nd.Circulateurs_vitesse_constante;
+            COMETH_Data_Distribution_Groupe_Chaud lGroupe = (COMETH_Data_Distribution_Groupe_Chaud)lPrimaire.Dist_Second_Chaud_Collection[0];
+            lGroupe.Type_2nd = RT_Type_2nd.RESEAU_COMPLET; lGroupe.Lvc = 20; lGroupe.Umoyen_Vc = 0.3; lGroupe.Pcirculateur = 40;
+            lGroupe.Gestion_Regulation_Chaud = new COMETH_Data_Gestion_Regulation_Groupe_Chaud { Type_2nd = RT_Type_2nd.RESEAU_COMPLET, Gest_2nd_Ch = RT_Gest_2nd_Ch.Modulations_en_fonction_temperature_exterieure,
+                Mode_Reg_Debit = RT_Mode_Reg_Debit.RT_Reg_Qv_Var, Gest_Circ_2nd = RT_Gest_Circ_2nd.Circulateurs_vitesse_constante, Theta_Dep_Dim = 55, Theta_Ret_Dim = 45, Delta_Theta_Em_Dim = 10,
+                Qnom = 5000 / (1160.674 * 10), Q2nd_Resid = 0.1 * 5000 / (1160.674 * 10), Theta_Ext_Reg_Sup = 10, Theta_Dep_2nd_Ch_Min = 30 };
+
+            COMETH_Facade lFacade = Simule(lProjet);
+            double[] lPsys = Sortie_Groupe(lFacade).O_Psys;
+            double[] lDepart = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation.Data_Sortie_Distribution_Intergroupe_Chaud_Collection[0].O_Theta_Depart;
+            Assert.True(lPsys.Sum() > 0);
+            Assert.InRange(Enumerable.Range(0, 8760).Where(h => lPsys[h] > 0).Min(h => lDepart[h]), 30, 55);
         }
 
         // Poste d'une pompe à chaleur électrique (Id_Fou_Gen de son constructeur), COP 3 au point pivot, matrices 2 x 2 de températures amont et aval

@@ -1,4 +1,5 @@
 using System.Linq;
+using COMETH.Data.Entree.Gen.Data_Generateur;
 using COMETH.Data.Sortie.Bat.Data_Batiment;
 using COMETH.Data.Sortie.Bat.Data_Groupe;
 using COMETH.Exceptions;
@@ -32,11 +33,15 @@ namespace COMETH.Tests
             Assert.Equal(0, lBatiment.O_Cef_ch_gaz.Sum(), 6);
         }
 
-        [Fact]
-        public void Simulation_Petit_Projet_Climatise_Refroidissement_En_Ete()
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void Simulation_Petit_Projet_Climatise_Refroidissement_En_Ete(int aRdim)
         {
+            // Un climatiseur, ou deux identiques (Rdim = 2)
             COMETH_Facade lFacade = new COMETH_Facade();
             lFacade.Data_Entree_Projet = Petit_Projet.Cree(true);
+            ((COMETH_Data_Generateur)lFacade.Data_Entree_Projet.Generation_Collection[0].Gestion_Regulation_Generation.Generateur_Collection[1]).Rdim = aRdim;
             lFacade.Run();
 
             COMETH_Data_Sortie_Batiment lBatiment = Assert.Single(lFacade.Data_Sortie_Projet.Data_Sortie_Batiment_Collection);
@@ -47,6 +52,12 @@ namespace COMETH.Tests
             Assert.Equal(0, lBatiment.O_Cef_fr_electricite.Take(31 * 24).Sum(), 6);
             for (int h = 0; h < 8760; h++)
                 Assert.Equal(lGroupe.O_Q_Cef[h][E_Fonction_Generateur.Froid, E_Id_En_Gen.Electricite], lBatiment.O_Cef_fr_electricite[h], 6);
+
+            // Le climatiseur fournit le froid que demande la génération
+            var lGeneration = lFacade.Data_Sortie_Projet.Data_Sortie_Generation_Collection[0].Data_Sortie_Gestion_Regulation_Generation;
+            double lBesoin = lGeneration.O_Q_req_Fr_Tot_SR.Sum();
+            Assert.True(lBesoin > 0);
+            Assert.InRange(lGeneration.Data_Sortie_Generateur_Collection[1].O_Q_fou_Fr.Sum(), 0.99 * lBesoin, 1.01 * lBesoin);
         }
 
         [Theory]
