@@ -1125,10 +1125,10 @@ namespace COMETH.Moteur.Bat.Groupe
 
             double lSomme = 0;
 
-            int iii = 0;
+            int lNb_Emetteurs = 0;
             while (mEM_Enum.MoveNext())
             {
-                iii++;
+                lNb_Emetteurs++;
                 m_Emetteur_chaud_Collection.Add(new COMETH_Emetteur_Chaud(mEM_Enum.Current, aGroupe));
 
                 lSomme += mEM_Enum.Current.Rat_em;
@@ -1138,17 +1138,17 @@ namespace COMETH.Moteur.Bat.Groupe
                     e.A_eff = m_Agr * e.Rat_eff;
                 }
             }
-            if (iii > 1 && Math.Round(lSomme, 3) > 1)
+            if (lNb_Emetteurs > 1 && Math.Round(lSomme, 3) > 1)
                 throw new SimulationException("La somme des ratios de répartition des besoins de chauffage définis au niveau des émetteurs (Rat,ch,em) doit être inférieure ou égale à 1 pour le groupe " + Index.ToString());
             m_Emetteur_chaud_Collection.Calcul_Rat_eff();
 
 
             lSomme = 0;
-            iii = 0;
+            lNb_Emetteurs = 0;
             while (mEF_Enum.MoveNext())
             {
 
-                iii++;
+                lNb_Emetteurs++;
                 m_Emetteur_froid_Collection.Add(new COMETH_Emetteur_Froid(mEF_Enum.Current, aGroupe));
                 lSomme += mEF_Enum.Current.Rat_em;
                 foreach (COMETH_Emetteur_Froid e in m_Emetteur_froid_Collection)
@@ -1157,7 +1157,7 @@ namespace COMETH.Moteur.Bat.Groupe
                     e.A_eff = m_Agr * e.Rat_eff;
                 }
             }
-            if (iii > 1 && Math.Round(lSomme, 3) > 1)
+            if (lNb_Emetteurs > 1 && Math.Round(lSomme, 3) > 1)
                 throw new SimulationException("La somme des ratios de répartition des besoins de refroidissement définis au niveau des émetteurs (Rat,fr,em) doit être inférieure ou égale à 1 pour le groupe " + Index.ToString());    
 			m_Emetteur_froid_Collection.Calcul_Rat_eff();
 

@@ -996,21 +996,21 @@ namespace COMETH.Moteur.Bat.RC
             ((COMETH_Rem)this.m_COMETH_Rem).Paroi_Opaque_Collection = aGroupe.Paroi_Opaque_Collection;
             ((COMETH_Rem)this.m_COMETH_Rem).Rms = (COMETH_Rms_q)this.m_COMETH_Rms_q;
 
-            COMETH_Flux_sh CHOMETH_Flux_sh = new COMETH_Flux_sh()
+            COMETH_Flux_sh lFlux_sh = new COMETH_Flux_sh()
             {
                 Lineare_Collection = aGroupe.Lineaire_Collection,
                 Paroi_Opaque_Collection = aGroupe.Paroi_Opaque_Collection
             };
 
-            COMETH_Flux_svl CHOMETH_Flux_svl = new COMETH_Flux_svl()
+            COMETH_Flux_svl lFlux_svl = new COMETH_Flux_svl()
             {
                 Baie_Collection = aGroupe.Baie_Collection
             };
-            COMETH_Flux_sl CHOMETH_flux_sl = new COMETH_Flux_sl
+            COMETH_Flux_sl lFlux_sl = new COMETH_Flux_sl
             {
                 Baie_Collection = aGroupe.Baie_Collection
             };
-            COMETH_Flux_sd CHOMETH_Flux_sd = new COMETH_Flux_sd
+            COMETH_Flux_sd lFlux_sd = new COMETH_Flux_sd
             {
                 Baie_Collection = aGroupe.Baie_Collection
             };
@@ -1018,7 +1018,7 @@ namespace COMETH.Moteur.Bat.RC
             ((COMETH_Flux_m)this.m_COMETH_Flux_m).Apport_Interne = aGroupe.Apport_Interne_Collection;
             ((COMETH_Flux_m)this.m_COMETH_Flux_m).Enveloppe = m_COMETH_Enveloppe;
             ((COMETH_Flux_m)this.m_COMETH_Flux_m).Inertie = aGroupe.Inertie;
-            ((COMETH_Flux_m)this.m_COMETH_Flux_m).Flux_sd = CHOMETH_Flux_sd;
+            ((COMETH_Flux_m)this.m_COMETH_Flux_m).Flux_sd = lFlux_sd;
             ((COMETH_Flux_m)this.m_COMETH_Flux_m).Fsa = aGroupe.Fsa;
             ((COMETH_Flux_m)this.m_COMETH_Flux_m).Frm = m_Frm;
             ((COMETH_Flux_m)this.m_COMETH_Flux_m).Frmd = m_Frmd;
@@ -1029,17 +1029,17 @@ namespace COMETH.Moteur.Bat.RC
             ((COMETH_Flux_s)this.m_COMETH_Flux_s).Res = (COMETH_Res)this.m_COMETH_Res;
             ((COMETH_Flux_s)this.m_COMETH_Flux_s).Enveloppe = m_COMETH_Enveloppe;
             ((COMETH_Flux_s)this.m_COMETH_Flux_s).Eclairage_Collection = new COMETH_Eclairage_Collection();
-            ((COMETH_Flux_s)this.m_COMETH_Flux_s).Flux_sd = CHOMETH_Flux_sd;
+            ((COMETH_Flux_s)this.m_COMETH_Flux_s).Flux_sd = lFlux_sd;
             ((COMETH_Flux_s)this.m_COMETH_Flux_s).Fsa = aGroupe.Fsa;
             ((COMETH_Flux_s)this.m_COMETH_Flux_s).Frsd = m_Frsd;
             ((COMETH_Flux_s)this.m_COMETH_Flux_s).Pertes_Recuperable = aGroupe.Pertes_Recuperable as COMETH_Calcul_Pertes_Recuperables;
 
-            ((COMETH_Flux_i)this.m_COMETH_Flux_i).Flux_svl = CHOMETH_Flux_svl;
+            ((COMETH_Flux_i)this.m_COMETH_Flux_i).Flux_svl = lFlux_svl;
             ((COMETH_Flux_i)this.m_COMETH_Flux_i).Apport_Interne = aGroupe.Apport_Interne_Collection;
             ((COMETH_Flux_i)this.m_COMETH_Flux_i).Enveloppe = m_COMETH_Enveloppe;
             ((COMETH_Flux_i)this.m_COMETH_Flux_i).Pertes_Reccuperable = aGroupe.Pertes_Recuperable as COMETH_Calcul_Pertes_Recuperables;
             ((COMETH_Flux_i)this.m_COMETH_Flux_i).Eclairage_Collection = new COMETH_Eclairage_Collection();
-            ((COMETH_Flux_i)this.m_COMETH_Flux_i).Flux_sd = CHOMETH_Flux_sd;
+            ((COMETH_Flux_i)this.m_COMETH_Flux_i).Flux_sd = lFlux_sd;
             ((COMETH_Flux_i)this.m_COMETH_Flux_i).Fsa = aGroupe.Fsa;
 
             m_COMETH_Temp_eieq = new COMETH_Temp_eieq();
@@ -1049,11 +1049,11 @@ namespace COMETH.Moteur.Bat.RC
             m_COMETH_Temp_em = new COMETH_Temp_em();
             ((COMETH_Temp_em)this.m_COMETH_Temp_em).Rem = (COMETH_Rem)this.m_COMETH_Rem;
             ((COMETH_Temp_em)this.m_COMETH_Temp_em).Rms = (COMETH_Rms_q)this.m_COMETH_Rms_q;
-            ((COMETH_Temp_em)this.m_COMETH_Temp_em).Flux_sh = CHOMETH_Flux_sh;
+            ((COMETH_Temp_em)this.m_COMETH_Temp_em).Flux_sh = lFlux_sh;
 
             m_COMETH_Temp_es = new COMETH_Temp_es();
             ((COMETH_Temp_es)this.m_COMETH_Temp_es).Res = (COMETH_Res)this.m_COMETH_Res;
-            ((COMETH_Temp_es)this.m_COMETH_Temp_es).Flux_sl = CHOMETH_flux_sl;
+            ((COMETH_Temp_es)this.m_COMETH_Temp_es).Flux_sl = lFlux_sl;
 
         }
         #endregion

@@ -592,30 +592,30 @@ namespace COMETH.Moteur.Eex.Meteo
             double tmp_FfDir = 1.0, tmp_FfDiff = 1.0;
             this.m_Isr_Paroi_Espace_Tampon = 0.0;
             this.m_Etp_Paroi_Espace_Tampon = 0.0;
-            foreach (COMETH.Moteur.Bat.Espace_Tampon.COMETH_Paroi_Ext_Espace_Tampon ljog in this.m_Paroi_Ext_Espace_Tampon_Collection)
+            foreach (COMETH.Moteur.Bat.Espace_Tampon.COMETH_Paroi_Ext_Espace_Tampon lParoi_Ext_Espace_Tampon in this.m_Paroi_Ext_Espace_Tampon_Collection)
             {
                 tmp_FfDir = 1.0;
                 tmp_FfDiff = 1.0;
-                if (ljog.Id_Mas.Length != 0)
+                if (lParoi_Ext_Espace_Tampon.Id_Mas.Length != 0)
                 {
                     if (this.m_Masque_Collection == null)
                     {
                         throw new COMETH.Exceptions.SimulationException("Pas de collection de masque pour la baie");
                     }
-                    for (int i = 0; i < ljog.Id_Mas.Length; i++)
+                    for (int i = 0; i < lParoi_Ext_Espace_Tampon.Id_Mas.Length; i++)
                     {
-                        RE2020.Extensions.PlugOut.IMoteur_Masque tmp_bal_Masque = this.m_Masque_Collection[this.m_Masque_Collection.Get_indice(ljog.Id_Mas[i])];
-                        tmp_bal_Masque.calcul_coefficient_affaiblissement_solaire(ljog);
+                        RE2020.Extensions.PlugOut.IMoteur_Masque tmp_bal_Masque = this.m_Masque_Collection[this.m_Masque_Collection.Get_indice(lParoi_Ext_Espace_Tampon.Id_Mas[i])];
+                        tmp_bal_Masque.calcul_coefficient_affaiblissement_solaire(lParoi_Ext_Espace_Tampon);
                         tmp_FfDir *= tmp_bal_Masque.FfDir;
                         tmp_FfDiff *= tmp_bal_Masque.FfDiff;
                     }
                 }
-                ljog.FfDir = tmp_FfDir;
-                ljog.FfDiff = tmp_FfDiff;
-                ljog.Calcul_Isr();
-                ljog.Calcul_Etp();
-                this.m_Isr_Paroi_Espace_Tampon += ljog.Isr;
-                this.m_Etp_Paroi_Espace_Tampon += ljog.Etp;
+                lParoi_Ext_Espace_Tampon.FfDir = tmp_FfDir;
+                lParoi_Ext_Espace_Tampon.FfDiff = tmp_FfDiff;
+                lParoi_Ext_Espace_Tampon.Calcul_Isr();
+                lParoi_Ext_Espace_Tampon.Calcul_Etp();
+                this.m_Isr_Paroi_Espace_Tampon += lParoi_Ext_Espace_Tampon.Isr;
+                this.m_Etp_Paroi_Espace_Tampon += lParoi_Ext_Espace_Tampon.Etp;
             }
         }
 
@@ -672,23 +672,23 @@ namespace COMETH.Moteur.Eex.Meteo
         {
             double tmp_m_FfDir = 1.0;
             this.m_G_Capteur = 0.0;
-            foreach (COMETH.Moteur.Pv.Photovoltaique.COMETH_Capteur_PV trinette in this.m_CapteurPV_Collection)
+            foreach (COMETH.Moteur.Pv.Photovoltaique.COMETH_Capteur_PV lCapteur_PV in this.m_CapteurPV_Collection)
             {
                 tmp_m_FfDir = 1.0;
-                for (int i = 0; i < trinette.Data.Id_Mas.Length; i++)
+                for (int i = 0; i < lCapteur_PV.Data.Id_Mas.Length; i++)
                 {
-                    RE2020.Extensions.PlugOut.IMoteur_Masque tmp_bal_Masque = this.m_Masque_Collection[this.m_Masque_Collection.Get_indice(trinette.Data.Id_Mas[i])];
-                    tmp_bal_Masque.calcul_coefficient_affaiblissement_solaire(trinette);
+                    RE2020.Extensions.PlugOut.IMoteur_Masque tmp_bal_Masque = this.m_Masque_Collection[this.m_Masque_Collection.Get_indice(lCapteur_PV.Data.Id_Mas[i])];
+                    tmp_bal_Masque.calcul_coefficient_affaiblissement_solaire(lCapteur_PV);
                     tmp_m_FfDir *= tmp_bal_Masque.FfDir;
                     if (tmp_bal_Masque is COMETH.Moteur.Eex.Masque.COMETH_Masque_Lointain_Azimutal )
                     {
-                        trinette.Az_rel = (tmp_bal_Masque as COMETH.Moteur.Eex.Masque.COMETH_Masque_Lointain_Azimutal).Az_rel;
-                        trinette.Hs = (tmp_bal_Masque as COMETH.Moteur.Eex.Masque.COMETH_Masque_Lointain_Azimutal).Hs;
+                        lCapteur_PV.Az_rel = (tmp_bal_Masque as COMETH.Moteur.Eex.Masque.COMETH_Masque_Lointain_Azimutal).Az_rel;
+                        lCapteur_PV.Hs = (tmp_bal_Masque as COMETH.Moteur.Eex.Masque.COMETH_Masque_Lointain_Azimutal).Hs;
                     }
                 }
-                trinette.FfDir = tmp_m_FfDir;
-                trinette.RayonnementIncident();
-                this.m_G_Capteur += trinette.G;
+                lCapteur_PV.FfDir = tmp_m_FfDir;
+                lCapteur_PV.RayonnementIncident();
+                this.m_G_Capteur += lCapteur_PV.G;
             }
         }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using G = RE2020.Extensions.Distribution_Groupe_Chaud.IMoteur_Distribution_Groupe_Chaud;
-using H = RE2020.Extensions.Distribution_Groupe_ECS.IMoteur_Distribution_Groupe_ECS;
-using I = RE2020.Extensions.Distribution_Groupe_Froid.IMoteur_Distribution_Groupe_Froid;
 using Enumerable = System.Linq.Enumerable;
 using COMETH.Moteur.Gen.Generateur;
 using COMETH.Moteur.Dis.Distribution_Intergroupe;

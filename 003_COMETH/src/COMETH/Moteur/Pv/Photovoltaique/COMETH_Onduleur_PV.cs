@@ -203,12 +203,12 @@ namespace COMETH.Moteur.Pv.Photovoltaique
         /// </summary>
         private double Initialisation_Pac_Onduleur()
         {
-            double onduleur_at_the_end_there_here = 0;
+            double lPuissance_Onduleur = 0;
             foreach (COMETH_Capteur_PV Capteur_i in m_CapteursPV_Collection)
             {
-                onduleur_at_the_end_there_here += 0.8 * Capteur_i.Data.Pc;
+                lPuissance_Onduleur += 0.8 * Capteur_i.Data.Pc;
             }
-            return onduleur_at_the_end_there_here;
+            return lPuissance_Onduleur;
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace COMETH.Moteur.Sto.PCAD
             m_Q_Cep_PCAD_gr = new Dictionary<int, COMETH_Matrice_Consommation>();
             m_Ballon_Decentralise_PCAD_Collection = new COMETH_Ballon_Decentralise_PCAD_Collection();
 
-            Cadenceur.OnInitialization += CCOMETH_PCAD_OnInitialization;
+            Cadenceur.OnInitialization += COMETH_PCAD_OnInitialization;
             Cadenceur.OnEndHour += Injecte_Data_Sortie;
         }
         #endregion
@@ -215,7 +215,7 @@ namespace COMETH.Moteur.Sto.PCAD
 		/// </summary>
 		/// <param name="sender">Object sender</param>
 		/// <param name="e">EventArgs</param>
-		private void CCOMETH_PCAD_OnInitialization(object sender, EventArgs e)
+		private void COMETH_PCAD_OnInitialization(object sender, EventArgs e)
         {
             Init();
 

@@ -52,9 +52,9 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 
         private void Calcul_W_Souf()
         {
-            double d1 = 0.8f;
-            double d2 = base.W_air_out() + d1 * FADIAB(base.T_air_out(), base.W_air_out());
-            m_W_souf_hum = Math.Min(d2, Math.Max(base.W_air_out(), m_W_cons));
+            double lEfficacite = 0.8f;
+            double lW_Max = base.W_air_out() + lEfficacite * FADIAB(base.T_air_out(), base.W_air_out());
+            m_W_souf_hum = Math.Min(lW_Max, Math.Max(base.W_air_out(), m_W_cons));
         }
 
         public override double T_air_out()
@@ -76,20 +76,20 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
         {
                w *= 1000;
 
-                double d1 = 0;
-                double d2 = 18.8161;
-                double d3 = 4110.34;
-                double d4 = 235.0;
-                double d5 = Math.Max(0.0, 0.2545 * T - 0.3636 * w);
-                double d6 = 0;
-                d1 = (T + d4 - 2.5 * d5) * (d2 - Math.Log(w + d5)) - d3;
-                while (d1 > 0)
+                double lResidu = 0;
+                double lA_Sat = 18.8161;
+                double lB_Sat = 4110.34;
+                double lC_Sat = 235.0;
+                double lEcart_W = Math.Max(0.0, 0.2545 * T - 0.3636 * w);
+                double lResidu_Prec = 0;
+                lResidu = (T + lC_Sat - 2.5 * lEcart_W) * (lA_Sat - Math.Log(w + lEcart_W)) - lB_Sat;
+                while (lResidu > 0)
                 {
-                    d5 += 0.1;
-                    d6 = d1;
-                    d1 = (T + d4 - 2.5 * d5) * (d2 - Math.Log(w + d5)) - d3;
+                    lEcart_W += 0.1;
+                    lResidu_Prec = lResidu;
+                    lResidu = (T + lC_Sat - 2.5 * lEcart_W) * (lA_Sat - Math.Log(w + lEcart_W)) - lB_Sat;
                 }
-            return 0.001 * (d5 - 0.1 * d1 / (d1 - d6));
+            return 0.001 * (lEcart_W - 0.1 * lResidu / (lResidu - lResidu_Prec));
         }
     }
 }

@@ -49,8 +49,8 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 
         private void Calcul_W_Souf()
         {
-            double d1 = Math.Pow(10.0, -3.0) * Math.Exp(18.8161 - 4110.34 / (base.T_air_out() + 235.0));
-            m_W_souf_hum = Math.Min(d1, Math.Max(base.W_air_out(), m_W_cons));
+            double lW_Sat = Math.Pow(10.0, -3.0) * Math.Exp(18.8161 - 4110.34 / (base.T_air_out() + 235.0));
+            m_W_souf_hum = Math.Min(lW_Sat, Math.Max(base.W_air_out(), m_W_cons));
         }
 
         public override double T_air_out()

@@ -46,46 +46,46 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
 
         private void Calcul_T_air_repris()
         {
-            double d1 = 0.02;
-            double d2 = 0.0;
-            double d3 = 0.0;
-            double d4 = 0.0;
-            double d5 = 0.0;
+            double lR_Superficielle = 0.02;
+            double lSomme_T_Rho_Qm = 0.0;
+            double lSomme_Rho_Qm = 0.0;
+            double lT_Melange = 0.0;
+            double lSomme_Qv_T = 0.0;
             double qm_rep_total = 0.0;
-            double d7 = 0.0;
+            double lQv_Fuites = 0.0;
 
-            foreach (RE2020.Extensions.IMoteur_Ventil_Specifique_Repris data1 in m_Ventil_Specifique_Repris_Collection)
+            foreach (RE2020.Extensions.IMoteur_Ventil_Specifique_Repris lVentil_Repris in m_Ventil_Specifique_Repris_Collection)
             {
-                d5 += data1.Qv_rep * data1.Temp_Int;
-                qm_rep_total += data1.Qv_rep;
-                d7 += data1.Qv_rep_cond - data1.Qv_rep;
+                lSomme_Qv_T += lVentil_Repris.Qv_rep * lVentil_Repris.Temp_Int;
+                qm_rep_total += lVentil_Repris.Qv_rep;
+                lQv_Fuites += lVentil_Repris.Qv_rep_cond - lVentil_Repris.Qv_rep;
             }
 
-            foreach (RE2020.Extensions.IMoteur_Ventil_Specifique_Repris data2 in m_Ventil_Specifique_Repris_Collection)
+            foreach (RE2020.Extensions.IMoteur_Ventil_Specifique_Repris lVentil_Repris in m_Ventil_Specifique_Repris_Collection)
             {
-                double d9 = (1.0 - data2.Ratfuitevc) * data2.A_cond_rep;
-                double d10 = d9 / (data2.R_rep + d1);
-                double d11 = (1.0 - m_b) * data2.Temp_Int + m_b * Climat.Theta_ext.Valeur;
-                double qm_rep_cond = data2.Qv_rep_cond;
-                d4 = (d5 + (1.0 - data2.Ratfuitevc * 0.0) * d7 * d11) / (qm_rep_total + (1.0 - data2.Ratfuitevc * 0.0) * d7);
-                double d13 = d4 - (d4 - d11) * (1.0 - Math.Exp(-d10 / (1006.0 * Math.Abs(data2.Rho_Int * qm_rep_cond))));
-                d2 += d13 * data2.Rho_Int * qm_rep_cond;
-                d3 += data2.Rho_Int * qm_rep_cond;
+                double lA_Cond = (1.0 - lVentil_Repris.Ratfuitevc) * lVentil_Repris.A_cond_rep;
+                double lUA_Cond = lA_Cond / (lVentil_Repris.R_rep + lR_Superficielle);
+                double lT_Ambiance_Conduit = (1.0 - m_b) * lVentil_Repris.Temp_Int + m_b * Climat.Theta_ext.Valeur;
+                double qm_rep_cond = lVentil_Repris.Qv_rep_cond;
+                lT_Melange = (lSomme_Qv_T + (1.0 - lVentil_Repris.Ratfuitevc * 0.0) * lQv_Fuites * lT_Ambiance_Conduit) / (qm_rep_total + (1.0 - lVentil_Repris.Ratfuitevc * 0.0) * lQv_Fuites);
+                double lT_Sortie_Conduit = lT_Melange - (lT_Melange - lT_Ambiance_Conduit) * (1.0 - Math.Exp(-lUA_Cond / (1006.0 * Math.Abs(lVentil_Repris.Rho_Int * qm_rep_cond))));
+                lSomme_T_Rho_Qm += lT_Sortie_Conduit * lVentil_Repris.Rho_Int * qm_rep_cond;
+                lSomme_Rho_Qm += lVentil_Repris.Rho_Int * qm_rep_cond;
             }
-            m_T_extr1 = d2 / d3;
-            m_T_extr2 = m_T_extr1 + 0.8 * m_C_vent / (1006.0 * Math.Abs(d3));
+            m_T_extr1 = lSomme_T_Rho_Qm / lSomme_Rho_Qm;
+            m_T_extr2 = m_T_extr1 + 0.8 * m_C_vent / (1006.0 * Math.Abs(lSomme_Rho_Qm));
         }
 
         private void Calcul_W_air_repris()
         {
-            double d1 = 0.0;
-            double d2 = 0.0;
-            foreach (RE2020.Extensions.IMoteur_Ventil_Specifique_Repris data in m_Ventil_Specifique_Repris_Collection)
+            double lSomme_W_Rho_Qm = 0.0;
+            double lSomme_Rho_Qm = 0.0;
+            foreach (RE2020.Extensions.IMoteur_Ventil_Specifique_Repris lVentil_Repris in m_Ventil_Specifique_Repris_Collection)
             {
-                d1 += data.W_Int * data.Rho_Int * data.Qv_rep_cond;
-                d2 += data.Rho_Int * data.Qv_rep_cond;
+                lSomme_W_Rho_Qm += lVentil_Repris.W_Int * lVentil_Repris.Rho_Int * lVentil_Repris.Qv_rep_cond;
+                lSomme_Rho_Qm += lVentil_Repris.Rho_Int * lVentil_Repris.Qv_rep_cond;
             }
-            m_W_air_out = d1 / d2;
+            m_W_air_out = lSomme_W_Rho_Qm / lSomme_Rho_Qm;
         }
 
         public override double T_air_out()

@@ -33,15 +33,15 @@ namespace COMETH.Data.Sortie.Bat.Data_Groupe
             int dureeSimul = Cadenceur.Duree_Simul.Valeur;
             this.O_Q_Cef = new COMETH_Matrice_Consommation[dureeSimul];
             this.O_Q_Cef = new COMETH_Matrice_Consommation[dureeSimul];
-            for (int hhh = 0; hhh < this.O_Q_Cef.Length; hhh++)
+            for (int i = 0; i < this.O_Q_Cef.Length; i++)
             {
-                this.O_Q_Cef[hhh] = new COMETH_Matrice_Consommation();
+                this.O_Q_Cef[i] = new COMETH_Matrice_Consommation();
             }
 
             this.O_Welec_Cons = new COMETH_Vecteur_ConsoElec[dureeSimul];
-            for (int hhh_v_chatg = 0; hhh_v_chatg < this.O_Welec_Cons.Length; hhh_v_chatg++)
+            for (int i = 0; i < this.O_Welec_Cons.Length; i++)
             {
-                this.O_Welec_Cons[hhh_v_chatg] = new COMETH_Vecteur_ConsoElec();
+                this.O_Welec_Cons[i] = new COMETH_Vecteur_ConsoElec();
             }
 
             this.O_Q_Cef_aux_distribution_Primaire = new double[dureeSimul];
