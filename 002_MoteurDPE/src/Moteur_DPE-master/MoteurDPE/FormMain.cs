@@ -61,7 +61,6 @@ namespace MoteurDPE
 		{
 			this.richTextBoxOutput.AppendText(Chaine + "\r");
 			this.richTextBoxOutput.ScrollToCaret();
-			Operators.CompareString(Chaine, "Démarrage du moteur", false);
 			base.Update();
 		}
 
@@ -79,28 +78,28 @@ namespace MoteurDPE
 			{
 				if (ATSimul > 1 & ATSimul < checked(aDureeSimul - 1) & this.AfficheTemps)
 				{
-					double totalMilliseconds = DateAndTime.Now.Subtract(this.Depart).TotalMilliseconds;
-					double num = totalMilliseconds / (double)ATSimul * (double)aDureeSimul - totalMilliseconds + 1E+3;
-					int num1 = checked((int)Math.Round(Conversion.Int(checked(num / 1E+3))));
-					int num2 = num1 / 60;
-					num1 = checked(num1 % 60);
-					int num3 = num2 / 60;
-					num2 = checked(num2 % 60);
-					string str = "";
-					if (num3 > 0)
+					double lEcoule_ms = DateAndTime.Now.Subtract(this.Depart).TotalMilliseconds;
+					double lReste_ms = lEcoule_ms / ATSimul * aDureeSimul - lEcoule_ms + 1E+3;
+					int lSecondes = checked((int)Math.Round(Conversion.Int(checked(lReste_ms / 1E+3))));
+					int lMinutes = lSecondes / 60;
+					lSecondes = checked(lSecondes % 60);
+					int lHeures = lMinutes / 60;
+					lMinutes = checked(lMinutes % 60);
+					string lTemps_Restant = "";
+					if (lHeures > 0)
 					{
-						str = checked(str + Conversions.ToString(num3) + " h ");
+						lTemps_Restant = lTemps_Restant + Conversions.ToString(lHeures) + " h ";
 					}
-					if (num2 > 0)
+					if (lMinutes > 0)
 					{
-						str = checked(str + Conversions.ToString(num2) + " mn ");
+						lTemps_Restant = lTemps_Restant + Conversions.ToString(lMinutes) + " mn ";
 					}
-					if (num1 > 0 | Operators.CompareString(str, "", false) == 0)
+					if (lSecondes > 0 | Operators.CompareString(lTemps_Restant, "", false) == 0)
 					{
-						str = checked(str + Conversions.ToString(num1) + " s ");
+						lTemps_Restant = lTemps_Restant + Conversions.ToString(lSecondes) + " s ";
 					}
-					str = checked("Temps restant : " + str);
-					this.linkLabelNews.Text = str;
+					lTemps_Restant = "Temps restant : " + lTemps_Restant;
+					this.linkLabelNews.Text = lTemps_Restant;
 					this.DepartPrec = DateAndTime.Now;
 				}
 				else
