@@ -245,15 +245,13 @@ namespace MoteurRT
                     // Affichage des résultats
 
                     if (m_RT_Data_Projet.Simu.Mode == RT_Mode_de_calcul.Residentiel_base_Tic_sur_Bbio) {
-                        int loopTo = RT_Data_Sortie_Projet1.Data_Sortie_Batiment_B_Collection.Count - 1;
-                        for (int i = 0; i <= loopTo; i++) {
+                        for (int i = 0; i < RT_Data_Sortie_Projet1.Data_Sortie_Batiment_B_Collection.Count; i++) {
                             this.richTextBoxOutput.AppendText("Résultat (" + strMode.Replace("_", "-") + ") : " + RT_Data_Sortie_Projet1.Data_Sortie_Batiment_B_Collection[i].O_Bbio_pts_annuel.ToString("0.00") + " Points\r\n");
                             this.richTextBoxOutput.ScrollToCaret();
                         }
 
                     } else if (m_RT_Data_Projet.Simu.Mode == RT_Mode_de_calcul.NonResidentiel_ConsoConventionnelle_sur_Cep) {
-                        int loopTo1 = RT_Data_Sortie_Projet1.Data_Sortie_Batiment_C_Collection.Count - 1;
-                        for (int i = 0; i <= loopTo1; i++) {
+                        for (int i = 0; i < RT_Data_Sortie_Projet1.Data_Sortie_Batiment_C_Collection.Count; i++) {
                             this.richTextBoxOutput.AppendText("Résultat (" + strMode.Replace("_", "-") + ") : " + RT_Data_Sortie_Projet1.Data_Sortie_Batiment_C_Collection[i].O_Cep_annuel.ToString("0.00") + " kWh/m2/An\r\n");
                             this.richTextBoxOutput.ScrollToCaret();
                         }
