@@ -706,6 +706,7 @@ namespace COMETH.Moteur.Bat.Batiment
             {
                 esc.Run();
             }
+            Data_Sortie_Batiment.O_Pesc_h[i] = Data_Sortie_Batiment.Data_Sortie_Escalator_Collection.Sum(esc => esc.O_Pesc_h[i]);
             #endregion
 
             foreach (COMETH_Zone zone in Zone_Collection)
@@ -718,10 +719,6 @@ namespace COMETH.Moteur.Bat.Batiment
 
                 Data_Sortie_Batiment.O_Welec_tous_usages[i] += zone.Data_Sortie_Zone.O_Welec_tous_usages[i];
 
-                foreach (COMETH_Data_Sortie_Escalator Escalator_Data_Sortie_Escalator in Data_Sortie_Batiment.Data_Sortie_Escalator_Collection)
-                {
-                    Data_Sortie_Batiment.O_Pesc_h[i] = Data_Sortie_Batiment.Data_Sortie_Escalator_Collection.Sum(esc => esc.O_Pesc_h[i]);
-                }
                 #endregion
             }
         }
