@@ -108,6 +108,27 @@ namespace COMETH.Tests
             Assert.InRange(lElectricite, 0.001 * lGaz, 0.05 * lGaz);
         }
 
+        [Theory]
+        [InlineData("chauffe-eau")]
+        [InlineData("accumulateur")]
+        public void Generateur_ECS_Au_Gaz_Rapporte_Ses_Pertes_A_L_Arret_A_Son_Rendement(string aGenerateur)
+        {
+            // Aux heures sans besoin d'ECS, le gaz ne couvre que les pertes à l'arrêt : à 90 % de rendement nominal, 100/90 de celles à 100 %
+            double Gaz_A_L_Arret(double aRpn)
+            {
+                COMETH_Data_Generateur_Combustion lGenerateur = Combustion<COMETH_Data_Generateur_Combustion>(aGenerateur == "chauffe-eau" ? new COMETH_Data_Generateur_ChauffeEauGaz() : new COMETH_Data_Generateur_AccumulateurGaz(), RT_Types_Fonctionnements_Generateur.ECS);
+                lGenerateur.R_pn = aRpn; lGenerateur.Idpriorite_Ecs = 1;
+                COMETH_Data_Projet lProjet = Petit_Projet.Cree();
+                Petit_Projet.Ajoute_ECS(lProjet, lGenerateur, true);
+                var lSortie = Simule(lProjet).Data_Sortie_Projet;
+                double[] lBesoin = lSortie.Data_Sortie_Generation_Collection[1].Data_Sortie_Gestion_Regulation_Generation.O_Q_req_Ecs_Tot_SR;
+                return lSortie.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_gaz.Where((q, h) => lBesoin[h] == 0).Sum();
+            }
+            double lGaz_100 = Gaz_A_L_Arret(100);
+            Assert.True(lGaz_100 > 0);
+            Assert.Equal(100 / 90.0, Gaz_A_L_Arret(90) / lGaz_100, 6);
+        }
+
         // Générateur au gaz naturel de 10 kW : rendements de 90 % à pleine charge et de 88 % à 3 kW, 60 W de pertes à l'arrêt, auxiliaires de 50 W (5 W en veille)
         static T Combustion<T>(T aGenerateur, RT_Types_Fonctionnements_Generateur aService) where T : COMETH_Data_Generateur_Combustion
         {

@@ -57,7 +57,7 @@ namespace COMETH.Moteur.Gen.Generateur
             }
             else
             {
-                m_Qp0 = m_Qpo30 / (100 / m_Rpn) * Math.Pow((m_Theta_aval_corr - m_Theta_amb) / 30.0, 1.25);
+                m_Qp0 = m_Qpo30 / (m_Rpn / 100) * Math.Pow((m_Theta_aval_corr - m_Theta_amb) / 30.0, 1.25);
             }
         }
 

@@ -55,7 +55,7 @@ namespace COMETH.Moteur.Gen.Generateur
             if (m_Theta_aval_corr < m_Theta_amb)
                 m_Qp0 = 0;
             else
-                m_Qp0 = (m_Qpo30 / (100 / m_Rpn)) * Math.Pow(((m_Theta_aval_corr - m_Theta_amb) / 30), 1.25);
+                m_Qp0 = (m_Qpo30 / (m_Rpn / 100)) * Math.Pow(((m_Theta_aval_corr - m_Theta_amb) / 30), 1.25);
         }
         protected override void RendementEnCharge_Chauffage()
         {
