@@ -221,12 +221,18 @@ namespace COMETH.Tests
             Assert.InRange(Electricite_ECS_Chauffe_Eau_Solaire(4), 0.1, 0.9 * Electricite_ECS_Chauffe_Eau_Solaire(0));
         }
 
+        [Fact]
+        public void Boucle_Solaire_Regulee_Sur_L_Ensoleillement_Ne_Demarre_Pas_Sous_Son_Seuil()
+        {
+            Assert.Equal(Electricite_ECS_Chauffe_Eau_Solaire(0), Electricite_ECS_Chauffe_Eau_Solaire(4, false), 6);
+        }
+
         // Électricité d'ECS du petit projet dont le ballon, en génération ECS en cascade, a pour base une boucle solaire de aSurface m² et pour appoint une résistance de 2 kW
-        static double Electricite_ECS_Chauffe_Eau_Solaire(double aSurface)
+        static double Electricite_ECS_Chauffe_Eau_Solaire(double aSurface, bool aRegulateur_Temperature = true)
         {
             COMETH_Data_Projet lProjet = Petit_Projet.Cree();
             Petit_Projet.Ajoute_ECS(lProjet, new COMETH_Data_Assemblage_Ballon_Base_et_Appoint { Index = 10, Id_Fou_Gen = RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Idpriorite_Ecs = 1, Pn_Gen = 2000,
-                Assemblage_Ballon = Ballon_Solaire(Boucle_Solaire(aSurface, false), 2000) }, true, 10);
+                Assemblage_Ballon = Ballon_Solaire(Boucle_Solaire(aSurface, false, aRegulateur_Temperature), 2000) }, true, 10);
             return Simule(lProjet).Data_Sortie_Projet.Data_Sortie_Batiment_Collection[0].O_Cef_ecs_electricite.Sum();
         }
 
@@ -275,11 +281,12 @@ namespace COMETH.Tests
             Assert.Equal(lBesoin, lJuillet.Sum(h => lGeneration.Data_Sortie_Assemblage_Ballon_Autre_Collection[0].Data_Sortie_Generateur.O_Q_fou_Ecs[h]), 0);
         }
 
-        // Capteur horizontal de aSurface m² (η0 = 0,75, a1 = 3,5 W/m²/K, a2 = 0,015 W/m²/K²), pompe de 40 W, débit calorifique de 70 W/K, arrêt à 80 °C
-        static COMETH_Data_Boucle_Solaire Boucle_Solaire(double aSurface, bool aPCAD) => new COMETH_Data_Boucle_Solaire
+        // Capteur horizontal de aSurface m² (η0 = 0,75, a1 = 3,5 W/m²/K, a2 = 0,015 W/m²/K²), pompe de 40 W, débit calorifique de 70 W/K, arrêt à 80 °C,
+        // régulé sur un écart de température de 5 K, ou sur un ensoleillement de 2000 W/m² que la météo n'atteint jamais
+        static COMETH_Data_Boucle_Solaire Boucle_Solaire(double aSurface, bool aPCAD, bool aRegulateur_Temperature = true) => new COMETH_Data_Boucle_Solaire
         {
             Index = 12, Id_Fou_Gen = aPCAD ? RT_Types_Fonctionnements_Generateur.Chauffage_ECS : RT_Types_Fonctionnements_Generateur.ECS, Id_En_Gen = E_Id_En_Gen.Elec, Rdim = 1, Pn_Gen = 3000, Is_PCAD = aPCAD,
-            Id_Ori = 4, a = aSurface, Eta = 0.75, a_1 = 3.5, a_2 = 0.015, k_theta = 0.9, p_np = 40, alpha_p = 0.5, mCp = 70, delta_theta_reg = 5, m_theta_max = 80, Id_Mas = new int[0], COMETH_Masque_Collection = new COMETH_Data_Masque_Collection(),
+            Id_Ori = 4, a = aSurface, Eta = 0.75, a_1 = 3.5, a_2 = 0.015, k_theta = 0.9, p_np = 40, alpha_p = 0.5, mCp = 70, delta_theta_reg = 5, Isr_min = 2000, Is_regulateur_temperature = aRegulateur_Temperature, m_theta_max = 80, Id_Mas = new int[0], COMETH_Masque_Collection = new COMETH_Data_Masque_Collection(),
         };
 
         // Ballon de 300 L à quatre zones : la boucle solaire chauffe le bas jusqu'à 80 °C, une résistance de aPuissance W la zone 2, régulée en haut à 60 °C

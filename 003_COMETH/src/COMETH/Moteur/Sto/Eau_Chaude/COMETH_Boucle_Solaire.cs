@@ -251,11 +251,11 @@ namespace COMETH.Moteur.Sto.Eau_Chaude
             }
             if (aICOMETHBoucleSolaire.Is_regulateur_temperature)
             {
-                Calcul_Puissance_Solaire = new D_Calcul_Pour_Boucle_Solaire(Calcul_Puissance_Solaire_Avec_Regulateur_Irradiance);
+                Calcul_Puissance_Solaire = new D_Calcul_Pour_Boucle_Solaire(Calcul_Puissance_Solaire_Avec_Regulateur_Temperature);
             }
             else
             {
-                Calcul_Puissance_Solaire = new D_Calcul_Pour_Boucle_Solaire(Calcul_Puissance_Solaire_Avec_Regulateur_Temperature);
+                Calcul_Puissance_Solaire = new D_Calcul_Pour_Boucle_Solaire(Calcul_Puissance_Solaire_Avec_Regulateur_Irradiance);
             }
             Copy(aICOMETHBoucleSolaire);
             ExtensionsManager.AjoutMasquesBoucleSolaire(this, aICOMETHBoucleSolaire);
