@@ -217,7 +217,7 @@ namespace COMETH.Moteur.Ven.Ventilation_Mecanique
         }
         public override double W_air_out()
         {
-            return m_Ventil_Specifique_Repris_Collection[0].Rho_Int;
+            return m_Ventil_Specifique_Repris_Collection[0].W_Int;
         }
 
         public override void Run_System()
