@@ -315,20 +315,20 @@ namespace COMETH.Moteur.Gen.Gestion_Regulation_Generation
                         {
                             if (lMoteur_Generateur.Data.GetType().Name == "T5_RidelX_Data")
                             {
-                                if (cPriorite_Max < ((IData_Service_Chauffage)lMoteur_Generateur.Data).Idpriorite_Ch) 
+                                if (cPriorite_Max < ((dynamic)lMoteur_Generateur.Data).Idpriorite_Ch) 
                                 {
-                                    cPriorite_Max = ((IData_Service_Chauffage)lMoteur_Generateur.Data).Idpriorite_Ch;
-                                    lPos_Gen_Prioritaire = ((ICOMETH_Data_Generateur)((IData_Service_Chauffage)lMoteur_Generateur.Data)).Index;
+                                    cPriorite_Max = ((dynamic)lMoteur_Generateur.Data).Idpriorite_Ch;
+                                    lPos_Gen_Prioritaire = lMoteur_Generateur.Data.Index;
                                 }
                             }
                             else
                             {
                                 if (lMoteur_Generateur is IMoteur_Generateur_Extension)
                                 {
-                                    if (cPriorite_Max < ((IData_Service_Chauffage)lMoteur_Generateur.Data).Idpriorite_Ch) 
+                                    if (cPriorite_Max < ((dynamic)lMoteur_Generateur.Data).Idpriorite_Ch) 
                                     {
-                                        cPriorite_Max = ((IData_Service_Chauffage)lMoteur_Generateur.Data).Idpriorite_Ch;
-                                        lPos_Gen_Prioritaire = ((ICOMETH_Data_Generateur)((IData_Service_Chauffage)lMoteur_Generateur.Data)).Index;
+                                        cPriorite_Max = ((dynamic)lMoteur_Generateur.Data).Idpriorite_Ch;
+                                        lPos_Gen_Prioritaire = lMoteur_Generateur.Data.Index;
                                     }
                                 }
                                 else
